@@ -1,0 +1,21 @@
+namespace Fendevik.Reports
+{
+    /// <summary>
+    /// Класс-наследник запускает форму настройки печати отчета и форму печати с указанным шаблоном
+    /// </summary>
+    public class ReportFillingsByCars: Report
+    {
+        public ReportFillingsByCars()
+        {
+            // The title is looked up by resource key. ReportFile names the Stimulsoft template to
+            // print.
+            ReportName = _loc.GetString("FuelIssuanceByCars");
+            ReportFile = "ReportFillingsByCars.mrt";
+        }
+
+        protected override ReportCfgForm GetReportConfigForm()
+        {
+            return new ReportCfgForm();
+        }
+    }
+}

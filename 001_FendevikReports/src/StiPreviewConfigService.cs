@@ -1,0 +1,6 @@
+namespace Fendevik.Reports {
+	internal class StiPreviewConfigService {
+		public StiPreviewConfigService() {
+		}
+	}
+}

@@ -1,0 +1,116 @@
+using System;
+
+namespace SolroNor.Source.Utils
+{
+  public class CheckINN
+  {
+    private static readonly int[] arrMul10 = new int[9]
+    {
+      2,
+      4,
+      10,
+      3,
+      5,
+      9,
+      4,
+      6,
+      8
+    };
+    private static readonly int[] arrMul121 = new int[10]
+    {
+      7,
+      2,
+      4,
+      10,
+      3,
+      5,
+      9,
+      4,
+      6,
+      8
+    };
+    private static readonly int[] arrMul122 = new int[11]
+    {
+      3,
+      7,
+      2,
+      4,
+      10,
+      3,
+      5,
+      9,
+      4,
+      6,
+      8
+    };
+
+    public static bool IsINN(string value)
+    {
+      if (value.Length == 11)
+      {
+        if (value[0] != 'F')
+          return false;
+        value = value.Remove(0, 1);
+      }
+      if (value.Length != 10 && value.Length != 12)
+        return false;
+      try
+      {
+        int length = value.Length;
+        int[] numArray = length == 10 ? CheckINN.arrMul10 : CheckINN.arrMul122;
+        while (true)
+        {
+          long num = 0;
+          for (int index = 0; index < numArray.Length; ++index)
+            num += (long) byte.Parse(value[index].ToString()) * (long) numArray[index];
+          long val1 = num % 11L % 10L;
+          if (val1 != (long) byte.Parse(value[numArray.Length].ToString()))
+            return false;
+          if (length == 12)
+          {
+            numArray = CheckINN.arrMul121;
+            length = 0;
+          }
+          else
+            break;
+        }
+        return true;
+      }
+      catch
+      {
+        return false;
+      }
+    }
+
+    public static bool check_KPP(string KPPstring)
+    {
+      return new System.Text.RegularExpressions.Regex("\\d{4}[\\dA-Z][\\dA-Z]\\d{3}").IsMatch(KPPstring);
+    }
+
+    public static bool check_OGRN(string OGRNstring)
+    {
+      long result;
+      try
+      {
+        result = long.Parse(OGRNstring);
+      }
+      catch
+      {
+        return false;
+      }
+      if (OGRNstring.Length != 13 && OGRNstring.Length != 15)
+        return false;
+      if (OGRNstring.Length == 13)
+      {
+        int num1 = (int) Math.Floor((double) result / 10.0 % 11.0);
+        int num2 = -1;
+        if (num1 == 10)
+          num2 = 0;
+        else
+          num2 = num1;
+        return int.Parse(OGRNstring.Substring(12, 1)) == num2;
+      }
+      return int.Parse(OGRNstring.Substring(14, 1)) == (int) Math.Floor((double) result / 10.0 % 13.0) % 10;
+    }
+  }
+}

@@ -1,0 +1,303 @@
+using System;
+using System.Runtime.InteropServices;
+using SolroNor.Data;
+using NLog;
+
+namespace SolroNor.Utils.Protocol;
+
+internal class FendevikProtocol_v1_1 : FendevikProtocol_default
+{
+    public override string NameProtocol => "Protocol [1.1]";
+
+    public FendevikProtocol_v1_1(DataLinkProtocol protocol, DbController controller)
+        : base(protocol, controller)
+    {
+    }
+
+    public override bool GroupGetUserConfigLimit(int index, int count, out ControllerUser[] userConfig, out UserLimit[] userLimit, out int errorLimit)
+    {
+        int i = 0;
+        // CRC checks are skipped on GPRS links. Records are then accepted on the status byte
+        // alone.
+        bool check_crc = !_dataLinkProtocol.isGPRS();
+        // There are up to four attempts. A cancelled read ends the loop with false and raises no
+        // exception.
+        do
+        {
+            if (GroupGetUserConfigLimit2(index, count, check_crc, out userConfig, out userLimit, out errorLimit))
+            {
+                return true;
+            }
+            if (_structRead != null && _structRead.token.IsCancellationRequested)
+            {
+                return false;
+            }
+            i++;
+        }
+        while (i <= 3);
+        GenerateException("Ошибка при чтении данных конфигурации и лимита пользователя (групповой запрос)!");
+        return false;
+    }
+
+    /// <summary>
+    /// Reply layout: a 5-byte header whose last two bytes are a CRC of the first three, then one
+    /// 71-byte record per user (status byte, 68 data bytes, CRC). For count = 2 the reply is 5 + 2
+    /// * 71 = 147 bytes.
+    /// </summary>
+    public override bool GroupGetUserConfigLimit2(int index, int count, bool check_crc, out ControllerUser[] userConfig, out UserLimit[] userLimit, out int errorLimit)
+    {
+        int sizeTrans = 68;
+        _outBuffer[0] = 120;
+        _outBuffer[1] = 3;
+        // Index and count go out as 16-bit little-endian values, so only their low 16 bits are
+        // sent.
+        _outBuffer[2] = (byte)(index & 0xFF);
+        _outBuffer[3] = (byte)((index >> 8) & 0xFF);
+        _outBuffer[4] = (byte)(count & 0xFF);
+        _outBuffer[5] = (byte)((count >> 8) & 0xFF);
+        SendCommand(6, 5 + count * (1 + sizeTrans + 2), "GroupGetUserLimit_120_3", false, true);
+        userConfig = new ControllerUser[count];
+        userLimit = new UserLimit[count];
+        if (check_crc)
+        {
+            int num = 5;
+            ushort num2 = (ushort)(_inBuffer[num - 2] | (_inBuffer[num - 1] << 8));
+            ushort num3 = CrcHelper.CRC16(_inBuffer, num - 2);
+            if (num3 != num2)
+            {
+                string text = $"Входящий пакет. Не совпала контрольная сумма (заголовок)[{num3:X}] - [{num2:X}].";
+                FendevikProtocol._logger.Error(text);
+                // errorLimit tells the caller why the read failed: 1 is a header CRC, 2 is a
+                // record CRC, 3 is a controller status.
+                errorLimit = 1;
+                return false;
+            }
+        }
+        byte[] array = new byte[MAX_SIZE_PACKET];
+        ControllerUser controllerUser = new ControllerUser();
+        for (int i = 0; i < count; i++)
+        {
+            int num4 = 5 + i * (1 + sizeTrans + 2);
+            if (check_crc)
+            {
+                int num5 = num4 + 1 + sizeTrans + 2;
+                ushort num6 = (ushort)(_inBuffer[num5 - 2] | (_inBuffer[num5 - 1] << 8));
+                // The record CRC covers the status byte and the 68 data bytes, not the CRC itself.
+                ushort num7 = CrcHelper.CRC16(_inBuffer, num4, 1 + sizeTrans);
+                if (num7 != num6)
+                {
+                    string text2 = $"Входящий пакет. Не совпала контрольная сумма (данные)[{num7:X}] - [{num6:X}].";
+                    FendevikProtocol._logger.Error(text2);
+                    errorLimit = 2;
+                    return false;
+                }
+            }
+            if (_inBuffer[num4] != 0)
+            {
+                string text3 = $"Входящий пакет. Ошибка при чтении данных на контроллере [{i}][{_inBuffer[num4]}].";
+                FendevikProtocol._logger.Error(text3);
+                errorLimit = 3;
+                return false;
+            }
+            Array.Copy(_inBuffer, num4 + 1, array, 0, Marshal.SizeOf(controllerUser));
+            ControllerUser_v1_1 controllerUser_v1_ = ByteUtils<ControllerUser_v1_1>.FromBytes(array);
+            controllerUser_v1_.CopyToControllerUser(ref userConfig[i]);
+            // The limit fields take the last 18 bytes of the 68-byte record (user id, day limit,
+            // month limit, then three 2-byte date parts), after 50 bytes of user config.
+            num4 += 50;
+            userLimit[i] = new UserLimit();
+            userLimit[i].UserId = Pack.LE_To_UInt32(_inBuffer, num4 + 1);
+            // Limits travel as hundredths. A raw 12345 becomes 123.45.
+            userLimit[i].DayLimit = Convert.ToDecimal((double)Pack.LE_To_UInt32(_inBuffer, num4 + 1 + 4) / 100.0);
+            userLimit[i].MonthLimit = Convert.ToDecimal((double)Pack.LE_To_UInt32(_inBuffer, num4 + 1 + 4 + 4) / 100.0);
+            try
+            {
+                // Each date part is a 2-byte field, read as 32 bits and masked to its low 16. The
+                // year is sent as an offset from 2000.
+                int year = 2000 + (int)(Pack.LE_To_UInt32(_inBuffer, num4 + 1 + 4 + 4 + 4) & 0xFFFF);
+                int month = (int)(Pack.LE_To_UInt32(_inBuffer, num4 + 1 + 4 + 4 + 4 + 2) & 0xFFFF);
+                int day = (int)(Pack.LE_To_UInt32(_inBuffer, num4 + 1 + 4 + 4 + 4 + 2 + 2) & 0xFFFF);
+                userLimit[i].DateLastFilling = new DateTime(year, month, day);
+            }
+            catch
+            {
+                // A stored date that DateTime rejects, such as month 0, gets a fixed fallback date
+                // instead of failing the whole batch.
+                userLimit[i].DateLastFilling = new DateTime(2014, 1, 1);
+            }
+        }
+        errorLimit = 3;
+        return true;
+    }
+
+    public override bool GroupSetConfigUserLimit(int index, int count, ControllerUser[] userConfig, UserLimit[] userLimit)
+    {
+        int i = 0;
+        bool check_crc = !_dataLinkProtocol.isGPRS();
+        do
+        {
+            if (GroupSetConfigUserLimit2(index, count, check_crc, userConfig, userLimit))
+            {
+                return true;
+            }
+            i++;
+        }
+        while (i <= 3);
+        GenerateException("Ошибка при записи конфигурации и лимита пользователя (групповой запрос)!");
+        return false;
+    }
+
+    public override bool GroupSetConfigUserLimit2(int index, int count, bool check_crc, ControllerUser[] config, UserLimit[] userLimit)
+    {
+        _outBuffer[0] = 120;
+        _outBuffer[1] = 4;
+        _outBuffer[2] = (byte)(index & 0xFF);
+        _outBuffer[3] = (byte)((index >> 8) & 0xFF);
+        _outBuffer[4] = (byte)(count & 0xFF);
+        _outBuffer[5] = (byte)((count >> 8) & 0xFF);
+        // The reply has a 5-byte header, one status byte per record and a 2-byte CRC. For count =
+        // 3 that is 10 bytes.
+        int num2_2 = 5 + count + 2;
+        int num = 68;
+        for (int i = 0; i < count; i++)
+        {
+            int num3 = 6 + i * num;
+            ControllerUser_v1_1 controllerUser_v1_ = default(ControllerUser_v1_1);
+            controllerUser_v1_.InitFromControllerUser(config[i]);
+            byte[] bytes = ByteUtils<ControllerUser_v1_1>.GetBytes(controllerUser_v1_);
+            Array.Copy(bytes, 0, _outBuffer, num3, bytes.Length);
+            // This is the inverse of the read side: 123.45 is sent as 12345, and any fraction
+            // below a hundredth is truncated.
+            uint value = (uint)(userLimit[i].DayLimit * 100m);
+            uint value2 = (uint)(userLimit[i].MonthLimit * 100m);
+            int year = userLimit[i].DateLastFilling.Year - 2000;
+            uint value3 = (uint)userLimit[i].DateLastFilling.Month;
+            uint value4 = (uint)userLimit[i].DateLastFilling.Day;
+            int num5 = num3 + Marshal.SizeOf(controllerUser_v1_);
+            Pack.UInt32_To_LE(userLimit[i].UserId, _outBuffer, num5);
+            Pack.UInt32_To_LE(value, _outBuffer, num5 + 4);
+            Pack.UInt32_To_LE(value2, _outBuffer, num5 + 8);
+            // These overlapping 4-byte writes leave only 2 bytes each, because the next write
+            // covers the upper two. Year, month and day must therefore be written in this order.
+            Pack.UInt32_To_LE((uint)year, _outBuffer, num5 + 12);
+            Pack.UInt32_To_LE(value3, _outBuffer, num5 + 12 + 2);
+            Pack.UInt32_To_LE(value4, _outBuffer, num5 + 12 + 2 + 2);
+        }
+        SendCommand(6 + count * num, num2_2, "SetConfigUserLimit_120_4", false, true);
+        if (check_crc)
+        {
+            int num9 = num2_2;
+            ushort num10 = (ushort)(_inBuffer[num9 - 2] | (_inBuffer[num9 - 1] << 8));
+            // The reply CRC covers only the per-record status bytes.
+            ushort num11 = CrcHelper.CRC16(_inBuffer, 5, count);
+            if (num11 != num10)
+            {
+                string text = $"Входящий пакет. Не совпала контрольная сумма (данные)[{num11:X}] - [{num10:X}].";
+                FendevikProtocol._logger.Error(text);
+                return false;
+            }
+        }
+        for (int j = 0; j < count; j++)
+        {
+            // A single non-zero status fails the whole batch, and the caller then resends every
+            // record.
+            if (_inBuffer[5 + j] != 0)
+            {
+                string text2 = $"Входящий пакет. Ошибка при записи данных на контроллере [{j}][{_inBuffer[5 + j]}].";
+                FendevikProtocol._logger.Error(text2);
+                return false;
+            }
+        }
+        return true;
+    }
+
+    public override bool GroupSetConfigOrganization(int index, int count, OrganizationPrice[] orgPrice)
+    {
+        int i = 0;
+        bool check_crc = !_dataLinkProtocol.isGPRS();
+        do
+        {
+            if (GroupSetConfigOrganization2(index, count, check_crc, orgPrice))
+            {
+                return true;
+            }
+            i++;
+        }
+        while (i <= 3);
+        GenerateException("Ошибка при записи конфигурации организации (групповой запрос)!");
+        return false;
+    }
+
+    private bool GroupSetConfigOrganization2(int index, int count, bool check_crc, OrganizationPrice[] orgPrice)
+    {
+        _outBuffer[0] = 120;
+        _outBuffer[1] = 14;
+        _outBuffer[2] = (byte)(index & 0xFF);
+        _outBuffer[3] = (byte)((index >> 8) & 0xFF);
+        _outBuffer[4] = (byte)(count & 0xFF);
+        _outBuffer[5] = (byte)((count >> 8) & 0xFF);
+        // Each organization price record takes 18 bytes in the request.
+        int num = 18;
+        for (int i = 0; i < count; i++)
+        {
+            int num2 = 6 + i * num;
+            OrgPrice_v1_0 orgPrice_v1_ = default(OrgPrice_v1_0);
+            orgPrice_v1_.InitFromOrganisationPrice(orgPrice[i]);
+            byte[] bytes = ByteUtils<OrgPrice_v1_0>.GetBytes(orgPrice_v1_);
+            Array.Copy(bytes, 0, _outBuffer, num2, bytes.Length);
+        }
+        int num3 = 5 + count + 2;
+        SendCommand(6 + count * num, num3, "SetConfigOrganization_120_14", false, true);
+        if (check_crc)
+        {
+            int num4 = num3;
+            ushort num5 = (ushort)(_inBuffer[num4 - 2] | (_inBuffer[num4 - 1] << 8));
+            ushort num6 = CrcHelper.CRC16(_inBuffer, 5, count);
+            if (num6 != num5)
+            {
+                string text = $"Входящий пакет. Не совпала контрольная сумма (данные)[{num6:X}] - [{num5:X}].";
+                FendevikProtocol._logger.Error(text);
+                return false;
+            }
+        }
+        for (int j = 0; j < count; j++)
+        {
+            if (_inBuffer[5 + j] != 0)
+            {
+                string text2 = $"Входящий пакет. Ошибка при записи данных на контроллере [{j}][{_inBuffer[5 + j]}].";
+                FendevikProtocol._logger.Error(text2);
+                return false;
+            }
+        }
+        return true;
+    }
+
+    /// <summary>
+    /// This builds a 19-byte command. Dose, extra dose, user id and price are 32-bit little-endian,
+    /// and the pump index is one byte.
+    /// </summary>
+    public override void FillSetDoze(int doze, int dozePlus, long user_id, int CustomPrice, short indexTrk)
+    {
+        _outBuffer[0] = 24;
+        _outBuffer[1] = 2;
+        _outBuffer[2] = (byte)((uint)doze & 0xFFu);
+        _outBuffer[3] = (byte)(((uint)doze >> 8) & 0xFFu);
+        _outBuffer[4] = (byte)(((uint)doze >> 16) & 0xFFu);
+        _outBuffer[5] = (byte)(((uint)doze >> 24) & 0xFFu);
+        _outBuffer[6] = (byte)((uint)dozePlus & 0xFFu);
+        _outBuffer[7] = (byte)(((uint)dozePlus >> 8) & 0xFFu);
+        _outBuffer[8] = (byte)(((uint)dozePlus >> 16) & 0xFFu);
+        _outBuffer[9] = (byte)(((uint)dozePlus >> 24) & 0xFFu);
+        // Only the low 32 bits of user_id are sent.
+        _outBuffer[10] = (byte)(user_id & 0xFF);
+        _outBuffer[11] = (byte)((user_id >> 8) & 0xFF);
+        _outBuffer[12] = (byte)((user_id >> 16) & 0xFF);
+        _outBuffer[13] = (byte)((user_id >> 24) & 0xFF);
+        _outBuffer[14] = (byte)((uint)CustomPrice & 0xFFu);
+        _outBuffer[15] = (byte)(((uint)CustomPrice >> 8) & 0xFFu);
+        _outBuffer[16] = (byte)(((uint)CustomPrice >> 16) & 0xFFu);
+        _outBuffer[17] = (byte)(((uint)CustomPrice >> 24) & 0xFFu);
+        _outBuffer[18] = (byte)(indexTrk & 0xFF);
+        SendCommand(19, 5, "FillSetDoze_24", true, true);
+    }
+}
