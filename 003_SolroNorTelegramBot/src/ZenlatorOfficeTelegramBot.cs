@@ -5,7 +5,6 @@ namespace SolroNor.TelegramBot
     using System;
 
     using Telegram.Bot;
-    using Telegram.Bot.Args;
     using Telegram.Bot.Types;
     using Telegram.Bot.Types.Enums;
     using System.IO;
@@ -32,21 +31,21 @@ namespace SolroNor.TelegramBot
             try
             {
                 _bot = new TelegramBotClient(token);
-                _bot.OnMessage += Bot_OnMessage;
-                _bot.StartReceiving();
+                _bot.OnMessage += Bot_OnMessage; // polling starts on subscribe
             }
             catch { }
         }
 
-        private void Bot_OnMessage(object sender, MessageEventArgs e)
+        private async Task Bot_OnMessage(Message message, UpdateType type)
         {
+            var e = new { Message = message };
             var dt = DateTime.Now.ToLongTimeString();
             // Messages from any other chat, and non-text messages, are ignored without reply.
             if (e.Message.Chat.Id == _id_group_or_user && e.Message.Type == MessageType.Text)
             {
                 if (e.Message.Text == "/start")
                 {
-                    _bot.SendTextMessageAsync(e.Message.Chat.Id, "Вас приветствует робот zenlator office он будет присылать различную информацию");
+                    _bot.SendMessage(e.Message.Chat.Id, "Вас приветствует робот zenlator office он будет присылать различную информацию");
                 }
                 // A report request is exactly four space-separated words: "report", the report
                 // name, start date and end date, e.g. "report sales 01.03 31.03".
@@ -66,7 +65,7 @@ namespace SolroNor.TelegramBot
                         }
                         catch
                         {
-                            _bot.SendTextMessageAsync(e.Message.Chat.Id, "Ошибка! Не корректная дата начала!");
+                            _bot.SendMessage(e.Message.Chat.Id, "Ошибка! Не корректная дата начала!");
                             return;
                         }
 
@@ -77,7 +76,7 @@ namespace SolroNor.TelegramBot
                         }
                         catch
                         {
-                            _bot.SendTextMessageAsync(e.Message.Chat.Id, "Ошибка! Не корректная дата окончания!");
+                            _bot.SendMessage(e.Message.Chat.Id, "Ошибка! Не корректная дата окончания!");
                             return;
                         }
 
@@ -85,7 +84,7 @@ namespace SolroNor.TelegramBot
                         // rejected.
                         if (dt1 > dt2)
                         {
-                            _bot.SendTextMessageAsync(e.Message.Chat.Id, "Ошибка! Начальная дата больше чем конечная!");
+                            _bot.SendMessage(e.Message.Chat.Id, "Ошибка! Начальная дата больше чем конечная!");
                             return;
 
                         }
@@ -101,7 +100,7 @@ namespace SolroNor.TelegramBot
 
         public void SendText(string text)
         {
-            _bot.SendTextMessageAsync(_id_group_or_user, text);
+            _bot.SendMessage(_id_group_or_user, text);
         }
 
         public void SendFile(string file)
@@ -116,7 +115,7 @@ namespace SolroNor.TelegramBot
         private async Task SendAsync(string file)
         {
             var s = new FileStream(file, FileMode.Open, FileAccess.Read);
-            await Task.Run(() => _bot.SendDocumentAsync(_id_group_or_user, new Telegram.Bot.Types.InputFiles.InputOnlineFile(s, file)));
+            await Task.Run(() => _bot.SendDocument(_id_group_or_user, InputFile.FromStream(s, file)));
             s.Close();
         }
     }

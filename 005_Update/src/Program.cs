@@ -52,7 +52,7 @@ namespace Update
             {
                 result += lines[i] + " ";
             }
-            return result;
+            return result.TrimEnd();
         }
 
         private static void KillProcessSolroNor()
