@@ -30,7 +30,8 @@ namespace Fendevik.Reports {
         public enum DBTypes
         {
             Postgresql,
-            SQLite
+            SQLite,
+            MSSQL
         }
 
         public enum DeletedStates

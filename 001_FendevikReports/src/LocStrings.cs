@@ -1,17 +1,18 @@
 using System.Reflection;
 using System.Resources;
 
-namespace Fendevik.Reports
+namespace SolroNor
 {
     class LocStrings
     {
         /// <summary>
-        /// All three managers load SolroNor.exe on first use of this class, by a path relative to the
+        /// All four managers load SolroNor.exe on first use of this class, by a path relative to the
         /// current directory. GetString returns null for a missing key.
         /// </summary>
         public static ResourceManager _loc = new ResourceManager("SolroNor.Dialogs", Assembly.LoadFrom("SolroNor.exe"));
         public static ResourceManager _loc2 = new ResourceManager("SolroNor.Errors", Assembly.LoadFrom("SolroNor.exe"));
         public static ResourceManager _locH = new ResourceManager("SolroNor.Source.Data.DataHeaders", Assembly.LoadFrom("SolroNor.exe"));
+        public static ResourceManager _locF = new ResourceManager("SolroNor.Localization.FormNames", Assembly.LoadFrom("SolroNor.exe"));
 
        
         public static string Get(string key)
@@ -25,6 +26,10 @@ namespace Fendevik.Reports
         public static string GetH(string key)
         {
             return _locH.GetString(key);
+        }
+        public static string GetStringFormNames(string key)
+        {
+            return _locF.GetString(key);
         }
     }
 }

@@ -309,7 +309,7 @@ namespace Fendevik.Reports
             // subfolder for anything but "ru". For example, PostgreSQL with "en" gives
             // \Reports\PSQL\en\.
             string lngDir = "\\Reports\\";
-            if (DBType == DataAccessManager.DBTypes.PostgreSQL)
+            if (DBType == DataAccessManager.DBTypes.Postgresql)
             {
                 lngDir = "\\Reports\\PSQL\\";
             }
@@ -323,7 +323,7 @@ namespace Fendevik.Reports
             // Clearing first drops connections saved inside the template, so only the configured
             // connection string is used.
             report.Dictionary.Databases.Clear();
-            if (DBType == DataAccessManager.DBTypes.PostgreSQL)
+            if (DBType == DataAccessManager.DBTypes.Postgresql)
             {
                 // These database names must match the names the templates refer to: "PostgreSQL1"
                 // and "FendevikDB".

@@ -34,7 +34,7 @@ namespace SolroNor
             // Organisation id 0 is passed when organisations are not in use. Otherwise the export
             // gets the current organisation's id.
             return new XmlExportManager(DataBaseManager.ConnectionString,
-                AppGlobalConfig.UsePSQL() ? DataAccessManager.DBTypes.PostgreSql : DataAccessManager.DBTypes.Sqlite,
+                AppGlobalConfig.UsePSQL() ? DataAccessManager.DBTypes.Postgresql : DataAccessManager.DBTypes.SQLite,
                 DataManager.Instance.UseOrg ? DataManager.Instance.CurrentOrg.Id : 0L);
         }
         
@@ -42,7 +42,7 @@ namespace SolroNor
         {
             // Takes the same arguments as GetXmlExportManager, but builds XmlExportManager1.
             return new XmlExportManager1(DataBaseManager.ConnectionString,
-                AppGlobalConfig.UsePSQL() ? DataAccessManager.DBTypes.PostgreSql : DataAccessManager.DBTypes.Sqlite,
+                AppGlobalConfig.UsePSQL() ? DataAccessManager.DBTypes.Postgresql : DataAccessManager.DBTypes.SQLite,
                 DataManager.Instance.UseOrg ? DataManager.Instance.CurrentOrg.Id : 0L);
         }
         

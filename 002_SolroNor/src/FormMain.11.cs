@@ -23,7 +23,7 @@ namespace SolroNor
         public static ResourceManager _locAction = new ResourceManager("SolroNor.Source.Action.Action", typeof(LocStrings).Assembly);//Словарь языков
         public static ResourceManager _loc = new ResourceManager("SolroNor.Dialogs", typeof(FormMain).Assembly);
         public static ResourceManager _loc2 = new ResourceManager("SolroNor.Errors", typeof(FormMain).Assembly);
-        public static string IpAddress = ""; public static bool AuthorizationProgram = false;
+        public static string IpAddress = "";
         public static Logger _logger = LogManager.GetCurrentClassLogger();
         /// <summary>
         /// Static, so all FormMain instances share one polling task.

@@ -25,7 +25,7 @@ using SolroNor.Source.Setting.Signaling;
 using SolroNor.Utils.Forms;
 using SolroNor.Source.Config;
 using SolroNor.Source;
-using SolroNor.Source.FormReadInfo;
+using static SolroNor.Source.FormReadInfo;
 using SolroNor.Controls.ListBox;
 using SolroNor.Source;
 using SolroNor.Source.Data;

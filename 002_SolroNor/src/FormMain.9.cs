@@ -10,7 +10,7 @@ using SolroNor.Source.Utils2.Abstraction;
 using SolroNor.Source.Utils2.Communicator;
 using SolroNor.Source.Utils2.Function;
 using SolroNor.Utils;
-using SolroNor.Utils.FendevikComunicator;
+using static SolroNor.Utils.FendevikComunicator;
 using SolroNor;
 using SolroNor.Source;
 using SolroNor.Source.Config.AutoUpdaterInsertion;

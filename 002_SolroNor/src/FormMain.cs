@@ -120,17 +120,11 @@ namespace SolroNor
 
         MessageInfoFendevikShow _infoMessageThread;
 
-        public static ResourceManager _locAction;
-
-        public static string IpAddress;
-
         /// <summary>
         /// Becomes true after the first successful logon. ShowFormLogon then reports a later cancel
         /// as -2 (keep the session) instead of -1 (close).
         /// </summary>
         public static bool AuthorizationProgram;
-
-        public static NLog.Logger _logger = NLog.LogManager.GetCurrentClassLogger();
 
 
         /// <summary>
@@ -985,11 +979,5 @@ namespace SolroNor
                 }
             }
         }
-
-        /// <summary>
-        /// FormsMain supplies captions, and Form1 supplies message texts.
-        /// </summary>
-        public static ResourceManager _loc = new ResourceManager("SolroNor.Language.FormsMain", Assembly.GetExecutingAssembly());
-        public static ResourceManager _loc2 = new ResourceManager("SolroNor.Language.Form1", Assembly.GetExecutingAssembly());
     }
 }

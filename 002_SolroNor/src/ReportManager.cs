@@ -59,7 +59,7 @@ namespace SolroNor
             report.ConnectionString = DataBaseManager.ConnectionString;
             // Unlike ShowReport, the PDF exports always use DataBaseManager.ConnectionString with
             // the PostgreSQL type. They do not call TryConnection first.
-            report.DBType = DataAccessManager.DBTypes.PostgreSql;
+            report.DBType = DataAccessManager.DBTypes.Postgresql;
 
             return report.ExportPdfFile(start, end);
         }
@@ -70,7 +70,7 @@ namespace SolroNor
             report.HeaderImageFile = GetReportHeaderImageFile();
 
             report.ConnectionString = DataBaseManager.ConnectionString;
-            report.DBType = DataAccessManager.DBTypes.PostgreSql;
+            report.DBType = DataAccessManager.DBTypes.Postgresql;
 
             return report.ExportPdfFile(start, end);
         }
@@ -81,7 +81,7 @@ namespace SolroNor
             report.HeaderImageFile = GetReportHeaderImageFile();
 
             report.ConnectionString = DataBaseManager.ConnectionString;
-            report.DBType = DataAccessManager.DBTypes.PostgreSql;
+            report.DBType = DataAccessManager.DBTypes.Postgresql;
 
             return report.ExportPdfFile(start, end);
         }
@@ -92,7 +92,7 @@ namespace SolroNor
             report.HeaderImageFile = GetReportHeaderImageFile();
 
             report.ConnectionString = DataBaseManager.ConnectionString;
-            report.DBType = DataAccessManager.DBTypes.PostgreSql;
+            report.DBType = DataAccessManager.DBTypes.Postgresql;
 
             return report.ExportPdfFile(start, end);
         }
@@ -177,14 +177,14 @@ namespace SolroNor
                 if (AppGlobalConfig.UsePSQL())
                 {
                     report.ConnectionString = DataBaseManager.ConnectionString;
-                    report.DBType = DataAccessManager.DBTypes.PostgreSql;
+                    report.DBType = DataAccessManager.DBTypes.Postgresql;
                 }
                 else
                 {
                     // For SQLite, reports read the default database file rather than
                     // DataBaseManager.ConnectionString.
                     report.ConnectionString = DataBaseManager.CreateConnectionStringSQLite(DataBaseManager.DataBaseDefaultName);
-                    report.DBType = DataAccessManager.DBTypes.Sqlite;
+                    report.DBType = DataAccessManager.DBTypes.SQLite;
                 }
 
                 // When organisations are in use, the current organisation's id is passed to the

@@ -1,6 +1,6 @@
 using Fendevik.Reports.FendevikDB;
 using Fendevik.Reports.DispensingSync.LevelMeters;
-using Fendevik.Reports.Forms;
+using SolroNor.Source.Config.Synchronization;
 using BLToolkit.Data.Linq;
 using NLog;
 using System;

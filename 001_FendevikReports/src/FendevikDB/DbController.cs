@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using BLToolkit.DataAccess;
 using BLToolkit.Mapping;
+using SolroNor;
 
 namespace Fendevik.Reports.FendevikDB
 {

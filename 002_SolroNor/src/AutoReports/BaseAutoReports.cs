@@ -2,7 +2,7 @@ using System;
 using System.IO;
 
 
-using Fendevik.Reports.DataAccessManager;
+using static Fendevik.Reports.DataAccessManager;
 using Fendevik.Reports.XMLExport;
 using SolroNor.Data;
 using SolroNor.Properties;
@@ -62,15 +62,15 @@ namespace SolroNor.AutoReports
 
         /// <summary>
         /// Version 1 gets XmlExportManager1 and every other value falls back to XmlExportManager.
-        /// Both are bound to the auto database type and to the current organisation's Id, or 0 when
+        /// Both are bound to the PostgreSQL database type and to the current organisation's Id, or 0 when
         /// organisations are not in use.
         /// </summary>
         protected static AbstractXMLExportAuto GetXmlExportManager(long ver)
         {
             if (ver == 1)
-                return new XmlExportManager1(DataBaseManager.ConnectionString, DBTypes.auto, new long?(DataManager.Instance.UseOrg ? DataManager.Instance.CurrentOrg.Id : 0L));
+                return new XmlExportManager1(DataBaseManager.ConnectionString, DBTypes.Postgresql, new long?(DataManager.Instance.UseOrg ? DataManager.Instance.CurrentOrg.Id : 0L));
 
-            return new XmlExportManager(DataBaseManager.ConnectionString, DBTypes.auto, new long?(DataManager.Instance.UseOrg ? DataManager.Instance.CurrentOrg.Id : 0L));
+            return new XmlExportManager(DataBaseManager.ConnectionString, DBTypes.Postgresql, new long?(DataManager.Instance.UseOrg ? DataManager.Instance.CurrentOrg.Id : 0L));
         }
 
         public string ReportPath(string Path, String NameReport)

@@ -9,7 +9,7 @@ using System.IO;
 using SolroNor.Source.Data;
 using SolroNor.AutoReports.ModelsConfig;
 using Fendevik.Reports.Repository;
-using Fendevik.Reports.DataAccessManager;
+using static Fendevik.Reports.DataAccessManager;
 using SolroNor.XMLExport;
 using Fendevik.Reports.ReportCfgForm;
 using SolroNor;

@@ -12,6 +12,7 @@ using SolroNor.Properties;
 using SolroNor.Source.Comunicator;
 using SolroNor.Source.Config.ZenlatorPay;
 using SolroNor.Source.Notification;
+using SolroNor.Source.Tasks;
 using SolroNor.Source.Reserves;
 using SolroNor.Source.Utils2.Forms;
 using SolroNor.Source.Utils2.Structs;

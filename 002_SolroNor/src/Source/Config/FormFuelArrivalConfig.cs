@@ -13,7 +13,7 @@ using System.Linq;
 using System.Windows.Forms;
 using SolroNor.Data;
 using SolroNor.Source;
-using SolroNor.Source.FormReadInfo;
+using static SolroNor.Source.FormReadInfo;
 using SolroNor.Source.Utils2.Function;
 using SolroNor.Utils;
 using SolroNor.Utils.Protocol;

@@ -15,7 +15,7 @@ using SolroNor.Source.Utils2.Function;
 using SolroNor.Source.Utils2.Structs;
 using SolroNor.Source.Utils2;
 using SolroNor.Source.Data;
-using SolroNor.Source.FormReadInfo;
+using static SolroNor.Source.FormReadInfo;
 
 namespace SolroNor.Source.Config.StatusConnect
 {

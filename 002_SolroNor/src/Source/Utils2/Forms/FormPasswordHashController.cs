@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Text;
 using System.Windows.Forms;
-using SolroNor.Utils.MurmurHash;
+using static SolroNor.Utils.MurmurHash;
 
 namespace SolroNor.Source.Utils2.Forms
 {
