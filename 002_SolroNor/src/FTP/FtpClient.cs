@@ -7,7 +7,8 @@ namespace SolroNor.FTP
 {
     /// <summary>
     /// Клиент FTP для загрузки файлов обновлений, прошивок и сообщений (SolroNor и Update.exe).
-    /// Хост из кода можно подменить настройкой appSettings "FtpServer" (host или host:port).
+    /// Хост из кода можно подменить настройкой appSettings "FtpServer" (host или host:port);
+    /// пустое или отсутствующее значение оставляет хост из кода.
     /// </summary>
     public class FtpClient
     {
@@ -16,7 +17,8 @@ namespace SolroNor.FTP
 
         public FtpClient(string host, string user, string password)
         {
-            _host = ConfigurationManager.AppSettings["FtpServer"] ?? host;
+            string server = ConfigurationManager.AppSettings["FtpServer"];
+            _host = string.IsNullOrEmpty(server) ? host : server;
             _credential = new NetworkCredential(user, password);
         }
 
@@ -35,6 +37,7 @@ namespace SolroNor.FTP
             request.Credentials = _credential;
             request.UseBinary = true;
             request.UsePassive = true;
+            request.KeepAlive = false; // соединение закрывается после каждой загрузки, Close() держать нечего
             long offset = resume && File.Exists(localFile) ? new FileInfo(localFile).Length : 0;
             request.ContentOffset = offset;
             using (var response = (FtpWebResponse)request.GetResponse())
