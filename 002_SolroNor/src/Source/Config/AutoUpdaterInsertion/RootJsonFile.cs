@@ -1,0 +1,12 @@
+namespace SolroNor.Source.Config.AutoUpdaterInsertion
+{
+   /// <summary>
+   /// Файл прошивки, названный в описании с FTP, с прочитанной из него версией.
+   /// </summary>
+   class RootJsonFile
+   {
+      public string File { get; set; }
+
+      public RootJsonInsertion Insertion { get; set; }
+   }
+}
