@@ -1,5 +1,5 @@
 using WizardUpdater.Args;
-using WizardUpdater.Cryptography.MurmurHash;
+using static WizardUpdater.Cryptography.MurmurHash;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -1,0 +1,1 @@
+UPDATE data.db_version SET major = 4, minor = 60;
