@@ -66,10 +66,13 @@ namespace SolroNor.Tests
         }
 
         [Fact]
-        public void OlderDatabase_IsUpdatedStepByStepToTheLatest()
+        public void OlderDatabase_IsUpdatedStepByStep_AndThe440StepTurnsBinaryDatesIntoTicks()
         {
             CreateNew();
-            Exec("UPDATE data.db_version SET major = @major, minor = @minor", ("major", 4), ("minor", 50));
+            long binary = new DateTime(2019, 3, 1, 12, 0, 0, DateTimeKind.Local).ToBinary();
+            Exec("INSERT INTO users (full_name, last_date, date_add) VALUES ('u', @binary, @ticks)",
+                ("binary", binary), ("ticks", 636870000000000000L));
+            Exec("UPDATE data.db_version SET major = @major, minor = @minor", ("major", 4), ("minor", 39));
             var applied = new List<string>();
             DbInitManager.Progress progress = (ver, i) => applied.Add(ver.Major + "." + ver.Minor);
             DbInitManager.Instance.EventProgress += progress;
@@ -79,10 +82,17 @@ namespace SolroNor.Tests
                 DbInitManager.Instance.UpdateDB();
             }
             finally { DbInitManager.Instance.EventProgress -= progress; }
-            Assert.Equal("4.51", applied[0]);
+            Assert.Equal("4.40", applied[0]);
             Assert.Equal(Latest.Major + "." + Latest.Minor, applied[applied.Count - 1]);
-            Assert.Equal(22 + 20, applied.Count);
+            Assert.Equal(33 + 20, applied.Count);
             Assert.True(_sql.GetCurrentVersion() == Latest);
+            var cmd = new NpgsqlCommand("SELECT last_date, date_add FROM users", _sql._connection);
+            using (var r = cmd.ExecuteReader())
+            {
+                Assert.True(r.Read());
+                Assert.Equal(DateTime.FromBinary(binary).Ticks, r.GetInt64(0));
+                Assert.Equal(636870000000000000L, r.GetInt64(1));
+            }
         }
 
         [Fact]
@@ -92,9 +102,7 @@ namespace SolroNor.Tests
             // The hash SolroNor stores for a password (002 Utils.MurmurHash).
             uint hash = SolroNor.Utils.MurmurHash.MurmurHash3.Hash(Encoding.ASCII.GetBytes("4711"), 2538058380u);
             foreach (var (name, type) in new[] { ("Адміністратор", 2L), ("Оператор", 0L) })
-                Exec("INSERT INTO users (full_name, short_name, type_auth, rfid_key_size, rfid_key, password, type, admin_controller, " +
-                     "day_limit, month_limit, last_date, deleted, date_add, date_change_config, date_delete, auth_auto) " +
-                     "VALUES (@name, @name, 0, 0, '', @password, @type, 0, 0, 0, 0, 1, 0, 0, 0, 0)",
+                Exec("INSERT INTO users (full_name, password, type, deleted) VALUES (@name, @password, @type, 1)",
                      ("name", name), ("password", (long)hash), ("type", type));
             Assert.True(_sql.ReadUsers());
             Assert.Single(_sql._userList);
