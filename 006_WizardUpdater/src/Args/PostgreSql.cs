@@ -28,7 +28,7 @@ namespace WizardUpdater.Args
         /// <summary>
         /// Ошибка последней неудачной попытки ConnectionPostgreSql.
         /// </summary>
-        public Exception Error { get; private set; }
+        private Exception _error;
 
         public string ConnectionStringPostgreSql()
         {
@@ -52,7 +52,7 @@ namespace WizardUpdater.Args
         }
 
         /// <summary>
-        /// Открывает заново соединение с базой Database. Ошибку не бросает: false и Error.
+        /// Открывает заново соединение с базой Database. Ошибку не бросает: false, причина - в _error.
         /// </summary>
         public bool ConnectionPostgreSql()
         {
@@ -61,12 +61,12 @@ namespace WizardUpdater.Args
             {
                 _connection = new NpgsqlConnection(ConnectionStringPostgreSql());
                 _connection.Open();
-                Error = null;
+                _error = null;
                 return true;
             }
             catch (Exception ex)
             {
-                Error = ex;
+                _error = ex;
                 return false;
             }
         }
@@ -76,7 +76,7 @@ namespace WizardUpdater.Args
         /// </summary>
         public bool DatabaseMissing
         {
-            get { return (Error as PostgresException)?.SqlState == "3D000"; }
+            get { return (_error as PostgresException)?.SqlState == "3D000"; }
         }
 
         /// <summary>

@@ -18,10 +18,8 @@ namespace WizardUpdater.Control
         /// </summary>
         public event EventHandler StateChanged;
 
-        [Browsable(true)]
         public string Caption { get; set; }
 
-        [Browsable(true)]
         public string Description { get; set; }
 
         /// <summary>
