@@ -20,8 +20,8 @@ namespace FendevikVideo.Remoting
         /// <summary>
         /// Only call without a Key, so clients can convert times before authenticating.
         /// </summary>
-        bool GetTimeZone(out TimeZoneInfo info);
+        bool GetTimeZone(ref TimeZoneInfo info);
 
-        bool GetFile(string Key, long idArchive, out byte[] array);
+        bool GetFile(string Key, long idArchive, ref byte[] array);
     }
 }

@@ -34,7 +34,7 @@ namespace SolroNor.Source.Config
             {
                 // так как мы находимся не в UI потоке
                 //   то надо обернуть выполнение в BeginInvoke
-                this.BeginInvoke(new Action(() =>
+                this.BeginInvoke(new System.Action(() =>
                 {
                     // отрисовка через копию
                     // копия - для возможности закрыть формы

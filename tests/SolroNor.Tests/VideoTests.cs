@@ -1,0 +1,102 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using FendevikVideo.Remoting;
+using FendevikVideo.Video;
+using SolroNor.Key.Crypt;
+using SolroNor.Video;
+using VideoServer;
+using Xunit;
+
+namespace SolroNor.Tests
+{
+    /// <summary>The video server jobs through TcpVideo (.NET Remoting) and MJPEGStream, against the stubs/VideoServer stand-in.</summary>
+    public class VideoTests : IDisposable
+    {
+        readonly RemotingServer _server = new RemotingServer("operator", "secret");
+        readonly string _url;
+        readonly string _clipFile = Path.GetTempFileName();
+
+        public VideoTests()
+        {
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            _url = _server.Start(port);
+            File.WriteAllBytes(_clipFile, new byte[] { 1, 2, 3, 4 });
+            _server.Add("clip;10;1;2026-12-01 10:00:00;2026-12-01 10:05:00;" + _clipFile);
+        }
+
+        public void Dispose()
+        {
+            _server.Dispose();
+            File.Delete(_clipFile);
+        }
+
+        // The login as SaveVideoSystem (key "VIDEO_LOGIN_CRYPT_KEY") and FormShowFillings ("<VIDEO_LOGIN_KEY>") build it
+        static string Login(string key) => Rijndael.Encrypt("operator", key) + ":secret";
+
+        static FendevikVideo.Remoting.DateTime At(int hour, int minute)
+        {
+            var t = new FendevikVideo.Remoting.DateTime();
+            t.GetDateTime(new System.DateTime(2026, 12, 1, hour, minute, 0));
+            return t;
+        }
+
+        [Fact]
+        public void SetDrivers_DriversArriveAtServer()
+        {
+            var drivers = new List<Driver> { new Driver { ID = 7, Name = "Иванов И.И." }, new Driver { ID = 8, Name = "Петров П.П." } };
+            Assert.True(new TcpVideo(_url).Video.SetDrivers(Login("VIDEO_LOGIN_CRYPT_KEY"), drivers));
+            Assert.Equal(new[] { "7 Иванов И.И.", "8 Петров П.П." }, _server.Drivers.ConvertAll(d => d.ID + " " + d.Name));
+        }
+
+        [Fact]
+        public void GetVideoArchive_FillingsGetTheirClipIds_InServerTimeZone()
+        {
+            _server.TimeZone = TimeZoneInfo.Utc;
+            var video = new TcpVideo(_url).Video;
+            TimeZoneInfo zone = TimeZoneInfo.Local;
+            Assert.True(video.GetTimeZone(ref zone));
+            Assert.Equal(TimeZoneInfo.Utc.Id, zone.Id);
+            var fillings = new List<Filling> { new Filling { id = 1, time = At(10, 2) }, new Filling { id = 2, time = At(11, 0) } };
+            Assert.True(video.GetVideoArchive(Login("VIDEO_LOGIN_CRYPT_KEY"), 1, ref fillings));
+            Assert.Equal(new long[] { 10, 0 }, fillings.ConvertAll(f => f.idVideoFile));
+        }
+
+        [Fact]
+        public void GetFile_DownloadsTheClip()
+        {
+            byte[] file = new byte[0];
+            Assert.True(new TcpVideo(_url).Video.GetFile(Login("<VIDEO_LOGIN_KEY>"), 10, ref file));
+            Assert.Equal(new byte[] { 1, 2, 3, 4 }, file);
+        }
+
+        [Fact]
+        public void StartStreamArchive_MjpegStreamYieldsTheFramesSent()
+        {
+            var video = new TcpVideo(_url).Video;
+            Assert.True(video.StartStreamArchive(Login("<VIDEO_LOGIN_KEY>"), 10, out string login, out string password, out int port));
+            var frames = new List<Bitmap>();
+            var done = new ManualResetEventSlim();
+            var mj = new MJPEGStream($"http://{new Uri(_url).Host}:{port}/");
+            mj.Login = Rijndael.Decrypt(login, "<VIDEO_PROTECTED_LOGIN_KEY>");
+            mj.Password = Rijndael.Decrypt(password, "<VIDEO_PROTECTED_PASSWORD_KEY>");
+            mj.NewFrame += (s, e) => { lock (frames) { frames.Add(new Bitmap(e.Frame)); if (frames.Count == 6) done.Set(); } };
+            mj.ForceBasicAuthentication = false;
+            mj.Start();
+            Assert.True(done.Wait(20000));
+            mj.Stop();
+            var sent = _server.Stream.Frames;
+            for (int i = 0; i < 6; i++)
+                using (var expected = new Bitmap(new MemoryStream(sent[i % sent.Count])))
+                    Assert.Equal(expected.GetPixel(160, 200), frames[i].GetPixel(160, 200));
+            Assert.True(video.StopStreamArchive(Login("<VIDEO_LOGIN_KEY>")));
+        }
+    }
+}
