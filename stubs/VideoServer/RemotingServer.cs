@@ -96,7 +96,7 @@ namespace VideoServer
                     if (Crypt(Convert.FromBase64String(key.Substring(0, i)), k, false) is byte[] b && Encoding.UTF8.GetString(b) == _user)
                         return true;
                 }
-                catch (CryptographicException) { }
+                catch (Exception) { } // not base64, or another key
             }
             Console.WriteLine("refused key {0}", key);
             return false;
