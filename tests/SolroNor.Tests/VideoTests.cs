@@ -7,7 +7,9 @@ using System.Net.Sockets;
 using System.Threading;
 using FendevikVideo.Remoting;
 using FendevikVideo.Video;
+using System.Windows.Forms;
 using SolroNor.Key.Crypt;
+using SolroNor.Source.Config;
 using SolroNor.Video;
 using VideoServer;
 using Xunit;
@@ -97,6 +99,26 @@ namespace SolroNor.Tests
                 using (var expected = new Bitmap(new MemoryStream(sent[i % sent.Count])))
                     Assert.Equal(expected.GetPixel(160, 200), frames[i].GetPixel(160, 200));
             Assert.True(video.StopStreamArchive(Login("<VIDEO_LOGIN_KEY>")));
+        }
+
+        [Fact]
+        public void FormVideoMJPEG_ShowsAFrameOfTheStream()
+        {
+            Assert.True(new TcpVideo(_url).Video.StartStreamArchive(Login("<VIDEO_LOGIN_KEY>"), 10, out string login, out string password, out int port));
+            using (var form = new FormVideoMJPEG($"http://127.0.0.1:{port}/", Rijndael.Decrypt(login, "<VIDEO_PROTECTED_LOGIN_KEY>"),
+                       Rijndael.Decrypt(password, "<VIDEO_PROTECTED_PASSWORD_KEY>")))
+            {
+                form.Show();
+                var box = (PictureBox)form.Controls["pictureBox1"];
+                for (int i = 0; i < 400 && box.BackgroundImage == null; i++)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(50);
+                }
+                var shown = ((Bitmap)box.BackgroundImage).GetPixel(160, 200);
+                Assert.Contains(_server.Stream.Frames, f => new Bitmap(new MemoryStream(f)).GetPixel(160, 200) == shown);
+                form.Close();
+            }
         }
     }
 }
