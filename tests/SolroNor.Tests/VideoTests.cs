@@ -59,7 +59,7 @@ namespace SolroNor.Tests
         }
 
         [Fact]
-        public void GetVideoArchive_FillingsGetTheirClipIds_InServerTimeZone()
+        public void GetTimeZoneAndVideoArchive_GiveServerZoneAndClipIdsOfFillings()
         {
             _server.TimeZone = TimeZoneInfo.Utc;
             var video = new TcpVideo(_url).Video;
