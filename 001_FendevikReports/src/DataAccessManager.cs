@@ -12,6 +12,7 @@ using System.Windows.Forms;
 using Transaction = Fendevik.Reports.DataModel.Transaction;
 using DataSet = System.Data.DataSet;
 using System.Resources;
+using FendevikDbReportsConfigAuto = SolroNor.Source.Data.FendevikDbConfigAutoReport;
 
 namespace Fendevik.Reports {
     public class DataAccessManager {

@@ -6,6 +6,7 @@ using System.ComponentModel.DataAnnotations.Schema;
 using System.Linq;
 using BLToolkit.Data.Linq;
 using NLog;
+using SolroNor.Data;
 
 namespace Fendevik.Reports.DispensingSync
 {

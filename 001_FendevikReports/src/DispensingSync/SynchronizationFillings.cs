@@ -9,6 +9,7 @@ using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using SolroNor.Data;
 
 
 namespace Fendevik.Reports.DispensingSync

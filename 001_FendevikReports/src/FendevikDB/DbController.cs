@@ -2,8 +2,10 @@ using System;
 using System.Linq;
 using BLToolkit.DataAccess;
 using BLToolkit.Mapping;
+using Fendevik.Reports;
+using Fendevik.Reports.FendevikDB;
 
-namespace Fendevik.Reports.FendevikDB
+namespace SolroNor.Data
 {
     /// <summary>
     /// Row of the controllers table. Several mapped setters also refresh an unmapped display
@@ -85,6 +87,13 @@ namespace Fendevik.Reports.FendevikDB
 
         [MapIgnore, System.ComponentModel.DisplayName(@"Версия ПО")]
         public string FirmwareVersionString { get; set; }
+
+        /// <summary>
+        /// Модель контроллера по младшему байту версии ПО (см. ConvertUtils.GetTypeController):
+        /// 0, 1 - "BS-01", 2 - "BS-02", 3 - "BS-02 GOST", 4 - "BS-02/2 GOST".
+        /// </summary>
+        [MapIgnore]
+        public string FirmwareVersionBSString { get; set; }
 
         [MapIgnore, System.ComponentModel.DisplayName(@"В работе")]
         public string InStopModeString { get; set; }
@@ -329,7 +338,55 @@ namespace Fendevik.Reports.FendevikDB
                 // are dropped.
                 FirmwareVersionString = string.Format("{0}.{1}.{2}", (version >> 24) & 0xff, (version >> 16) & 0xff, (version >> 8) & 0xff);
             }
+            switch (version & 0xff)
+            {
+                case 0:
+                case 1: FirmwareVersionBSString = "BS-01"; break;
+                case 2: FirmwareVersionBSString = "BS-02"; break;
+                case 3: FirmwareVersionBSString = "BS-02 GOST"; break;
+                case 4: FirmwareVersionBSString = "BS-02/2 GOST"; break;
+                default: FirmwareVersionBSString = string.Empty; break;
+            }
         }
+
+        /// <summary>
+        /// BS-01 и BS-02: контроллер работает по протоколу v1
+        /// </summary>
+        public bool IsBS_ver1()
+        {
+            return (FirmwareVersion & 0xff) <= 2;
+        }
+
+        /// <summary>
+        /// BS-02 GOST: протокол v2, первая редакция
+        /// </summary>
+        public bool IsBS_ver2()
+        {
+            return (FirmwareVersion & 0xff) == 3;
+        }
+
+        /// <summary>
+        /// BS-02/2 GOST: протокол v2, вторая редакция
+        /// </summary>
+        public bool IsBS_ver3()
+        {
+            return (FirmwareVersion & 0xff) == 4;
+        }
+
+        /// <summary>
+        /// Хеш пароля авторизации по протоколу v2 (0 - не задан)
+        /// </summary>
+        [MapField("hash_v2"), NotNull]
+        public long Hash_v2 { get; set; }
+
+        /// <summary>
+        /// Счётчики смены и сброса пароля, прочитанные из контроллера (протокол v2)
+        /// </summary>
+        [MapIgnore]
+        public int CountChangePassword_v2 { get; set; }
+
+        [MapIgnore]
+        public int CountResetPassword_v2 { get; set; }
 
         [MapIgnore, System.ComponentModel.DisplayName(@"Организация")]
         public string OrganizationString { get; set; }

@@ -1,8 +1,9 @@
 using System.Data.Common;
 using BLToolkit.DataAccess;
 using BLToolkit.Mapping;
+using SolroNor.Source.Data;
 
-namespace Fendevik.Reports.FendevikDB
+namespace SolroNor.Data
 {
     /// <summary>
     /// Row of the fillings table, one dispensing event per controller.

@@ -5,6 +5,7 @@ using BLToolkit.Data;
 using BLToolkit.DataAccess;
 using BLToolkit.Mapping;
 using Npgsql;
+using SolroNor.Source.Data;
 
 namespace Fendevik.Reports.FendevikDB
 {

@@ -8,6 +8,8 @@ using System.Linq;
 using System.Collections.Generic;
 using System.Drawing.Imaging;
 using System.Drawing;
+using SolroNor.Data;
+using FendevikDbLevelMetersData = SolroNor.Data.DbLevelMetersData;
 
 namespace Fendevik.Reports.PDF { 
 	class GraphicsLevelMeters

@@ -11,6 +11,8 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using Fendevik.Reports.FendevikDB;
+using SolroNor.Data;
+using SolroNor.Source.Data;
 
 namespace Fendevik.Reports.SyncLevelMetersData
 {

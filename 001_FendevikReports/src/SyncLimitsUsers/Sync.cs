@@ -3,9 +3,11 @@ using BLToolkit.Data.Linq;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using SolroNor.Data;
 
 namespace Fendevik.Reports.SyncLimitsUsers
 {
+    using ReportLimitsUsers = Fendevik.Reports.FendevikDB.FendevikDbReportLimitsUsers;
     class Sync
     {
         internal void Process(long tStart, long tEnd, long[] idUsers)

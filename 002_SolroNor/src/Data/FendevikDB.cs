@@ -5,10 +5,9 @@ using BLToolkit.Data.Linq;
 using BLToolkit.DataAccess;
 using BLToolkit.Mapping;
 using SolroNor.Source.Data;
-using SolroNor.Source.Data.Core;
+using Fendevik.Reports.FendevikDB;
 
 using SolroNor.Source;
-using static SolroNor.Source.AZSSupport;
 using BLToolkit.Data.DataProvider;
 using Microsoft.Win32;
 

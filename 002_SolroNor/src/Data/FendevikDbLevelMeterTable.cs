@@ -6,7 +6,6 @@ using BLToolkit.DataAccess;
 using BLToolkit.Mapping;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel;
-using SolroNor.Data.Log;
 
 
 

@@ -2,17 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Text;
-using SolroNor.Controler;
 using BLToolkit.DataAccess;
 using BLToolkit.Data;
 using BLToolkit.Data.Linq;
 using BLToolkit.Mapping;
-using SolroNor.Data.SQLite;
 using System.Windows.Forms;
-using SolroNor.Report;
-using SolroNor.Instruments.HDMeter;
-using Fendevik.Remoting.Client;
-using Fendevik.Vidio.Remoting.Client;
 using SolroNor.TelegramBot;
 using System.Resources;
 namespace SolroNor.Data

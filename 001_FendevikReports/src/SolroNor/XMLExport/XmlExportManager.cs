@@ -14,6 +14,8 @@ using NLog;
 using System.Resources;
 using System.Reflection;
 using System.Windows.Forms;
+using FendevikDbReportsConfigAuto = SolroNor.Source.Data.FendevikDbConfigAutoReport;
+using SolroNor.Data;
 
 
 namespace SolroNor.XMLExport

@@ -6,6 +6,7 @@ using System.Xml.Serialization;
 using Fendevik.Reports;
 using Fendevik.Reports.FendevikDB;
 using Fendevik.Reports.DataModel;
+using FendevikDbReportsConfigAuto = SolroNor.Source.Data.FendevikDbConfigAutoReport;
 
 namespace SolroNor.XMLExport
 {

@@ -91,6 +91,9 @@ namespace SolroNor.Source.Data
         [MapField("id_org_config"), DisplayName("Id_Org_Config")]
         public int IdOrgConfig { get; set; }
 
+        [MapField("is_all"), NotNull, DisplayName("Is_All")]
+        public long Is_All { get; set; }
+
         [MapField("id_tanks"), NotNull, DisplayName("Id_tanks")]
         public string TanksID { get; set; }
     }

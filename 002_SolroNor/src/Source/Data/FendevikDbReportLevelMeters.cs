@@ -65,6 +65,19 @@ namespace SolroNor.Source.Data
         public double AfterLevelMeters { get; set; }
 
         /// <summary>
+        /// Показания уровнемера после заправки - то же, что AfterLevelMeters (имя из синхронизации отчётов).
+        /// </summary>
+        [MapIgnore]
+        public double LaterLevelMeters
+        {
+            get { return AfterLevelMeters; }
+            set { AfterLevelMeters = value; }
+        }
+
+        [MapField("sleeve"), NotNull]
+        public int Sleeve { get; set; }
+
+        /// <summary>
         /// Разница до и после заправки ДУТа
         /// </summary>
         [MapField("raz"), NotNull]

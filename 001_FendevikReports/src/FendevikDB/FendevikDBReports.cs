@@ -1,0 +1,54 @@
+using BLToolkit.Data.Linq;
+using SolroNor.Data;
+using SolroNor.Source.Data;
+
+namespace Fendevik.Reports.FendevikDB
+{
+    /// <summary>
+    /// Доступ к БД для отчётов и синхронизаций: те же таблицы, что у SolroNor.Data.FendevikDB
+    /// (Controllers, Fillings, Users, Organizations, LevelMeters, Cars, JournalMessages и др. наследуются),
+    /// плюс таблицы под именами, которые используют отчёты.
+    /// </summary>
+    public class FendevikDBReports : SolroNor.Data.FendevikDB
+    {
+        public Table<FendevikDbConfigAutoReport> fendevikDbConfigAutoReports
+        {
+            get { return GetTable<FendevikDbConfigAutoReport>(); }
+        }
+
+        public Table<DbLevelMetersData> fendevikLevelMeterData
+        {
+            get { return GetTable<DbLevelMetersData>(); }
+        }
+
+        public Table<DbTankSections> fendevikDBSection
+        {
+            get { return GetTable<DbTankSections>(); }
+        }
+
+        public Table<DbTanks> fendevikDBTanks
+        {
+            get { return GetTable<DbTanks>(); }
+        }
+
+        public Table<FendevikDbCommunication> fendevikDbCommunication
+        {
+            get { return GetTable<FendevikDbCommunication>(); }
+        }
+
+        public Table<FendevikDBFuelDispensingSync> fendevikDBFuelDispensingSyncs
+        {
+            get { return GetTable<FendevikDBFuelDispensingSync>(); }
+        }
+
+        public Table<FendevikDbReportLevelMeters> fendevikDbReportLevelMeter
+        {
+            get { return GetTable<FendevikDbReportLevelMeters>(); }
+        }
+
+        public Table<FendevikDbReportLimitsUsers> fendevikDbReportLimitsUsers
+        {
+            get { return GetTable<FendevikDbReportLimitsUsers>(); }
+        }
+    }
+}
