@@ -13,6 +13,7 @@ using Transaction = Fendevik.Reports.DataModel.Transaction;
 using DataSet = System.Data.DataSet;
 using System.Resources;
 using FendevikDbReportsConfigAuto = SolroNor.Source.Data.FendevikDbConfigAutoReport;
+using SolroNor.Source.Data;
 
 namespace Fendevik.Reports {
     public class DataAccessManager {

@@ -10,6 +10,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using SolroNor.Data;
+using SolroNor.Source.Data;
 
 
 namespace Fendevik.Reports.DispensingSync

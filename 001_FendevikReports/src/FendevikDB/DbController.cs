@@ -1,9 +1,9 @@
+using Fendevik.Reports;
+using Fendevik.Reports.FendevikDB;
 using System;
 using System.Linq;
 using BLToolkit.DataAccess;
 using BLToolkit.Mapping;
-using Fendevik.Reports;
-using Fendevik.Reports.FendevikDB;
 
 namespace SolroNor.Data
 {

@@ -476,7 +476,8 @@ CREATE TABLE organizations (
     "limit_absolut" bigint NOT NULL DEFAULT 0,
     "balance_limit" bigint NOT NULL DEFAULT 0,
     "extern_code" bigint NOT NULL DEFAULT 0,
-    "date_change_config" bigint NOT NULL DEFAULT 0
+    "date_change_config" bigint NOT NULL DEFAULT 0,
+    "report_logo_path" text
 );
 
 -- FendevikDbSmartTRK

@@ -85,3 +85,14 @@ SELECT s.id_transaction,
        s.period_end
 FROM vw_transactions_spent s
 WINDOW w AS (PARTITION BY s.id_org ORDER BY s.period_start, s.id_transaction);
+
+-- Заправки с началом дня и месяца заправки (в ticks) - для отчётов по дням и месяцам (ReportContext.Fillings_days/_months)
+CREATE OR REPLACE VIEW fillings_day AS
+SELECT fp.id, fp.id_org, fp.id_fuel, fp.litre, fp.price,
+       fp.date_time - fp.date_time % 864000000000 AS date_day
+FROM vw_fillingprices fp;
+
+CREATE OR REPLACE VIEW fillings_month AS
+SELECT fp.id, fp.id_org, fp.id_fuel, fp.litre, fp.price,
+       (EXTRACT(EPOCH FROM date_trunc('month', timestamp '0001-01-01' + (fp.date_time / 10) * interval '1 microsecond') - timestamp '0001-01-01') * 10000000)::bigint AS date_month
+FROM vw_fillingprices fp;

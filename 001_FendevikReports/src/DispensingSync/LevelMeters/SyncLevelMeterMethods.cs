@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Fendevik.Reports.FendevikDB;
+using SolroNor.Source.Data;
 
 namespace Fendevik.Reports.DispensingSync.LevelMeters
 {
@@ -67,11 +68,11 @@ namespace Fendevik.Reports.DispensingSync.LevelMeters
         {
             if (syncLevel.id_LevelMeter == journalMessage.params_16_0)
             {
-                // The first matching message, seen while the state is still Nonpresent, gives the
+                // The first matching message, seen while the state is still No, gives the
                 // start level. Every later match overwrites level_end and sets Finish again, so
                 // the last matching message wins. Message order therefore decides which reading is
                 // start and which is end.
-                if (syncLevel.state == SyncLevelMeter.StateLevelMeter.Nonpresent)
+                if (syncLevel.state == SyncLevelMeter.StateLevelMeter.No)
                 {
                     syncLevel.level_start = journalMessage.params_32_1;
                     syncLevel.state = SyncLevelMeter.StateLevelMeter.level_start;

@@ -627,7 +627,7 @@ namespace SolroNor.XMLExport
             // like the stored lists do.
             using (FendevikDBReports context = new FendevikDBReports())
             {
-                DbSet<DbUsers> users = context.Users;
+                var users = context.Users;
                 List<DbUsers> lv = users.Where(c => c.IsDeleted == 1).ToList();
                 string[] s = new string[lv.Count];
                 for (int i = 0; i < lv.Count; i++)
@@ -886,7 +886,7 @@ namespace SolroNor.XMLExport
         {
             using (FendevikDBReports context = new FendevikDBReports())
             {
-                DbSet<DbController> controllers = context.Controllers;
+                var controllers = context.Controllers;
                 List<DbController> lc = controllers.Where(c => c.IsDeleted == 1).ToList();
                 string[] s = new string[lc.Count];
                 for (int i = 0; i < lc.Count; i++)
