@@ -19,6 +19,12 @@ namespace Fendevik.Reports.DataModel
         [System.ComponentModel.DataAnnotations.Schema.Column("short_name")]
         public string ShortName { get; set; }
 
+        [System.ComponentModel.DataAnnotations.Schema.Column("inn")]
+        public string Inn { get; set; }
+
+        [System.ComponentModel.DataAnnotations.Schema.Column("kpp")]
+        public string Kpp { get; set; }
+
         [System.ComponentModel.DataAnnotations.Schema.Column("deleted")]
         public long IsDeleted { get; set; }
 

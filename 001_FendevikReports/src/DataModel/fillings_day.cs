@@ -1,7 +1,7 @@
 namespace Fendevik.Reports.DataModel
 {
     /// <summary>
-    /// Заправка с днём заправки (представление fillings_day).
+    /// Заправки организации, сведённые по дням и топливу (представление fillings_day).
     /// </summary>
     [System.ComponentModel.DataAnnotations.Schema.Table("fillings_day", Schema = "public")]
     public class fillings_day
@@ -11,6 +11,21 @@ namespace Fendevik.Reports.DataModel
         public long id { get; set; }
 
         [System.ComponentModel.DataAnnotations.Schema.Column("id_org")]
-        public long? id_org { get; set; }
+        public long id_org { get; set; }
+
+        [System.ComponentModel.DataAnnotations.Schema.Column("fulldate")]
+        public System.DateTime fulldate { get; set; }
+
+        [System.ComponentModel.DataAnnotations.Schema.Column("fuel_name")]
+        public string fuel_name { get; set; }
+
+        [System.ComponentModel.DataAnnotations.Schema.Column("price")]
+        public double? price { get; set; }
+
+        [System.ComponentModel.DataAnnotations.Schema.Column("litresum")]
+        public double litresum { get; set; }
+
+        [System.ComponentModel.DataAnnotations.Schema.Column("summ")]
+        public double? summ { get; set; }
     }
 }

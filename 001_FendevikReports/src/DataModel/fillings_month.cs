@@ -1,7 +1,7 @@
 namespace Fendevik.Reports.DataModel
 {
     /// <summary>
-    /// Заправка с месяцем заправки (представление fillings_month).
+    /// Заправки организации, сведённые по месяцам и топливу (представление fillings_month).
     /// </summary>
     [System.ComponentModel.DataAnnotations.Schema.Table("fillings_month", Schema = "public")]
     public class fillings_month
@@ -11,6 +11,21 @@ namespace Fendevik.Reports.DataModel
         public long id { get; set; }
 
         [System.ComponentModel.DataAnnotations.Schema.Column("id_org")]
-        public long? id_org { get; set; }
+        public long id_org { get; set; }
+
+        [System.ComponentModel.DataAnnotations.Schema.Column("fulldate")]
+        public System.DateTime fulldate { get; set; }
+
+        [System.ComponentModel.DataAnnotations.Schema.Column("fuel_name")]
+        public string fuel_name { get; set; }
+
+        [System.ComponentModel.DataAnnotations.Schema.Column("price")]
+        public double? price { get; set; }
+
+        [System.ComponentModel.DataAnnotations.Schema.Column("litresum")]
+        public double litresum { get; set; }
+
+        [System.ComponentModel.DataAnnotations.Schema.Column("summ")]
+        public double? summ { get; set; }
     }
 }

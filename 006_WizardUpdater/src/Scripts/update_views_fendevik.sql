@@ -86,13 +86,28 @@ SELECT s.id_transaction,
 FROM vw_transactions_spent s
 WINDOW w AS (PARTITION BY s.id_org ORDER BY s.period_start, s.id_transaction);
 
--- Заправки с началом дня и месяца заправки (в ticks) - для отчётов по дням и месяцам (ReportContext.Fillings_days/_months)
+-- Заправки организаций, сведённые по дню (месяцу), топливу и цене - для выгрузки XML по организациям
+-- (ReportContext.Fillings_days/Fillings_months): литры, стоимость, дата начала периода.
 CREATE OR REPLACE VIEW fillings_day AS
-SELECT fp.id, fp.id_org, fp.id_fuel, fp.litre, fp.price,
-       fp.date_time - fp.date_time % 864000000000 AS date_day
-FROM vw_fillingprices fp;
+SELECT row_number() OVER (ORDER BY g.id_org, g.fulldate, g.fuel_name, g.price)::bigint AS id, g.*
+FROM (SELECT fp.id_org,
+             date_trunc('day', timestamp '0001-01-01' + (fp.date_time / 10) * interval '1 microsecond') AS fulldate,
+             fp.fuel_name,
+             fp.price::double precision AS price,
+             SUM(fp.litre)::double precision AS litresum,
+             SUM(fp.litre * fp.price)::double precision AS summ
+        FROM vw_fillingprices fp
+       WHERE fp.id_org IS NOT NULL
+       GROUP BY 1, 2, 3, 4) g;
 
 CREATE OR REPLACE VIEW fillings_month AS
-SELECT fp.id, fp.id_org, fp.id_fuel, fp.litre, fp.price,
-       (EXTRACT(EPOCH FROM date_trunc('month', timestamp '0001-01-01' + (fp.date_time / 10) * interval '1 microsecond') - timestamp '0001-01-01') * 10000000)::bigint AS date_month
-FROM vw_fillingprices fp;
+SELECT row_number() OVER (ORDER BY g.id_org, g.fulldate, g.fuel_name, g.price)::bigint AS id, g.*
+FROM (SELECT fp.id_org,
+             date_trunc('month', timestamp '0001-01-01' + (fp.date_time / 10) * interval '1 microsecond') AS fulldate,
+             fp.fuel_name,
+             fp.price::double precision AS price,
+             SUM(fp.litre)::double precision AS litresum,
+             SUM(fp.litre * fp.price)::double precision AS summ
+        FROM vw_fillingprices fp
+       WHERE fp.id_org IS NOT NULL
+       GROUP BY 1, 2, 3, 4) g;
