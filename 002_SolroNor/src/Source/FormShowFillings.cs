@@ -191,6 +191,96 @@ namespace SolroNor.Source
             }
         }
 
+        /// <summary>
+        /// Заполняет таблицу заправками за период cbSelect (сутки, неделя, месяц) по выбранным
+        /// организации водителя (-1 - все, 0 - не задана) и контроллеру (0 - все).
+        /// </summary>
+        private void UpdateDataGridView()
+        {
+            try
+            {
+                Cursor = Cursors.WaitCursor;
+                DateTime dateTime = DateTime.Now;
+                switch (cbSelect.SelectedIndex)
+                {
+                    case 0:
+                        dateTime = dateTime.AddDays(-1);
+                        break;
+                    case 1:
+                        dateTime = dateTime.AddDays(-7);
+                        break;
+                    default:
+                        dateTime = dateTime.AddMonths(-1);
+                        break;
+                }
+                FendevikDbOrganizations org = bsOrgs.Current as FendevikDbOrganizations;
+                DbController selected = bsControllers.Current as DbController;
+                Dictionary<long, DbController> controllers = bsControllers.List.OfType<DbController>()
+                    .Where(c => c.Id != 0 && (selected == null || selected.Id == 0 || c.Id == selected.Id))
+                    .ToDictionary(c => c.Id);
+                _listFillings.RaiseListChangedEvents = false;
+                _listFillings.Clear();
+                using (FendevikDB db = new FendevikDB())
+                {
+                    Dictionary<long, DbUsers> users = db.Users.ToDictionary(u => u.Id);
+                    Dictionary<long, DbFuelsType> fuels = db.FuelsType.ToDictionary(f => f.Id);
+                    List<long> ids = controllers.Keys.ToList();
+                    // DateFilling хранит тики
+                    long since = dateTime.Ticks;
+                    foreach (DbFillings filling in db.Fillings.Where(f => f.DateFilling > since && ids.Contains(f.IdController))
+                                 .OrderByDescending(f => f.DateFilling).ToList())
+                    {
+                        users.TryGetValue(filling.IdUser, out DbUsers user);
+                        if (org != null && org.Id != -1 && (user?.IdOrg ?? 0) != org.Id)
+                        {
+                            continue;
+                        }
+                        fuels.TryGetValue(filling.IdFuel, out DbFuelsType fuel);
+                        DateTime date = new DateTime(filling.DateFilling);
+                        _listFillings.Add(new ListFillings
+                        {
+                            Filling = filling,
+                            Controller = controllers[filling.IdController],
+                            ControllerName = controllers[filling.IdController].Description,
+                            UserName = user?.FullName ?? string.Empty,
+                            CardId = user?.RfidKey ?? string.Empty,
+                            IdFuel = fuel?.ShortName ?? string.Empty,
+                            Sleeve = filling.Sleeve.ToString(),
+                            DateFilling = date.ToShortDateString() + " " + date.ToLongTimeString(),
+                            Litre = filling.Litre.ToString("0.00")
+                        });
+                    }
+                }
+                _listFillings.RaiseListChangedEvents = true;
+                if (!isaddcolumn)
+                {
+                    // Колонки создаются один раз; кнопки видео - последними (см. CellPainting/CellClick)
+                    dataGridViewFillings.AutoGenerateColumns = true;
+                    bindingSourceFillings.DataSource = _listFillings;
+                    dataGridViewFillings.Columns["Controller"].Visible = false;
+                    dataGridViewFillings.Columns["Filling"].Visible = false;
+                    if (SolroNor.Properties.Settings.Default.IsVideo)
+                    {
+                        _columnButtonPlayVideo.Width = 100;
+                        _columnButtonDownloadVideo.Width = 100;
+                        dataGridViewFillings.Columns.Add(_columnButtonPlayVideo);
+                        dataGridViewFillings.Columns.Add(_columnButtonDownloadVideo);
+                    }
+                    isaddcolumn = true;
+                }
+                _listFillings.ResetBindings();
+            }
+            catch (Exception ex)
+            {
+                AppNotificationManager.Instance.ShowError(_loc2.GetString("LoadError") + "\r\n" + ex.Message, ex, this);
+            }
+            finally
+            {
+                _listFillings.RaiseListChangedEvents = true;
+                Cursor = Cursors.Default;
+            }
+        }
+
         private void _Filter_ValueChanged(
           object sender,
           EventArgs e)
