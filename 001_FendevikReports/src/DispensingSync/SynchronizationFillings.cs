@@ -9,6 +9,8 @@ using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using SolroNor.Data;
+using SolroNor.Source.Data;
 
 
 namespace Fendevik.Reports.DispensingSync
