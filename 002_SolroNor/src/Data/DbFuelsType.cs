@@ -3,7 +3,7 @@ using System.ComponentModel;
 using BLToolkit.DataAccess;
 using BLToolkit.Mapping;
 using System.Linq;
-using System.Resources;
+using SolroNor.Source.Data;
 
 namespace SolroNor.Data
 {
@@ -41,14 +41,12 @@ namespace SolroNor.Data
         [MapField("use_in_app"), NotNull]
         public bool UseInApp { get; set; }
 
-        public static ResourceManager _loc = new ResourceManager("SolroNor.Dialogs", typeof(DbFuelsType).Assembly);
-
         /// <summary>
         /// Название единиц измерения по их номеру
         /// </summary>
         public static string GetMeasurementUnits(long units)
         {
-            return units == 1 ? _loc.GetString("UnitsKg") : _loc.GetString("UnitsLitre");
+            return units == 1 ? DataHeaders.kilos : DataHeaders.litres;
         }
 
         /// <summary>

@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Globalization;
 using System.Linq;
-using System.Resources;
 using BLToolkit.DataAccess;
 using BLToolkit.Mapping;
+using SolroNor.Source.Data;
 
 namespace SolroNor.Data
 {
@@ -16,12 +16,9 @@ namespace SolroNor.Data
     [TableName("users")]
     public class DbUsers
     {
-        public static ResourceManager _loc = new ResourceManager("SolroNor.Dialogs", typeof(DbUsers).Assembly);
         private static NLog.Logger _logger = NLog.LogManager.GetCurrentClassLogger();
 
         protected long _lastDate;
-        protected long _typeAuth;
-        protected long _userType;
 
         public DbUsers()
         {
@@ -60,14 +57,13 @@ namespace SolroNor.Data
         /// Тип авторизации (DbUsersTypeAuth)
         /// </summary>
         [MapField("type_auth"), NotNull]
-        public long TypeAuth
-        {
-            get { return _typeAuth; }
-            set { _typeAuth = value; TypeAuthString = GetTypeAuthString(value); }
-        }
+        public long TypeAuth { get; set; }
 
         [MapIgnore]
-        public string TypeAuthString { get; set; }
+        public string TypeAuthString
+        {
+            get { return GetTypeAuthString(TypeAuth); }
+        }
 
         [MapField("rfid_key_size"), NotNull]
         public long RfidKeySize { get; set; }
@@ -103,14 +99,13 @@ namespace SolroNor.Data
         /// Тип пользователя (DbUsersTypeUser)
         /// </summary>
         [MapField("type"), NotNull]
-        public long UserType
-        {
-            get { return _userType; }
-            set { _userType = value; UserTypeString = GetUserTypeString(value); }
-        }
+        public long UserType { get; set; }
 
         [MapIgnore]
-        public string UserTypeString { get; set; }
+        public string UserTypeString
+        {
+            get { return GetUserTypeString(UserType); }
+        }
 
         /// <summary>
         /// Права на контроллере: 0 - разрешено, 1 - запрещено
@@ -204,23 +199,23 @@ namespace SolroNor.Data
         {
             switch ((DbUsersTypeAuth)typeAuth)
             {
-                case DbUsersTypeAuth.RFID_ONLY: return _loc.GetString("AuthRfidOnly");
-                case DbUsersTypeAuth.PASSWORD_ONLY: return _loc.GetString("AuthPasswordOnly");
-                case DbUsersTypeAuth.RFID_PASSWORD: return _loc.GetString("AuthRfidPassword");
+                case DbUsersTypeAuth.RFID_ONLY: return DataHeaders.RfidNumber;
+                case DbUsersTypeAuth.PASSWORD_ONLY: return DataHeaders.passwordController;
+                case DbUsersTypeAuth.RFID_PASSWORD: return DataHeaders.RfidNumber + " + " + DataHeaders.passwordController;
             }
-            return typeAuth.ToString();
+            return DataHeaders.unknown;
         }
 
         private static string GetUserTypeString(long userType)
         {
             switch ((DbUsersTypeUser)userType)
             {
-                case DbUsersTypeUser.DRIVER: return _loc.GetString("UserTypeDriver");
-                case DbUsersTypeUser.OPERATOR: return _loc.GetString("UserTypeOperator");
-                case DbUsersTypeUser.ADMINISTRATOR: return _loc.GetString("UserTypeAdministrator");
-                case DbUsersTypeUser.MAJOR_OPERATOR: return _loc.GetString("UserTypeMajorOperator");
+                case DbUsersTypeUser.DRIVER: return DataHeaders.roleDispUser;
+                case DbUsersTypeUser.OPERATOR: return DataHeaders.roleOperator;
+                case DbUsersTypeUser.ADMINISTRATOR: return DataHeaders.roleAdmin;
+                case DbUsersTypeUser.MAJOR_OPERATOR: return DataHeaders.roleSeniorOperator;
             }
-            return userType.ToString();
+            return DataHeaders.unknown;
         }
 
         /// <summary>

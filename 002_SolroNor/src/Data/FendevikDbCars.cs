@@ -31,7 +31,10 @@ namespace SolroNor.Data
         public string Model { get; set; }
 
         [MapIgnore]
-        public string TypeAuthString { get; set; }
+        public string TypeAuthString
+        {
+            get { return DbUsers.GetTypeAuthString(TypeAuth); }
+        }
 
         [MapField("rfid_key_size"), NotNull]
         public long RfidKeySize { get; set; }
@@ -89,7 +92,6 @@ namespace SolroNor.Data
             return this.MemberwiseClone();
         }
 
-        protected long _typeAuth;
         protected long _lastDate;
         protected long _dateChangeConfig;
 
@@ -97,11 +99,7 @@ namespace SolroNor.Data
         /// Тип авторизации (DbUsersTypeAuth)
         /// </summary>
         [MapField("type_auth"), NotNull]
-        public long TypeAuth
-        {
-            get { return _typeAuth; }
-            set { _typeAuth = value; TypeAuthString = DbUsers.GetTypeAuthString(value); }
-        }
+        public long TypeAuth { get; set; }
 
         /// <summary>
         /// Дата окончания действия в ticks

@@ -2,13 +2,14 @@
 -- (ресурс WizardUpdater.Scripts.DataBaseCreateScript_PSQL.sql) одной командой, затем update_views_fendevik.sql.
 -- Таблицы и столбцы - по классам-отображениям программы (TableName/MapField, PrimaryKey, NonUpdatable/Identity)
 -- и запросам самой программы. Даты хранятся в ticks (bigint). Ключ id - bigserial: программа вставляет строки без id.
+-- Текстовые столбцы допускают NULL: программа пишет строки объектов как есть, а строковые поля новых объектов - null.
 -- Версия структуры 5.19 - последняя, которую знает мастер (DbInitManager.VersionsNew).
 
 CREATE SCHEMA IF NOT EXISTS data;
 
 -- FendevikServerDbVersion, DbVersions
 CREATE TABLE data.db_version (
-    "name" text NOT NULL DEFAULT '',
+    "name" text,
     "major" integer NOT NULL DEFAULT 0,
     "minor" integer NOT NULL DEFAULT 0
 );
@@ -20,14 +21,14 @@ CREATE TABLE journal_v2 (
     "idMessage" bigint NOT NULL DEFAULT 0,
     "codeError" bigint NOT NULL DEFAULT 0,
     "timeInSecond" bigint NOT NULL DEFAULT 0,
-    "array_data" bytea NOT NULL DEFAULT ''::bytea
+    "array_data" bytea
 );
 
 -- FendevikDbLinkType
 CREATE TABLE link_type (
     id bigserial PRIMARY KEY,
     "type" bigint NOT NULL DEFAULT 0,
-    "name" text NOT NULL DEFAULT '',
+    "name" text,
     "comport_name" text,
     "comport_speed" bigint,
     "server_addr" text,
@@ -39,13 +40,13 @@ CREATE TABLE link_type (
 -- FendevikDbGroupTanks
 CREATE TABLE group_tanks (
     id bigserial PRIMARY KEY,
-    "name" text NOT NULL DEFAULT ''
+    "name" text
 );
 
 -- FendevikDbGroups
 CREATE TABLE group_controllers (
     id bigserial PRIMARY KEY,
-    "name" text NOT NULL DEFAULT ''
+    "name" text
 );
 
 -- FendevikDbControllerEvent
@@ -173,8 +174,8 @@ CREATE TABLE pourings (
 -- DbFuelsType
 CREATE TABLE fuels_type (
     id bigserial PRIMARY KEY,
-    "short_name" text NOT NULL DEFAULT '',
-    "long_name" text NOT NULL DEFAULT '',
+    "short_name" text,
+    "long_name" text,
     "measurement_units" integer NOT NULL DEFAULT 0,
     "extern_code" integer NOT NULL DEFAULT 0,
     "use_in_app" boolean NOT NULL DEFAULT false
@@ -313,9 +314,9 @@ CREATE TABLE controller_printer (
     id bigserial PRIMARY KEY,
     "id_controller" bigint NOT NULL DEFAULT 0,
     "type" bigint NOT NULL DEFAULT 0,
-    "header1" text NOT NULL DEFAULT '',
-    "header2" text NOT NULL DEFAULT '',
-    "footer" text NOT NULL DEFAULT '',
+    "header1" text,
+    "header2" text,
+    "footer" text,
     "param1" bigint NOT NULL DEFAULT 0,
     "param2" bigint NOT NULL DEFAULT 0,
     "param3" bigint NOT NULL DEFAULT 0,
@@ -345,9 +346,9 @@ CREATE TABLE controller_dates (
 -- ComputerSoftwareVersionRun
 CREATE TABLE monitoring_run_software (
     id bigserial PRIMARY KEY,
-    "name_computer" text NOT NULL DEFAULT '',
-    "ip_address" text NOT NULL DEFAULT '',
-    "version_software" text NOT NULL DEFAULT '',
+    "name_computer" text,
+    "ip_address" text,
+    "version_software" text,
     "date_time_end_run" bigint NOT NULL DEFAULT 0
 );
 
@@ -429,10 +430,10 @@ CREATE TABLE cars_limit2 (
 -- FendevikDbCars
 CREATE TABLE cars (
     id bigserial PRIMARY KEY,
-    "number" text NOT NULL DEFAULT '',
-    "model" text NOT NULL DEFAULT '',
+    "number" text,
+    "model" text,
     "rfid_key_size" bigint NOT NULL DEFAULT 0,
-    "rfid_key" text NOT NULL DEFAULT '',
+    "rfid_key" text,
     "password" bigint NOT NULL DEFAULT 0,
     "day_limit" bigint NOT NULL DEFAULT 0,
     "month_limit" bigint NOT NULL DEFAULT 0,
@@ -463,8 +464,8 @@ CREATE TABLE communication (
 -- FendevikDbOrganizations
 CREATE TABLE organizations (
     id bigserial PRIMARY KEY,
-    "name" text NOT NULL DEFAULT '',
-    "short_name" text NOT NULL DEFAULT '',
+    "name" text,
+    "short_name" text,
     "inn" text,
     "kpp" text,
     "contacts" text,
@@ -616,16 +617,16 @@ CREATE TABLE pourings2 (
 CREATE TABLE gsm_modem (
     id bigserial PRIMARY KEY,
     "id_controller" bigint NOT NULL DEFAULT 0,
-    "gprs_apn" text NOT NULL DEFAULT '',
-    "gprs_user" text NOT NULL DEFAULT '',
-    "gprs_password" text NOT NULL DEFAULT '',
-    "server_name" text NOT NULL DEFAULT '',
+    "gprs_apn" text,
+    "gprs_user" text,
+    "gprs_password" text,
+    "server_name" text,
     "server_port" bigint NOT NULL DEFAULT 0,
     "server_ping" bigint NOT NULL DEFAULT 0,
     "server_param1" bigint NOT NULL DEFAULT 0,
     "server_param2" bigint NOT NULL DEFAULT 0,
     "server_param3" bigint NOT NULL DEFAULT 0,
-    "sms_restart_pwd" text NOT NULL DEFAULT ''
+    "sms_restart_pwd" text
 );
 
 -- DbTanks
@@ -658,20 +659,20 @@ CREATE TABLE fuelprices (
 -- FendevikDbLogActionUser
 CREATE TABLE log_action_users (
     id bigserial PRIMARY KEY,
-    "ip_address" text NOT NULL DEFAULT '',
+    "ip_address" text,
     "id_user" bigint NOT NULL DEFAULT 0,
     "date_time_action" bigint NOT NULL DEFAULT 0,
-    "description" text NOT NULL DEFAULT ''
+    "description" text
 );
 
 -- DbUsers
 CREATE TABLE users (
     id bigserial PRIMARY KEY,
-    "full_name" text NOT NULL DEFAULT '',
-    "short_name" text NOT NULL DEFAULT '',
+    "full_name" text,
+    "short_name" text,
     "type_auth" bigint NOT NULL DEFAULT 0,
     "rfid_key_size" bigint NOT NULL DEFAULT 0,
-    "rfid_key" text NOT NULL DEFAULT '',
+    "rfid_key" text,
     "password" bigint NOT NULL DEFAULT 0,
     "password_soft" bigint NOT NULL DEFAULT 0,
     "password_change" bigint NOT NULL DEFAULT 0,
@@ -765,8 +766,8 @@ CREATE TABLE level_meters_report (
 CREATE TABLE controller_card_reader (
     id bigserial PRIMARY KEY,
     "id_controller" bigint NOT NULL DEFAULT 0,
-    "api_key" text NOT NULL DEFAULT '',
-    "term_info" text NOT NULL DEFAULT ''
+    "api_key" text,
+    "term_info" text
 );
 
 -- FendevikDbTrkSummator
@@ -784,19 +785,19 @@ CREATE TABLE trk_summator (
 CREATE TABLE auto_report_config (
     id bigserial PRIMARY KEY,
     "report_type_config" bigint NOT NULL DEFAULT 0,
-    "report_name_config" text NOT NULL DEFAULT '',
-    "id_controllers" text NOT NULL DEFAULT '',
-    "id_users" text NOT NULL DEFAULT '',
-    "id_cars" text NOT NULL DEFAULT '',
-    "id_orgs" text NOT NULL DEFAULT '',
-    "id_org_sum" text NOT NULL DEFAULT '',
-    "id_org_transaction" text NOT NULL DEFAULT '',
-    "name_filter_org" text NOT NULL DEFAULT '',
-    "name_filter_group" text NOT NULL DEFAULT '',
+    "report_name_config" text,
+    "id_controllers" text,
+    "id_users" text,
+    "id_cars" text,
+    "id_orgs" text,
+    "id_org_sum" text,
+    "id_org_transaction" text,
+    "name_filter_org" text,
+    "name_filter_group" text,
     "id_filter_sum" integer,
     "id_org_config" integer,
     "is_all" bigint NOT NULL DEFAULT 0,
-    "id_tanks" text NOT NULL DEFAULT ''
+    "id_tanks" text
 );
 
 -- FendevikDbJournalMessage
@@ -856,10 +857,10 @@ CREATE TABLE controllers (
     "cpu_id3" bigint NOT NULL DEFAULT 0,
     "first_config_read" bigint NOT NULL DEFAULT 0,
     "control_level" integer NOT NULL DEFAULT 0,
-    "video_server" text NOT NULL DEFAULT '',
+    "video_server" text,
     "video_server_id_camera" integer NOT NULL DEFAULT 0,
-    "video_user" text NOT NULL DEFAULT '',
-    "video_pass" text NOT NULL DEFAULT '',
+    "video_user" text,
+    "video_pass" text,
     "date_exchange_ok" bigint NOT NULL DEFAULT 0,
     "mode_intake" integer NOT NULL DEFAULT 0,
     "defaultsettings" integer NOT NULL DEFAULT 0,
@@ -893,8 +894,8 @@ CREATE TABLE controllers (
     "serial_port_index" integer,
     "link_type_id" integer,
     "status_connect" integer,
-    "login_controller" text NOT NULL DEFAULT '',
-    "password_controller" text NOT NULL DEFAULT ''
+    "login_controller" text,
+    "password_controller" text
 );
 
 -- DbFillings
