@@ -17,6 +17,12 @@ namespace SolroNor.Data
         [MapField("id_controller"), NotNull]
         public long IdController { get; set; }
 
+        /// <summary>
+        /// Номер ТРК на контроллере: по нему упорядочиваются ТРК контроллера
+        /// </summary>
+        [MapField("index_dispenser"), NotNull]
+        public long IndexDispenser { get; set; }
+
         [MapField("type"), NotNull]
         public long Type { get; set; }
 

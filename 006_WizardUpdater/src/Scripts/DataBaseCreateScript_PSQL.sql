@@ -485,6 +485,7 @@ CREATE TABLE organizations (
 CREATE TABLE trk_smart (
     id bigserial PRIMARY KEY,
     "id_controller" bigint NOT NULL DEFAULT 0,
+    "index_dispenser" bigint NOT NULL DEFAULT 0,
     "type" bigint NOT NULL DEFAULT 0,
     "sub_type" bigint NOT NULL DEFAULT 0,
     "version" bigint NOT NULL DEFAULT 0,
