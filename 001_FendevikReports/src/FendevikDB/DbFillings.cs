@@ -60,10 +60,10 @@ namespace SolroNor.Data
         public long IdTank { get; set; }
 
         [MapField("count_error_link"), NotNull]
-        public int CountErrorLink { get; set; }
+        public long CountErrorLink { get; set; }
 
         [MapField("state_end"), NotNull]
-        public int StateEnd { get; set; }
+        public long StateEnd { get; set; }
 
         [MapField("level_data_start"), NotNull]
         public long LevelDataStart { get; set; }

@@ -21,10 +21,10 @@ namespace SolroNor.Data
         public long IdController { get; set; }
 
         [MapField("limit_month"), NotNull]
-        public double LimitMonth { get; set; }
+        public decimal LimitMonth { get; set; }
 
         [MapField("limit_day"), NotNull]
-        public double LimitDay { get; set; }
+        public decimal LimitDay { get; set; }
 
         /// <summary>
         /// Дата последней заправки в ticks

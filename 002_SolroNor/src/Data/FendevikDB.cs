@@ -523,6 +523,16 @@ namespace SolroNor.Data
           public const long HATCH_OPEN = 1;
           public const long START = 2;
 
+          /// <summary>
+          /// События контроллера из журнала (сообщения 1/56, 1/55, 1/0): запуск, выключение, занятость
+          /// </summary>
+          public enum Events
+          {
+              Start = 2,
+              Shutdown = 3,
+              Еmployment = 4,
+          }
+
         public FendevikDbControllerEvent()
         {
 

@@ -13,6 +13,8 @@ using System.Resources;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using DbFendevikDbCarsLimit = SolroNor.Data.FendevikDbCarsLimit;
+using DbFendevikDbCarsLimit2 = SolroNor.Data.FendevikDbCarsLimit2;
 
 namespace SolroNor.Source
 {

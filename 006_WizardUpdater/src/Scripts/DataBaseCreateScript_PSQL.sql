@@ -408,8 +408,8 @@ CREATE TABLE users_limit (
     id bigserial PRIMARY KEY,
     "id_user" bigint NOT NULL DEFAULT 0,
     "id_controller" bigint NOT NULL DEFAULT 0,
-    "limit_month" double precision NOT NULL DEFAULT 0,
-    "limit_day" double precision NOT NULL DEFAULT 0,
+    "limit_month" numeric NOT NULL DEFAULT 0,
+    "limit_day" numeric NOT NULL DEFAULT 0,
     "date_last_filling" bigint NOT NULL DEFAULT 0,
     "date_read" bigint NOT NULL DEFAULT 0
 );
@@ -562,8 +562,8 @@ CREATE TABLE cars_limit (
     id bigserial PRIMARY KEY,
     "id_car" bigint NOT NULL DEFAULT 0,
     "id_controller" bigint NOT NULL DEFAULT 0,
-    "limit_month" double precision NOT NULL DEFAULT 0,
-    "limit_day" double precision NOT NULL DEFAULT 0,
+    "limit_month" numeric NOT NULL DEFAULT 0,
+    "limit_day" numeric NOT NULL DEFAULT 0,
     "date_last_filling" bigint NOT NULL DEFAULT 0,
     "date_read" bigint NOT NULL DEFAULT 0
 );
@@ -914,8 +914,8 @@ CREATE TABLE fillings (
     "fill_dosimeter" bigint NOT NULL DEFAULT 0,
     "power_off" bigint NOT NULL DEFAULT 0,
     "id_tank" bigint NOT NULL DEFAULT 0,
-    "count_error_link" integer NOT NULL DEFAULT 0,
-    "state_end" integer NOT NULL DEFAULT 0,
+    "count_error_link" bigint NOT NULL DEFAULT 0,
+    "state_end" bigint NOT NULL DEFAULT 0,
     "level_data_start" bigint NOT NULL DEFAULT 0,
     "level_data_end" bigint NOT NULL DEFAULT 0,
     "trk_error" integer NOT NULL DEFAULT 0,
