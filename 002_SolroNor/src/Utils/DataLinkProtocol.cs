@@ -51,5 +51,31 @@ namespace SolroNor.Utils
         {
             return 0;
         }
+
+        public virtual int DoExchange(byte[] outBuffer, int outCount, bool check_crc, byte[] inBuffer, bool wait_answer, out bool result, SolroNor.Source.Utils.StructRead structRead)
+        {
+            result = false;
+            return 0;
+        }
+
+        /// <summary>
+        /// Передача логина и пароля контроллеру (только по GPRS/Ethernet).
+        /// </summary>
+        public virtual int DoExchange(string login, string password, byte[] inBuffer, bool check_crc, out bool result, SolroNor.Source.Utils.StructRead structRead)
+        {
+            result = true;
+            return 0;
+        }
+
+        public virtual bool IsOpen { get { return _device != null && _device.IsConnected(); } }
+
+        public virtual bool isGPRS()
+        {
+            return false;
+        }
+
+        public virtual void ChangeAddress(byte address)
+        {
+        }
     }
 }

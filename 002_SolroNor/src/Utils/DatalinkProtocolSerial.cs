@@ -62,6 +62,19 @@ namespace SolroNor.Utils
             _device = _ports.GetPortHelper(deviceName);
         }
 
+        /// <summary>
+        /// Link over a device given by the caller (TCP/IP), without the serial port registry.
+        /// </summary>
+        protected DatalinkProtocolSerial(IoDeviceHelper device)
+        {
+            CountErrorTimeout = 1;
+            CountErrorProtocol = 3;
+            SleepAfterErrorTimeout = 2000;
+            MaxSizePacket = 4096;
+            _deviceIndex = -1;
+            _device = device;
+        }
+
         protected void SendByteStuffing(byte data)
         {
             switch (data)

@@ -56,6 +56,19 @@ namespace SolroNor.Utils
         public virtual void Read(byte[] buffer, int count)
         {
         }
+
+        /// <summary>
+        /// Читает count байт; false - чтение отменено через structRead.token. По таймауту - TimeoutException.
+        /// </summary>
+        public virtual bool Read(byte[] buffer, int count, SolroNor.Source.Utils.StructRead structRead)
+        {
+            Read(buffer, count);
+            return true;
+        }
+
+        public virtual void ReadTimeout(int timeout)
+        {
+        }
     }
 
 

@@ -1,0 +1,22 @@
+using System;
+
+namespace SolroNor.Utils.Protocol
+{
+    /// <summary>
+    /// Организация в контроллере (групповые команды 120/15, 120/16): id, лимит, резерв.
+    /// </summary>
+    public class Organisation
+    {
+        public UInt32 id;
+        public decimal limit;
+        public UInt32 reserv;
+    }
+
+    /// <summary>
+    /// Организация в списке цен контроллера (групповая команда 120/14).
+    /// </summary>
+    public class OrganizationPrice
+    {
+        public long Id;
+    }
+}
