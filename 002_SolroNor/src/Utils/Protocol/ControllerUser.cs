@@ -38,21 +38,21 @@ namespace SolroNor.Utils.Protocol
             Id = (UInt32)user.Id;
             TypeAuth = (byte)user.TypeAuth;
             SetKey(user.RfidKey, (int)user.RfidKeySize);
-            Password = (UInt32)user.Password;
-            Type = (byte)user.Type;
+            Password = (UInt32)user.PasswordController;
+            Type = (byte)user.UserType;
             AdminController = (byte)user.AdminController;
             AuthAuto = is_dino ? (byte)0 : (byte)user.AuthAuto;
             ShortName = user.ShortName ?? string.Empty;
             DayLimit = (Int32)user.DayLimit;
             MonthLimit = (Int32)user.MonthLimit;
-            SetEndDate(user.EndDateTime);
+            SetEndDate(user.LastDate);
         }
 
         public void SetFromDataBaseCar(FendevikDbCars car)
         {
             Id = 0x80000000 | (UInt32)car.Id;
             TypeAuth = (byte)car.TypeAuth;
-            SetKey(car.RfidKey, 8);
+            SetKey(car.RfidKey, (int)car.RfidKeySize);
             Password = (UInt32)car.Password;
             ShortName = car.Number ?? string.Empty;
             DayLimit = (Int32)car.DayLimit;
@@ -71,7 +71,7 @@ namespace SolroNor.Utils.Protocol
         }
 
         /// <summary>
-        /// 0 - без срока; иначе тики даты окончания, год от 2000.
+        /// Последняя дата действия карты: 0 - без срока; иначе тики, год от 2000.
         /// </summary>
         protected void SetEndDate(long ticks)
         {
