@@ -13,7 +13,7 @@ namespace StatusServer
                 Console.Error.WriteLine("usage: StatusServer.exe <port> <data file>");
                 return 2;
             }
-            var server = new StatusServer();
+            var server = new Server();
             server.Load(System.IO.File.ReadAllLines(args[1]));
             int port = server.Start(int.Parse(args[0]));
             Console.WriteLine("status server stand-in: 127.0.0.1:{0}, data {1}. Ctrl+C stops it.", port, args[1]);

@@ -13,7 +13,7 @@ using System.Threading;
 
 namespace StatusServer
 {
-    public class StatusServer
+    public class Server
     {
         /// <summary>Error codes of the server: 1 - controller not registered, 2 - registered but not connected.</summary>
         public const int ErrorNoRegistration = 1, ErrorNoConnection = 2;
