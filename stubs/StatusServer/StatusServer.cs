@@ -1,7 +1,8 @@
 // Stands in for the GPRS status server that SolroNor asks for a controller's GSM signal and licence dates
 // (StatusConnectController over CheckConnect). Request: "<N=" + IdCpu1..3 as 8 hex digits each + " ServerCommand=1>".
 // Reply for a controller in its data: "<N=... CSQ=n EndDate=ticks StartDate=ticks ServiceCode=b>", or the error "<E n>"
-// given for it; a controller not in its data is not registered here: "<E 1>". The dates are sent as they are given.
+// given for it, or no answer at all (the link is closed); a controller not in its data is not registered here: "<E 1>".
+// The dates are sent as they are given.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -44,8 +45,15 @@ namespace StatusServer
                 _answers[Key(id1, id2, id3)] = "E " + error;
         }
 
+        /// <summary>The server takes the request for this controller and closes the link without an answer.</summary>
+        public void SetSilent(uint id1, uint id2, uint id3)
+        {
+            lock (_answers)
+                _answers[Key(id1, id2, id3)] = "";
+        }
+
         /// <summary>
-        /// Lines "id1 id2 id3 CSQ=n StartDate=date EndDate=date [ServiceCode=b]" or "id1 id2 id3 E n"; ids in hex,
+        /// Lines "id1 id2 id3 CSQ=n StartDate=date EndDate=date [ServiceCode=b]", "id1 id2 id3 E n" or "id1 id2 id3 silent"; ids in hex,
         /// dates as yyyy-MM-dd[THH:mm:ss] or ticks; '#' starts a comment.
         /// </summary>
         public void Load(IEnumerable<string> lines)
@@ -57,6 +65,11 @@ namespace StatusServer
                     continue;
                 string[] p = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
                 uint id1 = Convert.ToUInt32(p[0], 16), id2 = Convert.ToUInt32(p[1], 16), id3 = Convert.ToUInt32(p[2], 16);
+                if (p[3] == "silent")
+                {
+                    SetSilent(id1, id2, id3);
+                    continue;
+                }
                 if (p[3] == "E")
                 {
                     SetError(id1, id2, id3, int.Parse(p[4]));
@@ -81,7 +94,7 @@ namespace StatusServer
             return DateTime.Parse(s, CultureInfo.InvariantCulture);
         }
 
-        /// <summary>The reply to one request, or null when the request is not a status request.</summary>
+        /// <summary>The reply to one request, or null (no answer) when the request is not a status request or the controller is silent.</summary>
         public string Answer(string request)
         {
             Match m = Request.Match(request);
@@ -91,7 +104,7 @@ namespace StatusServer
             lock (_answers)
                 if (!_answers.TryGetValue(m.Groups[1].Value.ToUpperInvariant(), out body))
                     body = "E " + ErrorNoRegistration;
-            return "<" + body + ">";
+            return body.Length == 0 ? null : "<" + body + ">";
         }
 
         /// <summary>Listens on 127.0.0.1:port (0 = a free port) and returns the port.</summary>
@@ -125,7 +138,7 @@ namespace StatusServer
             catch (ObjectDisposedException) { }
         }
 
-        /// <summary>Reads requests up to '>' and answers each with one write; a request it does not know closes the link.</summary>
+        /// <summary>Reads requests up to '>' and answers each with one write; a request it has no answer for closes the link.</summary>
         private void Serve(TcpClient client)
         {
             var request = new StringBuilder();

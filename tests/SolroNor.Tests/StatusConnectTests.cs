@@ -60,5 +60,13 @@ namespace SolroNor.Tests
             Assert.Equal(ErrorListStatusConnection.ControllerNoRegistrationServer, Ask(1, 2, 3, out _, out _, out _));
             Assert.Equal(ErrorListStatusConnection.ControllerNoConnectionServer, Ask(0x11111111, 0x22222222, 0x44444444, out _, out _, out _));
         }
+
+        [Fact]
+        public void NoAnswer_GivesUnknownAnswer()
+        {
+            _server.SetSilent(1, 2, 3);
+
+            Assert.Equal(ErrorListStatusConnection.UnknownAnswer, Ask(1, 2, 3, out _, out _, out _));
+        }
     }
 }
