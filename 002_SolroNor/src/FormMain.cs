@@ -766,12 +766,12 @@ namespace SolroNor
 
                                 #region  Проверка срока действия пароля
                                 // Password expiry is checked only for type 1. It is skipped for
-                                // the main admin, for unverified status, and when NoPassword is
+                                // the main admin, while the password still works, and when NoPassword is
                                 // set.
                                 if (SolroNor.Properties.Settings.Default.AuthenticationUsersType == 1)
                                 {
                                     var statys = _passwords.CheckStatusPassword(_currentUserId);
-                                    if (statys != Passwords.StatusPassword.AdminMain && statys != Passwords.StatusPassword.NotVerified &&
+                                    if (statys != Passwords.StatusPassword.AdminMain && statys != Passwords.StatusPassword.Working &&
                                         SolroNor.Properties.Settings.Default.NoPassword == false)
                                     {
                                         NotificationPassword notificationPassword = new NotificationPassword(_loc2, statys, Passwords.TypeChangePassword.New);
