@@ -11,11 +11,14 @@ for part in ('002_SolroNor/src', '001_FendevikReports/src'):
         for f in fs:
             if not f.endswith('.cs'): continue
             p = os.path.join(d, f); s = open(p, encoding='utf-8-sig').read()
-            names = {'FormMain._loc': 'Dialogs', 'FormMain._loc2': 'Errors'}
+            names = {'FormMain._loc': 'Dialogs', 'FormMain._loc2': 'Errors', 'LocStrings._loc': 'Dialogs', 'LocStrings._loc2': 'Errors'}
             if f.startswith('FormMain'): names.update({'_loc': 'Dialogs', '_loc2': 'Errors'})
             for m in re.finditer(r'(\w+)\s*=\s*new\s+(?:System\.Resources\.)?ResourceManager\(\s*"([\w.]+)"', s):
                 if m.group(2) in bases: names[m.group(1)] = bases[m.group(2)]
                 elif not f.startswith('FormMain'): names.pop(m.group(1), None)
+            for m in re.finditer(r'(?<![\w.])LocStrings\s*\.\s*(Get2?)\(\s*"([^"]+)"', s):
+                line = s[:m.start()].count('\n') + 1
+                keys['Errors' if m.group(1) == 'Get2' else 'Dialogs'][m.group(2)].append((os.path.relpath(p, root), line, ''))
             for n, b in names.items():
                 for m in re.finditer(r'(?<![\w.])' + re.escape(n) + r'\s*\.\s*GetString\(\s*"([^"]+)"', s):
                     line = s[:m.start()].count('\n') + 1
