@@ -32,7 +32,7 @@ namespace SolroNor.Utils.Protocol
             // that is 5 + 430 + 2 = 437 bytes.
             int length = 5 + count * 43 + 2;
 
-            SendCommand(sendLength: 8, receivedLength: length, desc: "GroupGetLogger_120_5", activeCheck: false, at_exit_delay: true);
+            SendCommand(8, length, "GroupGetLogger_120_5", false, true);
 
             var error_count = _inBuffer[2];
             messages = new ControllerLoggerMessage[count];
