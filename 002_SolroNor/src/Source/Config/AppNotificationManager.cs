@@ -1,4 +1,5 @@
 using System;
+using System.Resources;
 using System.Windows.Forms;
 using NLog;
 using SolroNor.Utils;
@@ -11,6 +12,7 @@ namespace SolroNor.Source.Config
     public class AppNotificationManager
     {
         private static Logger _logger = LogManager.GetCurrentClassLogger();
+        public static ResourceManager _loc = new ResourceManager("SolroNor.Dialogs", typeof(AppNotificationManager).Assembly);
         private static AppNotificationManager _instance;
 
         public static AppNotificationManager Instance
@@ -28,13 +30,13 @@ namespace SolroNor.Source.Config
         public void ShowError(string message, Exception ex, Form owner)
         {
             _logger.Error(ex, message);
-            Show(message, FormMain._loc.GetString("CAPTION_Error"), MessageBoxIcon.Error, owner);
+            Show(message, _loc.GetString("CAPTION_Error"), MessageBoxIcon.Error, owner);
         }
 
         public void ShowInfo(string message, Form owner)
         {
             _logger.Info(message);
-            Show(message, FormMain._loc.GetString("CAPTION_Info"), MessageBoxIcon.Information, owner);
+            Show(message, _loc.GetString("CAPTION_Info"), MessageBoxIcon.Information, owner);
         }
 
         private static void Show(string message, string caption, MessageBoxIcon icon, Form owner)

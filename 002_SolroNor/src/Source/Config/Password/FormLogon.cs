@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Resources;
 using System.Text;
 using System.Windows.Forms;
 using SolroNor.Data;
@@ -13,6 +14,10 @@ namespace SolroNor.Source.Config.Password
     /// </summary>
     public class FormLogon : Form
     {
+        public static ResourceManager _loc = new ResourceManager("SolroNor.Dialogs", typeof(FormLogon).Assembly);
+        public static ResourceManager _loc2 = new ResourceManager("SolroNor.Errors", typeof(FormLogon).Assembly);
+        private static NLog.Logger _logger = NLog.LogManager.GetCurrentClassLogger();
+
         public ComboBox cbUserList;
         public TextBox textBoxLogin;
         public TextBox tbPassword;
@@ -39,20 +44,20 @@ namespace SolroNor.Source.Config.Password
 
         public FormLogon()
         {
-            Text = FormMain._loc.GetString("LogonCaption");
+            Text = _loc.GetString("LogonCaption");
             FormBorderStyle = FormBorderStyle.FixedDialog;
             StartPosition = FormStartPosition.CenterParent;
             MaximizeBox = false;
             MinimizeBox = false;
             ClientSize = new Size(340, 150);
-            labelUser = new Label { Location = new Point(12, 15), AutoSize = true, Text = FormMain._loc.GetString("LogonUser") };
+            labelUser = new Label { Location = new Point(12, 15), AutoSize = true, Text = _loc.GetString("LogonUser") };
             cbUserList = new ComboBox { Location = new Point(100, 12), Width = 225, DropDownStyle = ComboBoxStyle.DropDownList };
             textBoxLogin = new TextBox { Location = new Point(100, 12), Width = 225, Visible = false };
-            labelPassword = new Label { Location = new Point(12, 48), AutoSize = true, Text = FormMain._loc.GetString("LogonPassword") };
+            labelPassword = new Label { Location = new Point(12, 48), AutoSize = true, Text = _loc.GetString("LogonPassword") };
             tbPassword = new TextBox { Location = new Point(100, 45), Width = 225, UseSystemPasswordChar = true };
             labelError = new Label { Location = new Point(12, 78), Size = new Size(316, 30), ForeColor = Color.Red };
-            buttonOk = new Button { Location = new Point(166, 112), Size = new Size(78, 26), Text = FormMain._loc.GetString("LogonEnter") };
-            buttonCancel = new Button { Location = new Point(250, 112), Size = new Size(78, 26), Text = FormMain._loc.GetString("Cancel"), DialogResult = DialogResult.Cancel };
+            buttonOk = new Button { Location = new Point(166, 112), Size = new Size(78, 26), Text = _loc.GetString("LogonEnter") };
+            buttonCancel = new Button { Location = new Point(250, 112), Size = new Size(78, 26), Text = _loc.GetString("Cancel"), DialogResult = DialogResult.Cancel };
             buttonOk.Click += buttonOk_Click;
             Controls.AddRange(new Control[] { labelUser, cbUserList, textBoxLogin, labelPassword, tbPassword, labelError, buttonOk, buttonCancel });
             AcceptButton = buttonOk;
@@ -66,13 +71,13 @@ namespace SolroNor.Source.Config.Password
             {
                 if (cbUserList.SelectedIndex < 0)
                 {
-                    labelError.Text = FormMain._loc2.GetString("LogonUserNotSelected");
+                    labelError.Text = _loc2.GetString("LogonUserNotSelected");
                     return;
                 }
                 if (!Properties.Settings.Default.NoPassword && !CheckPassword(cbUserList.Text, tbPassword.Text))
                 {
-                    FormMain._logger.Warn("Неверный пароль пользователя {0}", cbUserList.Text);
-                    labelError.Text = FormMain._loc2.GetString("LogonWrongPassword");
+                    _logger.Warn("Неверный пароль пользователя {0}", cbUserList.Text);
+                    labelError.Text = _loc2.GetString("LogonWrongPassword");
                     tbPassword.SelectAll();
                     tbPassword.Focus();
                     return;
@@ -83,7 +88,7 @@ namespace SolroNor.Source.Config.Password
                 Login = textBoxLogin.Text.Trim();
                 if (Login.Length == 0)
                 {
-                    labelError.Text = FormMain._loc2.GetString("LogonEmptyLogin");
+                    labelError.Text = _loc2.GetString("LogonEmptyLogin");
                     return;
                 }
             }

@@ -11,6 +11,8 @@ namespace SolroNor.Source.Config.Password
     /// </summary>
     public class NotificationPassword : Form
     {
+        public static ResourceManager _loc = new ResourceManager("SolroNor.Dialogs", typeof(NotificationPassword).Assembly);
+
         private Label labelMessage;
         private Button buttonOk;
 
@@ -25,7 +27,7 @@ namespace SolroNor.Source.Config.Password
         {
             Status = status;
             TypeChange = typeChange;
-            Text = FormMain._loc.GetString("CAPTION_Warning");
+            Text = _loc.GetString("CAPTION_Warning");
             FormBorderStyle = FormBorderStyle.FixedDialog;
             StartPosition = FormStartPosition.CenterParent;
             MaximizeBox = false;
