@@ -18,7 +18,6 @@ using SolroNor.Utils;
 using SolroNor.Source.Utils2.Forms;
 using SolroNor.Source.Utils;
 using SolroNor.Source.Config.AutoUpdaterInsertion;
-using SolroNor.Data.Controllers;
 using NLog;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
@@ -26,9 +25,7 @@ using System.Xml.Linq;
 using SolroNor.Source.Utils2.Communicator;
 using SolroNor.Source.Utils2.Communicator;
 using SolroNor.Controls.ListBox;
-using SolroNor.Source.Journals;
 using SolroNor.Source.Utils2.Forms;
-using SolroNor.Config.Journals;
 using FormUpdater = SolroNor.Source.Utils2.Forms.FormUpdater;
 using SolroNor.FTP;
 using SolroNor.Source;
@@ -37,19 +34,10 @@ using SolroNor.Source.Config;
 using SolroNor.Controls;
 using SolroNor.Source.Utils2;
 using SolroNor.Config;
-using SolroNor.Source.Config.DownloadUpdaterFirmware;
 using SolroNor.Source.Config.AutoUpdaterInsertion;
-using SolroNor.Source.Utils3.AutoTask;
 using SolroNor.Source.Config;
 using static SolroNor.Source.Config.Journals.TypeJournal;
 using SolroNor.Source.Config.Journals;
-using SolroNor.Production.TransmittingLastControllerInfo;
-using SolroNor.SendingDataSite;
-using SolroNor.Source.FendevikSite;
-using SolroNor.Application;
-using SolroNor.Source.Utils4.FendevikData;
-using SolroNor.Source.Utils3.Logging;
-using SolroNor.Lib;
 
 namespace SolroNor
 {

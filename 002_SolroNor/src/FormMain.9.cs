@@ -1,12 +1,6 @@
 using SolroNor.Data;
 using SolroNor.Source.Config;
-using SolroNor.Source.Controls.ListBox;
 using SolroNor.Source.Data;
-using SolroNor.Source.Data.DataName;
-using SolroNor.Source.Functions;
-using SolroNor.Source.Protocol;
-using SolroNor.Source.Reports.summary;
-using SolroNor.Source.Utils2.Abstraction;
 using SolroNor.Source.Utils2.Communicator;
 using SolroNor.Source.Utils2.Function;
 using SolroNor.Utils;
@@ -14,10 +8,7 @@ using static SolroNor.Utils.FendevikComunicator;
 using SolroNor;
 using SolroNor.Source;
 using SolroNor.Source.Config.AutoUpdaterInsertion;
-using SolroNor.Source.Config.Data;
 using SolroNor.Source.Data;
-using SolroNor.Source.Functions;
-using SolroNor.Source.Utils2.Abstraction;
 using SolroNor.Source.Utils2.Forms;
 using NLog;
 using System;
@@ -27,15 +18,7 @@ using System.Resources;
 using System.Runtime.CompilerServices;
 using System.Timers;
 using System.Windows.Forms;
-using FendevikEvents.Source.Config.Data;
-using SolroNor.Source.Config.General.WatchController.BasicAutoEvents.Data;
-using SolroNor.Source.Config.General.GlobalVariables;
-using SolroNor.Source.Config.Data.Watch;
-using SolroNor.Source.Config.Watch;
-using SolroNor.Source.Config.Data.WatchBinaryEvents;
 
-using SolroNor.Source.Config.Watch.DataFlags;
-using SolroNor.Source.Config.Watch.DataFlag10;
 
 
 namespace SolroNor
