@@ -85,3 +85,29 @@ SELECT s.id_transaction,
        s.period_end
 FROM vw_transactions_spent s
 WINDOW w AS (PARTITION BY s.id_org ORDER BY s.period_start, s.id_transaction);
+
+-- Заправки организаций, сведённые по дню (месяцу), топливу и цене - для выгрузки XML по организациям
+-- (ReportContext.Fillings_days/Fillings_months): литры, стоимость, дата начала периода.
+CREATE OR REPLACE VIEW fillings_day AS
+SELECT row_number() OVER (ORDER BY g.id_org, g.fulldate, g.fuel_name, g.price)::bigint AS id, g.*
+FROM (SELECT fp.id_org,
+             date_trunc('day', timestamp '0001-01-01' + (fp.date_time / 10) * interval '1 microsecond') AS fulldate,
+             fp.fuel_name,
+             fp.price::double precision AS price,
+             SUM(fp.litre)::double precision AS litresum,
+             SUM(fp.litre * fp.price)::double precision AS summ
+        FROM vw_fillingprices fp
+       WHERE fp.id_org IS NOT NULL
+       GROUP BY 1, 2, 3, 4) g;
+
+CREATE OR REPLACE VIEW fillings_month AS
+SELECT row_number() OVER (ORDER BY g.id_org, g.fulldate, g.fuel_name, g.price)::bigint AS id, g.*
+FROM (SELECT fp.id_org,
+             date_trunc('month', timestamp '0001-01-01' + (fp.date_time / 10) * interval '1 microsecond') AS fulldate,
+             fp.fuel_name,
+             fp.price::double precision AS price,
+             SUM(fp.litre)::double precision AS litresum,
+             SUM(fp.litre * fp.price)::double precision AS summ
+        FROM vw_fillingprices fp
+       WHERE fp.id_org IS NOT NULL
+       GROUP BY 1, 2, 3, 4) g;
