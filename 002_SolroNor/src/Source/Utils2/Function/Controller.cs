@@ -3,12 +3,12 @@ using SolroNor.Data;
 namespace SolroNor.Source.Utils2.Function
 {
     /// <summary>
-    /// Проверки поколения контроллера (блока) по версии его протокола.
+    /// Проверки поколения контроллера (блока сопряжения) по его прошивке.
     /// </summary>
     public static class Controller
     {
         /// <summary>
-        /// Контроллер первого поколения: протокол v1 (FendevikProtocol_v1_*).
+        /// BS-01 и BS-02: протокол v1 (FendevikProtocol_v1_*).
         /// </summary>
         public static bool IsBS_ver1(DbController controller)
         {
@@ -16,11 +16,11 @@ namespace SolroNor.Source.Utils2.Function
         }
 
         /// <summary>
-        /// Контроллер с протоколом старшей версии 3 и выше.
+        /// BS-02/2 GOST: протокол v2, вторая редакция.
         /// </summary>
         public static bool IsBS_ver3(DbController controller)
         {
-            return ((controller.ProtocolVersion >> 8) & 0xFF) >= 3;
+            return controller.IsBS_ver3();
         }
     }
 }
