@@ -4,7 +4,6 @@ using System;
 using System.Linq;
 using BLToolkit.DataAccess;
 using BLToolkit.Mapping;
-using SolroNor;
 
 namespace SolroNor.Data
 {
