@@ -54,16 +54,13 @@ namespace BLToolkit.Data
 		readonly DataConnection _connection;
 		DbCommand _command;
 
-		public DbManager() : this("Default")
-		{
-		}
-
-		public DbManager(string configurationString)
+		/// <summary>Connection of the configuration "Default".</summary>
+		public DbManager()
 		{
 			DataOptions options;
 			lock (_sync)
-				if (!_configurations.TryGetValue(configurationString, out options))
-					throw new InvalidOperationException("Connection string '" + configurationString + "' is not set (AddConnectionString).");
+				if (!_configurations.TryGetValue("Default", out options))
+					throw new InvalidOperationException("Connection string 'Default' is not set (AddConnectionString).");
 			_connection = new DataConnection(options);
 		}
 

@@ -22,7 +22,7 @@ namespace BLToolkit.Data.Linq
 		}
 	}
 
-	public static class Extensions
+	public static class LinqExtensions
 	{
 		static IQueryable<T> Source<T>(IQueryable<T> source)
 		{
