@@ -1,10 +1,9 @@
+using Fendevik.Reports;
+using Fendevik.Reports.FendevikDB;
 using System;
 using System.Linq;
 using BLToolkit.DataAccess;
 using BLToolkit.Mapping;
-using SolroNor;
-using Fendevik.Reports;
-using Fendevik.Reports.FendevikDB;
 
 namespace SolroNor.Data
 {
