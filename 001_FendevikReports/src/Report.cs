@@ -57,7 +57,7 @@ namespace Fendevik.Reports
             {
                 locSuffix = "ru";
             }
-            
+            _ci = new CultureInfo(locSuffix);
             Thread.CurrentThread.CurrentUICulture = _ci;
             // This path is relative, so it resolves against the current working directory, not
             // against StartupPath as on the option set above.

@@ -13,6 +13,9 @@ namespace Fendevik.Reports.DataModel
         [System.ComponentModel.DataAnnotations.Schema.Column("id")]
         public long Id { get; set; }
 
+        [System.ComponentModel.DataAnnotations.Schema.Column("description")]
+        public string Description { get; set; }
+
         [System.ComponentModel.DataAnnotations.Schema.Column("deleted")]
         public long Deleted { get; set; }
 

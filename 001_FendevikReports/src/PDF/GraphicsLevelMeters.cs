@@ -18,6 +18,7 @@ namespace Fendevik.Reports.PDF {
 
 		public static void ProcessCreateLevelMeters(ReportCfg cfg)
 		{
+			FontResolver.Install();
 			PdfDocument document = new PdfDocument();
 			document.PageLayout = PdfPageLayout.OneColumn;
 			PdfPage page = document.AddPage();
@@ -33,8 +34,8 @@ namespace Fendevik.Reports.PDF {
 				double width = page.Width;
 				double height = page.Height;
 
-				XFont font = new XFont("Arial", 14, XFontStyle.Regular);
-				XFont font1 = new XFont("Arial", 20, XFontStyle.BoldItalic);
+				XFont font = new XFont("Arial", 14, XFontStyleEx.Regular);
+				XFont font1 = new XFont("Arial", 20, XFontStyleEx.BoldItalic);
 				DateTime dtStart = new DateTime(cfg.StartDateAsLong);
 				DateTime dtEnd = new DateTime(cfg.EndDateAsLong);
 				XSize size = gfx.MeasureString(_loc.GetString("GraphicsLevelMeters"), font1);

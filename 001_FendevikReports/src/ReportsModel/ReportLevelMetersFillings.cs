@@ -1,9 +1,6 @@
-using Fendevik.Reports.StimulsoftUtils;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Dictionary;
 using DataTable = System.Data.DataTable;
-using Fendevik.DAL;
-using Fendevik.Reports.Entity;
 
 namespace Fendevik.Reports.ReportsModel
 {
