@@ -1,3 +1,5 @@
+using Fendevik.Reports;
+using Fendevik.Reports.FendevikDB;
 using System;
 using System.Linq;
 using BLToolkit.DataAccess;
