@@ -198,8 +198,9 @@ namespace System.Windows.Forms
                 var row = new FlowLayoutPanel { Dock = DockStyle.Fill, WrapContents = false, AutoScroll = true };
                 foreach (RibbonPanel panel in tab.Panels)
                 {
-                    panel.View = new GroupBox { Text = panel.Text, AutoSize = true, Visible = panel.Visible, Enabled = panel.Enabled };
-                    var items = new FlowLayoutPanel { Dock = DockStyle.Fill, AutoSize = true, FlowDirection = FlowDirection.TopDown, WrapContents = true, MaximumSize = new Size(0, 90) };
+                    panel.View = new GroupBox { Text = panel.Text, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, Visible = panel.Visible, Enabled = panel.Enabled };
+                    panel.View.MinimumSize = new Size(TextRenderer.MeasureText(panel.Text, Font).Width + 16, 0);
+                    var items = new FlowLayoutPanel { Location = new Point(3, 16), AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, FlowDirection = FlowDirection.TopDown, WrapContents = true, MaximumSize = new Size(0, 84) };
                     foreach (RibbonItem item in panel.Items)
                     {
                         item.View = item.CreateView();
