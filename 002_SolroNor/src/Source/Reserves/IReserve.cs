@@ -1,6 +1,3 @@
-using SolroNor.Data;
-using SolroNor.Utils.Protocol;
-
 namespace SolroNor.Source.Reserves
 {
     /// <summary>
@@ -8,10 +5,5 @@ namespace SolroNor.Source.Reserves
     /// </summary>
     public interface IReserve
     {
-        bool isGPRS();
-
-        FendevikProtocol GetProtocol(DbController controller);
-
-        bool CheckConnection();
     }
 }
