@@ -3,8 +3,6 @@ using System.Linq;
 using SolroNor.Data;
 using SolroNor.Source.Reserves;
 using SolroNor.Source;
-using SolroNor.Source.FormAddController;
-using SolroNor.Source.Logging;
 using SolroNor.Source.Tasks;
 using SolroNor.Utils.Protocol;
 using BLToolkit.Data.Linq;

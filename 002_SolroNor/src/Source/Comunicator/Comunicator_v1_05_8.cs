@@ -1,9 +1,7 @@
 using SolroNor.Data;
-using SolroNor.Exchange;
 using SolroNor.Utils.Protocol;
 using NLog;
 using SolroNor.Source.Notification;
-using SolroNor.Source.Logs;
 using SolroNor.Source.Utils;
 using BLToolkit.Data.Linq;
 using System;

@@ -1,7 +1,6 @@
 using SolroNor;
 using SolroNor.Data;
 using SolroNor.Utils.Protocol;
-using Fendevik.Localizator;
 using SolroNor.Source.Notification;
 using NLog;
 using System;
