@@ -1,20 +1,15 @@
 using SolroNor.AutoReports;
 using SolroNor.Source;
 using SolroNor.Source.Config;
-using SolroNor.Source.Config.AutoUpdate;
 using SolroNor.Source.Config.AutoUpdaterInsertion;
 using SolroNor.Source.Config.MessageInfo;
 using SolroNor.Source.Config.Password;
 using SolroNor.Source.Config.StatusConnect;
 using SolroNor.Source.Data;
-using SolroNor.Source.Detali2.Paths;
 using SolroNor.Source.Utils2.Communicator;
 using SolroNor.Source.Utils2.Structs;
 using Npgsql;
-using SolroNor.Actions;
-using SolroNor.Actions.Controllers;
 using SolroNor.Data;
-using SolroNor.Reports;
 using SolroNor.Utils;
 using System;
 using System.Collections.Generic;
@@ -760,12 +755,12 @@ namespace SolroNor
 
                                 #region  Проверка срока действия пароля
                                 // Password expiry is checked only for type 1. It is skipped for
-                                // the main admin, for unverified status, and when NoPassword is
+                                // the main admin, while the password still works, and when NoPassword is
                                 // set.
                                 if (SolroNor.Properties.Settings.Default.AuthenticationUsersType == 1)
                                 {
                                     var statys = _passwords.CheckStatusPassword(_currentUserId);
-                                    if (statys != Passwords.StatusPassword.AdminMain && statys != Passwords.StatusPassword.NotVerified &&
+                                    if (statys != Passwords.StatusPassword.AdminMain && statys != Passwords.StatusPassword.Working &&
                                         SolroNor.Properties.Settings.Default.NoPassword == false)
                                     {
                                         NotificationPassword notificationPassword = new NotificationPassword(_loc2, statys, Passwords.TypeChangePassword.New);
