@@ -151,10 +151,10 @@ namespace Fendevik.Reports {
 
         public List<Controller> GetControllers(long IdUserAuthorize)
         {
-            using var reportContext = GetReportContext();
+            using var reportContext = new FendevikDBReports();
             // First throws if the authorising user does not exist.
-            User Auth_user = reportContext.Users.Where(c1 => c1.Id == IdUserAuthorize).First();
-            var query = reportContext.Controllers.Select(c => c);
+            User Auth_user = reportContext.Users.Where(c1 => c1.Id == IdUserAuthorize).Select(c1 => new User { Id = c1.Id, VisibleAllControllers = c1.VisibleAllControllers }).First();
+            var query = reportContext.Controllers.Select(c => new Controller { Id = c.Id, Description = c.Description, Deleted = c.IsDeleted, GroupID = c.IdGroup, Id_org = c.IdOrganization });
             // A user with VisibleAllControllers == 1 sees controllers of every organisation, even
             // when an organisation is set.
             if (UseOrg && Auth_user.VisibleAllControllers != 1)
@@ -170,8 +170,8 @@ namespace Fendevik.Reports {
 
         public List<ControllersGroup> GetControllersGroups()
         {
-            using var reportContext = GetReportContext();
-            var query = reportContext.ControllersGroups.OrderBy(c => c.Name);
+            using var reportContext = new FendevikDBReports();
+            var query = reportContext.ControllerGroups.Select(c => new ControllersGroup { Id = c.Id, Name = c.Name }).OrderBy(c => c.Name);
             var count = query.Count();
             var result = query.ToList();
             // Index 0 is always the "All" entry with Id 0. Real groups follow it, sorted by name.
@@ -205,8 +205,8 @@ namespace Fendevik.Reports {
 
         public List<User> GetUsers()
         {
-            using var reportContext = GetReportContext();
-            var query = reportContext.Users.Select(c => c);
+            using var reportContext = new FendevikDBReports();
+            var query = reportContext.Users.Select(c => new User { Id = c.Id, FullName = c.FullName, DayLimit = (int)c.DayLimit, MonthLimit = (int)c.MonthLimit, Deleted = c.IsDeleted, IdOrg = c.IdOrg, VisibleAllControllers = c.VisibleAllControllers });
             if (UseOrg)
                 query = query.Where(c => c.IdOrg == OrgId.Value);
             query = query.OrderBy(c => c.FullName);
@@ -468,9 +468,9 @@ namespace Fendevik.Reports {
         }
         public List<Car> GetCars()
         {
-            using var reportContext = GetReportContext();
-            IEnumerable<Car> cars = reportContext.Cars.OrderBy(c => c.Number);
-            IEnumerable<Organization> orgs = reportContext.Organizations.Select(c => c);
+            using var reportContext = new FendevikDBReports();
+            IEnumerable<Car> cars = reportContext.Cars.Select(c => new Car { Id = c.Id, Number = c.Number, Model = c.Model, DayLimit = c.DayLimit, MonthLimit = c.MonthLimit, Deleted = c.IsDeleted, IdOrg = c.IdOrg }).OrderBy(c => c.Number).ToList();
+            IEnumerable<Organization> orgs = reportContext.Organizations.Select(c => new Organization { Id = c.Id, Name = c.Name, ShortName = c.ShortName, IsDeleted = c.IsDeleted }).ToList();
             // cars is typed as IEnumerable, so the join runs in memory. It is a left join: a car
             // with no matching organisation keeps an empty OrganizationName.
             var query = cars
@@ -496,9 +496,9 @@ namespace Fendevik.Reports {
 
         public List<Organization> GetOrgs()
         {
-            using var reportContext = GetReportContext();
+            using var reportContext = new FendevikDBReports();
             // Only organisations with IsDeleted == 1, meaning existing ones, are returned.
-            var query = reportContext.Organizations.Select(c => c).Where(c => c.IsDeleted == 1);
+            var query = reportContext.Organizations.Select(c => new Organization { Id = c.Id, Name = c.Name, ShortName = c.ShortName, IsDeleted = c.IsDeleted }).Where(c => c.IsDeleted == 1);
             if (UseOrg)
                 query = query.Where(c => c.Id == OrgId.Value);
             query = query.OrderBy(c => c.ShortName);

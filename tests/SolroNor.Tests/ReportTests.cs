@@ -1,0 +1,208 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using BLToolkit.Data;
+using BLToolkit.Data.DataProvider;
+using Fendevik.Reports;
+using Fendevik.Reports.DispensingSync;
+using Fendevik.Reports.FendevikDB;
+using Npgsql;
+using PdfSharp.Pdf.IO;
+using SolroNor.Source.Data;
+using Xunit;
+
+namespace SolroNor.Tests
+{
+    /// <summary>
+    /// Reports (issue 14): the config form's ReportCfg, the sync routines on rows put in a fresh database
+    /// solronor_rep_* (schema from the 006 scripts), the level-meter PDF, Report.ExportPdfFile.
+    /// </summary>
+    [Collection("Database")]
+    public class ReportTests : IDisposable
+    {
+        private static readonly string Server = Environment.GetEnvironmentVariable("SOLRONOR_TEST_PG")
+            ?? "Server=127.0.0.1;Port=5432;User Id=postgres;Password=postgres";
+        private readonly string _name = "solronor_rep_" + Guid.NewGuid().ToString("N").Substring(0, 12);
+        private readonly string _cs;
+        private readonly long _fuel, _car;
+        private static readonly long Day = new DateTime(2024, 3, 5).Ticks;
+
+        public ReportTests()
+        {
+            OnServer("CREATE DATABASE " + _name);
+            _cs = new NpgsqlConnectionStringBuilder(Server) { Database = _name }.ConnectionString;
+            var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!File.Exists(Path.Combine(dir.FullName, "SolroNor.slnx"))) dir = dir.Parent;
+            foreach (var script in new[] { "DataBaseCreateScript_PSQL.sql", "update_views_fendevik.sql" })
+                Sql(File.ReadAllText(Path.Combine(dir.FullName, "006_WizardUpdater", "src", "Scripts", script)));
+            DbManager.AddDataProvider(new PostgreSQLDataProvider());
+            DbManager.AddConnectionString("PostgreSQL", "Default", _cs);
+            FendevikDBConnection.Connection = new NpgsqlConnection(_cs);
+            _fuel = Sql("INSERT INTO fuels_type (short_name) VALUES ('ДТ') RETURNING id");
+            _car = Sql("INSERT INTO cars (number, deleted) VALUES ('А001АА', 1) RETURNING id");
+        }
+
+        public void Dispose()
+        {
+            OnServer("DROP DATABASE IF EXISTS " + _name + " WITH (FORCE)");
+        }
+
+        private static void OnServer(string sql)
+        {
+            using (var c = new NpgsqlConnection(new NpgsqlConnectionStringBuilder(Server) { Database = "postgres", Pooling = false }.ConnectionString))
+            {
+                c.Open();
+                new NpgsqlCommand(sql, c).ExecuteNonQuery();
+            }
+        }
+
+        private long Sql(string sql)
+        {
+            using (var c = new NpgsqlConnection(_cs))
+            {
+                c.Open();
+                return Convert.ToInt64(new NpgsqlCommand(sql, c).ExecuteScalar() ?? 0L);
+            }
+        }
+
+        private ReportCfgForm OpenForm(Report report)
+        {
+            report.ConnectionString = _cs;
+            report.DBType = DataAccessManager.DBTypes.Postgresql;
+            ReportCfgForm.idUserAutorizer = Sql("INSERT INTO users (full_name, deleted) VALUES ('Иванов', 1) RETURNING id");
+            var form = new ReportCfgForm { CurrentReport = report };
+            form.Show(); // списки загружаются при открытии формы
+            return form;
+        }
+
+        [Fact]
+        public void ConfigForm_GivesPeriodPresetAndCheckedIds()
+        {
+            long c1 = Sql("INSERT INTO controllers (description, deleted) VALUES ('АЗС 1', 1) RETURNING id");
+            Sql("INSERT INTO controllers (description, deleted) VALUES ('АЗС 2', 1) RETURNING id");
+            using (var form = OpenForm(new ReportFillings()))
+            {
+                form.clbControllers.SetItemChecked(1, false);
+                form.cbPeriod.SelectedIndex = 2; // прошлый месяц
+                ReportCfg cfg = form.GetReportConfig();
+                var expected = new ReportCfg();
+                expected.SetPrevMonthPeriod(1);
+                Assert.Equal(expected.StartDate, cfg.StartDate);
+                Assert.Equal(expected.EndDate, cfg.EndDate);
+                Assert.Equal(c1.ToString(), cfg.ControllerInIds);
+                Assert.Equal(new[] { ReportCfgForm.idUserAutorizer }, cfg.UsersIds);
+                Assert.Equal(_car.ToString(), cfg.CarIds);
+            }
+        }
+
+        [Fact]
+        public void ConfigForm_RefusesReportWithoutController()
+        {
+            Sql("INSERT INTO controllers (description, deleted) VALUES ('АЗС 1', 1) RETURNING id");
+            using (var form = OpenForm(new ReportFillingsByCars()))
+            {
+                form.clbControllers.SetItemChecked(0, false);
+                form.btnOk.PerformClick();
+                Assert.Equal(DialogResult.None, form.DialogResult);
+                form.clbControllers.SetItemChecked(0, true);
+                form.btnOk.PerformClick();
+                Assert.Equal(DialogResult.OK, form.DialogResult);
+            }
+        }
+
+        [Fact]
+        public void SyncLevelMetersData_GivesVolumesBeforeAndAfterFilling()
+        {
+            long c = Sql("INSERT INTO controllers (deleted) VALUES (1) RETURNING id");
+            long tank = Sql("INSERT INTO tanks (deleted) VALUES (1) RETURNING id");
+            long lm = Sql($"INSERT INTO level_meters (id_controller, number_on_controller) VALUES ({c}, 0) RETURNING id");
+            Sql($"INSERT INTO sections (id_tank, id_fuels_type, id_level_meter, number_section) VALUES ({tank}, {_fuel}, {lm}, 0)");
+            Sql($"INSERT INTO communication (id_controller, id_tank, section1_sleeve) VALUES ({c}, {tank}, 1)");
+            Sql($"INSERT INTO level_meters_data (id_level_meter, id_controller, date_time, all_volume, data_from) VALUES ({lm}, {c}, {Day}, 100.5, 1), ({lm}, {c}, {Day + 600}, 80.25, 2)");
+            long u = Sql("INSERT INTO users (full_name, deleted) VALUES ('Петров', 1) RETURNING id");
+            Sql($"INSERT INTO fillings (id_controller, id_user, id_car, id_fuel, date_time, litre, sleeve) VALUES ({c}, {u}, {_car}, {_fuel}, {Day + 600}, 20.25, 0)");
+
+            new Fendevik.Reports.SyncLevelMetersData.Sync().Process(Day, Day + 1000, new[] { c });
+
+            using (var db = new FendevikDBReports())
+            {
+                var row = Assert.Single(db.fendevikDbReportLevelMeter.ToList());
+                Assert.Equal(100500, row.ToLevelMeters);
+                Assert.Equal(80250, row.LaterLevelMeters);
+                Assert.Equal(20250, row.Raz);
+            }
+        }
+
+        [Fact]
+        public void SyncLimitsUsers_GivesDayAndMonthRemainders()
+        {
+            long c = Sql("INSERT INTO controllers (deleted) VALUES (1) RETURNING id");
+            long u = Sql("INSERT INTO users (full_name, day_limit, month_limit, type_limit, deleted) VALUES ('Петров', 100, 1000, 0, 1) RETURNING id");
+            long day2 = new DateTime(2024, 3, 6, 9, 0, 0).Ticks;
+            foreach (var (t, litre) in new[] { (Day + 1, 30), (Day + 2, 20), (day2, 10) })
+                Sql($"INSERT INTO fillings (id_controller, id_user, id_car, id_fuel, date_time, litre) VALUES ({c}, {u}, {_car}, {_fuel}, {t}, {litre})");
+
+            new Fendevik.Reports.SyncLimitsUsers.Sync().Process(Day, day2, new[] { u });
+
+            using (var db = new FendevikDBReports())
+            {
+                var rows = (from r in db.fendevikDbReportLimitsUsers
+                            join f in db.Fillings on r.IdFilling equals f.Id
+                            orderby f.DateFilling
+                            select new { r.OstDayLimit, r.OstMonthLimit }).ToList();
+                Assert.Equal(new[] { (70.0, 970.0), (50.0, 950.0), (90.0, 940.0) }, rows.Select(r => (r.OstDayLimit, r.OstMonthLimit)));
+            }
+        }
+
+        [Fact]
+        public void SynchronizationFillings_GivesLitresByLevelMeterAndJournal()
+        {
+            long c = Sql("INSERT INTO controllers (deleted) VALUES (1) RETURNING id");
+            Sql($"INSERT INTO level_meters (id_controller, number_on_controller, type) VALUES ({c}, 0, 1), ({c}, 1, 0), ({c}, 2, 0), ({c}, 3, 0)");
+            // уровень до, отпуск 25,00 л (в сотых), уровень после - по пользователю 5
+            Sql($"INSERT INTO journal (id_controller, date_time, major, minor, iduser, params_16_0, params_32_1, params_32_0) VALUES " +
+                $"({c}, {Day}, 4, 102, 5, 0, 1000, 0), ({c}, {Day + 10}, 4, 100, 5, 0, 0, 2500), ({c}, {Day + 20}, 4, 102, 5, 0, 760, 0)");
+
+            Assert.True(new SynchronizationFillings().Process());
+
+            using (var db = new FendevikDBReports())
+            {
+                var row = Assert.Single(db.fendevikDBFuelDispensingSyncs.ToList());
+                Assert.Equal((Day + 10, c, 5L), (row.DateTime, row.Id_controller, row.Iduser));
+                Assert.Equal(240m, row.Litrelvlmeter);
+                Assert.Equal(25m, row.Litrejournal);
+            }
+        }
+
+        [Fact]
+        public void GraphicsLevelMeters_WritesPdfWithOnePage()
+        {
+            long c = Sql("INSERT INTO controllers (description, deleted) VALUES ('АЗС 1', 1) RETURNING id");
+            long lm = Sql($"INSERT INTO level_meters (id_controller, number_on_controller) VALUES ({c}, 0) RETURNING id");
+            Sql($"INSERT INTO level_meters_data (id_level_meter, id_controller, date_time, level) VALUES ({lm}, {c}, {Day + 1}, 2.5), ({lm}, {c}, {Day + 2}, 2.0)");
+            var cfg = new ReportCfg { StartDate = new DateTime(Day), EndDate = new DateTime(Day).AddDays(2) };
+            cfg.SetControllerInIds(new[] { new Fendevik.Reports.DataModel.Controller { Id = c } });
+            File.Delete("ReportGraphicsLevelMeters.pdf");
+
+            // the PDF is opened afterwards by the desktop's viewer, which a test machine may lack
+            try { Fendevik.Reports.PDF.GraphicsLevelMeters.ProcessCreateLevelMeters(cfg); }
+            catch (System.ComponentModel.Win32Exception) { }
+
+            Assert.Equal(1, PdfReader.Open("ReportGraphicsLevelMeters.pdf", PdfDocumentOpenMode.Import).PageCount);
+        }
+
+        [Fact]
+        public void ExportPdfFile_WritesTheReportFile()
+        {
+            Sql("INSERT INTO controllers (deleted) VALUES (1) RETURNING id");
+            var report = new ReportFillingsByUsers { ConnectionString = _cs, DBType = DataAccessManager.DBTypes.Postgresql };
+
+            string file = report.ExportPdfFile(new DateTime(Day), new DateTime(Day).AddDays(1));
+
+            string text = File.ReadAllText(file);
+            Assert.Contains(report.ReportName, text);
+            Assert.Contains("ReportFillingsByUsers.mrt", text);
+        }
+    }
+}
