@@ -2,8 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using BLToolkit.Data;
-using BLToolkit.Data.DataProvider;
 using Fendevik.Reports;
 using Fendevik.Reports.DispensingSync;
 using Fendevik.Reports.FendevikDB;
@@ -15,46 +13,24 @@ using Xunit;
 namespace SolroNor.Tests
 {
     /// <summary>
-    /// Reports (issue 14): the config form's ReportCfg, the sync routines on rows put in a fresh database
-    /// solronor_rep_* (schema from the 006 scripts), the level-meter PDF, Report.ExportPdfFile.
+    /// Reports (issue 14): the config form's ReportCfg, the sync routines on rows put in the test database
+    /// (TestDatabase: schema from the 006 scripts, shared by the "Database" collection), the level-meter PDF,
+    /// Report.ExportPdfFile. Each test puts in its own rows and reads back only what belongs to them.
     /// </summary>
     [Collection("Database")]
-    public class ReportTests : IDisposable
+    public class ReportTests
     {
-        private static readonly string Server = Environment.GetEnvironmentVariable("SOLRONOR_TEST_PG")
-            ?? "Server=127.0.0.1;Port=5432;User Id=postgres;Password=postgres";
-        private readonly string _name = "solronor_rep_" + Guid.NewGuid().ToString("N").Substring(0, 12);
         private readonly string _cs;
         private readonly long _fuel, _car;
+        private readonly string _carNumber = Guid.NewGuid().ToString("N"), _userName = "Иванов " + Guid.NewGuid();
         private static readonly long Day = new DateTime(2024, 3, 5).Ticks;
 
-        public ReportTests()
+        public ReportTests(TestDatabase db)
         {
-            OnServer("CREATE DATABASE " + _name);
-            _cs = new NpgsqlConnectionStringBuilder(Server) { Database = _name }.ConnectionString;
-            var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            while (!File.Exists(Path.Combine(dir.FullName, "SolroNor.slnx"))) dir = dir.Parent;
-            foreach (var script in new[] { "DataBaseCreateScript_PSQL.sql", "update_views_fendevik.sql" })
-                Sql(File.ReadAllText(Path.Combine(dir.FullName, "006_WizardUpdater", "src", "Scripts", script)));
-            DbManager.AddDataProvider(new PostgreSQLDataProvider());
-            DbManager.AddConnectionString("PostgreSQL", "Default", _cs);
+            _cs = db.ConnectionString;
             FendevikDBConnection.Connection = new NpgsqlConnection(_cs);
             _fuel = Sql("INSERT INTO fuels_type (short_name) VALUES ('ДТ') RETURNING id");
-            _car = Sql("INSERT INTO cars (number, deleted) VALUES ('А001АА', 1) RETURNING id");
-        }
-
-        public void Dispose()
-        {
-            OnServer("DROP DATABASE IF EXISTS " + _name + " WITH (FORCE)");
-        }
-
-        private static void OnServer(string sql)
-        {
-            using (var c = new NpgsqlConnection(new NpgsqlConnectionStringBuilder(Server) { Database = "postgres", Pooling = false }.ConnectionString))
-            {
-                c.Open();
-                new NpgsqlCommand(sql, c).ExecuteNonQuery();
-            }
+            _car = Sql($"INSERT INTO cars (number, model, deleted) VALUES ('{_carNumber}', 'ГАЗ', 1) RETURNING id");
         }
 
         private long Sql(string sql)
@@ -70,10 +46,17 @@ namespace SolroNor.Tests
         {
             report.ConnectionString = _cs;
             report.DBType = DataAccessManager.DBTypes.Postgresql;
-            ReportCfgForm.idUserAutorizer = Sql("INSERT INTO users (full_name, deleted) VALUES ('Иванов', 1) RETURNING id");
+            ReportCfgForm.idUserAutorizer = Sql($"INSERT INTO users (full_name, deleted) VALUES ('{_userName}', 1) RETURNING id");
             var form = new ReportCfgForm { CurrentReport = report };
             form.Show(); // списки загружаются при открытии формы
             return form;
+        }
+
+        /// <summary>Leaves checked only the items of the list whose text starts with start.</summary>
+        private static void CheckOnly(CheckedListBox list, string start)
+        {
+            for (int i = 0; i < list.Items.Count; i++)
+                list.SetItemChecked(i, list.Items[i].ToString().StartsWith(start));
         }
 
         [Fact]
@@ -83,7 +66,9 @@ namespace SolroNor.Tests
             Sql("INSERT INTO controllers (description, deleted) VALUES ('АЗС 2', 1) RETURNING id");
             using (var form = OpenForm(new ReportFillings()))
             {
-                form.clbControllers.SetItemChecked(1, false);
+                CheckOnly(form.clbControllers, c1 + " АЗС 1");
+                CheckOnly(form.clbUsers, _userName);
+                CheckOnly(form.clbCars, _carNumber);
                 form.cbPeriod.SelectedIndex = 2; // прошлый месяц
                 ReportCfg cfg = form.GetReportConfig();
                 var expected = new ReportCfg();
@@ -102,7 +87,7 @@ namespace SolroNor.Tests
             Sql("INSERT INTO controllers (description, deleted) VALUES ('АЗС 1', 1) RETURNING id");
             using (var form = OpenForm(new ReportFillingsByCars()))
             {
-                form.clbControllers.SetItemChecked(0, false);
+                CheckOnly(form.clbControllers, "-");
                 form.btnOk.PerformClick();
                 Assert.Equal(DialogResult.None, form.DialogResult);
                 form.clbControllers.SetItemChecked(0, true);
@@ -127,7 +112,7 @@ namespace SolroNor.Tests
 
             using (var db = new FendevikDBReports())
             {
-                var row = Assert.Single(db.fendevikDbReportLevelMeter.ToList());
+                var row = Assert.Single(db.fendevikDbReportLevelMeter.Where(r => r.IdController == c).ToList());
                 Assert.Equal(100500, row.ToLevelMeters);
                 Assert.Equal(80250, row.LaterLevelMeters);
                 Assert.Equal(20250, row.Raz);
@@ -158,6 +143,7 @@ namespace SolroNor.Tests
         [Fact]
         public void SynchronizationFillings_GivesLitresByLevelMeterAndJournal()
         {
+            Sql("UPDATE controllers SET deleted = 0"); // синхронизация идет по всем действующим контроллерам
             long c = Sql("INSERT INTO controllers (deleted) VALUES (1) RETURNING id");
             Sql($"INSERT INTO level_meters (id_controller, number_on_controller, type) VALUES ({c}, 0, 1), ({c}, 1, 0), ({c}, 2, 0), ({c}, 3, 0)");
             // уровень до, отпуск 25,00 л (в сотых), уровень после - по пользователю 5
@@ -168,7 +154,7 @@ namespace SolroNor.Tests
 
             using (var db = new FendevikDBReports())
             {
-                var row = Assert.Single(db.fendevikDBFuelDispensingSyncs.ToList());
+                var row = Assert.Single(db.fendevikDBFuelDispensingSyncs.Where(r => r.Id_controller == c).ToList());
                 Assert.Equal((Day + 10, c, 5L), (row.DateTime, row.Id_controller, row.Iduser));
                 Assert.Equal(240m, row.Litrelvlmeter);
                 Assert.Equal(25m, row.Litrejournal);
