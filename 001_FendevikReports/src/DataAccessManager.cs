@@ -537,8 +537,8 @@ namespace Fendevik.Reports {
 
         public List<Tank> GetTanks()
         {
-            using var reportContext = GetReportContext();
-            var query = reportContext.Tanks.Select(c => c);
+            using var reportContext = new FendevikDBReports();
+            var query = reportContext.fendevikDBTanks.Select(c => new Tank { Id = c.Id, Description = c.Description, IsDeleted = c.IsDeleted, DateDelete = c.DateDelete, IdOrganization = c.IdOrganization });
             if (UseOrg)
                 query = query.Where(c => c.IdOrganization == OrgId.Value);
             query = query.OrderBy(c => c.Description);

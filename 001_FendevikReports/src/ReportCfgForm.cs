@@ -5,7 +5,9 @@ using System.Linq;
 using System.Resources;
 using System.Windows.Forms;
 using Fendevik.Reports.DataModel;
+using Fendevik.Reports.ConfigXML;
 using Fendevik.Reports.DispensingSync;
+using Fendevik.Reports.ReportsPanel;
 
 namespace Fendevik.Reports
 {
@@ -13,6 +15,8 @@ namespace Fendevik.Reports
     /// Форма настройки отчета или экспорта: период (готовые периоды или произвольный) и списки
     /// контроллеров, пользователей, машин и организаций для выбора. По OK собирает ReportCfg
     /// (GetReportConfig) и готовит данные отчетов, которые строятся по вспомогательным таблицам.
+    /// Для настройки автоотчета (EnabledSave) вместо списков показывает панель выбора по типу настройки
+    /// и сохраняет выбор под введенным названием.
     /// </summary>
     public class ReportCfgForm : Form
     {
@@ -51,6 +55,13 @@ namespace Fendevik.Reports
         internal readonly Button btnOk = new Button { Text = "OK", Width = 90 };
         internal readonly Button btnCancel = new Button { Text = "Отмена", Width = 90, DialogResult = DialogResult.Cancel };
         internal readonly Button btnSave = new Button { Text = "Сохранить", Width = 90, Visible = false };
+        internal readonly TextBox tbNameConfig = new TextBox { Width = 250, Visible = false };
+        private readonly TableLayoutPanel _lists = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2, RowCount = 2 };
+        /// <summary>
+        /// Панель выбора автоотчета; null, пока форма не в режиме сохранения настройки
+        /// </summary>
+        internal UserControl _panel;
+        private bool _save;
 
         /// <summary>
         /// Готовые периоды в порядке списка cbPeriod; последний пункт - произвольный период
@@ -82,7 +93,7 @@ namespace Fendevik.Reports
                 new Label { Text = "с", AutoSize = true, Margin = new Padding(3, 7, 3, 3) }, dtpStart,
                 new Label { Text = "по", AutoSize = true, Margin = new Padding(3, 7, 3, 3) }, dtpEnd });
 
-            var lists = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2, RowCount = 2 };
+            var lists = _lists;
             lists.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 50));
             lists.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 50));
             lists.RowStyles.Add(new RowStyle(SizeType.Percent, 50));
@@ -93,7 +104,7 @@ namespace Fendevik.Reports
             lists.Controls.Add(Group("Организации", clbOrgs), 1, 1);
 
             var bottom = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 40, FlowDirection = FlowDirection.RightToLeft, Padding = new Padding(4) };
-            bottom.Controls.AddRange(new Control[] { btnCancel, btnOk, btnSave });
+            bottom.Controls.AddRange(new Control[] { btnCancel, btnOk, btnSave, tbNameConfig });
 
             Controls.Add(lists);
             Controls.Add(bottom);
@@ -105,7 +116,7 @@ namespace Fendevik.Reports
             btnSave.Click += btnSave_Click;
         }
 
-        private static GroupBox Group(string text, Control list)
+        internal static GroupBox Group(string text, Control list)
         {
             var box = new GroupBox { Text = text, Dock = DockStyle.Fill };
             box.Controls.Add(list);
@@ -130,7 +141,11 @@ namespace Fendevik.Reports
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
-            if (CurrentReport != null)
+            if (CurrentReport == null)
+                return;
+            if (_save)
+                LoadPanel();
+            else
                 LoadLists();
         }
 
@@ -154,14 +169,14 @@ namespace Fendevik.Reports
             }
         }
 
-        private static void Fill<T>(CheckedListBox list, IEnumerable<T> items, Func<T, string> text)
+        internal static void Fill<T>(CheckedListBox list, IEnumerable<T> items, Func<T, string> text)
         {
             list.Items.Clear();
             foreach (var item in items)
                 list.Items.Add(new Item { Value = item, Text = text(item) }, true);
         }
 
-        private static List<T> Checked<T>(CheckedListBox list)
+        internal static List<T> Checked<T>(CheckedListBox list)
         {
             return list.CheckedItems.Cast<Item>().Select(i => (T)i.Value).ToList();
         }
@@ -185,8 +200,31 @@ namespace Fendevik.Reports
 
         public void EnabledSave()
         {
-            btnSave.Visible = true;
+            _save = true;
+            btnSave.Visible = tbNameConfig.Visible = true;
             btnOk.Visible = false;
+        }
+
+        /// <summary>
+        /// Панель по типу настройки автоотчета: 1 - пользователи, 2 - ТС, 3 и 4 - организации (4 - суммарный),
+        /// 5 - поступления денежных средств, 6 - поставки топлива (резервуары)
+        /// </summary>
+        private void LoadPanel()
+        {
+            var dbManager = new DataAccessManager(CurrentReport.ConnectionString, CurrentReport.DBType, CurrentReport.OrgId);
+            switch (_typeConfig)
+            {
+                case 1: _panel = new PanelUser(dbManager); break;
+                case 3:
+                case 4: _panel = new PanelOrgs(dbManager); break;
+                case 5: _panel = new PanelPrice(dbManager); break;
+                case 6: _panel = new PanelTanks(dbManager); break;
+                default: _panel = new PanelCarsSum(dbManager); break;
+            }
+            tbNameConfig.Text = _idConfig > 0 ? dbManager.GetNameConfig(_idConfig) : CurrentReport.ReportName;
+            _lists.Visible = false;
+            Controls.Add(_panel);
+            _panel.BringToFront();
         }
 
         private void btnOk_Click(object sender, EventArgs e)
@@ -223,27 +261,28 @@ namespace Fendevik.Reports
         }
 
         /// <summary>
-        /// Сохраняет выбор формы как настройку автоотчета (_idConfig = 0 - новая настройка)
+        /// Сохраняет выбор панели как настройку автоотчета (_idConfig = 0 - новая настройка)
         /// </summary>
         private void btnSave_Click(object sender, EventArgs e)
         {
-            var cfg = GetReportConfig();
-            var config = new ConfigConfiguration
-            {
-                Id = _idConfig,
-                NameConfig = CurrentReport.ReportName,
-                TypeReports = _typeConfig,
-                ControllersID = cfg.ControllerInIds,
-                UsersID = cfg.UsersInControllerIds,
-                CarsID = cfg.CarIds,
-                OrgsID = cfg.OrgIds,
-                OrgConfigID = (int)cfg.OrgId
-            };
             var dbManager = new DataAccessManager(CurrentReport.ConnectionString, CurrentReport.DBType, CurrentReport.OrgId);
-            if (_idConfig == 0)
-                dbManager.AddNewConfig(config);
-            else
+            var auto = new ConfigAutoReports();
+            int org = (int)(CurrentReport.OrgId ?? 0);
+            string name = tbNameConfig.Text;
+            ConfigConfiguration config;
+            switch (_panel)
+            {
+                case PanelUser p: config = auto.UserReportSaveConfig(_idConfig, _typeConfig, dbManager, p, name, org, false); break;
+                case PanelOrgs p when _typeConfig == 4: config = auto.SumOrgsReportSaveConfig(_idConfig, _typeConfig, dbManager, p, name, 0, org); break;
+                case PanelOrgs p: config = auto.OrgsReportSaveConfig(_idConfig, _typeConfig, dbManager, p, name, org); break;
+                case PanelPrice p: config = auto.TransactionReportSaveConfig(_idConfig, _typeConfig, p, name, org); break;
+                case PanelTanks p: config = auto.TanksReportSaveConfig(_idConfig, _typeConfig, p, name, org); break;
+                default: config = auto.CarsReportSaveConfig(_idConfig, _typeConfig, dbManager, (PanelCarsSum)_panel, name, org); break;
+            }
+            if (_idConfig > 0)
                 dbManager.UpdateConfig(config);
+            else
+                dbManager.AddNewConfig(config);
             DialogResult = DialogResult.OK;
         }
     }

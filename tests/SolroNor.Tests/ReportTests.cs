@@ -42,12 +42,13 @@ namespace SolroNor.Tests
             }
         }
 
-        private ReportCfgForm OpenForm(Report report)
+        private ReportCfgForm OpenForm(Report report, Action<ReportCfgForm> setUp = null)
         {
             report.ConnectionString = _cs;
             report.DBType = DataAccessManager.DBTypes.Postgresql;
             ReportCfgForm.idUserAutorizer = Sql($"INSERT INTO users (full_name, deleted) VALUES ('{_userName}', 1) RETURNING id");
             var form = new ReportCfgForm { CurrentReport = report };
+            setUp?.Invoke(form);
             form.Show(); // списки загружаются при открытии формы
             return form;
         }
@@ -93,6 +94,25 @@ namespace SolroNor.Tests
                 form.clbControllers.SetItemChecked(0, true);
                 form.btnOk.PerformClick();
                 Assert.Equal(DialogResult.OK, form.DialogResult);
+            }
+        }
+
+        [Fact]
+        public void ConfigForm_SavesAutoReportConfigOfTheUserPanel()
+        {
+            long c = Sql("INSERT INTO controllers (description, deleted) VALUES ('АЗС 1', 1) RETURNING id");
+            string name = "Автоотчет " + Guid.NewGuid();
+            using (var form = OpenForm(new ReportFillingsByUsers(), f => { f._typeConfig = 1; f.EnabledSave(); }))
+            {
+                form.tbNameConfig.Text = name;
+                form.btnSave.PerformClick();
+            }
+            using (var db = new FendevikDBReports())
+            {
+                var cfg = db.fendevikDbConfigAutoReports.Where(a => a.NameConfig == name).Single();
+                Assert.Equal(1L, cfg.TypeReports);
+                Assert.Contains(c + ",", cfg.ControllersID);
+                Assert.Contains(ReportCfgForm.idUserAutorizer + ",", cfg.UsersID);
             }
         }
 
