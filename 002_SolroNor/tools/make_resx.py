@@ -39,8 +39,7 @@ TYPES = {'Image': 'System.Drawing.Bitmap, System.Drawing', 'Icon': 'System.Drawi
          'Point': 'System.Drawing.Point, System.Drawing', 'Size': 'System.Drawing.Size, System.Drawing',
          'int': 'System.Int32, mscorlib', 'bool': 'System.Boolean, mscorlib',
          'Dock': 'System.Windows.Forms.DockStyle, System.Windows.Forms',
-         'Anchor': 'System.Windows.Forms.AnchorStyles, System.Windows.Forms',
-         'Layout': 'System.Windows.Forms.TableLayoutSettings, System.Windows.Forms'}
+         'Anchor': 'System.Windows.Forms.AnchorStyles, System.Windows.Forms'}
 
 def write(path, entries):
     out = [HEAD]
@@ -72,13 +71,10 @@ for m in re.finditer(r'this\.(\w+) = new ([\w.]+)\(', fm):
 LAYOUT = {
     '$this': [('ClientSize', 'Size', '1024, 720')],
     'toolStripMain': [('Visible', 'bool', 'False')],
-    'tableLayoutPanel1': [('Dock', 'Dock', 'Fill'), ('ColumnCount', 'int', '1'), ('RowCount', 'int', '2'),
-        ('LayoutSettings', 'Layout', '<?xml version="1.0" encoding="utf-16"?><TableLayoutSettings><Controls>'
-         '<Control Name="exListBox1" Row="0" RowSpan="1" Column="0" ColumnSpan="1" />'
-         '<Control Name="dataGridViewStateControllerAuto" Row="1" RowSpan="1" Column="0" ColumnSpan="1" /></Controls>'
-         '<Columns Styles="Percent,100" /><Rows Styles="Percent,70,Percent,30" /></TableLayoutSettings>')],
-    'exListBox1': [('Dock', 'Dock', 'Fill')],
-    'dataGridViewStateControllerAuto': [('Dock', 'Dock', 'Fill')],
+    # Mono refuses TableLayoutPanel.LayoutSettings from resources ("cannot be set directly"): rows take the sizes below.
+    'tableLayoutPanel1': [('Dock', 'Dock', 'Fill'), ('ColumnCount', 'int', '1'), ('RowCount', 'int', '2')],
+    'exListBox1': [('Dock', 'Dock', 'Fill'), ('Size', 'Size', '1016, 380')],
+    'dataGridViewStateControllerAuto': [('Dock', 'Dock', 'Fill'), ('Size', 'Size', '1016, 140')],
     'buttonChangeUser': [('Anchor', 'Anchor', 'Top, Right'), ('Location', 'Point', '855, 0'), ('Size', 'Size', '165, 24')],
     'pictureBoxzenlator': [('Anchor', 'Anchor', 'Top, Right'), ('Location', 'Point', '760, 0'), ('Size', 'Size', '90, 24')],
 }
