@@ -2039,7 +2039,7 @@ namespace SolroNor.Utils.Protocol
 			Array.Copy(temp, 0, _outBuffer, 1, temp.Length);
 			Pack.UInt32_To_LE((uint)(modemConfig.ServerPort), _outBuffer, WRITE_PIN_STATE);
 			Pack.UInt32_To_LE((uint)(modemConfig.ServerPing), _outBuffer, TESTER_READ_INPUTS);
-			SendCommand(21 + 8, WriteModemServerConfigSize, "WriteModemServerConfig_111");
+			SendCommand(21 + 8, WriteModemConfigServerSize, "WriteModemServerConfig_111");
 		}
 
 		public override void WriteConfigCardReader(ControllerCardReader config)
@@ -2087,7 +2087,7 @@ namespace SolroNor.Utils.Protocol
 			data = Encoding.ASCII.GetBytes(modemConfig.Password);
 			Array.Copy(data, 0, _outBuffer, RESET_CONFIG_TRK_SMART, data.Length);
 
-			SendCommand(57, WriteModemGprsConfigSize, "WriteModemGprsConfig_110");
+			SendCommand(57, WriteModemConfigGprsSize, "WriteModemGprsConfig_110");
 		}
 
 		public override void ReadControllerStopMode(out bool inStopMode)

@@ -1,4 +1,5 @@
 using System;
+using SolroNor.Data;
 
 namespace SolroNor.Utils.Protocol
 {

@@ -7,7 +7,6 @@ using SolroNor.Data;
 
 using System.Windows.Forms;
 
-using Fendevik.Devices.Protocols;
 using Microsoft.Win32;
 
 

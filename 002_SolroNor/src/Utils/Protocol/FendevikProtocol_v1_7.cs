@@ -1,4 +1,5 @@
 using SolroNor.Data;
+using Fendevik.Reports.FendevikDB;
 using System.Runtime.InteropServices;
 
 namespace SolroNor.Utils.Protocol

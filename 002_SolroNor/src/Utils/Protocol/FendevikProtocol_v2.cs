@@ -1,4 +1,3 @@
-using SolroNor.Common;
 using SolroNor.Data;
 
 namespace SolroNor.Utils.Protocol
