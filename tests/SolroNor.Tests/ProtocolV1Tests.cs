@@ -6,7 +6,7 @@ using Xunit;
 namespace SolroNor.Tests
 {
     /// <summary>Protocol v1 over TCP (DatalinkProtocolTcpIp) to the controller stand-in, started in-process on a free port.</summary>
-    public class ProtocolV1Tests : IDisposable
+    public partial class ProtocolV1Tests : IDisposable
     {
         private readonly Device _device = new Device();
         private readonly DatalinkProtocolTcpIp _link;
