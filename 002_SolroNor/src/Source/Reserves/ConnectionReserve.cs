@@ -165,7 +165,7 @@ namespace SolroNor.Source.Reserves
             ControllerLinkType curr_conn = (ControllerLinkType)conn.LinkType;
             switch (curr_conn)
             {
-                case ControllerLinkType.COM:
+                case ControllerLinkType.ComPort:
                     return false;
                 case ControllerLinkType.Server:
                     return true;
@@ -184,7 +184,7 @@ namespace SolroNor.Source.Reserves
             DataLinkProtocol protocol = null;
             switch (curr_conn)
             {
-                case ControllerLinkType.COM:
+                case ControllerLinkType.ComPort:
                     try
                     {
                         protocol = new DatalinkProtocolSerial(GetPort(_connection.Id));
