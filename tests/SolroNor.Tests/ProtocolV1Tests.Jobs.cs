@@ -22,13 +22,16 @@ namespace SolroNor.Tests
         }
 
         [Fact]
-        public void ReadVersion_PicksTheCodecOfTheVersion()
+        public void ReadVersionAndId_PicksTheCodecOfTheVersion()
         {
             FendevikProtocol protocol = FendevikProtocolFactory.GetProtocol(_link, _controller);
             protocol.Open(1);
             ControllerSoftwareVersion version = protocol.GetVersionSoftware();
             Assert.Equal("1.20.38.0 [1.16]", version.ToString());
-            Assert.Equal("Protocol [1.16]", protocol.reConnect(version).NameProtocol);
+            protocol = protocol.reConnect(version);
+            Assert.Equal("Protocol [1.16]", protocol.NameProtocol);
+            protocol.ReadID(out long id1, out long id2, out long id3);
+            Assert.Equal(new long[] { 0x11111111, 0x22222222, 0x33333333 }, new[] { id1, id2, id3 });
         }
 
         [Fact]
