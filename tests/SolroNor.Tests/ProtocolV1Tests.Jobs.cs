@@ -80,12 +80,12 @@ namespace SolroNor.Tests
         public void WriteUsersWithLimits_ThenReadGivesThemBack()
         {
             FendevikProtocol protocol = Connect();
-            var users = new[] { new ControllerUser10 { Id = 5, ShortName = "Ivanov" }, new ControllerUser10 { Id = 0x80000003, ShortName = "A123BC" } };
+            var users = new[] { new ControllerUser10 { Id = 5, ShortName = "Ivanov" }, new ControllerUser10 { Id = 0x80000003, ShortName = "A123BC", IdOrg = 2 } };
             var limits = new[] { new UserLimit { UserId = 5, DayLimit = 50.25m, MonthLimit = 1000 }, new UserLimit { UserId = 0x80000003, DayLimit = 80 } };
             Assert.True(protocol.GroupSetConfigUserLimit10(0, 2, true, users, limits));
             Assert.True(protocol.GroupGetConfigUserLimit10(0, 2, true, out ControllerUser10[] read, out UserLimit[] readLimits));
             Assert.Equal("A123BC", read[1].ShortName);
-            Assert.Equal(0x80000003u, read[1].Id);
+            Assert.Equal(new[] { 0x80000003u, 2u }, new[] { read[1].Id, read[1].IdOrg });
             Assert.Equal(50.25m, readLimits[0].DayLimit);
             Assert.Equal(1000m, readLimits[0].MonthLimit);
         }

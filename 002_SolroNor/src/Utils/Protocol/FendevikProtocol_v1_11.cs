@@ -358,7 +358,7 @@ namespace SolroNor.Utils.Protocol
 				}
 
 				//парсинг пакета
-				Array.Copy(_inBuffer, offs + 1, pBuffer, 0, System.Runtime.InteropServices.Marshal.SizeOf(typeof(ControllerUser)));
+				Array.Copy(_inBuffer, offs + 1, pBuffer, 0, System.Runtime.InteropServices.Marshal.SizeOf(typeof(ControllerUser10)));
 				ControllerUser_v10_0 dd = ByteUtils<ControllerUser_v10_0>.FromBytes(pBuffer);
 
 				dd.CopyToControllerUser(ref userConfig[i]);
