@@ -3,13 +3,14 @@ using System;
 namespace SolroNor.Utils.Protocol
 {
     /// <summary>
-    /// Организация в контроллере (групповые команды 120/15, 120/16): id, лимит, резерв.
+    /// Организация в контроллере (групповые команды 120/15, 120/16): id, лимит, резерв, код ошибки записи.
     /// </summary>
     public class Organisation
     {
         public UInt32 id;
         public decimal limit;
         public UInt32 reserv;
+        public byte code_error;
     }
 
     /// <summary>
