@@ -62,6 +62,8 @@ namespace SolroNor.Utils
         /// </summary>
         public virtual bool Read(byte[] buffer, int count, SolroNor.Source.Utils.StructRead structRead)
         {
+            if (structRead != null && structRead.token.IsCancellationRequested)
+                return false;
             Read(buffer, count);
             return true;
         }

@@ -1,6 +1,5 @@
 using System;
 using System.IO.Ports;
-using SolroNor.Source.Utils;
 
 namespace SolroNor.Utils
 {
@@ -67,13 +66,6 @@ namespace SolroNor.Utils
                 offset += _port.Read(buffer, offset, count - offset);
         }
 
-        public override bool Read(byte[] buffer, int count, StructRead structRead)
-        {
-            if (structRead != null && structRead.token.IsCancellationRequested)
-                return false;
-            Read(buffer, count);
-            return true;
-        }
 
         public override void ReadTimeout(int timeout)
         {

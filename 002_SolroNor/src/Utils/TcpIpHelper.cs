@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using SolroNor.Source.Utils;
 
 namespace SolroNor.Utils
 {
@@ -94,13 +93,6 @@ namespace SolroNor.Utils
             }
         }
 
-        public override bool Read(byte[] buffer, int count, StructRead structRead)
-        {
-            if (structRead != null && structRead.token.IsCancellationRequested)
-                return false;
-            Read(buffer, count);
-            return true;
-        }
 
         public override void ReadTimeout(int timeout)
         {
