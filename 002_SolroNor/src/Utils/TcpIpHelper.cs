@@ -27,6 +27,7 @@ namespace SolroNor.Utils
                 return;
             Close();
             _client = new TcpClient(_endPoint.AddressFamily);
+            _logger.Info("TcpIpHelper::Open " + _endPoint);
             _client.Connect(_endPoint);
             _client.NoDelay = true;
             _stream = _client.GetStream();
