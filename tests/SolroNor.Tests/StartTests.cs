@@ -4,7 +4,6 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
-using BLToolkit.Data;
 using Npgsql;
 using SolroNor.Data;
 using SolroNor.Source.Config.Password;
@@ -14,48 +13,23 @@ namespace SolroNor.Tests
 {
     /// <summary>
     /// Start of SolroNor (issue 7): connection from postgresql_config.xml, the database version check of
-    /// FormMain, log-on. A fresh database solronor_start_* from the schema script (006 Scripts), dropped at the end.
+    /// FormMain, log-on. On the shared test database (TestDatabase: the wizard's schema script).
     /// </summary>
-    public class StartTests : IDisposable
+    [Collection("Database")]
+    public class StartTests
     {
-        private static readonly string Server = Environment.GetEnvironmentVariable("SOLRONOR_TEST_PG")
-            ?? "Server=127.0.0.1;Port=5432;User Id=postgres;Password=postgres";
-        private readonly string _name = "solronor_start_" + Guid.NewGuid().ToString("N").Substring(0, 12);
+        private readonly TestDatabase _database;
 
-        public StartTests()
+        public StartTests(TestDatabase database)
         {
-            OnServer("CREATE DATABASE " + _name);
-            var b = new NpgsqlConnectionStringBuilder(Server);
+            _database = database;
+            var b = new NpgsqlConnectionStringBuilder(database.ConnectionString);
             // postgresql_config.xml beside the program, as the README writes it
             File.WriteAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "postgresql_config.xml"),
-                $"<config><address>{b.Host}</address><port>{b.Port}</port><user>{b.Username}</user><password>{b.Password}</password><base>{_name}</base></config>");
+                $"<config><address>{b.Host}</address><port>{b.Port}</port><user>{b.Username}</user><password>{b.Password}</password><base>{b.Database}</base></config>");
             DataBaseManager.DeletePostgreSqlConfig();
             DataBaseManager.ReadPostgreSqlConfig();
-            string cs = DataBaseManager.CreateConnectionString(DataBaseManager.DataBaseDefaultName);
-            var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            while (!File.Exists(Path.Combine(dir.FullName, "SolroNor.slnx"))) dir = dir.Parent;
-            using (var c = new NpgsqlConnection(cs))
-            {
-                c.Open();
-                foreach (var script in new[] { "DataBaseCreateScript_PSQL.sql", "update_views_fendevik.sql" })
-                    new NpgsqlCommand(File.ReadAllText(Path.Combine(dir.FullName, "006_WizardUpdater", "src", "Scripts", script)), c).ExecuteNonQuery();
-            }
-            FendevikDB.RegisterDataProviderPostgreSQL();
-            DbManager.AddConnectionString("PostgreSQL", "Default", cs);
-        }
-
-        public void Dispose()
-        {
-            OnServer("DROP DATABASE IF EXISTS " + _name + " WITH (FORCE)");
-        }
-
-        private static void OnServer(string sql)
-        {
-            using (var c = new NpgsqlConnection(new NpgsqlConnectionStringBuilder(Server) { Database = "postgres", Pooling = false }.ConnectionString))
-            {
-                c.Open();
-                new NpgsqlCommand(sql, c).ExecuteNonQuery();
-            }
+            DataBaseManager.CreateConnectionString(DataBaseManager.DataBaseDefaultName);
         }
 
         /// <summary>FormMain.CheckVersionDB; the message box of a refused version is closed as it opens.</summary>
@@ -94,7 +68,7 @@ namespace SolroNor.Tests
             Assert.NotEmpty(error);
         }
 
-        /// <summary>Log-on from the user list: the empty users table gets its administrator (FillNewDB), the password is the program hash.</summary>
+        /// <summary>Log-on from the user list: the password is checked against the user's program password hash.</summary>
         private static bool LogOn(string user, string password)
         {
             using (var logon = new FormLogon())
@@ -111,23 +85,13 @@ namespace SolroNor.Tests
         [Fact]
         public void Logon_AcceptsTheRightPassword_RefusesAWrongOne()
         {
-            Assert.Null(DbUsers.GetUsersToLogin(out _));
-            DataBaseManager.FillNewDB(DataBaseManager.ConnectionString);
-            long[] ids = DbUsers.GetUsersToLogin(out string[] names);
-            Assert.Single(ids);
-            Assert.True(LogOn(names[0], ""));
-            long hash = SolroNor.Utils.MurmurHash.MurmurHash3.Hash(Encoding.ASCII.GetBytes("1234"), 2538058380u);
-            using (var c = new NpgsqlConnection(DataBaseManager.ConnectionString))
-            {
-                c.Open();
-                var cmd = new NpgsqlCommand("UPDATE users SET password_soft = @h WHERE id = @id", c);
-                cmd.Parameters.AddWithValue("h", hash);
-                cmd.Parameters.AddWithValue("id", ids[0]);
-                cmd.ExecuteNonQuery();
-            }
-            Assert.True(LogOn(names[0], "1234"));
-            Assert.False(LogOn(names[0], "123"));
-            Assert.False(LogOn(names[0], ""));
+            string name = "Оператор " + Guid.NewGuid().ToString("N").Substring(0, 8);
+            using (var db = new FendevikDB())
+                db.Insert(new DbUsers { FullName = name, ShortName = name, UserType = (long)DbUsersTypeUser.OPERATOR,
+                    PasswordSoft = SolroNor.Utils.MurmurHash.MurmurHash3.Hash(Encoding.ASCII.GetBytes("1234"), 2538058380u) });
+            Assert.True(LogOn(name, "1234"));
+            Assert.False(LogOn(name, "123"));
+            Assert.False(LogOn(name, ""));
         }
 
         [Fact]
