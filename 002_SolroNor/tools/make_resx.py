@@ -5,7 +5,8 @@
   and the layout below;
 - src/Properties/Resources.resx + Resources.Designer.cs: every Properties.Resources image the code reads (blank);
 - src/Localization/Dialogs.resx, Errors.resx: every key reskeys.py finds, texts from tools/dialogs.tsv, errors.tsv;
-- src/Localization/FormNames.resx: the keys of FormNames.Designer.cs, texts from its comments."""
+- src/Localization/FormNames.resx: the keys of FormNames.Designer.cs, texts from its comments;
+- src/Source/Action/Action.resx (SolroNor.Source.Action.Action): actionkeys.py's keys, texts from tools/action.tsv."""
 import base64, os, re, struct, sys, zlib
 from xml.sax.saxutils import escape
 sys.path.insert(0, os.path.dirname(os.path.abspath(__file__)))
@@ -168,6 +169,16 @@ for base, fname in (('Dialogs', 'dialogs.tsv'), ('Errors', 'errors.tsv')):
     lack = [k for k in keys if k not in t]
     if lack: raise SystemExit('%s: no text for %s' % (base, ' '.join(lack)))
     write(os.path.join(src, 'Localization', base + '.resx'), [(k, 'str', t[k]) for k in keys])
+
+# ---- SolroNor.Source.Action.Action (journal of user actions)
+import actionkeys
+t = tsv('action.tsv')
+lack = [k for k in sorted(actionkeys.keys) if k not in t]
+if lack: raise SystemExit('Action: no text for ' + ' '.join(lack))
+for k in actionkeys.keys:
+    used = len(set(re.findall(r'\{(\d+)', t[k])))
+    if used > actionkeys.args.get(k, 0): raise SystemExit('Action: %s has more placeholders than arguments' % k)
+write(os.path.join(src, 'Source', 'Action', 'Action.resx'), [(k, 'str', t[k]) for k in sorted(set(actionkeys.keys) | set(t))])
 
 # ---- SolroNor.Localization.FormNames
 s = open(os.path.join(src, 'Localization', 'FormNames.Designer.cs'), encoding='utf-8-sig').read()
