@@ -5,7 +5,8 @@
   and the layout below;
 - src/Properties/Resources.resx + Resources.Designer.cs: every Properties.Resources image the code reads (blank);
 - src/Localization/Dialogs.resx, Errors.resx: every key reskeys.py finds, texts from tools/dialogs.tsv, errors.tsv;
-- src/Localization/FormNames.resx: the keys of FormNames.Designer.cs, texts from its comments;
+- src/Localization/FormNames.resx, src/Source/Data/DataHeaders.resx: the keys of their Designer.cs (and for
+  DataHeaders every key read through LocStrings.GetH/_locH), texts from the Designer's comments;
 - src/Source/Action/Action.resx (SolroNor.Source.Action.Action): actionkeys.py's keys, texts from tools/action.tsv."""
 import base64, os, re, struct, sys, zlib
 from xml.sax.saxutils import escape
@@ -180,11 +181,22 @@ for k in actionkeys.keys:
     if used > actionkeys.args.get(k, 0): raise SystemExit('Action: %s has more placeholders than arguments' % k)
 write(os.path.join(src, 'Source', 'Action', 'Action.resx'), [(k, 'str', t[k]) for k in sorted(set(actionkeys.keys) | set(t))])
 
-# ---- SolroNor.Localization.FormNames
-s = open(os.path.join(src, 'Localization', 'FormNames.Designer.cs'), encoding='utf-8-sig').read()
-fn = []
-for m in re.finditer(r'похожую на (.*?)\.\s*\n(?:.*\n){1,4}?\s*return ResourceManager\.GetString\("([^"]+)"', s):
-    fn.append((m.group(2), 'str', m.group(1)))
-names = {k for _, k in re.findall(r'(GetString\("([^"]+)")', s)}
-fn += [(k, 'str', 'SolroNor') for k in names if k not in {e[0] for e in fn}]
-write(os.path.join(src, 'Localization', 'FormNames.resx'), fn)
+# ---- SolroNor.Localization.FormNames, SolroNor.Source.Data.DataHeaders: the keys of their Designer.cs, texts from
+# its comments; DataHeaders also every key read through LocStrings.GetH / _locH (texts below for those not in it)
+EXTRA_HEADERS = {'password': 'Пароль', '_controller': 'Контроллер', 'Message': 'Сообщение'}
+def from_designer(designer, extra_keys=(), extra_texts={}):
+    s = open(designer, encoding='utf-8-sig').read()
+    texts = {}
+    for m in re.finditer(r'похожую на (.*?)\.?\s*\n(?:.*\n){1,4}?\s*return ResourceManager\.GetString\("([^"]+)"', s):
+        texts[m.group(2)] = m.group(1)
+    keys = set(re.findall(r'GetString\("([^"]+)"', s)) | set(extra_keys)
+    return [(k, 'str', texts.get(k) or extra_texts.get(k) or 'SolroNor') for k in sorted(keys)]
+write(os.path.join(src, 'Localization', 'FormNames.resx'), from_designer(os.path.join(src, 'Localization', 'FormNames.Designer.cs')))
+hkeys = set()
+for part in ('002_SolroNor/src', '001_FendevikReports/src'):
+    for d, _, fs in os.walk(os.path.join(root, part)):
+        for f in fs:
+            if f.endswith('.cs'):
+                hkeys.update(re.findall(r'(?:LocStrings\.GetH|_locH\.GetString)\(\s*"([^"]+)"', open(os.path.join(d, f), encoding='utf-8-sig').read()))
+write(os.path.join(src, 'Source', 'Data', 'DataHeaders.resx'),
+      from_designer(os.path.join(src, 'Source', 'Data', 'DataHeaders.Designer.cs'), hkeys, EXTRA_HEADERS))
