@@ -119,6 +119,8 @@ namespace Fendevik.Reports
         internal static GroupBox Group(string text, Control list)
         {
             var box = new GroupBox { Text = text, Dock = DockStyle.Fill };
+            if (list is ListBox listBox)
+                listBox.IntegralHeight = false;
             box.Controls.Add(list);
             return box;
         }
