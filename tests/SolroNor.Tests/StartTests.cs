@@ -1,0 +1,123 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Windows.Forms;
+using Npgsql;
+using SolroNor.Data;
+using SolroNor.Source.Config.Password;
+using Xunit;
+
+namespace SolroNor.Tests
+{
+    /// <summary>
+    /// Start of SolroNor (issue 7): connection from postgresql_config.xml, the database version check of
+    /// FormMain, log-on. On the shared test database (TestDatabase: the wizard's schema script).
+    /// </summary>
+    [Collection("Database")]
+    public class StartTests
+    {
+        private readonly TestDatabase _database;
+
+        public StartTests(TestDatabase database)
+        {
+            _database = database;
+            var b = new NpgsqlConnectionStringBuilder(database.ConnectionString);
+            // postgresql_config.xml beside the program, as the README writes it
+            File.WriteAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "postgresql_config.xml"),
+                $"<config><address>{b.Host}</address><port>{b.Port}</port><user>{b.Username}</user><password>{b.Password}</password><base>{b.Database}</base></config>");
+            DataBaseManager.DeletePostgreSqlConfig();
+            DataBaseManager.ReadPostgreSqlConfig();
+            DataBaseManager.CreateConnectionString(DataBaseManager.DataBaseDefaultName);
+        }
+
+        /// <summary>FormMain.CheckVersionDB; the message box of a refused version is closed as it opens.</summary>
+        private static bool CheckVersion(FormMain form, long major, long minor)
+        {
+            var timer = new Timer { Interval = 200 };
+            timer.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != form).ToList()) f.Close(); };
+            timer.Start();
+            try
+            {
+                var check = typeof(FormMain).GetMethod("CheckVersionDB", BindingFlags.Instance | BindingFlags.NonPublic);
+                return (bool)check.Invoke(form, new object[] { new DbVersions { Major = major, Minor = minor } });
+            }
+            finally
+            {
+                timer.Dispose();
+            }
+        }
+
+        [Fact]
+        public void Start_OpensTheConfiguredDatabase_AndAcceptsOnlyTheSchemaVersion()
+        {
+            Assert.True(DataBaseManager.TryOpenDataBasePostgre(DataBaseManager.ConnectionString, out string error), error);
+            using (var form = new FormMain())
+            {
+                Assert.True(CheckVersion(form, DataBaseManager.REQUIRED_MAJOR, DataBaseManager.REQUIRED_MINOR));
+                Assert.False(CheckVersion(form, DataBaseManager.REQUIRED_MAJOR, DataBaseManager.REQUIRED_MINOR + 1));
+            }
+        }
+
+        [Fact]
+        public void Start_WrongServerPassword_IsRefused()
+        {
+            var b = new NpgsqlConnectionStringBuilder(DataBaseManager.ConnectionString) { Password = "wrong" };
+            Assert.False(DataBaseManager.TryOpenDataBasePostgre(b.ConnectionString, out string error));
+            Assert.NotEmpty(error);
+        }
+
+        /// <summary>Log-on from the user list: the password is checked against the user's program password hash.</summary>
+        private static bool LogOn(string user, string password)
+        {
+            using (var logon = new FormLogon())
+            {
+                logon.cbUserList.Items.Add(user);
+                logon.cbUserList.SelectedIndex = 0;
+                logon.tbPassword.Text = password;
+                logon.Show();
+                logon.AcceptButton.PerformClick();
+                return logon.DialogResult == DialogResult.OK;
+            }
+        }
+
+        [Fact]
+        public void Logon_AcceptsTheRightPassword_RefusesAWrongOne()
+        {
+            string name = "Оператор " + Guid.NewGuid().ToString("N").Substring(0, 8);
+            using (var db = new FendevikDB())
+                db.Insert(new DbUsers { FullName = name, ShortName = name, UserType = (long)DbUsersTypeUser.OPERATOR,
+                    PasswordSoft = SolroNor.Utils.MurmurHash.MurmurHash3.Hash(Encoding.ASCII.GetBytes("1234"), 2538058380u) });
+            Assert.True(LogOn(name, "1234"));
+            Assert.False(LogOn(name, "123"));
+            Assert.False(LogOn(name, ""));
+        }
+
+        [Fact]
+        public void Logon_ByLoginName_RefusesAnEmptyLogin()
+        {
+            var settings = SolroNor.Properties.Settings.Default;
+            int type = settings.AuthenticationUsersType;
+            settings.AuthenticationUsersType = 2;
+            try
+            {
+                using (var logon = new FormLogon())
+                {
+                    logon.Show();
+                    logon.textBoxLogin.Text = "  ";
+                    logon.AcceptButton.PerformClick();
+                    Assert.NotEqual(DialogResult.OK, logon.DialogResult);
+                    logon.textBoxLogin.Text = "operator";
+                    logon.AcceptButton.PerformClick();
+                    Assert.Equal(DialogResult.OK, logon.DialogResult);
+                    Assert.Equal("operator", logon.Login);
+                }
+            }
+            finally
+            {
+                settings.AuthenticationUsersType = type;
+            }
+        }
+    }
+}
