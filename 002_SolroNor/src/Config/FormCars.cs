@@ -1,6 +1,4 @@
-using SolroNor.Source.BinaryFing;
 using SolroNor.Config;
-using SolroNor.Classes.BinaryFing;
 using SolroNor.Data;
 using SolroNor.Source.Config;
 using System;
@@ -502,6 +500,32 @@ namespace SolroNor.Config
             }
             catch { }
             
+            SetSortDataGridView();
+        }
+
+        /// <summary>
+        /// Неудаленные машины (организации пользователя, если UseOrg), с названием организации; выбранная в фильтре
+        /// организация (кроме "Все", Id -1) и номер метки из toolStripTextBox1 сужают список. Порядок - по колонке сортировки.
+        /// </summary>
+        private void UpdateDataGridView()
+        {
+            IEnumerable<FendevikDbCars> cars = DataManager.Instance.GetCarsList();
+            var orgs = OrganizationList ?? new List<FendevikDbOrganizations>();
+            foreach (var car in cars)
+            {
+                car.OrgName = orgs.Where(o => o.Id == car.IdOrg).Select(o => o.ShortName).FirstOrDefault();
+            }
+            var org = _orgsBox.SelectedItem as FendevikDbOrganizations;
+            if (org != null && org.Id != -1)
+            {
+                cars = cars.Where(c => c.IdOrg == org.Id);
+            }
+            string rfid = toolStripTextBox1.Text.Trim();
+            if (rfid.Length != 0)
+            {
+                cars = cars.Where(c => c.RfidKey == rfid);
+            }
+            _cars = cars.ToList().AsQueryable();
             SetSortDataGridView();
         }
 

@@ -10,7 +10,6 @@ using System.Text;
 using System.Windows.Forms;
 using BLToolkit.Data.Linq;
 using SolroNor.Utils;
-using Fendevik.Data;
 using SolroNor.Data;
 using NLog;
 

@@ -11,8 +11,6 @@ using BLToolkit.Data.Linq;
 using SolroNor;
 using SolroNor.Source.Config;
 using SolroNor.Data;
-using SolroNor.Tools.Comparison;
-using SolroNor.Tools.DB_Convert;
 using SolroNor.Utils;
 
 using NLog;

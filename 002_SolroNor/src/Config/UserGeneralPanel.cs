@@ -1,6 +1,5 @@
 using SolroNor.Source.Config;
 using SolroNor.Data;
-using SolroNor.RFID;
 using SolroNor.Utils;
 using SolroNor.Properties;
 using NLog;

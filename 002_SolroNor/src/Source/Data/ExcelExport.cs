@@ -1,4 +1,3 @@
-using SolroNor.Tables;
 using SolroNor.Source.Config;
 using OfficeOpenXml;
 using System.Collections.Generic;
