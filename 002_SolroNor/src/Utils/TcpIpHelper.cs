@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using SolroNor.Source.Utils;
 
 namespace SolroNor.Utils
 {
@@ -28,6 +27,7 @@ namespace SolroNor.Utils
                 return;
             Close();
             _client = new TcpClient(_endPoint.AddressFamily);
+            _logger.Info("TcpIpHelper::Open " + _endPoint);
             _client.Connect(_endPoint);
             _client.NoDelay = true;
             _stream = _client.GetStream();
@@ -94,13 +94,6 @@ namespace SolroNor.Utils
             }
         }
 
-        public override bool Read(byte[] buffer, int count, StructRead structRead)
-        {
-            if (structRead != null && structRead.token.IsCancellationRequested)
-                return false;
-            Read(buffer, count);
-            return true;
-        }
 
         public override void ReadTimeout(int timeout)
         {
