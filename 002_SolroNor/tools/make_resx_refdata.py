@@ -53,13 +53,13 @@ list_form('Config/FormUsers.resx', 'Пользователи', 'dataGridViewUser
           [('btnAdd', 'Добавить'), ('btnConfig', 'Изменить'), ('btnDelete', 'Удалить'), ('tsbWriteLimitUsers', 'Записать лимиты'),
            ('tbsExcelImport', 'Импорт из Excel'), ('toolStripButtonExportExcel', 'Экспорт в Excel'), ('btnFindByRfid', 'Найти по карте'),
            ('toolStripButtonEditPassword', 'Пароль'), ('toolStripLabel1', 'Показать:')],
-          items('cbSelect', ['Все', 'Водители', 'Операторы', 'Администраторы', 'Старшие операторы']) + box('cbSelect', 0, 0, 140, 25)
+          items('cbSelect', ['Все', 'Водители', 'Операторы', 'Администраторы', 'Старшие операторы']) + [('cbSelect.Size', 'Size', '140, 25')]
           + search('textBoxSearchUsers'))
 list_form('Config/FormCars.resx', 'Транспортные средства', 'dataGridViewCars',
           [('btnAdd', 'Добавить'), ('btnConfig', 'Изменить'), ('btnDelete', 'Удалить'), ('tbsExcelImport', 'Импорт из Excel'),
            ('toolStripButtonExport', 'Экспорт в Excel'), ('toolStripLabel1', 'Организация:'), ('toolStripLabel2', 'RFID:'),
            ('toolStripButton1', 'Считать карту')],
-          box('_orgsBox', 0, 0, 160, 25) + box('toolStripTextBox1', 0, 0, 120, 25) + search('textBoxSearchCars'))
+          [('_orgsBox.Size', 'Size', '160, 25'), ('toolStripTextBox1.Size', 'Size', '120, 25')] + search('textBoxSearchCars'))
 list_form('Config/FormOrgs.resx', 'Организации', 'dataGridViewOrgs',
           [('btnAdd', 'Добавить'), ('btnConfig', 'Изменить'), ('btnDelete', 'Удалить')],
           head('idDataGridViewTextBoxColumn', 'ID') + head('nameDataGridViewTextBoxColumn', 'Название')
