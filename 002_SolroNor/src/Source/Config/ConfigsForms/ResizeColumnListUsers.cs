@@ -1,6 +1,4 @@
 using SolroNor.Data;
-using SolroNor.Source.Config.Str;
-using SolroNor.Source.Database.DbLogger;
 using System;
 using System.Collections.Generic;
 using System.Linq;
