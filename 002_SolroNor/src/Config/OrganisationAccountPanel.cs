@@ -69,7 +69,7 @@ namespace SolroNor.Config
 						DateChangeConfig = DateTime.Now.Ticks,
 					};
 					_form.DB.Insert(t);
-					FendevikDbLogActionUser.Insert(string.Format("Организация {0}: транзакция {1} ({2})", _form.Organization.ShortName, sum, t.Comment));
+					FendevikDbLogActionUser.Insert(string.Format("{0}: {1} {2} ({3})", FormMain._locAction.GetString("ChangeAcountState"), _form.Organization.ShortName, sum, t.Comment));
 				}
 				catch (Exception ex)
 				{
@@ -94,7 +94,7 @@ namespace SolroNor.Config
 			t.DateDelete = DateTime.Now.Ticks;
 			t.DateChangeConfig = DateTime.Now.Ticks;
 			_form.DB.Update(t);
-			FendevikDbLogActionUser.Insert(string.Format("Организация {0}: удалена транзакция {1} ({2})", _form.Organization.ShortName, t.Sum, t.Comment));
+			FendevikDbLogActionUser.Insert(string.Format("{0}: {1} -{2} ({3})", FormMain._locAction.GetString("ChangeAcountState"), _form.Organization.ShortName, t.Sum, t.Comment));
 			_form.UpdateAccountData();
 		}
 
