@@ -4,6 +4,9 @@ using System;
 using System.Linq;
 using BLToolkit.DataAccess;
 using BLToolkit.Mapping;
+using SolroNor;
+using Fendevik.Reports;
+using Fendevik.Reports.FendevikDB;
 
 namespace SolroNor.Data
 {
