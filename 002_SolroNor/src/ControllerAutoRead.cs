@@ -4,7 +4,6 @@ using SolroNor.Source.Notification;
 using SolroNor.Source.Utils;
 using SolroNor.Data;
 using SolroNor.Source.Reserves;
-using SolroNor.Utils.HW;
 using SolroNor.Utils.Protocol;
 using BLToolkit.Data.Linq;
 using NLog;

@@ -1,7 +1,4 @@
 using SolroNor.Source.Config.Journals;
-using SolroNor.Source.Virtual;
-using SolroNor.DAC.DAO;
-using SolroNor.Model;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -11,7 +8,6 @@ using System.Text;
 using SolroNor.Data;
 using System.ComponentModel;
 using SolroNor.Source.Config.Journals.JournalResource;
-using SolroNor.DAC.DataAccess.AzsThinDB;
 
 namespace SolroNor.Source.Config.Jornal
 {

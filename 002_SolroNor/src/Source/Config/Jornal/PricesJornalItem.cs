@@ -1,14 +1,8 @@
 using SolroNor.Source.Config.Journals.JournalResource;
-using SolroNor.Source.Model.NpgOnly;
-using SolroNor.Source.Virtual;
-using SolroNor.DAC.DAO;
-using SolroNor.Model;
 using System;
 using System.Resources;
 using SolroNor.Data;
-using SolroNor.DAC.Entity;
 using System.ComponentModel;
-using SolroNor.DAC.DataAccess.AzsThinDB;
 
 namespace SolroNor.Source.Config.Jornal
 {
