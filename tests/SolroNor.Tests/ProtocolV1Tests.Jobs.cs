@@ -22,13 +22,16 @@ namespace SolroNor.Tests
         }
 
         [Fact]
-        public void ReadVersion_PicksTheCodecOfTheVersion()
+        public void ReadVersionAndId_PicksTheCodecOfTheVersion()
         {
             FendevikProtocol protocol = FendevikProtocolFactory.GetProtocol(_link, _controller);
             protocol.Open(1);
             ControllerSoftwareVersion version = protocol.GetVersionSoftware();
             Assert.Equal("1.20.38.0 [1.16]", version.ToString());
-            Assert.Equal("Protocol [1.16]", protocol.reConnect(version).NameProtocol);
+            protocol = protocol.reConnect(version);
+            Assert.Equal("Protocol [1.16]", protocol.NameProtocol);
+            protocol.ReadID(out long id1, out long id2, out long id3);
+            Assert.Equal(new long[] { 0x11111111, 0x22222222, 0x33333333 }, new[] { id1, id2, id3 });
         }
 
         [Fact]
@@ -77,12 +80,12 @@ namespace SolroNor.Tests
         public void WriteUsersWithLimits_ThenReadGivesThemBack()
         {
             FendevikProtocol protocol = Connect();
-            var users = new[] { new ControllerUser10 { Id = 5, ShortName = "Ivanov" }, new ControllerUser10 { Id = 0x80000003, ShortName = "A123BC" } };
+            var users = new[] { new ControllerUser10 { Id = 5, ShortName = "Ivanov" }, new ControllerUser10 { Id = 0x80000003, ShortName = "A123BC", IdOrg = 2 } };
             var limits = new[] { new UserLimit { UserId = 5, DayLimit = 50.25m, MonthLimit = 1000 }, new UserLimit { UserId = 0x80000003, DayLimit = 80 } };
             Assert.True(protocol.GroupSetConfigUserLimit10(0, 2, true, users, limits));
             Assert.True(protocol.GroupGetConfigUserLimit10(0, 2, true, out ControllerUser10[] read, out UserLimit[] readLimits));
             Assert.Equal("A123BC", read[1].ShortName);
-            Assert.Equal(0x80000003u, read[1].Id);
+            Assert.Equal(new[] { 0x80000003u, 2u }, new[] { read[1].Id, read[1].IdOrg });
             Assert.Equal(50.25m, readLimits[0].DayLimit);
             Assert.Equal(1000m, readLimits[0].MonthLimit);
         }
