@@ -72,8 +72,8 @@ namespace SolroNor.Source.Utils.Write
                 var workParams = new ControllerReadConfig(false);
                 var autoReadTask = new CAutoReadTask();
                 var readParams = FendevikComunicator.PrepareReadControllerData(Id,
-                    autoOpen: false,
-                    task: autoReadTask);
+                    readFirst: false,
+                    CallControllersTask: autoReadTask);
                 var backgroundWorkerLogger = new FormReadInfo(workParams, readParams)
                 {
                     _controller = _protocol._controller

@@ -1,0 +1,96 @@
+using System;
+using System.Linq;
+using ControllerDevice;
+using NLog;
+using SolroNor.Data;
+using System.Resources;
+using SolroNor.Source.Config.Jornal;
+using SolroNor.Source.Utils2.Communicator;
+using SolroNor.Utils;
+using SolroNor.Utils.Protocol;
+using Xunit;
+
+namespace SolroNor.Tests
+{
+    /// <summary>Reading a controller's journal into the database (ControllerReader over protocol v1 to the device stand-in) and the journals over the stored rows.</summary>
+    [Collection("Database")]
+    public class ReadingTests : IDisposable
+    {
+        private static readonly ResourceManager Dialogs = new ResourceManager("SolroNor.Dialogs", typeof(FendevikDB).Assembly);
+        private readonly Device _device = new Device();
+        private readonly int _port;
+
+        public ReadingTests(TestDatabase database)
+        {
+            _port = _device.Start(0);
+        }
+
+        public void Dispose()
+        {
+            _device.Stop();
+        }
+
+        private class NoProgress : IProgress
+        {
+            public void Progress(string text, int Prozent, string nameController) { }
+        }
+
+        /// <summary>A controller row on the stand-in's address, as FormAddController stores it.</summary>
+        private static DbController NewController()
+        {
+            long ticks = DateTime.Now.Ticks;
+            using (var db = new FendevikDB())
+            {
+                db.Insert(new DbController { Address = 1, Description = "АЗС", DateAdd = ticks, LoginController = "operator", PasswordController = "1234" });
+                return db.Controllers.First(c => c.DateAdd == ticks);
+            }
+        }
+
+        [Fact]
+        public void ReadByHand_StoresTheFillingsAndMessagesTheControllerHolds()
+        {
+            _device.Login = "operator";
+            _device.Password = "1234";
+            // two fillings (MSG_FILLING): user 5 takes 40.50 l, user 6 takes 12.00 l
+            _device.LoadJournal(new[] { "2024-05-01 10:00:00;100;0;5;4050", "2024-05-01 11:00:00;100;0;6;1200" });
+            DbController controller = NewController();
+            var link = new DatalinkProtocolTcpIp(new TcpIpHelper(DatalinkProtocolTcpIp.GetIpAddressParams("127.0.0.1", _port)));
+            FendevikProtocol protocol = FendevikProtocolFactory.GetProtocol(link, controller);
+            protocol.Open(1);
+            ControllerSoftwareVersion version = protocol.GetVersionSoftware();
+            protocol = protocol.reConnect(version);
+            protocol.Logon();
+
+            var reader = new ControllerReader(LogManager.GetCurrentClassLogger(), Dialogs, protocol, version);
+            Assert.True(reader.ReadJournal(null, out _, null, null, new FendevikDbJournalReadParams { IdController = controller.Id }, new NoProgress()));
+
+            using (var db = new FendevikDB())
+            {
+                Assert.Equal(2, db.JournalMessages.Count(m => m.IdController == controller.Id));
+                Assert.Equal(new[] { 40.5, 12.0 }, db.Fillings.Where(f => f.IdController == controller.Id).OrderBy(f => f.DateFilling).Select(f => f.Litre).ToArray());
+            }
+        }
+
+        [Fact]
+        public void FillingsJournal_ForAPeriod_ShowsOnlyThatPeriodWithThePriceOfItsTime()
+        {
+            long org = DateTime.Now.Ticks % 1000000000;
+            var day = new DateTime(2024, 5, 1);
+            using (var db = new FendevikDB())
+            {
+                db.Insert(new DbUsers { FullName = "Иванов Иван", IdOrg = org, DateAdd = org });
+                db.Insert(new DbFuelsType { ShortName = "ДТ" + org, UseInApp = true });
+                long user = db.Users.First(u => u.DateAdd == org).Id;
+                long fuel = db.FuelsType.First(f => f.ShortName == "ДТ" + org).Id;
+                db.Insert(new FendevikDbFuelPrices { IdOrg = org, IdFuelType = fuel, Price = 50, IsDeleted = 1, DateAdd = day.AddDays(-10).Ticks });
+                db.Insert(new FendevikDbFuelPrices { IdOrg = org, IdFuelType = fuel, Price = 60, IsDeleted = 1, DateAdd = day.AddHours(12).Ticks });
+                foreach (var t in new[] { day.AddDays(-1), day.AddHours(10), day.AddHours(13), day.AddDays(2) })
+                    db.Insert(new DbFillings { IdUser = user, IdFuel = fuel, Litre = 10, DateFilling = t.Ticks });
+
+                var items = new FillingsJornal(org, db, Dialogs).GetData(day, day.AddDays(1).AddSeconds(-1)).Cast<FillingsJornalItem>().ToList();
+
+                Assert.Equal(new[] { 600.0, 500.0 }, items.Select(i => i.Sum).ToArray());
+            }
+        }
+    }
+}
