@@ -227,7 +227,7 @@ namespace SolroNor
                     {
                         _protocol = _connection.GetProtocol(controller);
                         _protocol.Open((byte)controller.Address);
-                        _protocol.Logon();
+                        _protocol.Logon(0);
                     }
                     _logger.Info("Контроллер ID {0}. Запись лимитов.", controller.Id);
 
@@ -507,7 +507,7 @@ namespace SolroNor
             {
                 _logger.Info("Старт автоматического опроса. Контроллер ID {0}. Адрес {1}.", controller.Id, controller.Address);
                 _protocol.Open((byte)controller.Address);
-                _protocol.Logon();
+                _protocol.Logon(0);
                 Int64 newID1, newID2, newID3;
                 this._protocol.ReadID(out newID1, out newID2, out newID3);
                 if (!this.CheckID(controller, newID1, newID2, newID3))

@@ -270,7 +270,7 @@ namespace SolroNor.Source
             {
                 // Close must be queued onto the UI thread because this runs on the worker thread.
                 // The catch covers the case where the form handle is already gone.
-                BeginInvoke(new Action(() => { Close(); }));
+                BeginInvoke(new System.Action(() => { Close(); }));
             }
             catch { }
             #endregion
@@ -294,7 +294,7 @@ namespace SolroNor.Source
                 // A serial link type registers its port only when it has at least one controller.
                 // A serial link type with no controllers moves on to the branches below, but those
                 // only handle GPRS and Ethernet.
-                if (lt.LinkType == LinkType.Serial && controllerList.Any())
+                if (lt.LinkType == (long)ControllerLinkType.ComPort && controllerList.Any())
                 {
                     foreach (var c in controllerList)
                     {
@@ -305,7 +305,7 @@ namespace SolroNor.Source
                 }
                 else
                 {
-                    if (lt.LinkType == LinkType.Gprs)
+                    if (lt.LinkType == (long)ControllerLinkType.Server)
                     {
                         foreach (var c in controllerList)
                         {
@@ -318,7 +318,7 @@ namespace SolroNor.Source
                     // application settings and saved before use. LinkType 0 means a local serial
                     // port registered under port id 0. LinkType 1 means a server. Any other value
                     // adds no connection.
-                    if (lt.LinkType == LinkType.Ethernet)
+                    if (lt.LinkType == (long)ControllerLinkType.Default)
                     {
                         var link = lt;
                         if (SolroNor.Properties.Settings.Default.LinkType == 0)
@@ -478,7 +478,7 @@ namespace SolroNor.Source
                                         TaskCreationOptions.LongRunning));
                         }
 
-                        BeginInvoke(new Action(() => { labelInfo.Text = _loc.GetString("LimitWrite_"); })); 
+                        BeginInvoke(new System.Action(() => { labelInfo.Text = _loc.GetString("LimitWrite_"); })); 
                     }
                     catch { }
                     {
@@ -900,7 +900,7 @@ namespace SolroNor.Source
 
         void SetAddController(string Name)
         {
-            BeginInvoke(new Action(() =>
+            BeginInvoke(new System.Action(() =>
             {
                 dataGridView1.Rows.Add(Name, _loc.GetString("DataRead_"),"0");
             }));
@@ -912,7 +912,7 @@ namespace SolroNor.Source
         /// </summary>
         public void SetUpdateStateController(string Name, string State, int Proz)
         {
-            BeginInvoke(new Action(() =>
+            BeginInvoke(new System.Action(() =>
             {
                 for (int i = 0; i < dataGridView1.Rows.Count; i++)
                 {
@@ -1061,7 +1061,7 @@ namespace SolroNor.Source
                         return false;
 
                     _logger.Info(_loc.GetString("StartConnectingToTheController") + "{0}. ID[{1}]", _controller.Address, _controller.Id);
-                    _protocol.Logon();
+                    _protocol.Logon(0);
 
                     _protocol.Notify += new FendevikProtocol.AnErrorOccured(StructRead_Notify);
                     _protocol.NotifyError += new FendevikProtocol.SetError(_protocol_NotifyError);
@@ -1195,7 +1195,7 @@ namespace SolroNor.Source
                                 _protocol.Open((byte)_controller.Address);
                                 _logger.Info(_loc.GetString("StartConnectingToTheController") + "{0}. ID[{1}]", _controller.Address, _controller.Id);
                                 _protocol.NotifyError += new FendevikProtocol.SetError(_protocol_NotifyError);
-                                _protocol.Logon();
+                                _protocol.Logon(0);
                                 if (_protocol._structRead.token.IsCancellationRequested) return false;
 
                                 n = _loc.GetString("ConnectionDone_");
@@ -1219,7 +1219,7 @@ namespace SolroNor.Source
                 }
                 catch (SettingsProgramsNo)
                 {
-                    this.BeginInvoke(new Action(() => 
+                    this.BeginInvoke(new System.Action(() => 
                     {
                         using (new CenterWinDialog(this))
                             MessageBox.Show(_loc2.GetString("SettingsProgramNo"), _loc.GetString("CAPTION_Warning"),
@@ -1284,7 +1284,7 @@ namespace SolroNor.Source
                         _text_DoWorkOne = _textError;
                         _logger.Error(exception, _textError);
                         if (ReadAll == false)
-                            this.BeginInvoke(new Action(() => 
+                            this.BeginInvoke(new System.Action(() => 
                             {
                                 using (new CenterWinDialog(this))
                                     MessageBox.Show(exception.Message, _loc.GetString("CAPTION_Error"),
@@ -1449,7 +1449,7 @@ namespace SolroNor.Source
                                 _controller.IdCpu2 != idCpu[1] ||
                                 _controller.IdCpu3 != idCpu[2])
                             {
-                                this.BeginInvoke(new Action(() =>
+                                this.BeginInvoke(new System.Action(() =>
                                 {
                                     String str; str = FormMain._loc2.GetString("ErrorsControllerReadConfigID");
                                     _logger.Info(str);
@@ -1563,7 +1563,7 @@ namespace SolroNor.Source
                         }
                         else if (_info.ControllerType == 1)
                         {
-                            this.BeginInvoke(new Action(() =>
+                            this.BeginInvoke(new System.Action(() =>
                             {
                                 using (new CenterWinDialog(this))
                                     MessageBox.Show("Чтобы сумматор был виден, нужно прочитать журнал, то есть заново нажать прочитать данные с контроллера",
@@ -1591,7 +1591,7 @@ namespace SolroNor.Source
                         db.Update<ControllerDates>(cDates);
                         isBool = true;
                         if (FirstRead) 
-                            this.BeginInvoke(new Action(() =>
+                            this.BeginInvoke(new System.Action(() =>
                         {
                             using (new CenterWinDialog(this))
                                 MessageBox.Show(_loc2.GetString("ErrorSettingsControllerTypeFuels"), _loc.GetString("CAPTION_Warning"),
@@ -1641,7 +1641,7 @@ namespace SolroNor.Source
                     {
                         if (!_protocol._structRead.token.IsCancellationRequested)
                         {
-                            this.BeginInvoke(new Action(() =>
+                            this.BeginInvoke(new System.Action(() =>
                                 {
                                     using (new CenterWinDialog(this))
                                         MessageBox.Show(exception.Message, _loc.GetString("CAPTION_Error"),

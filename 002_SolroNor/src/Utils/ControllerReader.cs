@@ -15,7 +15,7 @@ using System.Windows.Forms;
 using System.Threading;
 using System.Threading.Tasks;
 using static System.Linq.Queryable;
-using static BLToolkit.Data.Linq.Extensions;
+using static BLToolkit.Data.Linq.LinqExtensions;
 using System.Diagnostics;
 
 namespace SolroNor.Utils

@@ -289,7 +289,7 @@ namespace SolroNor.Source.Tasks
 
                 switch ((ControllerLinkType)conn.LinkType)
                 {
-                    case ControllerLinkType.COM:
+                    case ControllerLinkType.ComPort:
                         if (curr_ctr.Any())
                         {
                             foreach (var ctr in curr_ctr)
@@ -312,7 +312,7 @@ namespace SolroNor.Source.Tasks
                             count++;
                         }
                         break;
-                    case ControllerLinkType.FendevikDb:
+                    case ControllerLinkType.Default:
                         FendevikDbLinkType curr_conn = conn;
                         // The application-wide LinkType setting (0 serial, 1 server) overrides
                         // this link's stored parameters and writes them back to the database

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 
 namespace SolroNor.Utils.Protocol
 {
@@ -11,6 +12,21 @@ namespace SolroNor.Utils.Protocol
         public decimal limit;
         public UInt32 reserv;
         public byte code_error;
+
+        /// <summary>
+        /// Пересчет остатков организаций: остаток счета каждой организации по ее операциям записывается в базу.
+        /// </summary>
+        public static void RecalcOrganizations()
+        {
+            using (var db = new SolroNor.Data.FendevikDB())
+            {
+                foreach (var organization in db.Organizations.Where(o => o.IsDeleted == 1).ToList())
+                {
+                    SolroNor.Data.DataAccessFactory.Instance.AccountManager.GetTotalOrganizationBalance(organization, true);
+                    db.Update(organization);
+                }
+            }
+        }
     }
 
     /// <summary>

@@ -24,6 +24,16 @@ namespace SolroNor.Utils.Protocol
 		public int ProtocolMajor;
 		public int ProtocolMinor;
 
+		/// <summary>
+		/// Версии прошивки (VersionToUint32), с которых контроллер принимает пользователей с лимитами
+		/// (AllLimits, 1.05.08) и лимиты в новом формате (NewRealLimits, 1.06.00).
+		/// </summary>
+		public enum VersionLimits : uint
+		{
+			AllLimits = 0x01050800,
+			NewRealLimits = 0x01060000,
+		}
+
 		public ControllerSoftwareVersion()
 		{
 			Major = 0;
