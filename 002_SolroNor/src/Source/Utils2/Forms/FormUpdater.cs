@@ -1,3 +1,4 @@
+using Force.Crc32;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -1,3 +1,4 @@
+using Force.Crc32;
 using SolroNor.Data;
 using SolroNor.Source.Utils2.Crypt;
 using SolroNor.Source.Utils2.Packets;

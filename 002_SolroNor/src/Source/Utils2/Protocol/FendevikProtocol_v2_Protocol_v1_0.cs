@@ -1,3 +1,4 @@
+using Force.Crc32;
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -13,7 +14,6 @@ using SolroNor.Source.Utils2.Crypt;
 using SolroNor.Source.Utils2.Communicator;
 using SolroNor.Utils;
 using SolroNor.Data;
-using SolroNor.Source.DbControllers.Data;
 
 namespace SolroNor.Source.Utils2.Protocol
 {

@@ -1,3 +1,4 @@
+using Force.Crc32;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -7,9 +8,7 @@ using System.Runtime.InteropServices;
 using System.Security.Permissions;
 using System.Threading;
 using SolroNor.Data;
-using SolroNor.IO;
 using SolroNor.Source.Utils2.Crypt;
-using SolroNor.Source.Utils2.GSM;
 using SolroNor.Source.Utils2.Packets;
 using SolroNor.Source.Utils2.Structs;
 using SolroNor.Utils;

@@ -1,3 +1,4 @@
+using Force.Crc32;
 using SolroNor.Data;
 using SolroNor.FTP;
 using SolroNor.Source;

@@ -1,0 +1,164 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using System.Threading;
+using SolroNor.Data;
+using SolroNor.Source.Utils2.Communicator;
+using SolroNor.Source.Utils2.Packets;
+using SolroNor.Source.Utils2.Structs;
+
+namespace SolroNor.Source.Utils2.Protocol
+{
+	/// <summary>
+	/// Основа протокола v2 (блоки сопряжения BS-02 и новее): контроллер, канал v2, отмена и время
+	/// последнего логона. Команды реализуют версии FendevikProtocol_v2_Protocol_v1_0 и далее;
+	/// команды, которых нет в ранних версиях, здесь отвечают NotSupportedException.
+	/// </summary>
+	public abstract class FendevikProtocol_v2
+	{
+		protected static NLog.Logger _logger = NLog.LogManager.GetCurrentClassLogger();
+
+		protected DbController _controller;
+		protected SolroNor.Source.Utils.DataLinkProtocol _dataLinkProtocol;
+		protected CancellationTokenSource cancel;
+		protected DateTime _logonStartDate;
+		protected Byte _address;
+
+		public abstract String NameProtocol { get; }
+
+		/// <summary>
+		/// Версии называют канал и через SolroNor.Utils (v1_0), и через Source.Utils (v4_0): канал
+		/// v2 наследует канал v1, а сюда всегда приходит канал v2 (его строит ConnectionReserve_v2).
+		/// </summary>
+		protected FendevikProtocol_v2(DbController controller, SolroNor.Utils.DataLinkProtocol protocol, CancellationTokenSource cancel, DateTime tStartLogon)
+		{
+			_controller = controller;
+			_dataLinkProtocol = (SolroNor.Source.Utils.DataLinkProtocol)protocol;
+			this.cancel = cancel;
+			_logonStartDate = tStartLogon;
+			_address = (Byte)controller.Address;
+		}
+
+		public DbController Controller { get { return _controller; } }
+
+		public SolroNor.Source.Utils.DataLinkProtocol DataLink { get { return _dataLinkProtocol; } }
+
+		public DateTime StartLogonDate { get { return _logonStartDate; } }
+
+		public void Open(Byte address)
+		{
+			_address = address;
+			_dataLinkProtocol.Open(address);
+		}
+
+		public void Close()
+		{
+			_dataLinkProtocol.Close();
+		}
+
+		/// <summary>
+		/// Ожидаемая длина ответа: зашифрованное тело кратно 16 байтам.
+		/// </summary>
+		protected Int32 CalcAnswer(Int32 length)
+		{
+			return (length + 15) / 16 * 16;
+		}
+
+		protected String GetData(Packet packet)
+		{
+			return GetData(packet.Data);
+		}
+
+		protected String GetData(Byte[] data)
+		{
+			StringBuilder sb = new StringBuilder(data.Length * 3);
+			foreach (Byte b in data)
+				sb.AppendFormat("{0:x2} ", b);
+			return sb.ToString();
+		}
+
+		protected abstract Boolean OpenConnection();
+		public abstract Boolean LogonEthernet(String login, String password);
+		public abstract Boolean Logon(UInt32 userId = 0, Boolean read_authorize = false);
+		public abstract Boolean GetInfoEthernet(out CSQInfo CSQ, out List<Int64> time);
+		protected abstract Boolean AuthorizationEthernet(String login, String password);
+		public abstract Boolean Logout();
+		public abstract Boolean GetLoader(Int32 typeDevice, Byte address, out FirmwareInfo firmwareInfo);
+		public abstract Boolean GetVersion(out FirmwareInfo firmwareInfo);
+		public abstract Boolean Reboot(Int32 Timeout);
+		public abstract Boolean EraseInsertion(Int32 Timeout);
+		public abstract Boolean CheckErase();
+		public abstract Boolean ReadParamStorageInsertion(out ParamStorage storage);
+		public abstract Boolean WriteInsertionPage(Int32 index, Byte[] array);
+		public abstract Boolean RunUpdaterInsertion(ParamFile fileParam, int TypePlate);
+		public abstract Boolean SetSpeedComPort(Int32 speed);
+		public abstract Boolean ChangeAddress(Byte address);
+		public abstract Boolean GetDataOfController(UInt32 hash, ref DbController controller, ref FendevikDbControllerInfo info, ref FendevikDbJournalReadParams param, ref DbTRK_mechanical mech, Boolean ReadYesSettings, out List<UInt32> ID);
+		public abstract Boolean GetDataExpandedOfController(UInt32 hash, ref FendevikDbControllerInfo info);
+		public abstract Boolean GetFirmwareHardwareInterface(Device_ForBs_ver2 device, HashGetControllerInfo_2_0 hash, ref FendevikDbControllerInfo info, ref DbTRK_mechanical mech);
+		public abstract Boolean GetHashControllerInfo(out HashGetControllerInfo_2_0 hashes, out Boolean isReadJournal);
+		public abstract Boolean GetSettingsController_noRun(ref DbController controller, ref FendevikDbModem modem, ref List<FendevikDbSmartTRK> smart, ref DbTRK_mechanical mech, ref List<DbLevelMeters> listLevelMeters, ref List<FendevikDbLevelMeterParams> listLevelMeterParams, ref FendevikDbControllerInfo info, ref FendevikDbPrinter printer, Int32 price, UInt32 hashConfiguration);
+		public abstract Boolean GetSettingsController(ref DbController controller, ref FendevikDbModem modem, ref List<FendevikDbSmartTRK> smart, ref DbTRK_mechanical mech, ref List<DbLevelMeters> listLevelMeters, ref List<FendevikDbLevelMeterParams> listLevelMeterParams, ref FendevikDbControllerInfo info, ref FendevikDbPrinter printer, Int32 price, UInt32 hashConfiguration);
+		public abstract Boolean SetSettingsController(DbController controller, FendevikDbModem modem, List<FendevikDbSmartTRK> smart, DbTRK_mechanical mech, List<DbLevelMeters> listLevelMeters, List<FendevikDbLevelMeterParams> listLevelMeterParams, FendevikDbControllerInfo info, FendevikDbPrinter printer, Int32 Price, out Boolean isRestart, UInt32 hashConfiguration);
+		public abstract Boolean ResetSettingsController(out Boolean isRestart);
+		public abstract Boolean SetConfigurationTrk(Int32 indexTrk, out Boolean isRestart);
+		public abstract Boolean JournalGetIdLast(out UInt32 id);
+		public abstract Boolean JournalGetData(UInt32 id, ushort count, out List<JournalMessage_v2> list);
+		public abstract Boolean JournalGetDataGroup(UInt32 id, ushort count, IProgress progress, out List<JournalMessage_v2> list);
+		public abstract Boolean GetTime(out UInt64 time);
+		public abstract Boolean SetTime(UInt64 time);
+		public abstract Packet Test(byte[] array, Int32 count);
+		public abstract Boolean GetLevelMeterData(Boolean[] levelMeter, out List<LevelMeterData_v2_1> listLevelMeterData);
+		public abstract Boolean GetGradTable(Int32 indexLevelMeter, Int32 indexStart, Int32 count, out List<uint> listVolume);
+		public abstract Boolean SetGradTable(Int32 indexLevelMeter, Int32 indexStart, Int32 count, List<uint> listVolume);
+		public abstract Boolean ReadCountUsers(out Int32 count);
+		public abstract Boolean WriteCountUsers(Int32 count);
+		public abstract Boolean ReadHashUsers(Int32 indexStart, Int32 count, out List<uint> listCRC32);
+		public abstract Boolean ReadHashUsersGroup(Int32 indexStart, Int32 count, IProgress progress, out List<uint> list);
+		public abstract Boolean WriteUserConfig(Int32 indexStart, Int32 count, List<UserConfig_v2> listUserLimitConfig);
+		public abstract Boolean WriteUserLimit(Int32 indexStart, Int32 count, List<UserLimit_v2> listUserLimitConfig);
+		public abstract Boolean ReadCountOrgs(out Int32 count);
+		public abstract Boolean WriteCountOrgs(Int32 count);
+		public abstract Boolean WriteOrganizationConfig(Int32 start_index, Int32 count, List<OrganizationConfig_v2> listOrgs);
+		public abstract Boolean ControlExternalCircuits(Boolean[] array_input, out Boolean[] array_output, out UInt16[] arrayModem);
+		public abstract Boolean QualityInterface20_2(out QualityInterface q);
+		public abstract Boolean GetSummator(ref DbTRK_mechanical mech);
+		public abstract Boolean ControlWithPK(CommandControlWithPK command, UInt32 UserID, UInt16 Volume, out RemoteControl control);
+
+		/// <summary>
+		/// Версии без проверки пароля по хешу (1.0, 3.0-5.0) пускают без неё.
+		/// </summary>
+		public virtual Boolean IsAuthorize(UInt32 hash)
+		{
+			return true;
+		}
+
+		public virtual Boolean IsChangePasswordAuthorize(UInt32 current_hash, UInt32 new_hash)
+		{
+			throw new NotSupportedException(NameProtocol + ": IsChangePasswordAuthorize");
+		}
+
+		public virtual Boolean ChangeAddressExtention(Byte current_address, Byte new_address)
+		{
+			throw new NotSupportedException(NameProtocol + ": ChangeAddressExtention");
+		}
+
+		public virtual Boolean GetHashControllerInfo2(ref HashGetControllerInfo_2_0 hashes)
+		{
+			throw new NotSupportedException(NameProtocol + ": GetHashControllerInfo2");
+		}
+
+		/// <summary>
+		/// До версии 6.0 контроллер состояния не сообщает: пустое состояние.
+		/// </summary>
+		public virtual StatusController StatusOfController()
+		{
+			return new StatusController();
+		}
+
+		public virtual StatusAutoUpdating StatusAutoUpdater()
+		{
+			throw new NotSupportedException(NameProtocol + ": StatusAutoUpdater");
+		}
+	}
+}

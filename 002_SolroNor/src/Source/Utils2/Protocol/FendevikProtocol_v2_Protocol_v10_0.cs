@@ -1,0 +1,24 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Threading;
+using SolroNor.Data;
+using SolroNor.Source.Utils2.Crypt;
+using SolroNor.Source.Utils2.Packets;
+using SolroNor.Source.Utils2.Structs;
+
+namespace SolroNor.Source.Utils2.Protocol
+{
+	/// <summary>
+	/// Протокол 10.0: команды прежней версии без изменений (вызывающий код не называет других); фабрика выбирает эту версию для ProtocolVersion 10, от неё наследует 11.0.
+	/// </summary>
+	public class FendevikProtocol_v2_Protocol_v10_0 : FendevikProtocol_v2_Protocol_v9_0
+	{
+		public override string NameProtocol => "Protocol version 3 [10.0]";
+
+		public FendevikProtocol_v2_Protocol_v10_0(DbController controller, SolroNor.Utils.DataLinkProtocol protocol, CancellationTokenSource cancel, DateTime tStartLogon) : base(controller, protocol, cancel, tStartLogon)
+		{
+			_address = (byte)controller.Address;
+		}
+
+	}
+}

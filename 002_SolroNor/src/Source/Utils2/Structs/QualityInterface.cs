@@ -1,0 +1,39 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace SolroNor.Source.Utils2.Structs
+{
+    [StructLayout(LayoutKind.Sequential, Pack = 1)]
+    public struct QualityInterface
+    {
+
+
+        public static QualityInterface FromBytes(Byte[] data)
+        {
+            GCHandle handle = GCHandle.Alloc(data, GCHandleType.Pinned);
+            try
+            {
+                return (QualityInterface)Marshal.PtrToStructure(handle.AddrOfPinnedObject(), typeof(QualityInterface));
+            }
+            finally
+            {
+                handle.Free();
+            }
+        }
+
+        public static Byte[] ToBytes(QualityInterface value)
+        {
+            Byte[] data = new Byte[Marshal.SizeOf(typeof(QualityInterface))];
+            GCHandle handle = GCHandle.Alloc(data, GCHandleType.Pinned);
+            try
+            {
+                Marshal.StructureToPtr(value, handle.AddrOfPinnedObject(), false);
+            }
+            finally
+            {
+                handle.Free();
+            }
+            return data;
+        }
+    }
+}

@@ -1,0 +1,44 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace SolroNor.Source.Utils2.Structs
+{
+    [StructLayout(LayoutKind.Sequential, Pack = 1)]
+    public struct StatusAutoUpdating
+    {
+        public byte StatusMotherboard;
+        public byte StatusProgress;
+        public byte StatusIndicator1;
+        public byte StatusIndicator2;
+        public byte StatusKeyboard1;
+        public byte StatusKeyboard2;
+
+        public static StatusAutoUpdating FromBytes(Byte[] data)
+        {
+            GCHandle handle = GCHandle.Alloc(data, GCHandleType.Pinned);
+            try
+            {
+                return (StatusAutoUpdating)Marshal.PtrToStructure(handle.AddrOfPinnedObject(), typeof(StatusAutoUpdating));
+            }
+            finally
+            {
+                handle.Free();
+            }
+        }
+
+        public static Byte[] ToBytes(StatusAutoUpdating value)
+        {
+            Byte[] data = new Byte[Marshal.SizeOf(typeof(StatusAutoUpdating))];
+            GCHandle handle = GCHandle.Alloc(data, GCHandleType.Pinned);
+            try
+            {
+                Marshal.StructureToPtr(value, handle.AddrOfPinnedObject(), false);
+            }
+            finally
+            {
+                handle.Free();
+            }
+            return data;
+        }
+    }
+}
