@@ -31,15 +31,14 @@ def box(name, x, y, w, h): return [(name + '.Location', 'Point', '%d, %d' % (x, 
 def dock(name, d): return [(name + '.Dock', 'Dock', d)]
 def form(title, w, h): return [('$this.Text', 'str', title), ('$this.ClientSize', 'Size', '%d, %d' % (w, h))]
 
-# FormReadInfo: progress of a controller read (one controller: label + bar; all: the grid)
+# FormReadInfo: progress of a controller read (one controller: label + bar; all: the grid below, shown when the form grows)
 write('Source/FormReadInfo.resx',
       box('labelControllerName', 12, 9, 460, 20) + text('labelControllerName', 'Чтение данных')
       + box('labelInfo', 12, 34, 460, 20) + text('labelInfo', 'Подключение...')
       + box('progressBar', 12, 60, 460, 23)
-      + box('dataGridView1', 12, 34, 460, 200)
+      + box('dataGridView1', 12, 130, 460, 145)
       + [('Column1.HeaderText', 'str', 'Контроллер'), ('Column2.HeaderText', 'str', 'Состояние'), ('Column3.HeaderText', 'str', '%')]
       + box('btnCancel', 397, 95, 75, 25) + text('btnCancel', 'Отмена')
-      + [('btnCancel.Anchor', 'Anchor', 'Bottom, Right')]
       + form('Чтение данных контроллера', 484, 130))
 
 # Journal (connections of a controller: list or chart for the period)
