@@ -1,9 +1,9 @@
 using System;
 using System.Linq;
+using System.Resources;
 using ControllerDevice;
 using NLog;
 using SolroNor.Data;
-using System.Resources;
 using SolroNor.Source.Config.Jornal;
 using SolroNor.Source.Utils2.Communicator;
 using SolroNor.Utils;
@@ -35,14 +35,20 @@ namespace SolroNor.Tests
             public void Progress(string text, int Prozent, string nameController) { }
         }
 
-        /// <summary>A controller row on the stand-in's address, as FormAddController stores it.</summary>
-        private static DbController NewController()
+        /// <summary>A controller on the stand-in's address with the rows its first read stores (dispenser, hardware), and a user.</summary>
+        private static DbController NewController(out long userId)
         {
             long ticks = DateTime.Now.Ticks;
             using (var db = new FendevikDB())
             {
                 db.Insert(new DbController { Address = 1, Description = "АЗС", DateAdd = ticks, LoginController = "operator", PasswordController = "1234" });
-                return db.Controllers.First(c => c.DateAdd == ticks);
+                DbController controller = db.Controllers.First(c => c.DateAdd == ticks);
+                db.Insert(new DbTRK_mechanical { IdController = controller.Id, FuelType = 1 });
+                db.Insert(new FendevikDbControllerInfo { IdController = controller.Id, ControllerType = 1 });
+                db.Insert(new FendevikDbSmartTRK { IdController = controller.Id });
+                db.Insert(new DbUsers { FullName = "Петров Петр", DateAdd = ticks });
+                userId = db.Users.First(u => u.DateAdd == ticks).Id;
+                return controller;
             }
         }
 
@@ -51,15 +57,15 @@ namespace SolroNor.Tests
         {
             _device.Login = "operator";
             _device.Password = "1234";
-            // two fillings (MSG_FILLING): user 5 takes 40.50 l, user 6 takes 12.00 l
-            _device.LoadJournal(new[] { "2024-05-01 10:00:00;100;0;5;4050", "2024-05-01 11:00:00;100;0;6;1200" });
-            DbController controller = NewController();
+            DbController controller = NewController(out long userId);
+            // two fillings (type 4, code MSG_FILLING) of the user: 40.50 l and 12.00 l
+            _device.LoadJournal(new[] { "2024-05-01 10:00:00;4;100;" + userId + ";4050", "2024-05-01 11:00:00;4;100;" + userId + ";1200" });
             var link = new DatalinkProtocolTcpIp(new TcpIpHelper(DatalinkProtocolTcpIp.GetIpAddressParams("127.0.0.1", _port)));
             FendevikProtocol protocol = FendevikProtocolFactory.GetProtocol(link, controller);
             protocol.Open(1);
             ControllerSoftwareVersion version = protocol.GetVersionSoftware();
             protocol = protocol.reConnect(version);
-            protocol.Logon();
+            protocol.Logon(0);
 
             var reader = new ControllerReader(LogManager.GetCurrentClassLogger(), Dialogs, protocol, version);
             Assert.True(reader.ReadJournal(null, out _, null, null, new FendevikDbJournalReadParams { IdController = controller.Id }, new NoProgress()));
@@ -67,7 +73,9 @@ namespace SolroNor.Tests
             using (var db = new FendevikDB())
             {
                 Assert.Equal(2, db.JournalMessages.Count(m => m.IdController == controller.Id));
-                Assert.Equal(new[] { 40.5, 12.0 }, db.Fillings.Where(f => f.IdController == controller.Id).OrderBy(f => f.DateFilling).Select(f => f.Litre).ToArray());
+                var fillings = db.Fillings.Where(f => f.IdController == controller.Id).OrderBy(f => f.DateFilling).ToList();
+                Assert.Equal(new[] { 40.5, 12.0 }, fillings.Select(f => f.Litre).ToArray());
+                Assert.All(fillings, f => Assert.Equal(userId, f.IdUser));
             }
         }
 
