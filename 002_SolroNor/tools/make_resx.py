@@ -75,7 +75,7 @@ LAYOUT = {
     'toolStripMain': [('Visible', 'bool', 'False')],
     # Mono refuses TableLayoutPanel.LayoutSettings from resources ("cannot be set directly"): rows take the sizes below.
     'tableLayoutPanel1': [('Dock', 'Dock', 'Fill'), ('ColumnCount', 'int', '1'), ('RowCount', 'int', '2')],
-    'exListBox1': [('Dock', 'Dock', 'Fill'), ('Size', 'Size', '1016, 380')],
+    'exListBox1': [('Dock', 'Dock', 'Fill'), ('Size', 'Size', '1016, 360')],
     'dataGridViewStateControllerAuto': [('Dock', 'Dock', 'Fill'), ('Size', 'Size', '1016, 140')],
     'buttonChangeUser': [('Anchor', 'Anchor', 'Top, Right'), ('Location', 'Point', '855, 0'), ('Size', 'Size', '165, 24')],
     'pictureBoxzenlator': [('Anchor', 'Anchor', 'Top, Right'), ('Location', 'Point', '760, 0'), ('Size', 'Size', '90, 24')],

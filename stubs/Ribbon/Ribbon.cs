@@ -166,7 +166,7 @@ namespace System.Windows.Forms
         {
             Controls.Add(_pages);
             Dock = DockStyle.Top;
-            Height = 130;
+            Height = 165;
         }
 
         public Collection<RibbonTab> Tabs { get; } = new Collection<RibbonTab>();
@@ -200,14 +200,21 @@ namespace System.Windows.Forms
                 {
                     panel.View = new GroupBox { Text = panel.Text, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, Visible = panel.Visible, Enabled = panel.Enabled };
                     panel.View.MinimumSize = new Size(TextRenderer.MeasureText(panel.Text, Font).Width + 16, 0);
-                    var items = new FlowLayoutPanel { Location = new Point(3, 16), AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, FlowDirection = FlowDirection.TopDown, WrapContents = true, MaximumSize = new Size(0, 84) };
+                    // columns of three items, side by side
+                    var items = new FlowLayoutPanel { Location = new Point(3, 16), AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, WrapContents = false };
+                    FlowLayoutPanel column = null;
                     foreach (RibbonItem item in panel.Items)
                     {
+                        if (column == null || column.Controls.Count == 3)
+                        {
+                            column = new FlowLayoutPanel { AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, FlowDirection = FlowDirection.TopDown, WrapContents = false, Margin = Padding.Empty };
+                            items.Controls.Add(column);
+                        }
                         item.View = item.CreateView();
                         item.View.Text = item.Text;
                         item.View.Enabled = item.Enabled;
                         item.View.Visible = item.Visible;
-                        items.Controls.Add(item.View);
+                        column.Controls.Add(item.View);
                     }
                     panel.View.Controls.Add(items);
                     row.Controls.Add(panel.View);
