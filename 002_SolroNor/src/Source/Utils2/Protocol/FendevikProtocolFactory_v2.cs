@@ -17,7 +17,7 @@ namespace SolroNor.Source.Utils2.Protocol
 			{
 				case 2: return new FendevikProtocol_v2_Protocol_v2_0(controller, protocol, cancel, tStartLogon);
 				case 3: return new FendevikProtocol_v2_Protocol_v3_0(controller, protocol, cancel, tStartLogon);
-				case 4: return new FendevikProtocol_v2_Protocol_v4_0(controller, (Utils.DataLinkProtocol)protocol, cancel, tStartLogon);
+				case 4: return new FendevikProtocol_v2_Protocol_v4_0(controller, protocol, cancel, tStartLogon);
 				case 5: return new FendevikProtocol_v2_Protocol_v5_0(controller, protocol, cancel, tStartLogon);
 				case 6: return new FendevikProtocol_v2_Protocol_v6_0(controller, protocol, cancel, tStartLogon);
 				case 7: return new FendevikProtocol_v2_Protocol_v7_0(controller, protocol, cancel, tStartLogon);

@@ -24,6 +24,16 @@ namespace SolroNor.Source.Utils2.Protocol
 		protected DateTime _logonStartDate;
 		protected Byte _address;
 
+		/// <summary>
+		/// Команда управления отпуском с ПК (22.0, один байт). Значения по порядку, в каком их называет код.
+		/// </summary>
+		public enum CommandControlWithPK : byte
+		{
+			ReadStatus = 0,
+			StartFilling = 1,
+			StopFilling = 2
+		}
+
 		public abstract String NameProtocol { get; }
 
 		/// <summary>

@@ -20,7 +20,7 @@ namespace SolroNor.Source.Utils2.Protocol
             }
         }
 
-        public FendevikProtocol_v2_Protocol_v4_0(DbController controller, Utils.DataLinkProtocol protocol, CancellationTokenSource cancel, DateTime tStartLogon)
+        public FendevikProtocol_v2_Protocol_v4_0(DbController controller, SolroNor.Utils.DataLinkProtocol protocol, CancellationTokenSource cancel, DateTime tStartLogon)
             : base(controller, protocol, cancel, tStartLogon)
         {
             _address = (byte)controller.Address;

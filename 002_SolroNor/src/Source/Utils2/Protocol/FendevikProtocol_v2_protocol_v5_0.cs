@@ -295,8 +295,8 @@ namespace SolroNor.Source.Utils2.Protocol
         Array.Copy((Array) packet.Data, num2, (Array) source3, 0, sizeOf3);
         FormMain._logger.Debug("LEVELCRITIC" + this.GetData(source3));
         int num3 = num2 + sizeOf3;
-        ControllerSettingsCriticalLevel settingsCriticalLevel = ControllerSettingsCriticalLevel.FromBytes(source3);
-        int length = Marshal.SizeOf(typeof (ControllerSettingsLevelMeter));
+        settingsCriticalLevel = ControllerSettingsCriticalLevel.FromBytes(source3);
+        length = Marshal.SizeOf(typeof (ControllerSettingsLevelMeter));
         ControllerSettingsLevelMeter[] settingsLevelMeterArray = new ControllerSettingsLevelMeter[4];
         byte[] destinationArray4 = new byte[4 * length];
         for (int index = 0; index < 4; ++index)
@@ -331,7 +331,7 @@ namespace SolroNor.Source.Utils2.Protocol
         Array.Copy((Array) packet.Data, num5, (Array) source7, 0, sizeOf6);
         FormMain._logger.Debug("smart" + this.GetData(source5));
         int num6 = num5 + sizeOf6;
-        ControllerSettingsPrinterCheck settingsPrinterCheck = ControllerSettingsPrinterCheck.FromBytes(source7);
+        settingsPrinterCheck = ControllerSettingsPrinterCheck.FromBytes(source7);
         settingsPrinterCheck.SetInDatabase(ref printer);
         // Each list element is copied out, updated through ref and written back, because list
         // indexers can't be passed by ref.

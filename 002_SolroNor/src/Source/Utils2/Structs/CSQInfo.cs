@@ -3,10 +3,15 @@ using System.Runtime.InteropServices;
 
 namespace SolroNor.Source.Utils2.Structs
 {
+    /// <summary>
+    /// Сведения модема от сервера связи: уровень сигнала CSQ, режим работы, оператор (23 байта, строки дополнены нулями).
+    /// </summary>
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
     public struct CSQInfo
     {
-
+        public Byte CSQ;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 6)] public String ModeWork;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 16)] public String Operator;
 
         public static CSQInfo FromBytes(Byte[] data)
         {

@@ -3,6 +3,9 @@ using System.Runtime.InteropServices;
 
 namespace SolroNor.Source.Utils2.Structs
 {
+    /// <summary>
+    /// Сведения об оплате связи от сервера: начало и конец периода, состояние (17 байт).
+    /// </summary>
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
     public struct CSQInfoPay
     {

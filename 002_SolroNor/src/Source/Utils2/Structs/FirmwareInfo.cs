@@ -3,10 +3,16 @@ using System.Runtime.InteropServices;
 
 namespace SolroNor.Source.Utils2.Structs
 {
+    /// <summary>
+    /// Версия прошивки или загрузчика (ответы 3.0, 4.0): старший, младший номер, исправление, резерв.
+    /// </summary>
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
     public struct FirmwareInfo
     {
-
+        public Byte Major;
+        public Byte Minor;
+        public Byte Bugfix;
+        public Byte Reserv;
 
         public static FirmwareInfo FromBytes(Byte[] data)
         {
@@ -34,6 +40,11 @@ namespace SolroNor.Source.Utils2.Structs
                 handle.Free();
             }
             return data;
+        }
+
+        public String ParsingFirmwareInfo()
+        {
+            return String.Format("{0}.{1}.{2}", Major, Minor, Bugfix);
         }
     }
 }

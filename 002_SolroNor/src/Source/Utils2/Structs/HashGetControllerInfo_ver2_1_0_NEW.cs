@@ -3,6 +3,9 @@ using System.Runtime.InteropServices;
 
 namespace SolroNor.Source.Utils2.Structs
 {
+    /// <summary>
+    /// Ответ 13.8: хеши вторых модулей индикатора/панели и клавиатуры.
+    /// </summary>
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
     public struct HashGetControllerInfo_ver2_1_0_NEW
     {

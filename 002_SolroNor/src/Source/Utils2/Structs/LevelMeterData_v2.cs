@@ -3,6 +3,9 @@ using System.Runtime.InteropServices;
 
 namespace SolroNor.Source.Utils2.Structs
 {
+    /// <summary>
+    /// Запись уровнемера (ответ 17.1, 37 байт): маска действительных значений, уровень, температура, заливка, объём, масса, плотность, объём топлива, уровень подтоварной воды, код критической ситуации.
+    /// </summary>
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
     public struct LevelMeterData_v2
     {

@@ -9,5 +9,6 @@ namespace SolroNor.Source.Utils2.Structs
     {
         public Int32 Size;
         public Byte[] HashSha256OrCRC32;
+        public Byte[] ArrayOfFile;
     }
 }

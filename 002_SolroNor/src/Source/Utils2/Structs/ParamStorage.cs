@@ -3,10 +3,15 @@ using System.Runtime.InteropServices;
 
 namespace SolroNor.Source.Utils2.Structs
 {
+    /// <summary>
+    /// Параметры памяти вставки прошивки (ответ 8.0): число и размер страниц, время стирания.
+    /// </summary>
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
     public struct ParamStorage
     {
-
+        public UInt32 CountPage;
+        public UInt32 SizePage;
+        public UInt32 Timeout;
 
         public static ParamStorage FromBytes(Byte[] data)
         {

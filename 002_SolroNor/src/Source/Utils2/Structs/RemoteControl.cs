@@ -3,10 +3,16 @@ using System.Runtime.InteropServices;
 
 namespace SolroNor.Source.Utils2.Structs
 {
+    /// <summary>
+    /// Состояние отпуска с ПК (ответ 22.0): состояние, код ошибки, отпущенный объём (сотые доли литра), пистолет снят.
+    /// </summary>
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
     public struct RemoteControl
     {
-
+        public Byte StatusFilling;
+        public Byte CodeError;
+        public UInt32 GetVolumeFilling;
+        [MarshalAs(UnmanagedType.U1)] public Boolean IsPump;
 
         public static RemoteControl FromBytes(Byte[] data)
         {

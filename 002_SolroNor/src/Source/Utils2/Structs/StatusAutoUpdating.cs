@@ -3,6 +3,9 @@ using System.Runtime.InteropServices;
 
 namespace SolroNor.Source.Utils2.Structs
 {
+    /// <summary>
+    /// Состояние автообновления плат (ответ 13.6): основной платы, ход, индикаторы и клавиатуры (255 - нет сведений).
+    /// </summary>
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
     public struct StatusAutoUpdating
     {

@@ -3,6 +3,9 @@ using System.Runtime.InteropServices;
 
 namespace SolroNor.Source.Utils2.Structs
 {
+    /// <summary>
+    /// Состояние контроллера (ответ 13.5): основное состояние (биты 1, 2 - идёт автообновление) и состояние отпуска.
+    /// </summary>
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
     public struct StatusController
     {

@@ -1,24 +1,38 @@
 using System;
 using System.Runtime.InteropServices;
+using SolroNor.Data;
 
 namespace SolroNor.Source.Utils2.Structs
 {
+    /// <summary>
+    /// Лимит пользователя (или машины) в контроллере (команда 18.5): тип лимита и лимиты на день,
+    /// месяц и абсолютный, в сотых долях литра.
+    /// </summary>
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
     public struct UserLimit_v2
     {
+        public Byte TypeLimit;
+        public Int32 LimitDay;
+        public Int32 LimitMonth;
+        public Int32 AbsolutLimit;
 
-
-        public static UserLimit_v2 FromBytes(Byte[] data)
+        /// <summary>
+        /// Без строки лимита: лимитов нет (все нули).
+        /// </summary>
+        public void SetFromDatabase()
         {
-            GCHandle handle = GCHandle.Alloc(data, GCHandleType.Pinned);
-            try
-            {
-                return (UserLimit_v2)Marshal.PtrToStructure(handle.AddrOfPinnedObject(), typeof(UserLimit_v2));
-            }
-            finally
-            {
-                handle.Free();
-            }
+            TypeLimit = 0;
+            LimitDay = 0;
+            LimitMonth = 0;
+            AbsolutLimit = 0;
+        }
+
+        public void SetFromDatabase(FendevikDbCarsLimit2 limit)
+        {
+            TypeLimit = (Byte)limit.TypeLimit;
+            LimitDay = (Int32)(limit.LimitDay * 100);
+            LimitMonth = (Int32)(limit.LimitMonth * 100);
+            AbsolutLimit = (Int32)(limit.AbsolutLimit * 100);
         }
 
         public static Byte[] ToBytes(UserLimit_v2 value)
