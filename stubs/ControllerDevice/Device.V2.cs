@@ -25,6 +25,11 @@ namespace ControllerDevice
         public readonly SortedDictionary<int, byte[]> LimitsV2 = new SortedDictionary<int, byte[]>();
         public readonly SortedDictionary<int, byte[]> OrgsV2 = new SortedDictionary<int, byte[]>();
         public ushort CountUsersV2, CountOrgsV2;
+        /// <summary>Firmware (major, minor, fix, board: 4 = BS-02/2 GOST) and protocol version reported by 13.1.</summary>
+        public byte[] FirmwareV2 = { 3, 5, 0, 4 };
+        public byte ProtocolV2 = 6;
+        /// <summary>Size of the settings block (14.1/14.2) before anything is written.</summary>
+        public const int SettingsSizeV2 = 263;
         /// <summary>Record sizes of a user (UserConfig_v2), a limit (UserLimit_v2), an organisation (OrganizationConfig_v2).</summary>
         public const int UserSizeV2 = 24, LimitSizeV2 = 13, OrgSizeV2 = 14;
         /// <summary>Size of a journal record (JournalMessage_v2).</summary>
@@ -137,10 +142,23 @@ namespace ControllerDevice
                     PutU32(h, 12, Crc32(Join(OrgsV2)));
                     h[28] = (byte)(_journalRead < Journal.Count ? 2 : 0);
                     return ok(h);
+                case 0x0D01: // controller data: CPU id, firmware, protocol, type, revision, structure, capacities, loader, date, journal, posts
+                    byte[] hw = new byte[38];
+                    for (int i = 0; i < 3; i++) PutU32(hw, 4 * i, IdCpu[i]);
+                    PutU32(hw, 12, (uint)(FirmwareV2[0] << 24 | FirmwareV2[1] << 16 | FirmwareV2[2] << 8 | FirmwareV2[3]));
+                    hw[16] = ProtocolV2; hw[17] = 2; hw[18] = 1; hw[19] = 0; hw[20] = 1;
+                    PutU16(hw, 21, 1000); PutU16(hw, 23, MaxOrgs);
+                    PutU32(hw, 25, 0x010000); PutU32(hw, 29, (uint)(new DateTime(2024, 1, 15) - new DateTime(1970, 1, 1)).TotalSeconds);
+                    PutU32(hw, 33, (uint)MaxLogMessages); hw[37] = 1;
+                    return ok(hw);
+                case 0x0D03: // interface board p[2]: present, firmware, hardware version
+                    byte[] board = new byte[9];
+                    board[0] = 1; PutU32(board, 1, (uint)(0x010200 + p[2])); PutU32(board, 5, 1);
+                    return ok(board);
                 case 0x0D05: return ok(new byte[] { 0, 0 }); // controller status: no error, no filling
                 case 0x0D06: return ok(new byte[6]); // auto-update status: nothing running
-                case 0x0E02: _blobsV2["14"] = Tail(p, 2); return ok(new byte[] { 0 });
-                case 0x0E01: return ok(_blobsV2.ContainsKey("14") ? _blobsV2["14"] : new byte[0]);
+                case 0x0E02: _blobsV2["14"] = Tail(p, 2, SettingsSizeV2); return ok(new byte[] { 0 }); // 0: no restart needed
+                case 0x0E01: return ok(_blobsV2.ContainsKey("14") ? _blobsV2["14"] : new byte[SettingsSizeV2]);
                 case 0x0F01: return ok(BitConverter.GetBytes((uint)Journal.Count));
                 case 0x0F02: // count records, empty slots (time 0) after the last one
                     byte[] rec = JournalV2(U32(p, 2), U16(p, 6));

@@ -132,5 +132,52 @@ namespace SolroNor.Tests
             protocol.ReadHashUsers(0, 1, out List<uint> hashes);
             Assert.True(UserConfig_v2.CheckCRC32(user, hashes[0]));
         }
+
+        [Fact]
+        public void ReadControllerData_FillsTheControllerAndItsInfo()
+        {
+            _controller.ProtocolVersion = 2;
+            _device.ProtocolV2 = 3;
+            var info = new FendevikDbControllerInfo();
+            var param = new FendevikDbJournalReadParams();
+            var mech = new DbTRK_mechanical();
+            DbController controller = _controller;
+            Assert.True(Connect().GetDataOfController(0, ref controller, ref info, ref param, ref mech, false, out List<uint> id));
+            Assert.Equal(new List<uint> { 0x11111111, 0x22222222, 0x33333333 }, id);
+            Assert.Equal(0x11111111, controller.IdCpu1);
+            Assert.Equal(3, controller.ProtocolVersion);
+            Assert.Equal(1000, info.MaxUsers);
+        }
+
+        [Fact]
+        public void WriteSettings_ThenReadGivesThemBack()
+        {
+            _controller.ProtocolVersion = 2;
+            FendevikProtocol_v2 protocol = Connect();
+            var modem = new FendevikDbModem { GprsApn = "internet", ServerName = "127.0.0.1", ServerPort = 2030 };
+            var smart = new List<FendevikDbSmartTRK> { new FendevikDbSmartTRK { Speed = 9600 } };
+            var mech = new DbTRK_mechanical { FuelType = 3, DozeMax = 500 };
+            var meters = new List<DbLevelMeters>();
+            var meterParams = new List<FendevikDbLevelMeterParams>();
+            for (int i = 0; i < 4; i++)
+            {
+                meters.Add(new DbLevelMeters { Address = i + 1 });
+                meterParams.Add(new FendevikDbLevelMeterParams());
+            }
+            var info = new FendevikDbControllerInfo();
+            var printer = new FendevikDbPrinter();
+            protocol.SetSettingsController(_controller, modem, smart, mech, meters, meterParams, info, printer, 5235, out bool restart, 0);
+
+            var readModem = new FendevikDbModem();
+            var readMech = new DbTRK_mechanical();
+            var readMeters = new List<DbLevelMeters> { new DbLevelMeters(), new DbLevelMeters(), new DbLevelMeters(), new DbLevelMeters() };
+            DbController controller = _controller;
+            Assert.False(protocol.GetSettingsController(ref controller, ref readModem, ref smart, ref readMech, ref readMeters, ref meterParams, ref info, ref printer, 5235, 0));
+            Assert.Equal("127.0.0.1", readModem.ServerName);
+            Assert.Equal(2030, readModem.ServerPort);
+            Assert.Equal(500, readMech.DozeMax);
+            Assert.Equal(3, readMech.SvoyClubFuelType);
+            Assert.Equal(4, readMeters[3].Address);
+        }
     }
 }
