@@ -5,7 +5,9 @@
   and the layout below;
 - src/Properties/Resources.resx + Resources.Designer.cs: every Properties.Resources image the code reads (blank);
 - src/Localization/Dialogs.resx, Errors.resx: every key reskeys.py finds, texts from tools/dialogs.tsv, errors.tsv;
-- src/Localization/FormNames.resx: the keys of FormNames.Designer.cs, texts from its comments."""
+- src/Localization/FormNames.resx, src/Source/Data/DataHeaders.resx: the keys of their Designer.cs (and for
+  DataHeaders every key read through LocStrings.GetH/_locH), texts from the Designer's comments;
+- src/Source/Action/Action.resx (SolroNor.Source.Action.Action): actionkeys.py's keys, texts from tools/action.tsv."""
 import base64, os, re, struct, sys, zlib
 from xml.sax.saxutils import escape
 sys.path.insert(0, os.path.dirname(os.path.abspath(__file__)))
@@ -73,7 +75,7 @@ LAYOUT = {
     'toolStripMain': [('Visible', 'bool', 'False')],
     # Mono refuses TableLayoutPanel.LayoutSettings from resources ("cannot be set directly"): rows take the sizes below.
     'tableLayoutPanel1': [('Dock', 'Dock', 'Fill'), ('ColumnCount', 'int', '1'), ('RowCount', 'int', '2')],
-    'exListBox1': [('Dock', 'Dock', 'Fill'), ('Size', 'Size', '1016, 380')],
+    'exListBox1': [('Dock', 'Dock', 'Fill'), ('Size', 'Size', '1016, 360')],
     'dataGridViewStateControllerAuto': [('Dock', 'Dock', 'Fill'), ('Size', 'Size', '1016, 140')],
     'buttonChangeUser': [('Anchor', 'Anchor', 'Top, Right'), ('Location', 'Point', '855, 0'), ('Size', 'Size', '165, 24')],
     'pictureBoxzenlator': [('Anchor', 'Anchor', 'Top, Right'), ('Location', 'Point', '760, 0'), ('Size', 'Size', '90, 24')],
@@ -169,11 +171,32 @@ for base, fname in (('Dialogs', 'dialogs.tsv'), ('Errors', 'errors.tsv')):
     if lack: raise SystemExit('%s: no text for %s' % (base, ' '.join(lack)))
     write(os.path.join(src, 'Localization', base + '.resx'), [(k, 'str', t[k]) for k in keys])
 
-# ---- SolroNor.Localization.FormNames
-s = open(os.path.join(src, 'Localization', 'FormNames.Designer.cs'), encoding='utf-8-sig').read()
-fn = []
-for m in re.finditer(r'похожую на (.*?)\.\s*\n(?:.*\n){1,4}?\s*return ResourceManager\.GetString\("([^"]+)"', s):
-    fn.append((m.group(2), 'str', m.group(1)))
-names = {k for _, k in re.findall(r'(GetString\("([^"]+)")', s)}
-fn += [(k, 'str', 'SolroNor') for k in names if k not in {e[0] for e in fn}]
-write(os.path.join(src, 'Localization', 'FormNames.resx'), fn)
+# ---- SolroNor.Source.Action.Action (journal of user actions)
+import actionkeys
+t = tsv('action.tsv')
+lack = [k for k in sorted(actionkeys.keys) if k not in t]
+if lack: raise SystemExit('Action: no text for ' + ' '.join(lack))
+for k in actionkeys.keys:
+    used = len(set(re.findall(r'\{(\d+)', t[k])))
+    if used > actionkeys.args.get(k, 0): raise SystemExit('Action: %s has more placeholders than arguments' % k)
+write(os.path.join(src, 'Source', 'Action', 'Action.resx'), [(k, 'str', t[k]) for k in sorted(set(actionkeys.keys) | set(t))])
+
+# ---- SolroNor.Localization.FormNames, SolroNor.Source.Data.DataHeaders: the keys of their Designer.cs, texts from
+# its comments; DataHeaders also every key read through LocStrings.GetH / _locH (texts below for those not in it)
+EXTRA_HEADERS = {'password': 'Пароль', '_controller': 'Контроллер', 'Message': 'Сообщение'}
+def from_designer(designer, extra_keys=(), extra_texts={}):
+    s = open(designer, encoding='utf-8-sig').read()
+    texts = {}
+    for m in re.finditer(r'похожую на (.*?)\.?\s*\n(?:.*\n){1,4}?\s*return ResourceManager\.GetString\("([^"]+)"', s):
+        texts[m.group(2)] = m.group(1)
+    keys = set(re.findall(r'GetString\("([^"]+)"', s)) | set(extra_keys)
+    return [(k, 'str', texts.get(k) or extra_texts.get(k) or 'SolroNor') for k in sorted(keys)]
+write(os.path.join(src, 'Localization', 'FormNames.resx'), from_designer(os.path.join(src, 'Localization', 'FormNames.Designer.cs')))
+hkeys = set()
+for part in ('002_SolroNor/src', '001_FendevikReports/src'):
+    for d, _, fs in os.walk(os.path.join(root, part)):
+        for f in fs:
+            if f.endswith('.cs'):
+                hkeys.update(re.findall(r'(?:LocStrings\.GetH|_locH\.GetString)\(\s*"([^"]+)"', open(os.path.join(d, f), encoding='utf-8-sig').read()))
+write(os.path.join(src, 'Source', 'Data', 'DataHeaders.resx'),
+      from_designer(os.path.join(src, 'Source', 'Data', 'DataHeaders.Designer.cs'), hkeys, EXTRA_HEADERS))
