@@ -5,7 +5,7 @@ namespace SolroNor.Utils.Protocol
     /// <summary>
     /// Организация в контроллере (групповые команды 120/15, 120/16): id, лимит, резерв, код ошибки записи.
     /// </summary>
-    public class Organisation
+    public partial class Organisation
     {
         public UInt32 id;
         public decimal limit;
