@@ -12,7 +12,6 @@ using SolroNor.Utils.Protocol;
 using SolroNor.FTP;
 using SolroNor.Source.Comunicator;
 using SolroNor.Source.Data;
-using SolroNorModel.ClusterCommunication;
 using BLToolkit.Data.Linq;
 using NLog;
 

@@ -9,7 +9,6 @@ using SolroNor.Source.Data;
 using SolroNor;
 using SolroNor.Source.Data;
 using SolroNor.Source.Config.StatusConnect;
-using SolroNor.Source.Shablon;
 using X.PagedList;
 
 namespace SolroNor.Data

@@ -3,15 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using BLToolkit.Data.Linq;
 using BLToolkit.Data;
-using Fendevik.Forms;
 using System.Windows.Forms;
 using SolroNor;
 using System.Resources;
-using SolroNor.Forms;
 using System.Linq.Expressions;
 using SolroNor;
-using Fendevik.TRK;
-using SolroNor.Database;
 
 namespace SolroNor.Data
 {

@@ -8,9 +8,6 @@ using System.Windows.Forms;
 using SolroNor;
 using System.Resources;
 using System.Reflection;
-using SolroNor.Database;
-using Fendevik.Forms;
-using Fendevik.TRK;
 
 namespace SolroNor.Data
 {    

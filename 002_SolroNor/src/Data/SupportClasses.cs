@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using SolroNor.Language;
 using Timer = System.Threading.Timer;
 
 namespace SolroNor.Data

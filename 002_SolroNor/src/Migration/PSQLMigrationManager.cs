@@ -1,6 +1,5 @@
 using System.Text;
 
-using SolroNor.common;
 using SolroNor.Properties;
 using Npgsql;
 using System;
