@@ -4,12 +4,9 @@ using System;
 using System.Linq;
 using BLToolkit.DataAccess;
 using BLToolkit.Mapping;
-<<<<<<< HEAD
-=======
 using SolroNor;
 using Fendevik.Reports;
 using Fendevik.Reports.FendevikDB;
->>>>>>> start
 
 namespace SolroNor.Data
 {
