@@ -238,7 +238,7 @@ namespace SolroNor.Config
 
         private void btnConfigCritical_Click(object sender, EventArgs e)
         {
-            TankSectionCritical frm = new TankSectionCritical();
+            Source.Utils2.Forms.CriticalLevelForm frm = new Source.Utils2.Forms.CriticalLevelForm();
             frm.Controller = Controller;
             // Controller is replaced only on OK. Cancel keeps the previous object.
             if (frm.ShowDialog(this) != DialogResult.OK) return;

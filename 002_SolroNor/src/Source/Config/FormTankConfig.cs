@@ -3,12 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using SolroNor.Source.Config.Tank;
-using SolroNor.Source.Config.User;
 using SolroNor.Source.Utils;
 using SolroNor.Data;
 using SolroNor.Utils;
 using System.Resources;
-using SolroNor.Source.Enums;
 
 namespace SolroNor.Source.Config
 {
