@@ -1,0 +1,126 @@
+using System;
+using System.Linq;
+using System.Threading;
+using BLToolkit.Data.Linq;
+using ControllerDevice;
+using SolroNor.Data;
+using SolroNor.Source.Comunicator;
+using SolroNor.Source.Config.Synchronization;
+using SolroNor.Source.Data;
+using SolroNor.Utils;
+using SolroNor.Utils.Protocol;
+using Xunit;
+
+namespace SolroNor.Tests
+{
+    /// <summary>
+    /// Tanks and level meters (issue 10) as the program joins them: the communicator of the controller's version over
+    /// protocol v1 to the device stand-in, the fuel-arrival sync over the journal, on a fresh database.
+    /// </summary>
+    public class TankTests : IDisposable
+    {
+        private readonly TestDatabase _database = new TestDatabase();
+        private readonly Device _device = new Device();
+        private readonly DatalinkProtocolTcpIp _link;
+        private readonly DbController _controller;
+        private readonly DbLevelMeters _levelMeter;
+
+        public TankTests()
+        {
+            int port = _device.Start(0);
+            _link = new DatalinkProtocolTcpIp(new TcpIpHelper(DatalinkProtocolTcpIp.GetIpAddressParams("127.0.0.1", port)));
+            _link.SleepAfterErrorTimeout = 0;
+            using (var db = new FendevikDB())
+            {
+                db.Insert(new DbController { Description = "АЗС", Address = 1, IsDeleted = 1, DateAdd = DateTime.Now.Ticks });
+                _controller = db.Controllers.OrderByDescending(c => c.Id).First();
+                db.Insert(new DbLevelMeters { IdController = _controller.Id, IndexOnController = 0, Type = (int)LMTypes.LS_0372 });
+                _levelMeter = db.LevelMeters.Single(l => l.IdController == _controller.Id);
+            }
+        }
+
+        public void Dispose()
+        {
+            _link.Close();
+            _device.Stop();
+            _database.Dispose();
+        }
+
+        /// <summary>As the program reads a controller: the codec of its version, then the communicator of that version.</summary>
+        private Comunicator Connect()
+        {
+            FendevikProtocol protocol = FendevikProtocolFactory.GetProtocol(_link, _controller);
+            protocol.Open((byte)_controller.Address);
+            ControllerSoftwareVersion version = protocol.GetVersionSoftware();
+            return new ComunicatorFactory(_controller, protocol.reConnect(version), FormMain._loc).GetComunicator(version);
+        }
+
+        [Fact]
+        public void LevelMeters_ReadFromTheController_AreStoredInLevelMetersData()
+        {
+            Assert.True(Connect().ReadLevelMeter());
+            using (var db = new FendevikDB())
+            {
+                DbLevelMetersData data = db.LevelMetersData.Single(d => d.IdLevelMeter == _levelMeter.Id);
+                Assert.True(data.LevelValid);
+                Assert.Equal(1000f, data.Level);
+            }
+        }
+
+        [Fact]
+        public void CalibrationTable_WrittenToTheController_IsReadBackIntoTheDatabase()
+        {
+            using (var db = new FendevikDB())
+            {
+                for (int i = 1; i <= 200; i++)
+                    db.Insert(new FendevikDbLevelMeterTable { IdLevelMeter = _levelMeter.Id, IdPoint = i, Levelmm = 10 * i, Volume = 50 * i });
+                db.Insert(new FendevikDbLevelMeterParams { IdLevelMeter = _levelMeter.Id });
+            }
+            Comunicator comunicator = Connect();
+            comunicator.WriteLevelMetersParams_(_levelMeter, 0);
+            using (var db = new FendevikDB())
+            {
+                db.LmTable.Where(t => t.IdLevelMeter == _levelMeter.Id).Delete();
+                comunicator.ReadLevelMetersParams(db, db, 0, _levelMeter);
+                var table = db.LmTable.Where(t => t.IdLevelMeter == _levelMeter.Id).OrderBy(t => t.IdPoint).ToList();
+                Assert.Equal(200, table.Count);
+                Assert.Equal(new long[] { 1990, 9950 }, new[] { table[198].Levelmm, table[198].Volume });
+            }
+        }
+
+        /// <summary>
+        /// The controller journals the start and the end of a fuel arrival (4/103) with the level meter's readings; the sync
+        /// pairs them (the start carries the end's time) into one arrival of the section whose level meter it is.
+        /// </summary>
+        [Fact]
+        public void FuelArrival_FromTheStartAndEndReadingsInTheJournal_IsStoredWithTheVolumeReceived()
+        {
+            long start = 1780000000, end = start + 1800;
+            long sectionId;
+            using (var db = new FendevikDB())
+            {
+                db.Insert(new DbUsers { FullName = "Оператор", ShortName = "Оператор", DateAdd = DateTime.Now.Ticks });
+                long userId = db.Users.Max(u => u.Id);
+                db.Insert(new DbTanks { Description = "Резервуар 1", SectionCount = 1, IsDeleted = 1 });
+                long tankId = db.Tanks.Max(t => t.Id);
+                db.Insert(new DbTankSections { IdTank = tankId, Description = "Секция 1", IdLevelMeter = _levelMeter.Id, IsDeleted = 1 });
+                sectionId = db.TankSections.Max(s => s.Id);
+                db.Insert(new FendevikDbCommunication { IDController = _controller.Id, IDTank = tankId });
+                db.Insert(new FendevikDbJournalMessage { IdController = _controller.Id, TypeMajor = 4, TypeMinor = 103, idUser = userId,
+                    params_32_0 = start, params_16_0 = end & 0xFFFF, params_16_4 = end >> 16, params_16_2 = 12345, params_32_2 = 20000 });
+                db.Insert(new FendevikDbJournalMessage { IdController = _controller.Id, TypeMajor = 4, TypeMinor = 103, idUser = userId,
+                    params_32_0 = end, params_16_0 = 5000, params_16_2 = 15432, params_32_2 = 25000 });
+            }
+
+            new FuelArrivalSync(new LoadingNotifier(new CancellationTokenSource())).SyncArrival();
+
+            using (var db = new FendevikDB())
+            {
+                DbPourings2 arrival = db.Pourings2.Single(p => p.IdSection == sectionId);
+                Assert.Equal(5000.0, arrival.FactLitre);
+                Assert.Equal(1234.5, arrival.StartLevel);
+                Assert.Equal(new DateTime(1970, 1, 1).AddSeconds(end).Ticks, arrival.EndDateTime);
+            }
+        }
+    }
+}
