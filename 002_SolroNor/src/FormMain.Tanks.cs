@@ -9,7 +9,6 @@ using SolroNor.Source.Config;
 using SolroNor.Source.Config.Synchronization;
 using SolroNor.Source.Reserves;
 using SolroNor.Source.Utils2.Communicator;
-using SolroNor.Source.Utils2.Function;
 using SolroNor.Utils;
 using SolroNor.Utils.Protocol;
 
@@ -42,7 +41,7 @@ namespace SolroNor
                 {
                     long idRecord = selectFormListBox.Controller.Id;
                     DbController controller = db.Controllers.Where(c => c.Id == idRecord).First();
-                    if (!Controller.IsBS_ver1(controller)) return;
+                    if (!controller.IsBS_ver1()) return;
                     FendevikDbLinkType linkType = DataAccessFactory.Instance.LinkManager.GetLinkType(controller.LinkTypeId);
                     if (linkType == null)
                         throw new FormReadInfo.SettingsProgramsNo();

@@ -9,6 +9,7 @@ using SolroNor.Source.Utils2.Protocol;
 using SolroNor.Source.Utils2.Structs;
 using SolroNor.Utils.Protocol;
 using NLog;
+using FendevikProtocol_v2 = SolroNor.Source.Utils2.Protocol.FendevikProtocol_v2;
 
 namespace SolroNor.Source.Utils2.Forms
 {
