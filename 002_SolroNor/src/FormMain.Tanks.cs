@@ -37,6 +37,8 @@ namespace SolroNor
             FendevikProtocol protocol = null;
             try
             {
+                if (_isAutoRun)
+                    throw new FendevikComunicator.WorkDoesNotStoped();
                 using (FendevikDB db = new FendevikDB())
                 {
                     long idRecord = selectFormListBox.Controller.Id;
@@ -68,6 +70,11 @@ namespace SolroNor
                     };
                     dialog.ShowDialog(this);
                 }
+            }
+            catch (FendevikComunicator.WorkDoesNotStoped)
+            {
+                using (new CenterWinDialog(this))
+                    MessageBox.Show(_loc.GetString("StopAutoSurvey"), _loc.GetString("CAPTION_Warning"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
             catch (FormReadInfo.SettingsProgramsNo)
             {
