@@ -1939,10 +1939,10 @@ namespace SolroNor.Source.Utils2.Forms
                 // Stored input types 0..5 select the same position. Anything else gives no
                 // selection, which ValidOpening refuses. Positions 4 and 5 exist only from
                 // firmware 3.6.0.
-                _control_opening.comboBox_external_type_in1.SelectedIndex = (_trk_mech.IN_1 < 0) || (_trk_mech.IN_1 > 5) ? -1 : _trk_mech.IN_1;
-                _control_opening.comboBox_external_type_in2.SelectedIndex = (_trk_mech.IN_2 < 0) || (_trk_mech.IN_2 > 5) ? -1 : _trk_mech.IN_2;
-                _control_opening.comboBox_external_type_in3.SelectedIndex = (_trk_mech.IN_3 < 0) || (_trk_mech.IN_3 > 5) ? -1 : _trk_mech.IN_3;
-                _control_opening.comboBox_external_type_in4.SelectedIndex = (_trk_mech.IN_4 < 0) || (_trk_mech.IN_4 > 5) ? -1 : _trk_mech.IN_4;
+                _control_opening.comboBox_external_type_in1.SelectedIndex = (_trk_mech.IN_1 < 0) || (_trk_mech.IN_1 > 5) ? -1 : (int)_trk_mech.IN_1;
+                _control_opening.comboBox_external_type_in2.SelectedIndex = (_trk_mech.IN_2 < 0) || (_trk_mech.IN_2 > 5) ? -1 : (int)_trk_mech.IN_2;
+                _control_opening.comboBox_external_type_in3.SelectedIndex = (_trk_mech.IN_3 < 0) || (_trk_mech.IN_3 > 5) ? -1 : (int)_trk_mech.IN_3;
+                _control_opening.comboBox_external_type_in4.SelectedIndex = (_trk_mech.IN_4 < 0) || (_trk_mech.IN_4 > 5) ? -1 : (int)_trk_mech.IN_4;
 
                 // Counts inputs set beyond the first two choices. The button duration is shown
                 // only when exactly one such input exists; otherwise it reads 0.
