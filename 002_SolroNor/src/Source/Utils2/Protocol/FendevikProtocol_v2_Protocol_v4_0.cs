@@ -1,3 +1,4 @@
+using Force.Crc32;
 using SolroNor.Source.Utils2.Crypt;
 using SolroNor.Source.Utils2.Structs;
 using System;
@@ -19,7 +20,7 @@ namespace SolroNor.Source.Utils2.Protocol
             }
         }
 
-        public FendevikProtocol_v2_Protocol_v4_0(DbController controller, Utils.DataLinkProtocol protocol, CancellationTokenSource cancel, DateTime tStartLogon)
+        public FendevikProtocol_v2_Protocol_v4_0(DbController controller, SolroNor.Utils.DataLinkProtocol protocol, CancellationTokenSource cancel, DateTime tStartLogon)
             : base(controller, protocol, cancel, tStartLogon)
         {
             _address = (byte)controller.Address;
