@@ -327,7 +327,7 @@ namespace SolroNor.Source
 
                                             if (Visible)
                                             {
-                                                BeginInvoke(new Action(() =>
+                                                BeginInvoke(new System.Action(() =>
                                                 {
                                                     using (CenterWinDialog x = new CenterWinDialog(this))
                                                     {
@@ -404,7 +404,7 @@ namespace SolroNor.Source
                             // the worker thread and must not create windows there.
                             if (textError.Count > 0)
                             {
-                                BeginInvoke(new Action(() =>
+                                BeginInvoke(new System.Action(() =>
                                 {
                                     using (CenterWinDialog x = new CenterWinDialog(this))
                                     {
@@ -681,7 +681,7 @@ namespace SolroNor.Source
 
                         if (Visible)
                         {
-                            BeginInvoke(new Action(() =>
+                            BeginInvoke(new System.Action(() =>
                             {
                                 using (CenterWinDialog x = new CenterWinDialog(this))
                                 {
@@ -844,7 +844,7 @@ namespace SolroNor.Source
                     List<string> textError; textError = comunicator.IsCheckOrgsAndUsers(userList);
                     if (textError.Count > 0)
                     {
-                        BeginInvoke(new Action(() =>
+                        BeginInvoke(new System.Action(() =>
                         {
                             using (CenterWinDialog x = new CenterWinDialog(this))
                             {
