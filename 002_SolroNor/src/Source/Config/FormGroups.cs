@@ -29,7 +29,7 @@ namespace SolroNor.Source.Config
                     _groups.Add(g);
             _groups.AllowNew = true;
             dataGridViewGroups.DataSource = _groups;
-            dataGridViewGroups.Columns["Id"].ReadOnly = true;
+            dataGridViewGroups.DataBindingComplete += (s, e) => dataGridViewGroups.Columns["Id"].ReadOnly = true;
             dataGridViewGroups.UserDeletingRow += (s, e) => _deleted.Add((FendevikDbGroups)e.Row.DataBoundItem);
         }
 
