@@ -20,7 +20,7 @@ namespace SolroNor.Source.Utils2.Protocol
 
 		protected DbController _controller;
 		protected SolroNor.Source.Utils.DataLinkProtocol _dataLinkProtocol;
-		protected CancellationTokenSource cancel;
+		public CancellationTokenSource cancel;
 		protected DateTime _logonStartDate;
 		protected Byte _address;
 
@@ -54,6 +54,13 @@ namespace SolroNor.Source.Utils2.Protocol
 		public SolroNor.Source.Utils.DataLinkProtocol DataLink { get { return _dataLinkProtocol; } }
 
 		public DateTime StartLogonDate { get { return _logonStartDate; } }
+
+		public CancellationTokenSource Cancel { get { return cancel; } }
+
+		public Boolean isGPRS()
+		{
+			return _dataLinkProtocol.isGPRS();
+		}
 
 		public void Open(Byte address)
 		{

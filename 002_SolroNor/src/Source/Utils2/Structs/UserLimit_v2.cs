@@ -27,6 +27,14 @@ namespace SolroNor.Source.Utils2.Structs
             AbsolutLimit = 0;
         }
 
+        public void SetFromDatabase(DbFendevikDbUsersLimit2 limit)
+        {
+            TypeLimit = (Byte)limit.TypeLimit;
+            LimitDay = (Int32)(limit.LimitDay * 100);
+            LimitMonth = (Int32)(limit.LimitMonth * 100);
+            AbsolutLimit = (Int32)(limit.AbsolutLimit * 100);
+        }
+
         public void SetFromDatabase(FendevikDbCarsLimit2 limit)
         {
             TypeLimit = (Byte)limit.TypeLimit;
