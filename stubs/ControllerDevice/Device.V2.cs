@@ -21,6 +21,10 @@ namespace ControllerDevice
         /// <summary>Controller password hash (IsAuthorize, command 23.1); 0 accepts any.</summary>
         public uint PasswordHash;
         public ushort CountChangePassword, CountResetPassword;
+        /// <summary>Address of the extension module (command 12.3 moves it).</summary>
+        public byte ExtensionAddress;
+        private byte _fillStatusV2 = 4;
+        private ushort _fillDoseV2;
         public readonly SortedDictionary<int, byte[]> UsersV2 = new SortedDictionary<int, byte[]>();
         public readonly SortedDictionary<int, byte[]> LimitsV2 = new SortedDictionary<int, byte[]>();
         public readonly SortedDictionary<int, byte[]> OrgsV2 = new SortedDictionary<int, byte[]>();
@@ -212,6 +216,23 @@ namespace ControllerDevice
                     PutU16(a, 1, CountChangePassword);
                     PutU16(a, 3, CountResetPassword);
                     return ok(a);
+                case 0x1600: // fill from the PC: command (0 status, 1 start with the dose in litres, 2 stop); reply: status
+                    // (4 waiting for a dose, 6 dispensing, 7 done), error, dispensed (hundredths), pump on, dose set (litres)
+                    if (p[2] == 1 && U16(p, 7) > 0) { _fillDoseV2 = U16(p, 7); _fillCounter = 0; _fillStatusV2 = 6; }
+                    else if (p[2] == 2 && _fillStatusV2 == 6) _fillStatusV2 = 7;
+                    else if (p[2] == 0 && _fillStatusV2 == 6) { _fillCounter = Math.Min(_fillDoseV2 * 100, _fillCounter + FillStep); if (_fillCounter == _fillDoseV2 * 100) _fillStatusV2 = 7; }
+                    else if (p[2] == 0 && _fillStatusV2 == 7) _fillStatusV2 = 4;
+                    byte[] fill = new byte[9];
+                    fill[0] = _fillStatusV2; PutU32(fill, 2, (uint)_fillCounter); fill[6] = (byte)(_fillStatusV2 == 6 ? 1 : 0); PutU16(fill, 7, _fillDoseV2);
+                    return ok(fill);
+                case 0x1702: // password change: current hash, new hash; status 0 = changed
+                    bool known = PasswordHash == 0 || U32(p, 2) == PasswordHash;
+                    if (known) { PasswordHash = U32(p, 6); CountChangePassword++; }
+                    return ok(new byte[] { (byte)(known ? 0 : 1) });
+                case 0x0C03: // extension module address: current, new
+                    if (p[2] != ExtensionAddress) { one.Add(Result(cmd, sub, 1, new byte[0])); return one; }
+                    ExtensionAddress = p[3];
+                    return ok(new byte[0]);
                 default:
                     one.Add(Result(cmd, sub, 1, new byte[0])); // not supported
                     return one;

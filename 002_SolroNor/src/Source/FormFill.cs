@@ -11,8 +11,6 @@ using System.Threading;
 using System.Resources;
 
 using SolroNor.Utils;
-using SolroNor.Utils.Ports;
-using SolroNor.Utils.io;
 using SolroNor.Utils.Protocol;
 using SolroNor.Data;
 using Npgsql;
@@ -371,7 +369,7 @@ namespace SolroNor.Source
                     // Controls may only be touched on the UI thread. Errors from BeginInvoke, for
                     // example when the form has no handle, are ignored and polling goes on until
                     // _isExit.
-                    this.BeginInvoke(new Action(() =>
+                    this.BeginInvoke(new System.Action(() =>
                     {
                         // Если нажали кнопку, включаем активность кнопки старта налива
                         if (tPumpOn)

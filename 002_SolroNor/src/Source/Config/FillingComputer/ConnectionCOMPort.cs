@@ -5,6 +5,7 @@ using SolroNor.Source.Utils2.Protocol;
 using SolroNor.Source.Utils2.Structs;
 using SolroNor.Utils;
 using SolroNor.Utils.Protocol;
+using FendevikProtocol_v2 = SolroNor.Source.Utils2.Protocol.FendevikProtocol_v2;
 using System;
 using System.Collections.Generic;
 

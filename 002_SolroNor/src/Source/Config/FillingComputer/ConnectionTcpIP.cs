@@ -4,6 +4,7 @@ using SolroNor.Source.Utils2.Protocol;
 using SolroNor.Source.Utils2.Structs;
 using SolroNor.Utils;
 using SolroNor.Utils.Protocol;
+using FendevikProtocol_v2 = SolroNor.Source.Utils2.Protocol.FendevikProtocol_v2;
 using System;
 using System.Collections.Generic;
 
@@ -123,7 +124,7 @@ namespace SolroNor.Source.Config.FillingComputer
                                     {
                                         protocol.Open((byte)this.ListControllers[0].Controller.Address);
 
-                                        ControllerSoftwareVersion version = protocol.GetVersionSoftware();
+                                        version = protocol.GetVersionSoftware();
 
                                         protocol = protocol.reConnect(version);
                                         protocol._controller = ListControllers[0].Controller;

@@ -4,12 +4,6 @@ using System.Data;
 using System.Text;
 using System.Windows.Forms;
 using SolroNor;
-using SolroNor.Db;
-using SolroNor.DbSpecific.MariaDB;
-using Fendevik.Device;
-using SolroNor.Source.FuelFlow;
-using Fendevik.Device.FuelFlow;
-using Fendevik.FTP.Source;
 
 namespace SolroNor.Source.Config.FillingComputer
 {

@@ -74,7 +74,7 @@ namespace SolroNor.Source.Utils2.Protocol
 			return (length + 15) / 16 * 16;
 		}
 
-		protected String GetData(Packet packet)
+		public String GetData(Packet packet)
 		{
 			return GetData(packet.Data);
 		}

@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 namespace SolroNor.Source.Utils2.Structs
 {
     /// <summary>
-    /// Состояние отпуска с ПК (ответ 22.0): состояние, код ошибки, отпущенный объём (сотые доли литра), пистолет снят.
+    /// Состояние отпуска с ПК (ответ 22.0): состояние, код ошибки, отпущенный объём (сотые доли литра), пистолет снят, заданная доза.
     /// </summary>
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
     public struct RemoteControl
@@ -13,6 +13,8 @@ namespace SolroNor.Source.Utils2.Structs
         public Byte CodeError;
         public UInt32 GetVolumeFilling;
         [MarshalAs(UnmanagedType.U1)] public Boolean IsPump;
+        /// <summary>Доза, заданная контроллеру (литры).</summary>
+        public UInt16 VolumeSetDoze;
 
         public static RemoteControl FromBytes(Byte[] data)
         {
