@@ -201,7 +201,7 @@ namespace SolroNor
                 throw new SettingsProgramsNo();
             protocol.Open((byte)controller.Address);
             protocol.LogonEthernet(controller.LoginController, controller.PasswordController);
-            protocol.Logon(0, true);
+            protocol.Logon(0);
             return protocol;
         }
 

@@ -61,7 +61,7 @@ namespace SolroNor.Tests
             _protocol2 = FendevikProtocolFactory_v2.GetProtocol(link, _controller, new CancellationTokenSource(), DateTime.MinValue);
             _protocol2.Open((byte)_controller.Address);
             _protocol2.LogonEthernet(_controller.LoginController, _controller.PasswordController);
-            _protocol2.Logon(0, true);
+            _protocol2.Logon(0);
             return _protocol2;
         }
 
