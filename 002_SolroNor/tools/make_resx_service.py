@@ -77,9 +77,12 @@ def gen(cs_files, rel, title, extra_strings=()):
         pair = {}
         for l in labels:
             i = keys.index(l)
-            for j in (i + 1, i - 1, i + 2, i - 2):
+            for j in (i - 1, i + 1, i - 2, i + 2):
                 if 0 <= j < len(keys) and keys[j] in fields and keys[j] not in pair.values():
                     pair[l] = keys[j]; break
+            else:
+                free = [f for f in fields if f not in pair.values()]
+                if free: pair[l] = free[0]
         rows = [(l, pair[l]) for l in labels if l in pair] + [(l, None) for l in labels if l not in pair]
         rows += [(None, f) for f in fields if f not in pair.values()]
         rows += [(None, k) for k in items if types.get(k) in ('CheckBox', 'RadioButton')]
