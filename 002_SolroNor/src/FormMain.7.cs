@@ -231,7 +231,7 @@ namespace SolroNor
                                 {
                                     // Skips firmware 0 and 4294967295 (uint.MaxValue), and checks
                                     // only controllers for which IsBS_ver1 is true.
-                                    if(controllers[i].FirmwareVersion != 0 && Function.Controller.IsBS_ver1(controllers[i]) && controllers[i].FirmwareVersion < 4294967295)
+                                    if(controllers[i].FirmwareVersion != 0 && Source.Utils2.Function.Controller.IsBS_ver1(controllers[i]) && controllers[i].FirmwareVersion < 4294967295)
                                     {
                                         Version version_controller = new Version(controllers[i].FirmwareVersionString);
                                         if (version_controller < version_hardware && ConvertUtils.GetTypeController(controllers[i].FirmwareVersion) == "BS-02")
@@ -342,7 +342,7 @@ namespace SolroNor
                 var query = db.Controllers.Where(c => c.Id == SelectIdController);
                 var controller = query.First();
 
-                if(!Function.Controller.IsBS_ver1(controller))
+                if(!Source.Utils2.Function.Controller.IsBS_ver1(controller))
                 {
                     JournalMessageAll_v2 journal = new JournalMessageAll_v2();
                     journal.Location = Location;
@@ -425,13 +425,13 @@ namespace SolroNor
                                 // ждем когда обновление уже выполняется
                                 TaskAutoUpdater.IsLockWait(selectFormListBox.Controller.ControllerDb, 800);
 
-                                if (Function.Controller.IsBS_ver1(controller))
+                                if (Source.Utils2.Function.Controller.IsBS_ver1(controller))
                                 {
                                     var avalibleLinks = (from links in db.LinkConfigs
                                                          where links.Id == controller.LinkTypeId
                                                          select links).First();
 
-                                    DataLinkProtocol dataLinkProtocol = null;
+                                    SolroNor.Utils.DataLinkProtocol dataLinkProtocol = null;
 
                                     // On a serial link only the port name is set. The timeout
                                     // count and the three CPU ids are set only on the TCP/IP path.
@@ -706,7 +706,7 @@ namespace SolroNor
                             // при первом чтении значения нет
                             if (controller.FirstConfigRead == 1)
                             {
-                                if (!Function.Controller.IsBS_ver1(controller))
+                                if (!Source.Utils2.Function.Controller.IsBS_ver1(controller))
                                 {
                                     FormTest formTest = new FormTest();
                                     formTest.Controller = controller;

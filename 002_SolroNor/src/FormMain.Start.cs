@@ -60,6 +60,12 @@ namespace SolroNor
         private bool _DataGridSortOrderId;
 
         /// <summary>
+        /// Конец последнего цикла автоопроса (OnThreadAutoStart); следующий - через PeriodAutoRunCaller.
+        /// До первого цикла - давно, так что первый опрос идёт сразу после включения автоопроса.
+        /// </summary>
+        private DateTime tStart = DateTime.MinValue;
+
+        /// <summary>
         /// Токен остановки автоопроса; создаёт OnThreadAutoStart.
         /// </summary>
         private StructRead structRead;
