@@ -140,6 +140,14 @@ namespace SolroNor
         {
             ReportManager.Instance.ShowReportPrices();
         }
+
+        /// <summary>
+        /// "Отпуск и уровнемеры": тот же отчёт, что у кнопки ленты ribbonButton57.
+        /// </summary>
+        private void tsmiReleaseLevelMeters_Click(object sender, EventArgs e)
+        {
+            ReportLevelMeters(sender, e);
+        }
         #endregion
 
         #region Экспорт XML
