@@ -14,7 +14,6 @@ using System.Threading;
 using System.Windows.Forms;
 using SolroNor;
 using SolroNor.Data;
-using SolroNor.Error;
 using SolroNor.Source.Utils2.Crypt;
 using SolroNor.Source.Utils2.Function;
 using SolroNor.Source.Utils2.Protocol;
