@@ -1,7 +1,8 @@
 // Stands in for the controller's bootloader (protocol v1, command 130: page info, write page, reboot). It keeps
 // the pages written to it, checks the image they make (header signature and CRC32, firmware CRC32, STM32 style),
 // reports the version and CRC32 of what it received, and on reboot runs a valid image (its version is then reported
-// by command 0).
+// by command 0). Protocol v2 (commands 3..11): loader and firmware versions, storage parameters, erase, pages, and
+// the start of the update, accepted only when the pages written give the file size and its SHA-256 or CRC32.
 using System;
 using System.Collections.Generic;
 
@@ -82,6 +83,55 @@ namespace ControllerDevice
                 for (int k = 0; k < 32; k++) crc = (crc & 0x80000000) != 0 ? (crc << 1) ^ 0x04C11DB7 : crc << 1;
             }
             return crc;
+        }
+    
+        /// <summary>v2 insertion storage (8.0): count of pages, page size, erase time (ms).</summary>
+        public uint InsertionCountPage = 2048, InsertionSizePage = 512, InsertionTimeout = 5000;
+        /// <summary>Pages of the v2 insertion; the image accepted by 11.0 (null until then); the versions 3.0 reports.</summary>
+        public readonly SortedDictionary<int, byte[]> InsertionPages = new SortedDictionary<int, byte[]>();
+        public byte[] InsertionAccepted;
+        public byte[] LoaderV2 = { 1, 0, 0, 0 };
+
+        /// <summary>Reply data of a v2 firmware command, or null when the command is not one of them.</summary>
+        private byte[] FirmwareV2Answer(byte[] p)
+        {
+            switch (p[0] << 8 | p[1])
+            {
+                case 0x0300: return LoaderV2;
+                case 0x0400: return new byte[] { FirmwareV2[0], FirmwareV2[1], FirmwareV2[2], 0 };
+                case 0x0500: return new byte[0]; // reboot: the accepted image stays in InsertionAccepted
+                case 0x0600: InsertionPages.Clear(); InsertionAccepted = null; return new byte[0];
+                case 0x0700: return new byte[] { (byte)(InsertionPages.Count == 0 ? 0 : 1) };
+                case 0x0800:
+                    byte[] st = new byte[12];
+                    PutU32(st, 0, InsertionCountPage); PutU32(st, 4, InsertionSizePage); PutU32(st, 8, InsertionTimeout);
+                    return st;
+                case 0x0900:
+                    int page = (int)U32(p, 2);
+                    if (page >= InsertionCountPage || p.Length < 6 + InsertionSizePage) return null;
+                    InsertionPages[page] = Tail(p, 6, (int)InsertionSizePage);
+                    return new byte[0];
+                case 0x0B00:
+                    var image = new List<byte>();
+                    foreach (var pg in InsertionPages.Values) image.AddRange(pg);
+                    int size = (int)U32(p, 2);
+                    if (size > image.Count) return new byte[] { 1 };
+                    byte[] file = image.GetRange(0, size).ToArray();
+                    byte[] sha;
+                    using (var h = System.Security.Cryptography.SHA256.Create()) sha = h.ComputeHash(file);
+                    bool ok = U32(p, 6) == Crc32(file) || (p.Length >= 38 && Equal(Tail(p, 6, 32), sha));
+                    if (ok) InsertionAccepted = file;
+                    return new byte[] { (byte)(ok ? 0 : 1) };
+                default:
+                    return null;
+            }
+        }
+
+        private static bool Equal(byte[] a, byte[] b)
+        {
+            if (a.Length != b.Length) return false;
+            for (int i = 0; i < a.Length; i++) if (a[i] != b[i]) return false;
+            return true;
         }
     }
 }

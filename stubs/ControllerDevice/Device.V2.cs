@@ -213,6 +213,8 @@ namespace ControllerDevice
                     PutU16(a, 3, CountResetPassword);
                     return ok(a);
                 default:
+                    byte[] fw = FirmwareV2Answer(p);
+                    if (fw != null) return ok(fw);
                     one.Add(Result(cmd, sub, 1, new byte[0])); // not supported
                     return one;
             }
