@@ -234,6 +234,8 @@ namespace ControllerDevice
                     ExtensionAddress = p[3];
                     return ok(new byte[0]);
                 default:
+                    byte[] fw = FirmwareV2Answer(p);
+                    if (fw != null) return ok(fw);
                     one.Add(Result(cmd, sub, 1, new byte[0])); // not supported
                     return one;
             }
