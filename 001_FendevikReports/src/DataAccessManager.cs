@@ -86,7 +86,7 @@ namespace Fendevik.Reports {
         //Получает время заправки 
         public long TimeFillings(long id_fillings_end)
         {
-            using var reportContext = GetReportContext();
+            using var reportContext = new FendevikDBReports();
             List<long> datelist = reportContext.Fillings.Where(c => c.Id == id_fillings_end).Select(c => c.DateFilling).ToList();
             if(datelist != null) {
                 if (datelist.Count > 0) {
@@ -102,11 +102,27 @@ namespace Fendevik.Reports {
         }
         public List<FuelsType> GetFuelsList()
         {
-            using var reportContext = GetReportContext();
-            return reportContext.FuelsTypes
-                .Select(c => c)
+            using var reportContext = new FendevikDBReports();
+            return reportContext.FuelsType
+                .Select(c => new FuelsType { Id = c.Id, MeasurementUnits = c.MeasurementUnits })
                 .OrderBy(c => c.Id)
                 .ToList();
+        }
+        /// <summary>
+        /// Заправки с ценами (вид vw_fillingprices) по условию.
+        /// </summary>
+        public List<FillingPrice> GetFillingPrices(System.Linq.Expressions.Expression<Func<FillingPrice, bool>> where)
+        {
+            using var reportContext = new FendevikDBReports();
+            return reportContext.FillingPrices.Where(where).ToList();
+        }
+        /// <summary>
+        /// Показания уровнемеров по условию.
+        /// </summary>
+        public List<LevelMeter> GetLevelMeters(System.Linq.Expressions.Expression<Func<SolroNor.Data.DbLevelMetersData, bool>> where)
+        {
+            using var reportContext = new FendevikDBReports();
+            return reportContext.LevelMetersData.Where(where).Select(c => new LevelMeter { Id = c.Id, IdController = c.IdController, IdUser = c.IdUser, DateMeasure = c.DateMeasure, LevelValid = c.LevelValid, Density = c.Density }).ToList();
         }
         public FendevikDbReportsConfigAuto GetConfig(long idConfig) {
             using var reportContext = new FendevikDBReports();

@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using SolroNor.Data;
-using SolroNor.Forms.ExportFileForm;
 using SolroNor.Source;
 using Fendevik.Reports;
 using SolroNor.XMLExport;
@@ -52,13 +51,13 @@ namespace SolroNor
         /// </summary>
         public void ExportByUserToXML()
         {
-            // Every export here targets ReportCfgForm.ConfigTarget.azs.
-            GetXmlExportManager().ExportByUser(ReportCfgForm.ConfigTarget.azs);
+            // Every export here targets ReportCfgForm.ConfigTarget.XMLExport (the settings form, then the file).
+            GetXmlExportManager().ExportByUser(ReportCfgForm.ConfigTarget.XMLExport, 0, 0);
         }
         
            public void ExportByUserToXML1()
         {
-            GetXmlExportManager1().ExportByUser(ReportCfgForm.ConfigTarget.azs);
+            GetXmlExportManager1().ExportByUser(ReportCfgForm.ConfigTarget.XMLExport, 0, 0);
         }
 
         /// <summary>
@@ -66,12 +65,12 @@ namespace SolroNor
         /// </summary>
         public void ExportByCarToXML()
         {
-            GetXmlExportManager().ExportByCar(ReportCfgForm.ConfigTarget.azs);
+            GetXmlExportManager().ExportByCar(ReportCfgForm.ConfigTarget.XMLExport, 0, 0);
         }
         
           public void ExportByCarToXML1()
         {
-            GetXmlExportManager1().ExportByCar(ReportCfgForm.ConfigTarget.azs);
+            GetXmlExportManager1().ExportByCar(ReportCfgForm.ConfigTarget.XMLExport, 0, 0);
         }
 
         /// <summary>
@@ -84,7 +83,7 @@ namespace SolroNor
             {
                 var xmlExport = GetXmlExportManager();
                 var xmlExportAddon = new XMLExportAddon(ctx);
-                xmlExport.ExportByOrg(ReportCfgForm.ConfigTarget.azs);                
+                xmlExport.ExportByOrg(ReportCfgForm.ConfigTarget.XMLExport, 0, 0);                
             }
         }
 
@@ -93,12 +92,12 @@ namespace SolroNor
         /// </summary>
         public void ExportByAccountTransactionToXml()
         {
-            GetXmlExportManager().ExportByAccountTransaction(ReportCfgForm.ConfigTarget.azs);
+            GetXmlExportManager().ExportByAccountTransaction(ReportCfgForm.ConfigTarget.XMLExport, 0, 0);
         }
 
         internal void ExportByOrgSumXml()
         {
-            GetXmlExportManager().ExportByOrgSumXml(ReportCfgForm.ConfigTarget.azs);
+            GetXmlExportManager().ExportByOrgSumXml(ReportCfgForm.ConfigTarget.XMLExport, 0, 0);
         }
     }
 }

@@ -512,6 +512,7 @@ namespace Fendevik.Reports.DataModel
     /// uses the property named id as the key by convention.
     /// </summary>
     [System.ComponentModel.DataAnnotations.Schema.Table("vw_fillingprices", Schema = "public")]
+    [BLToolkit.DataAccess.TableName("vw_fillingprices")]
     public class FillingPrice
     {
         public long id { get; set; }

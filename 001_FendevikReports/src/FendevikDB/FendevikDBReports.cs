@@ -11,6 +11,11 @@ namespace Fendevik.Reports.FendevikDB
     /// </summary>
     public class FendevikDBReports : SolroNor.Data.FendevikDB
     {
+        public Table<Fendevik.Reports.DataModel.FillingPrice> FillingPrices
+        {
+            get { return GetTable<Fendevik.Reports.DataModel.FillingPrice>(); }
+        }
+
         public Table<FendevikDbConfigAutoReport> fendevikDbConfigAutoReports
         {
             get { return GetTable<FendevikDbConfigAutoReport>(); }

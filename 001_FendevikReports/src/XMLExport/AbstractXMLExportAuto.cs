@@ -92,5 +92,11 @@ namespace Fendevik.Reports.XMLExport
         {
             return false;
         }
+
+        public virtual bool ExportByAccountTransaction(ReportCfg cfg,
+            string file)
+        {
+            return false;
+        }
     }
 }

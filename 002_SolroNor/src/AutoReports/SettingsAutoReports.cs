@@ -8,14 +8,12 @@ using System.Windows.Forms;
 using System.IO;
 using SolroNor.Source.Data;
 using SolroNor.AutoReports.ModelsConfig;
-using Fendevik.Reports.Repository;
 using static Fendevik.Reports.DataAccessManager;
 using SolroNor.XMLExport;
-using Fendevik.Reports.ReportCfgForm;
+using static Fendevik.Reports.ReportCfgForm;
 using SolroNor;
 using SolroNor.Data;
 using SolroNor.Data.Remoting;
-using Fendevik.Reports.Common;
 using NLog;
 using NLog.Targets;
 
@@ -331,7 +329,7 @@ namespace SolroNor.AutoReports
         {
             if (this.comboBoxAutoUser.SelectedIndex == 0)
             {
-                GetXmlExportManager().ExportByUser(ConfigTarget.Settings, (long)TypeAutoConfig.NewConfig, TypeAutoConfig.ConfigUser);
+                GetXmlExportManager().ExportByUser(ConfigTarget.AutoReport, (long)TypeAutoConfig.NewConfig, TypeAutoConfig.ConfigUser);
             }
         }
 
@@ -458,7 +456,7 @@ namespace SolroNor.AutoReports
         {
             if (comboBoxAutoUser.SelectedIndex != 0)
             {
-                GetXmlExportManager().ExportByUser(ConfigTarget.Settings, configDAManager.SelectConfig(comboBoxAutoUser.Text, 1), TypeAutoConfig.ConfigUser);
+                GetXmlExportManager().ExportByUser(ConfigTarget.AutoReport, configDAManager.SelectConfig(comboBoxAutoUser.Text, 1), TypeAutoConfig.ConfigUser);
             }
         }
 
@@ -595,7 +593,7 @@ namespace SolroNor.AutoReports
         {
             if (comboBoxAutoTC.SelectedIndex == 0)
             {
-                GetXmlExportManager().ExportByCar(ConfigTarget.Settings, (long)TypeAutoConfig.NewConfig, TypeAutoConfig.ConfigCar);
+                GetXmlExportManager().ExportByCar(ConfigTarget.AutoReport, (long)TypeAutoConfig.NewConfig, TypeAutoConfig.ConfigCar);
             }
 
         }
@@ -604,7 +602,7 @@ namespace SolroNor.AutoReports
         {
             if (comboBoxAutoTC.SelectedIndex != 0)
             {
-                GetXmlExportManager().ExportByCar(ConfigTarget.Settings, configDAManager.SelectConfig(comboBoxAutoTC.Text, 2), 2);
+                GetXmlExportManager().ExportByCar(ConfigTarget.AutoReport, configDAManager.SelectConfig(comboBoxAutoTC.Text, 2), 2);
             }
         }
 
@@ -637,7 +635,7 @@ namespace SolroNor.AutoReports
         {
             if (comboBoxAutoOrg.SelectedIndex == 0)
             {
-                GetXmlExportManager().ExportByOrg(ConfigTarget.Settings, (long)TypeAutoConfig.NewConfig, TypeAutoConfig.ConfigOrs);
+                GetXmlExportManager().ExportByOrg(ConfigTarget.AutoReport, (long)TypeAutoConfig.NewConfig, TypeAutoConfig.ConfigOrs);
             }
         }
 
@@ -645,7 +643,7 @@ namespace SolroNor.AutoReports
         {
             if (comboBoxAutoOrg.SelectedIndex != 0)
             {
-                GetXmlExportManager().ExportByOrg(ConfigTarget.Settings, configDAManager.SelectConfig(comboBoxAutoOrg.Text, 3), TypeAutoConfig.ConfigOrs);
+                GetXmlExportManager().ExportByOrg(ConfigTarget.AutoReport, configDAManager.SelectConfig(comboBoxAutoOrg.Text, 3), TypeAutoConfig.ConfigOrs);
             }
         }
 
@@ -677,7 +675,7 @@ namespace SolroNor.AutoReports
         {
             if (comboBoxAutoSumOrg.SelectedIndex == 0)
             {
-                GetXmlExportManager().ExportByOrgSumXml(ConfigTarget.Settings, (long)TypeAutoConfig.NewConfig, TypeAutoConfig.ConfigSumOrg);
+                GetXmlExportManager().ExportByOrgSumXml(ConfigTarget.AutoReport, (long)TypeAutoConfig.NewConfig, TypeAutoConfig.ConfigSumOrg);
             }
         }
 
@@ -685,7 +683,7 @@ namespace SolroNor.AutoReports
         {
             if (comboBoxAutoSumOrg.SelectedIndex != 0)
             {
-                GetXmlExportManager().ExportByOrgSumXml(ConfigTarget.Settings, configDAManager.SelectConfig(comboBoxAutoSumOrg.Text, 4), TypeAutoConfig.ConfigSumOrg);
+                GetXmlExportManager().ExportByOrgSumXml(ConfigTarget.AutoReport, configDAManager.SelectConfig(comboBoxAutoSumOrg.Text, 4), TypeAutoConfig.ConfigSumOrg);
             }
         }
 
@@ -718,7 +716,7 @@ namespace SolroNor.AutoReports
         {
             if (comboBoxAutoPrice.SelectedIndex == 0)
             {
-                GetXmlExportManager().ExportByAccountTransaction(ConfigTarget.Settings, (long)TypeAutoConfig.NewConfig, TypeAutoConfig.ConfigTransaction);
+                GetXmlExportManager().ExportByAccountTransaction(ConfigTarget.AutoReport, (long)TypeAutoConfig.NewConfig, TypeAutoConfig.ConfigTransaction);
             }
         }
 
@@ -726,7 +724,7 @@ namespace SolroNor.AutoReports
         {
             if (comboBoxAutoPrice.SelectedIndex != 0)
             {
-                GetXmlExportManager().ExportByAccountTransaction(ConfigTarget.Settings, configDAManager.SelectConfig(comboBoxAutoPrice.Text, 5), TypeAutoConfig.ConfigTransaction);
+                GetXmlExportManager().ExportByAccountTransaction(ConfigTarget.AutoReport, configDAManager.SelectConfig(comboBoxAutoPrice.Text, 5), TypeAutoConfig.ConfigTransaction);
             }
         }
 
@@ -828,7 +826,7 @@ namespace SolroNor.AutoReports
         {
             if (comboBoxAutoFuelSupply.SelectedIndex != 0)
             {
-                GetXmlExportManager().ExportByFuelSupplyXml(ConfigTarget.Settings, configDAManager.SelectConfig(comboBoxAutoFuelSupply.Text, 6), TypeAutoConfig.ConfigFuelSupply);
+                GetXmlExportManager().ExportByFuelSupplyXml(ConfigTarget.AutoReport, configDAManager.SelectConfig(comboBoxAutoFuelSupply.Text, 6), TypeAutoConfig.ConfigFuelSupply);
             }
         }
 
@@ -844,7 +842,7 @@ namespace SolroNor.AutoReports
         {
             if (comboBoxAutoFuelSupply.SelectedIndex == 0)
             {
-                this.GetXmlExportManager().ExportByFuelSupply(ConfigTarget.Settings, (long)TypeAutoConfig.NewConfig, TypeAutoConfig.ConfigFuelSupply);
+                this.GetXmlExportManager().ExportByFuelSupply(ConfigTarget.AutoReport, (long)TypeAutoConfig.NewConfig, TypeAutoConfig.ConfigFuelSupply);
             }
         }
 

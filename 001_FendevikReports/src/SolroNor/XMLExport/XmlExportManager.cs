@@ -217,7 +217,7 @@ namespace SolroNor.XMLExport
 
             // Both date bounds are inclusive and compared as long values. A car id list that is
             // empty matches no rows, which gives a file with an empty root.
-            List<FillingPrice> fps = reportContext.FillingPrices.Where(f => f.date_time >= cfg.StartDateAsLong && f.date_time <= cfg.EndDateAsLong && cfg.ControllerIds.Contains(f.id_controller) && cfg.CarLongIds.Contains( (long) f.id_car) ).ToList();
+            List<FillingPrice> fps = dbManager.GetFillingPrices(f => f.date_time >= cfg.StartDateAsLong && f.date_time <= cfg.EndDateAsLong && cfg.ControllerIds.Contains(f.id_controller) && cfg.CarLongIds.Contains( (long) f.id_car) ).ToList();
 
             root.Fillings = fps.Select(f => new XMLStructure.FillingByCar
             {
@@ -275,7 +275,7 @@ namespace SolroNor.XMLExport
             _ = reportContext.ControllersGroups;
             List<FuelsType> fuels_list = dbManager.GetFuelsList();
 
-            List<FillingPrice> fps = reportContext.FillingPrices.Where(f => f.date_time >= StartDate && f.date_time <= EndDate && ControllerIds.Contains(f.id_controller) && CarLongIds.Contains((long)f.id_car)).ToList();
+            List<FillingPrice> fps = dbManager.GetFillingPrices(f => f.date_time >= StartDate && f.date_time <= EndDate && ControllerIds.Contains(f.id_controller) && CarLongIds.Contains((long)f.id_car)).ToList();
 
             root.Fillings = fps.Select(f => new XMLStructure.FillingByCar
             {
@@ -328,7 +328,7 @@ namespace SolroNor.XMLExport
             Fendevik.Reports.DataAccessManager dbManager = new Fendevik.Reports.DataAccessManager(configInfo.ConnectionString, configInfo.DBType, configInfo.OrgId);
             // Rows are filtered by controller and by card holder. The date bounds are inclusive on
             // both ends.
-            List<FillingPrice> fps = dbManager.GetReportContext().FillingPrices.Where(f => f.date_time >= cfg.StartDateAsLong && f.date_time <= cfg.EndDateAsLong && cfg.ControllerIds.Contains(f.id_controller) && cfg.UsersIds.Contains((long) f.id_user)).ToList();
+            List<FillingPrice> fps = dbManager.GetFillingPrices(f => f.date_time >= cfg.StartDateAsLong && f.date_time <= cfg.EndDateAsLong && cfg.ControllerIds.Contains(f.id_controller) && cfg.UsersIds.Contains((long) f.id_user)).ToList();
             List<FuelsType> fuels_list = dbManager.GetFuelsList();
 
             root.Fillings = fps.Select(f => new XMLStructure.FillingByUser
@@ -392,7 +392,7 @@ namespace SolroNor.XMLExport
                 ControllerIds = dbManager.GetIdsAslong(ListControllers(dbManager, cfg));
                 UserIds = dbManager.GetIdsAslong(ListUsers(dbManager, cfg));
             }
-            fps = reportContext.FillingPrices.Where(f => f.date_time >= StartDate && f.date_time <= EndDate && ControllerIds.Contains(f.id_controller) && UserIds.Contains((long) f.id_user)).ToList();
+            fps = dbManager.GetFillingPrices(f => f.date_time >= StartDate && f.date_time <= EndDate && ControllerIds.Contains(f.id_controller) && UserIds.Contains((long) f.id_user)).ToList();
             List<FuelsType> fuels_list = dbManager.GetFuelsList();
 
             root.Fillings = fps.Select(f => new XMLStructure.FillingByUser
@@ -457,7 +457,7 @@ namespace SolroNor.XMLExport
 
             List<FuelsType> fuels_list = dbManager.GetFuelsList();
 
-            List<FillingPrice> fps = reportContext.FillingPrices.Where(f => f.date_time >= StartDate && f.date_time <= EndDate && ControllerIds.Contains(f.id_controller) && OrgLongIds.Contains((long)f.id_org)).ToList();
+            List<FillingPrice> fps = dbManager.GetFillingPrices(f => f.date_time >= StartDate && f.date_time <= EndDate && ControllerIds.Contains(f.id_controller) && OrgLongIds.Contains((long)f.id_org)).ToList();
 
             root.Fillings = fps.Select(f => new XMLStructure.FillingByOrg
             {
@@ -689,7 +689,7 @@ namespace SolroNor.XMLExport
 
             List<FuelsType> fuels_list = dbManager.GetFuelsList();
 
-            List<FillingPrice> fps = reportContext.FillingPrices.Where(f => f.date_time >= cfg.StartDateAsLong && f.date_time <= cfg.EndDateAsLong && cfg.ControllerIds.Contains(f.id_controller) && cfg.OrgLongIds.Contains((long)f.id_org)).ToList();
+            List<FillingPrice> fps = dbManager.GetFillingPrices(f => f.date_time >= cfg.StartDateAsLong && f.date_time <= cfg.EndDateAsLong && cfg.ControllerIds.Contains(f.id_controller) && cfg.OrgLongIds.Contains((long)f.id_org)).ToList();
 
             root.Fillings = fps.Select(f => new XMLStructure.FillingByOrg
             {

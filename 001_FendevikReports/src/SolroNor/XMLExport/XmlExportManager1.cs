@@ -32,11 +32,11 @@ namespace SolroNor.XMLExport
             // Dispensings are limited to the period bounds inclusive on both ends, to the
             // configured controllers and to the configured cars; the cast of id_car to long
             // applies to a nullable column, so rows without a car are excluded by the filter.
-            List<FillingPrice> fps = rctx.FillingPrices.Where(f => (f.date_time >= StartDate) && (f.date_time <= EndDate) && ControllerIds.Contains(f.id_controller) && CarLongIds.Contains((long)f.id_car)).ToList();
+            List<FillingPrice> fps = mgr.GetFillingPrices(f => (f.date_time >= StartDate) && (f.date_time <= EndDate) && ControllerIds.Contains(f.id_controller) && CarLongIds.Contains((long)f.id_car)).ToList();
             // Level readings are filtered only by period, not by controller, so every reading in
             // the period is scanned for each dispensing; the cost grows with readings times
             // dispensings.
-            List<LevelMeter> list_level_measure = rctx.LevelMeters.Where(f => (f.DateMeasure >= StartDate) && (f.DateMeasure <= EndDate)).ToList();
+            List<LevelMeter> list_level_measure = mgr.GetLevelMeters(f => (f.DateMeasure >= StartDate) && (f.DateMeasure <= EndDate)).ToList();
             var overfills = fps.Select(f => new XMLStructure.FillingByCarClass()
             {
                 controller_id = f.id_controller,
@@ -147,11 +147,11 @@ namespace SolroNor.XMLExport
 
             // The out parameter receives the raw dispensing list for the caller; the
             // previous-period arguments are not read here.
-            fps = rctx.FillingPrices.Where(f => (f.date_time >= StartDate) && (f.date_time <= EndDate) && ControllerIds.Contains(f.id_controller) && UserIds.Contains((Int64)f.id_user)).ToList();
+            fps = mgr.GetFillingPrices(f => (f.date_time >= StartDate) && (f.date_time <= EndDate) && ControllerIds.Contains(f.id_controller) && UserIds.Contains((Int64)f.id_user)).ToList();
             List<FuelsType> fuels_list = mgr.GetFuelsList();
             // Readings are ordered by measurement time so that among equal matches the earliest is
             // taken first.
-            List<LevelMeter> list_level_measure = rctx.LevelMeters.Where(f => (f.DateMeasure >= StartDate) && (f.DateMeasure <= EndDate)).OrderBy(c=>c.DateMeasure).ToList();
+            List<LevelMeter> list_level_measure = mgr.GetLevelMeters(f => (f.DateMeasure >= StartDate) && (f.DateMeasure <= EndDate)).OrderBy(c=>c.DateMeasure).ToList();
                     
             var overfills = fps.Select(f => new XMLStructure.FillingByUser()
             {
@@ -249,8 +249,8 @@ namespace SolroNor.XMLExport
 
             // StartDateAsLong and EndDateAsLong are compared with the stored long times, inclusive
             // at both ends.
-            List<FillingPrice> fps = rctx.FillingPrices.Where(f => (f.date_time >= cfg.StartDateAsLong) && (f.date_time <= cfg.EndDateAsLong) && cfg.ControllerIds.Contains(f.id_controller) && cfg.CarLongIds.Contains((long)f.id_car)).ToList();
-            List<LevelMeter> list_level_measure = rctx.LevelMeters.Where(f => (f.DateMeasure >= cfg.StartDateAsLong) && (f.DateMeasure <= cfg.EndDateAsLong)).ToList();
+            List<FillingPrice> fps = mgr.GetFillingPrices(f => (f.date_time >= cfg.StartDateAsLong) && (f.date_time <= cfg.EndDateAsLong) && cfg.ControllerIds.Contains(f.id_controller) && cfg.CarLongIds.Contains((long)f.id_car)).ToList();
+            List<LevelMeter> list_level_measure = mgr.GetLevelMeters(f => (f.DateMeasure >= cfg.StartDateAsLong) && (f.DateMeasure <= cfg.EndDateAsLong)).ToList();
             var overfills = fps.Select(f => new XMLStructure.FillingByCarClass()
             {
                 controller_id = f.id_controller,
@@ -327,7 +327,7 @@ namespace SolroNor.XMLExport
 
             var rctx = mgr.GetReportContext();
 
-            List<FillingPrice> fps = rctx.FillingPrices.Where(f => (f.date_time >= cfg.StartDateAsLong) && (f.date_time <= cfg.EndDateAsLong) && cfg.ControllerIds.Contains(f.id_controller) && cfg.UsersIds.Contains((Int64)f.id_user)).ToList();
+            List<FillingPrice> fps = mgr.GetFillingPrices(f => (f.date_time >= cfg.StartDateAsLong) && (f.date_time <= cfg.EndDateAsLong) && cfg.ControllerIds.Contains(f.id_controller) && cfg.UsersIds.Contains((Int64)f.id_user)).ToList();
             List<FuelsType> fuels_list = mgr.GetFuelsList();
 
             var overfills = fps.Select(f => new XMLStructure.FillingByUser()
@@ -354,7 +354,7 @@ namespace SolroNor.XMLExport
 
             // Readings are loaded after the dispensing rows and ordered by time, so the first
             // exact match is the earliest reading.
-            List<LevelMeter> list_level_measure = rctx.LevelMeters.Where(f => (f.DateMeasure >= cfg.StartDateAsLong) && (f.DateMeasure <= cfg.EndDateAsLong)).OrderBy(c => c.DateMeasure).ToList();
+            List<LevelMeter> list_level_measure = mgr.GetLevelMeters(f => (f.DateMeasure >= cfg.StartDateAsLong) && (f.DateMeasure <= cfg.EndDateAsLong)).OrderBy(c => c.DateMeasure).ToList();
 
             root.Fillings = new List<XMLStructure.FillingByUser1>();
             foreach (var f in overfills)
