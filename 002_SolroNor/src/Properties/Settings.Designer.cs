@@ -272,6 +272,42 @@ namespace SolroNor.Properties {
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string TelegramToken {
+            get {
+                return ((string)(this["TelegramToken"]));
+            }
+            set {
+                this["TelegramToken"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("0")]
+        public long TelegramChatId {
+            get {
+                return ((long)(this["TelegramChatId"]));
+            }
+            set {
+                this["TelegramChatId"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string TelegramBotApiUrl {
+            get {
+                return ((string)(this["TelegramBotApiUrl"]));
+            }
+            set {
+                this["TelegramBotApiUrl"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string MessageInfoID {
             get {
                 return ((string)(this["MessageInfoID"]));
