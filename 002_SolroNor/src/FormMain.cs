@@ -422,6 +422,7 @@ namespace SolroNor
             _threadAutoReportFuelSupply = new Thread(_threadReportFuelSupply.StartAutoReportFuelSupply);
             _threadAutoReportFuelSupply.Start();
             _threadReportFuelSupply.Notify += _threadReport_Notify;
+            SolroNor.Source.Config.ProgramConfigTelegramBot.StartTelegramBot(ReportManager.Instance.SendReportToTelegram);
 
 
 

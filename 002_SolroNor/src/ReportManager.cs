@@ -97,6 +97,23 @@ namespace SolroNor
             return report.ExportPdfFile(start, end);
         }
 
+        /// <summary>
+        /// Ответ на запрос отчёта из Telegram: PDF отчёта name (Fillings, FillingsByUsers, FillingsMass, LevelMeters) за период.
+        /// </summary>
+        public void SendReportToTelegram(string name, DateTime start, DateTime end)
+        {
+            string file;
+            switch (name.ToLower())
+            {
+                case "fillings": file = ExportReportFillings(start, end); break;
+                case "fillingsbyusers": file = ExportReportFillingsByUsers(start, end); break;
+                case "fillingsmass": file = ExportReportFillingsMass(start, end); break;
+                case "levelmeters": file = ExportReportLevelMeters(start, end); break;
+                default: _logger.Warn("Telegram: неизвестный отчёт " + name); return;
+            }
+            SolroNor.TelegramBot.SingletonTelegram.Bot.SendFile(file);
+        }
+
         public void ShowReportFillingsByOrgSum()
         {
             ShowReport(new ReportFillingsByOrgSum());

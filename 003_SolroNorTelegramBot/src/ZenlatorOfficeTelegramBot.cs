@@ -22,15 +22,16 @@ namespace SolroNor.TelegramBot
         /// <summary>
         /// Construction failures are swallowed, leaving _bot null; SendText and SendFile would then
         /// throw.
+        /// baseUrl: адрес Bot API (null - https://api.telegram.org).
         /// </summary>
-        public ZenlatorOfficeTelegramBot(string token, long IdGroupOrUser)
+        public ZenlatorOfficeTelegramBot(string token, long IdGroupOrUser, string baseUrl = null)
         {
             _token = token;
             _id_group_or_user = IdGroupOrUser;
 
             try
             {
-                _bot = new TelegramBotClient(token);
+                _bot = new TelegramBotClient(new TelegramBotClientOptions(token, baseUrl));
                 _bot.OnMessage += Bot_OnMessage; // polling starts on subscribe
             }
             catch { }
