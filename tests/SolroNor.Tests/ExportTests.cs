@@ -30,10 +30,10 @@ namespace SolroNor.Tests
             ProgramConfigTelegramBot.StartTelegramBot((n, s, e) => { _name = n; _start = s; _end = e; _reported.Set(); });
         }
 
+        /// <summary>The stand-in stays up: the bot keeps long-polling it (against a closed port the client polls without pause).</summary>
         public void Dispose()
         {
             SingletonTelegram.Bot = null;
-            _api.Stop();
         }
 
         string WaitAnswer()
