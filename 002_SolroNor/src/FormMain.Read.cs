@@ -5,6 +5,7 @@ using SolroNor.Data;
 using SolroNor.Properties;
 using SolroNor.Source;
 using SolroNor.Source.Config.AutoUpdaterInsertion;
+using SolroNor.Source.Tasks;
 using SolroNor.Utils;
 
 namespace SolroNor

@@ -12,6 +12,14 @@ namespace SolroNor.Tests
         private readonly DbController _controller = new DbController { Address = 1, LoginController = "operator", PasswordController = "1234" };
 
         /// <summary>As the program connects: default codec, the controller's version, then the codec of that version, logged on.</summary>
+        private static byte[] Name(string text)
+        {
+            var bytes = new byte[14];
+            var t = System.Text.Encoding.GetEncoding(1251).GetBytes(text);
+            System.Array.Copy(t, bytes, t.Length);
+            return bytes;
+        }
+
         private FendevikProtocol Connect()
         {
             _device.Login = "operator";
@@ -80,11 +88,12 @@ namespace SolroNor.Tests
         public void WriteUsersWithLimits_ThenReadGivesThemBack()
         {
             FendevikProtocol protocol = Connect();
-            var users = new[] { new ControllerUser10 { Id = 5, ShortName = "Ivanov" }, new ControllerUser10 { Id = 0x80000003, ShortName = "A123BC", IdOrg = 2 } };
+            var users = new[] { new ControllerUser10 { Id = 5, ShortName = Name("Иванов") }, new ControllerUser10 { Id = 0x80000003, ShortName = Name("A123BC"), IdOrg = 2 } };
             var limits = new[] { new UserLimit { UserId = 5, DayLimit = 50.25m, MonthLimit = 1000 }, new UserLimit { UserId = 0x80000003, DayLimit = 80 } };
             Assert.True(protocol.GroupSetConfigUserLimit10(0, 2, true, users, limits));
             Assert.True(protocol.GroupGetConfigUserLimit10(0, 2, true, out ControllerUser10[] read, out UserLimit[] readLimits));
-            Assert.Equal("A123BC", read[1].ShortName);
+            Assert.Equal(Name("A123BC"), read[1].ShortName);
+            Assert.Equal(Name("Иванов"), read[0].ShortName);
             Assert.Equal(new[] { 0x80000003u, 2u }, new[] { read[1].Id, read[1].IdOrg });
             Assert.Equal(50.25m, readLimits[0].DayLimit);
             Assert.Equal(1000m, readLimits[0].MonthLimit);

@@ -310,5 +310,18 @@ namespace SolroNor.Data
                 return new[] { user.Id, user.PasswordSoft };
             }
         }
+
+        /// <summary>
+        /// Столбец по номеру, в порядке свойств класса (для подгонки ширины столбцов списка).
+        /// </summary>
+        [MapIgnore]
+        public object this[int index]
+        {
+            get { return Columns[index].GetValue(this, null); }
+            set { if (Columns[index].CanWrite) Columns[index].SetValue(this, value, null); }
+        }
+
+        private static readonly System.Reflection.PropertyInfo[] Columns =
+            typeof(DbUsers).GetProperties().Where(p => p.GetIndexParameters().Length == 0).ToArray();
     }
 }

@@ -30,6 +30,11 @@ namespace SolroNor.Utils
         public static bool ValidateDouble(string text, double min, double max)
         {
             double value;
+            return ValidateDouble(text, min, max, out value);
+        }
+
+        public static bool ValidateDouble(string text, double min, double max, out double value)
+        {
             return TryParseDouble(text, out value) && value >= min && value <= max;
         }
 

@@ -22,8 +22,8 @@ namespace SolroNor.Utils.Protocol
         public byte AdminController;
         public byte AuthAuto;
         public UInt16 PriceIndex;
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 14)]
-        public string ShortName = string.Empty;
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 14)]
+        public byte[] ShortName = new byte[14];
         public Int32 DayLimit;
         public Int32 MonthLimit;
         public byte EndDay;
@@ -42,7 +42,7 @@ namespace SolroNor.Utils.Protocol
             Type = (byte)user.UserType;
             AdminController = (byte)user.AdminController;
             AuthAuto = is_dino ? (byte)0 : (byte)user.AuthAuto;
-            ShortName = user.ShortName ?? string.Empty;
+            ShortName = SetName(user.ShortName);
             DayLimit = (Int32)user.DayLimit;
             MonthLimit = (Int32)user.MonthLimit;
             SetEndDate(user.LastDate);
@@ -54,9 +54,20 @@ namespace SolroNor.Utils.Protocol
             TypeAuth = (byte)car.TypeAuth;
             SetKey(car.RfidKey, (int)car.RfidKeySize);
             Password = (UInt32)car.Password;
-            ShortName = car.Number ?? string.Empty;
+            ShortName = SetName(car.Number);
             DayLimit = (Int32)car.DayLimit;
             MonthLimit = (Int32)car.MonthLimit;
+        }
+
+        /// <summary>
+        /// Короткое имя в контроллере: 14 байт в кодировке 1251.
+        /// </summary>
+        protected static byte[] SetName(string name)
+        {
+            var bytes = new byte[14];
+            var text = System.Text.Encoding.GetEncoding(1251).GetBytes(name ?? string.Empty);
+            Array.Copy(text, bytes, Math.Min(text.Length, bytes.Length));
+            return bytes;
         }
 
         /// <summary>

@@ -1,3 +1,4 @@
+using System.Linq;
 using SolroNor.Data;
 
 namespace SolroNor.Source.Utils2.Function
@@ -13,6 +14,15 @@ namespace SolroNor.Source.Utils2.Function
         public static bool IsBS_ver1(DbController controller)
         {
             return controller.IsBS_ver1();
+        }
+
+        /// <summary>
+        /// То же по идентификатору контроллера в базе.
+        /// </summary>
+        public static bool IsBS_ver1(long idController)
+        {
+            using (var db = new FendevikDB())
+                return db.Controllers.First(c => c.Id == idController).IsBS_ver1();
         }
 
         /// <summary>
