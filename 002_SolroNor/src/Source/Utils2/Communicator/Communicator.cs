@@ -7,6 +7,7 @@ using BLToolkit.Data.Linq;
 using SolroNor.Source.Utils2.Protocol;
 using SolroNor.Source.Utils2.Structs;
 using SolroNor.Source.Utils2.Crypt;
+using Organisation = SolroNor.Utils.Protocol.Organisation;
 
 namespace SolroNor.Source.Utils2.Communicator
 {

@@ -4,6 +4,7 @@ using System.Text;
 using System.Threading;
 using SolroNor.Data;
 using SolroNor.Source.Utils2.Communicator;
+using SolroNor.Source.Utils2.Crypt;
 using SolroNor.Source.Utils2.Packets;
 using SolroNor.Source.Utils2.Structs;
 
@@ -32,6 +33,14 @@ namespace SolroNor.Source.Utils2.Protocol
 			ReadStatus = 0,
 			StartFilling = 1,
 			StopFilling = 2
+		}
+
+		/// <summary>
+		/// Пользователь при логоне (Logon(userId)): оператор-наладчик входит как пользователь 0, как и остальные вызовы Logon.
+		/// </summary>
+		public enum UserPermissions : uint
+		{
+			OperaterHeg = 0
 		}
 
 		public abstract String NameProtocol { get; }
@@ -177,5 +186,114 @@ namespace SolroNor.Source.Utils2.Protocol
 		{
 			throw new NotSupportedException(NameProtocol + ": StatusAutoUpdater");
 		}
+
+		public virtual Boolean RunActionUpdating(ActionUpdating action)
+		{
+			throw new NotSupportedException(NameProtocol + ": RunActionUpdating");
+		}
+
+		#region Команды, кадров которых код не называет
+		// Взяты свободные коды таблицы команд v2: 21.2 (второй сумматор, ответ как у 21.1) и группа 24
+		// (цифровой контроллер ГОСТ): 24.1 данные, 24.2 авторизация, 24.3 запись метрологии,
+		// 24.4 смена пароля, 24.5 сервисный код, 24.6 сброс пароля. Пароль - 16 байт ASCII,
+		// дополненных нулями; данные ответа - с 5-го байта, как у остальных команд.
+
+		private Packet Exchange(String name, Int32 answer, Byte[] request)
+		{
+			CryptPacket packet = new CryptPacket(new CryptInfo(_address, _dataLinkProtocol.indexCommand, 0, request, _dataLinkProtocol.IV));
+			return _dataLinkProtocol.DoExchange(packet, true, name, CalcAnswer(answer), new Byte[] { request[0], request[1] });
+		}
+
+		private static Byte[] Request(Byte command, Byte subCommand, params Byte[][] parts)
+		{
+			List<Byte> list = new List<Byte> { command, subCommand };
+			foreach (Byte[] part in parts)
+				list.AddRange(part);
+			return list.ToArray();
+		}
+
+		private static Byte[] Password(String password)
+		{
+			Byte[] array = new Byte[16];
+			Byte[] text = Encoding.ASCII.GetBytes(password ?? "");
+			Array.Copy(text, array, Math.Min(text.Length, 16));
+			return array;
+		}
+
+		private static AuthorizationDigitalFendevik ToAuthorization(Packet answer)
+		{
+			return new AuthorizationDigitalFendevik { Status = answer.Data[5], Counter = BitConverter.ToUInt16(answer.Data, 6) };
+		}
+
+		/// <summary>
+		/// Сумматор прошивки BS-02 GOST: 21.2, ответ как у 21.1 (сумматор 8 байт, счетчик изменений К 4 байта).
+		/// </summary>
+		public Boolean GetSummator2(ref DbTRK_mechanical mech)
+		{
+			if (OpenConnection() == false)
+				return false;
+			Packet result = Exchange("GetSummator2 - 21.2", 5 + 12, Request(0x15, 0x02, new Byte[2]));
+			mech.Summator = (Int64)BitConverter.ToUInt64(result.Data, 5);
+			mech.CountChangeK = BitConverter.ToUInt32(result.Data, 13);
+			return true;
+		}
+
+		public DataDigitFendevik GetDataDigitFendevik()
+		{
+			DataDigitFendevik data = new DataDigitFendevik();
+			if (OpenConnection() == false)
+				return data;
+			Byte[] d = Exchange("GetDataDigitFendevik - 24.1", 5 + 27, Request(24, 1)).Data;
+			data.AdjustingFactor = BitConverter.ToUInt16(d, 5);
+			data.CountImpulses1L = BitConverter.ToUInt16(d, 7);
+			data.CountK = BitConverter.ToUInt32(d, 9);
+			data.CurrentCountImpulses = BitConverter.ToUInt32(d, 13);
+			data.DirectionFuel = d[17];
+			data.SpeedFuel = BitConverter.ToUInt32(d, 18);
+			data.StatusController = d[22];
+			data.StatusData = d[23];
+			data.Summator = BitConverter.ToUInt32(d, 24);
+			data.Summator_Id_Row = BitConverter.ToUInt32(d, 28);
+			return data;
+		}
+
+		public AuthorizationDigitalFendevik GetDataDigitFendevikAuthorization(String password)
+		{
+			if (OpenConnection() == false)
+				return new AuthorizationDigitalFendevik { Status = 255 };
+			return ToAuthorization(Exchange("GetDataDigitFendevikAuthorization - 24.2", 5 + 3, Request(24, 2, Password(password))));
+		}
+
+		public Boolean WriteMetrologyDataGost(UInt16 countImpulses1L, UInt16 adjustingFactor)
+		{
+			if (OpenConnection() == false)
+				return false;
+			Exchange("WriteMetrologyDataGost - 24.3", 5, Request(24, 3, BitConverter.GetBytes(countImpulses1L), BitConverter.GetBytes(adjustingFactor)));
+			return true;
+		}
+
+		public AuthorizationDigitalFendevik GetDataDigitFendevikChangePassword(String currentPassword, String newPassword)
+		{
+			if (OpenConnection() == false)
+				return new AuthorizationDigitalFendevik { Status = 255 };
+			return ToAuthorization(Exchange("GetDataDigitFendevikChangePassword - 24.4", 5 + 3, Request(24, 4, Password(currentPassword), Password(newPassword))));
+		}
+
+		public Byte[] GetDataDigitFendevikServiceCode()
+		{
+			Byte[] code = new Byte[16];
+			if (OpenConnection() == false)
+				return code;
+			Array.Copy(Exchange("GetDataDigitFendevikServiceCode - 24.5", 5 + 16, Request(24, 5)).Data, 5, code, 0, 16);
+			return code;
+		}
+
+		public AuthorizationDigitalFendevik GetDataDigitFendevikResetPassword(String newPassword, Byte[] serviceCode)
+		{
+			if (OpenConnection() == false)
+				return new AuthorizationDigitalFendevik { Status = 255 };
+			return ToAuthorization(Exchange("GetDataDigitFendevikResetPassword - 24.6", 5 + 3, Request(24, 6, Password(newPassword), serviceCode)));
+		}
+		#endregion
 	}
 }

@@ -65,5 +65,17 @@ namespace SolroNor.Source.Utils2.Protocol
 			Array.Copy(answer.Data, 5, data, 0, data.Length);
 			return StatusAutoUpdating.FromBytes(data);
 		}
+
+		/// <summary>
+		/// Действие автообновления: 13.7, байт действия (код выбран так же, как 13.5 и 13.6).
+		/// </summary>
+		public override Boolean RunActionUpdating(ActionUpdating action)
+		{
+			if (OpenConnection() == false)
+				return false;
+			CryptPacket packet = new CryptPacket(new CryptInfo(_address, _dataLinkProtocol.indexCommand, 0, new byte[] { 13, 7, (byte)action }, _dataLinkProtocol.IV));
+			_dataLinkProtocol.DoExchange(packet, true, "RunActionUpdating - 13.7", 16, new byte[] { 13, 7 });
+			return true;
+		}
 	}
 }

@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 namespace SolroNor.Source.Utils2.Structs
 {
     /// <summary>
-    /// Состояние автообновления плат (ответ 13.6): основной платы, ход, индикаторы и клавиатуры (255 - нет сведений).
+    /// Состояние автообновления плат (ответ 13.6): основной платы, ход, индикаторы и клавиатуры (255 - нет сведений), модем (1 - есть обновление).
     /// </summary>
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
     public struct StatusAutoUpdating
@@ -15,6 +15,15 @@ namespace SolroNor.Source.Utils2.Structs
         public byte StatusIndicator2;
         public byte StatusKeyboard1;
         public byte StatusKeyboard2;
+        public byte StatusModem;
+
+        /// <summary>
+        /// Состояние не прочитано (пустое, как без связи с контроллером).
+        /// </summary>
+        public Boolean IsNull()
+        {
+            return StatusMotherboard == 0 && StatusProgress == 0 && StatusIndicator1 == 0 && StatusIndicator2 == 0 && StatusKeyboard1 == 0 && StatusKeyboard2 == 0 && StatusModem == 0;
+        }
 
         public static StatusAutoUpdating FromBytes(Byte[] data)
         {
