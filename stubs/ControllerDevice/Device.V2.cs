@@ -6,6 +6,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Text;
@@ -23,6 +24,12 @@ namespace ControllerDevice
         public ushort CountChangePassword, CountResetPassword;
         /// <summary>Address of the extension module (command 12.3 moves it).</summary>
         public byte ExtensionAddress;
+        /// <summary>Last auto-update action (13.7). GOST digital controller (24.x): password (16 ASCII bytes, zero-padded),
+        /// service code, metrology (impulses per litre, adjusting factor x10000) written after an authorisation.</summary>
+        public int LastActionUpdating = -1;
+        public byte[] GostPassword = new byte[16], GostServiceCode = new byte[16];
+        public ushort GostImpulses1L, GostAdjustingFactor;
+        private bool _gostAuthorized;
         private byte _fillStatusV2 = 4;
         private ushort _fillDoseV2;
         public readonly SortedDictionary<int, byte[]> UsersV2 = new SortedDictionary<int, byte[]>();
@@ -229,6 +236,24 @@ namespace ControllerDevice
                     bool known = PasswordHash == 0 || U32(p, 2) == PasswordHash;
                     if (known) { PasswordHash = U32(p, 6); CountChangePassword++; }
                     return ok(new byte[] { (byte)(known ? 0 : 1) });
+                case 0x0D07: LastActionUpdating = p[2]; return ok(new byte[0]); // auto-update action
+                case 0x1801: // GOST data: factor u16, impulses/l u16, K u32, counter u32, direction, speed u32, status, data status, summator u32, row u32
+                    byte[] gost = new byte[27];
+                    PutU16(gost, 0, GostAdjustingFactor); PutU16(gost, 2, GostImpulses1L);
+                    return ok(gost);
+                case 0x1802: // GOST authorisation: password; status 0 = authorised, counter of changes
+                    _gostAuthorized = Tail(p, 2, 16).SequenceEqual(GostPassword);
+                    return ok(new byte[] { (byte)(_gostAuthorized ? 0 : 1), (byte)CountChangePassword, 0 });
+                case 0x1803: // GOST metrology: impulses/l, factor (needs the authorisation)
+                    if (!_gostAuthorized) { one.Add(Result(cmd, sub, 1, new byte[0])); return one; }
+                    GostImpulses1L = U16(p, 2); GostAdjustingFactor = U16(p, 4);
+                    return ok(new byte[0]);
+                case 0x1804: // GOST password change: current, new
+                case 0x1806: // GOST password reset: new, service code
+                    bool gostOk = sub == 4 ? Tail(p, 2, 16).SequenceEqual(GostPassword) : Tail(p, 18, 16).SequenceEqual(GostServiceCode);
+                    if (gostOk) GostPassword = Tail(p, sub == 4 ? 18 : 2, 16);
+                    return ok(new byte[] { (byte)(gostOk ? 0 : 1), 0, 0 });
+                case 0x1805: return ok(GostServiceCode);
                 case 0x0C03: // extension module address: current, new
                     if (p[2] != ExtensionAddress) { one.Add(Result(cmd, sub, 1, new byte[0])); return one; }
                     ExtensionAddress = p[3];
