@@ -5,6 +5,7 @@ using System.Text;
 using System.Threading;
 using ControllerDevice;
 using SolroNor.Data;
+using SolroNor.Source.Data;
 using SolroNor.Source.Comunicator;
 using SolroNor.Source.Utils2;
 using SolroNor.Source.Utils2.Protocol;
