@@ -17,9 +17,9 @@ namespace SolroNor.Tests
     /// Tanks and level meters (issue 10) as the program joins them: the communicator of the controller's version over
     /// protocol v1 to the device stand-in, the fuel-arrival sync over the journal, on a fresh database.
     /// </summary>
+    [Collection("Database")]
     public class TankTests : IDisposable
     {
-        private readonly TestDatabase _database = new TestDatabase();
         private readonly Device _device = new Device();
         private readonly DatalinkProtocolTcpIp _link;
         private readonly DbController _controller;
@@ -43,7 +43,6 @@ namespace SolroNor.Tests
         {
             _link.Close();
             _device.Stop();
-            _database.Dispose();
         }
 
         /// <summary>As the program reads a controller: the codec of its version, then the communicator of that version.</summary>
@@ -103,7 +102,9 @@ namespace SolroNor.Tests
                 long userId = db.Users.Max(u => u.Id);
                 db.Insert(new DbTanks { Description = "Резервуар 1", SectionCount = 1, IsDeleted = 1 });
                 long tankId = db.Tanks.Max(t => t.Id);
-                db.Insert(new DbTankSections { IdTank = tankId, Description = "Секция 1", IdLevelMeter = _levelMeter.Id, IsDeleted = 1 });
+                db.Insert(new DbFuelsType { ShortName = "АИ-92", UseInApp = true });
+                long fuelId = db.FuelsType.Max(f => f.Id);
+                db.Insert(new DbTankSections { IdTank = tankId, IdFuelType = fuelId, Description = "Секция 1", IdLevelMeter = _levelMeter.Id, IsDeleted = 1 });
                 sectionId = db.TankSections.Max(s => s.Id);
                 db.Insert(new FendevikDbCommunication { IDController = _controller.Id, IDTank = tankId });
                 db.Insert(new FendevikDbJournalMessage { IdController = _controller.Id, TypeMajor = 4, TypeMinor = 103, idUser = userId,
