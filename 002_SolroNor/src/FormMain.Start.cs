@@ -87,6 +87,7 @@ namespace SolroNor
             _passwords = new Passwords();
             _infoMessageThread = new MessageInfoFendevikShow();
             ChangeButtonAutoReport = new ChangeButtonImageAutoReport();
+            AutoReports.ValueForThreadAutoReport.ButtonAutoReport = ribbonButton64;
         }
 
         private void FormMain_Load(object sender, EventArgs e)
