@@ -11,6 +11,7 @@ using SolroNor.Data;
 using SolroNor.Source.Utils2.Crypt;
 using SolroNor.Source.Utils2.Packets;
 using SolroNor.Source.Utils2.Structs;
+using ControllerSettingsSmartTRK_v2 = SolroNor.Source.Utils2.Structs.ControllerSettingsSmartTRK; // the 3.0 block holds the same 27-byte record
 using SolroNor.Utils;
 
 namespace SolroNor.Source.Utils2.Protocol
