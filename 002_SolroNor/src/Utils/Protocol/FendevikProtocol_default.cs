@@ -283,7 +283,7 @@ namespace SolroNor.Utils.Protocol
 
 			DateTime now = DateTime.Now;
 
-			_logger.Debug(now.ToString() + "start");
+			Program._logger.Debug(now.ToString() + "start");
 			SendCommand(5, LogonSize, "Logon");
 
 			return _inBuffer[3];
