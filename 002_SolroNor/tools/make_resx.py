@@ -75,7 +75,8 @@ LAYOUT = {
     'toolStripMain': [('Visible', 'bool', 'False')],
     # Mono refuses TableLayoutPanel.LayoutSettings from resources ("cannot be set directly"): rows take the sizes below.
     'tableLayoutPanel1': [('Dock', 'Dock', 'Fill'), ('ColumnCount', 'int', '1'), ('RowCount', 'int', '2')],
-    'exListBox1': [('Dock', 'Dock', 'Fill'), ('Size', 'Size', '1016, 360')],
+    # Row height for the three detail lines exListBoxItem draws under a controller's name.
+    'exListBox1': [('Dock', 'Dock', 'Fill'), ('Size', 'Size', '1016, 360'), ('ItemHeight', 'int', '110')],
     'dataGridViewStateControllerAuto': [('Dock', 'Dock', 'Fill'), ('Size', 'Size', '1016, 140')],
     'buttonChangeUser': [('Anchor', 'Anchor', 'Top, Right'), ('Location', 'Point', '855, 0'), ('Size', 'Size', '165, 24')],
     'pictureBoxzenlator': [('Anchor', 'Anchor', 'Top, Right'), ('Location', 'Point', '760, 0'), ('Size', 'Size', '90, 24')],
