@@ -40,7 +40,7 @@ TEXTS = {
  'DozeFilling': 'Отпущено', 'DozeSet': 'Доза', 'FuelType': 'Топливо', 'Controller': 'Контроллер', 'btnStartStop': 'Пуск',
  'Doze': 'Доза, л', 'OutDoze': 'Отпущено, л', 'buttonDoze': 'Доза', 'buttonStart': 'Пуск', 'buttonStop': 'Стоп', 'labelState': 'Состояние',
  'labelInfo': '', 'DozeReal': 'Отпущено', 'labelPrice': 'Цена', 'Price': 'Цена', 'labelFuelType': 'Топливо',
- 'Column1': 'Параметр', 'Column2': 'Значение', 'Column3': 'Качество',
+ 'Column1': 'Интерфейс', 'Column2': 'Приём', 'Column3': 'Передача',
 }
 FIELDS = ('TextBox', 'ComboBox', 'NumericUpDown', 'DateTimePicker', 'MaskedTextBox')
 BIG = ('ListBox', 'DataGridView', 'RichTextBox', 'ListView', 'TabControl')
