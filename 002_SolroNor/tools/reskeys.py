@@ -13,7 +13,10 @@ for part in ('002_SolroNor/src', '001_FendevikReports/src'):
             p = os.path.join(d, f); s = open(p, encoding='utf-8-sig').read()
             names = {'FormMain._loc': 'Dialogs', 'FormMain._loc2': 'Errors', 'LocStrings._loc': 'Dialogs', 'LocStrings._loc2': 'Errors'}
             if f.startswith('FormMain'): names.update({'_loc': 'Dialogs', '_loc2': 'Errors'})
-            for m in re.finditer(r'(\w+)\s*=\s*new\s+(?:System\.Resources\.)?ResourceManager\(\s*"([\w.]+)"', s):
+            # A partial class may set the field in another piece (X.Designer.cs, X.2.cs) of the same folder.
+            stem = f.split('.')[0]
+            decl = ''.join(open(os.path.join(d, g), encoding='utf-8-sig').read() for g in fs if g.endswith('.cs') and g.split('.')[0] == stem)
+            for m in re.finditer(r'(\w+)\s*=\s*new\s+(?:System\.Resources\.)?ResourceManager\(\s*"([\w.]+)"', decl):
                 if m.group(2) in bases: names[m.group(1)] = bases[m.group(2)]
                 elif not f.startswith('FormMain'): names.pop(m.group(1), None)
             for m in re.finditer(r'(?<![\w.])LocStrings\s*\.\s*(Get2?)\(\s*"([^"]+)"', s):
