@@ -262,17 +262,17 @@ namespace SolroNor
             // take the process default culture.
             if (lang == "en")
             {
-                Thread.CurrentThread.CurrentCulture = new CultureInfo("en");
+                Thread.CurrentThread.CurrentCulture = CultureInfo.CreateSpecificCulture("en");
                 Thread.CurrentThread.CurrentUICulture = new CultureInfo("en");
             }
             else if (lang == "lt")
             {
-                Thread.CurrentThread.CurrentCulture = new CultureInfo("lt");
+                Thread.CurrentThread.CurrentCulture = CultureInfo.CreateSpecificCulture("lt");
                 Thread.CurrentThread.CurrentUICulture = new CultureInfo("lt");
             }
             else // По умолчанию - русский
             {
-                Thread.CurrentThread.CurrentCulture = new CultureInfo("ru");
+                Thread.CurrentThread.CurrentCulture = CultureInfo.CreateSpecificCulture("ru");
                 Thread.CurrentThread.CurrentUICulture = new CultureInfo("ru");
             }
             #endregion
