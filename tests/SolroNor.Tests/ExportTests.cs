@@ -1,9 +1,20 @@
 using System;
+using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using Fendevik.Reports;
+using Fendevik.Reports.FendevikDB;
+using Npgsql;
+using SolroNor.AutoReports;
+using SolroNor.Data;
 using SolroNor.Properties;
+using SolroNor.Source.Data;
 using SolroNor.Source.Config;
 using SolroNor.TelegramBot;
+using SolroNor.XMLExport;
 using TelegramBotApi;
 using Xunit;
 
@@ -12,7 +23,9 @@ namespace SolroNor.Tests
     /// <summary>
     /// Telegram bot (003) as the program starts it (ProgramConfigTelegramBot.StartTelegramBot from the settings),
     /// against the stubs/TelegramBotApi stand-in: a report request raises Report, a malformed one is answered.
+    /// In the "Database" collection: a user change writes its log row (FendevikDB) before it is sent.
     /// </summary>
+    [Collection("Database")]
     public class ExportTests : IDisposable
     {
         const long Chat = 4242;
@@ -21,7 +34,7 @@ namespace SolroNor.Tests
         DateTime _start, _end;
         readonly ManualResetEventSlim _reported = new ManualResetEventSlim();
 
-        public ExportTests()
+        public ExportTests(TestDatabase db)
         {
             int port = _api.Start(0);
             Settings.Default.TelegramToken = "77:test-token";
@@ -84,10 +97,147 @@ namespace SolroNor.Tests
         }
 
         [Fact]
+        public void UserChange_SendsTheChangeToTheChat()
+        {
+            Settings.Default.TelegramChangedUsersCarsOrgsSettings = true;
+            FendevikDbLogActionUser.UpdateUser(new DbUsers { FullName = "Иванов" }, new DbUsers { FullName = "Петров" });
+            Assert.Contains("\"Иванов\" - \"Петров\"", WaitAnswer());
+        }
+
+        [Fact]
         public void SendText_ReachesTheChat()
         {
             SingletonTelegram.Bot.SendText("Изменён пользователь");
             Assert.Equal(Chat + ":Изменён пользователь", WaitAnswer());
+        }
+    }
+
+    /// <summary>
+    /// XML export (issue 15) on fillings put in the test database: the menu's by-user and by-car exports for the form's
+    /// ReportCfg, the auto reports' by-organisation export and the v1 by-user export (density), and the user auto-report
+    /// thread. Each test reads back only its own controller's fillings.
+    /// </summary>
+    [Collection("Database")]
+    public class ExportXmlTests : IDisposable
+    {
+        static readonly long T1 = new DateTime(2026, 3, 2, 10, 0, 0).Ticks, T2 = new DateTime(2026, 3, 3, 11, 30, 0).Ticks, TOut = new DateTime(2026, 4, 1).Ticks;
+        static readonly DateTime March = new DateTime(2026, 3, 1);
+        static readonly long End = March.AddMonths(1).Ticks - 1;
+        readonly string _cs, _file = Path.GetTempFileName();
+        readonly long _c, _user, _car, _org, _f1, _f2, _fOut;
+
+        public ExportXmlTests(TestDatabase db)
+        {
+            _cs = db.ConnectionString;
+            FendevikDBConnection.Connection = new NpgsqlConnection(_cs);
+            _org = Sql("INSERT INTO organizations (short_name, deleted) VALUES ('Ромашка', 1) RETURNING id");
+            _c = Sql("INSERT INTO controllers (deleted) VALUES (1) RETURNING id");
+            _user = Sql($"INSERT INTO users (full_name, id_org, deleted) VALUES ('Иванов', {_org}, 1) RETURNING id");
+            long other = Sql("INSERT INTO users (full_name, deleted) VALUES ('Петров', 1) RETURNING id");
+            _car = Sql($"INSERT INTO cars (number, id_org, deleted) VALUES ('А123', {_org}, 1) RETURNING id");
+            long fuel = Sql("INSERT INTO fuels_type (short_name, measurement_units) VALUES ('ДТ', 0) RETURNING id");
+            string filling = $"INSERT INTO fillings (id_controller, id_fuel, id_user, id_car, date_time, litre) VALUES ({_c}, {fuel}, ";
+            _f1 = Sql(filling + $"{_user}, {_car}, {T1}, 10.5) RETURNING id");
+            _f2 = Sql(filling + $"{_user}, {_car}, {T2}, 20.25) RETURNING id");
+            _fOut = Sql(filling + $"{_user}, {_car}, {TOut}, 5) RETURNING id");
+            Sql(filling + $"{other}, NULL, {T1}, 7) RETURNING id"); // другой пользователь, без ТС и организации
+        }
+
+        public void Dispose() => File.Delete(_file);
+
+        long Sql(string sql)
+        {
+            using (var c = new NpgsqlConnection(_cs))
+            {
+                c.Open();
+                return Convert.ToInt64(new NpgsqlCommand(sql, c).ExecuteScalar() ?? 0L);
+            }
+        }
+
+        long AutoConfig(int type) => Sql("INSERT INTO auto_report_config (report_type_config, report_name_config, id_controllers, id_users, id_cars, id_orgs, is_all) " +
+            $"VALUES ({type}, 'Тест', '{_c},', '{_user},', '{_car},', '{_org},', 0) RETURNING id");
+
+        static long[] Ids(string file) => XDocument.Load(file).Descendants("filling_id").Select(e => (long)e).ToArray();
+
+        ReportCfg March2026()
+        {
+            var cfg = new ReportCfg { StartDate = March, EndDate = March.AddMonths(1).AddTicks(-1) };
+            cfg.SetControllerInIds(new[] { new Fendevik.Reports.DataModel.Controller { Id = _c } });
+            cfg.SetUserIds(new[] { new Fendevik.Reports.DataModel.User { Id = _user } });
+            cfg.SetCarIds(new[] { new Fendevik.Reports.DataModel.Car { Id = _car } });
+            return cfg;
+        }
+
+        XmlExportManager Manager() => new XmlExportManager(_cs, DataAccessManager.DBTypes.Postgresql, 0);
+
+        [Fact]
+        public void ExportByUser_GivesExactlyTheFillingsOfThePeriod()
+        {
+            Assert.True(Manager().ExportByUser(March2026(), _file));
+            Assert.Equal(new[] { _f1, _f2 }, Ids(_file));
+        }
+
+        [Fact]
+        public void ExportByCar_GivesExactlyTheFillingsOfThePeriod()
+        {
+            Assert.True(Manager().ExportByCar(March2026(), _file));
+            Assert.Equal(new[] { _f1, _f2 }, Ids(_file));
+        }
+
+        [Fact]
+        public void AutoExportByOrg_GivesExactlyTheFillingsOfThePeriod()
+        {
+            Assert.Equal(T2, Manager().AutoExportByOrg(AutoConfig(3), March.Ticks, End, _file));
+            Assert.Equal(new[] { _f1, _f2 }, Ids(_file));
+        }
+
+        [Fact]
+        public void AutoExportByUser_v1_GivesTheDensityMeasuredAtTheFilling()
+        {
+            long lm = Sql($"INSERT INTO level_meters (id_controller) VALUES ({_c}) RETURNING id");
+            Sql($"INSERT INTO level_meters_data (id_level_meter, id_controller, id_user, date_time, density) VALUES ({lm}, {_c}, {_user}, {T1}, 0.835) RETURNING id");
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("ru-RU"); // время выгрузки читается обратно в культуре потока
+            try
+            {
+                new XmlExportManager1(_cs, DataAccessManager.DBTypes.Postgresql, 0)
+                    .AutoExportByUser(AutoConfig(1), March.Ticks, End, _file, out var fps, null, 0, 0);
+            }
+            finally { Thread.CurrentThread.CurrentCulture = culture; }
+            var densities = XDocument.Load(_file).Descendants("filling").ToDictionary(f => (long)f.Element("filling_id"), f => (string)f.Element("density"));
+            Assert.Equal(2, densities.Count);
+            Assert.Equal("0,835", densities[_f1]);
+            Assert.Equal("0", densities[_f2]);
+        }
+
+        [Fact]
+        public void ThreadReportUser_WritesTheFillingsOnceAndNotAgain()
+        {
+            var b = new NpgsqlConnectionStringBuilder(_cs);
+            File.WriteAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "postgresql_config.xml"),
+                $"<config><address>{b.Host}</address><port>{b.Port}</port><user>{b.Username}</user><password>{b.Password}</password><base>{b.Database}</base></config>");
+            DataBaseManager.ReadPostgreSqlConfig();
+            DataBaseManager.CreateConnectionString(DataBaseManager.DataBaseDefaultName);
+            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "autoreports" + Guid.NewGuid().ToString("N"))).FullName;
+            var s = Settings.Default;
+            s.PathAutoReports = dir; s.AutoReportIdConfigUser = (int)AutoConfig(1); s.PeriodAutoReportUser = 1; s.VersionTypeAutoReport = 0;
+            s.AutoReportUsersEndFillings = 0; s.AutoReportUser = true;
+            ValueForThreadAutoReport.ButtonAutoReport = new RibbonButton();
+            ValueForThreadAutoReport.__startAutoReport = true;
+            var thread = new Thread(new ThreadReportUser().StartAutoReportUser);
+            thread.Start();
+            for (int i = 0; i < 100 && Directory.GetFiles(dir).Length < 2; i++)
+                Thread.Sleep(100);
+            FormMain._isExit = true;
+            thread.Join();
+            FormMain._isExit = false;
+            ValueForThreadAutoReport.__startAutoReport = s.AutoReportUser = false;
+
+            var files = Directory.GetFiles(dir).OrderBy(f => f).Select(Ids).ToArray();
+            Directory.Delete(dir, true);
+            Assert.Equal(new[] { _f1, _f2, _fOut }, files[0]);
+            Assert.Empty(files[1]);
+            Assert.Equal(TOut, s.AutoReportUsersEndFillings);
         }
     }
 }
