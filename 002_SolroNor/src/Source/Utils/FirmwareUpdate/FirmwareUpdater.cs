@@ -17,7 +17,7 @@ namespace SolroNor.Source.Utils.FirmwareUpdate
         // Размер страницы, передаваемой загрузчику за одну команду
         public const int PageSize = 1024;
 
-        private readonly FendevikProtocol _protocol;
+        private FendevikProtocol _protocol;
         private readonly Form _form;
         private readonly FirmwareHeader _header;
         private readonly byte[] _firmware;
@@ -51,6 +51,7 @@ namespace SolroNor.Source.Utils.FirmwareUpdate
             Out("Подключение к контроллеру" + (ProtocolGPRS ? " (GPRS)" : "") + "...");
             _protocol.Open((byte)Controller.Address);
             _protocol.Logon(0);
+            _protocol = _protocol.reConnect(_protocol.GetVersionSoftware());
 
             FirmwarePageInfo[] info;
             _protocol.BootloaderGetPageInfo(0, 1, true, out info);
