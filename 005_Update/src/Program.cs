@@ -115,11 +115,15 @@ namespace Update
                 var proc = Process.GetProcesses();
                 foreach (var item in proc)
                 {
+                    try // Mono (unlike .NET, which takes the name from the list) throws for a process that exited since the list was taken
+                    {
                     if (item.ProcessName.ToUpper().IndexOf("setupAzsNetZenlatorPayExt".ToUpper()) != -1)
                     {
                         test = true;
                         break;
                     }
+                    }
+                    catch (InvalidOperationException) { }
                 }
 
                 if (!test)

@@ -15,6 +15,7 @@ using Xunit;
 namespace SolroNor.Tests
 {
     /// <summary>Firmware update (v1 bootloader): a file from the local FTP server, written by FormUpdateFirmware to the controller stand-in.</summary>
+    [Collection("Ftp")]
     public class FirmwareTests : IClassFixture<LocalFtpServer>, IDisposable
     {
         private readonly LocalFtpServer _ftp;

@@ -1,10 +1,13 @@
 using System;
+using System.Configuration;
 using System.Diagnostics;
 using System.IO;
 using System.IO.Compression;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
+using System.Windows.Forms;
 using SolroNor.FTP;
 using Xunit;
 
@@ -46,6 +49,7 @@ namespace SolroNor.Tests
     }
 
     /// <summary>FtpClient against the local FTP server, and Update.exe run as its user runs it.</summary>
+    [Collection("Ftp")] // FtpClient reads FtpServer, which VersionCheck sets for its run
     public class FtpTests : IClassFixture<LocalFtpServer>, IDisposable
     {
         private readonly LocalFtpServer _ftp;
@@ -120,6 +124,40 @@ namespace SolroNor.Tests
                 string output = update.StandardOutput.ReadToEnd();
                 Assert.True(update.WaitForExit(60000), output);
                 return output;
+            }
+        }
+
+        [Fact]
+        public void VersionCheck_ANewerVersionOnTheServer_IsReported_TheSameIsNot()
+        {
+            Version current = typeof(FormMain).Assembly.GetName().Version;
+            Version newer = new Version(current.Major, current.Minor + 1);
+            Assert.StartsWith("Есть новая версия программы: " + newer, CheckVersion(newer));
+            Assert.Equal("", CheckVersion(current));
+        }
+
+        /// <summary>FormMain.CheckVersionFendevik (the version-check thread's job) with data_software.txt giving version and
+        /// the setting FtpServer pointing at the local server (added to the loaded .config, as SolroNor.exe.config would give it).
+        /// Returns the status-bar notice.</summary>
+        private string CheckVersion(Version version)
+        {
+            File.WriteAllText(Path.Combine(_ftp.Root, "data_software.txt"), $"<site><version_software>{version}</version_software></site>");
+            object system = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            var config = (Configuration)system.GetType().GetProperty("Configuration", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(system);
+            config.AppSettings.Settings.Add("FtpServer", "127.0.0.1:" + _ftp.Port);
+            try
+            {
+                using (var form = new FormMain())
+                {
+                    IntPtr handle = form.Handle;
+                    typeof(FormMain).GetMethod("CheckVersionFendevik", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, null);
+                    Application.DoEvents();
+                    return ((ToolStripStatusLabel)typeof(FormMain).GetField("toolStripStatusLabelUpdate1", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form)).Text;
+                }
+            }
+            finally
+            {
+                config.AppSettings.Settings.Remove("FtpServer");
             }
         }
 
