@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Net.Sockets;
 using NLog;
 using SolroNor.Source.Config.StatusConnect;
@@ -59,6 +60,18 @@ namespace SolroNor.Tests
 
             Assert.Equal(ErrorListStatusConnection.ControllerNoRegistrationServer, Ask(1, 2, 3, out _, out _, out _));
             Assert.Equal(ErrorListStatusConnection.ControllerNoConnectionServer, Ask(0x11111111, 0x22222222, 0x44444444, out _, out _, out _));
+        }
+
+        [Fact]
+        public void AnExpiredEndDate_ShowsAsExpired()
+        {
+            DateTime end = DateTime.Now.Date.AddDays(-1);
+            _server.Set(0x11111111, 0x22222222, 0x33333333, 17, end.AddYears(-1), end, 0);
+            int csq = Ask(0x11111111, 0x22222222, 0x33333333, out DateTime tEnd, out DateTime tStart, out byte status);
+
+            var row = new StatusConnectList { CSQ = csq, EndLicense = tEnd, StartLicense = tStart, Status = status };
+            Assert.Equal("Лицензия истекла: " + end.ToLongTimeString() + " " + end.ToLongDateString(), StatusImageConnection.GetDateEndLicense(row, out Color color));
+            Assert.Equal(Color.Red, color);
         }
 
         [Fact]
