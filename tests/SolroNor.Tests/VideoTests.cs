@@ -2,14 +2,19 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using System.Windows.Forms;
 using FendevikVideo.Remoting;
 using FendevikVideo.Video;
+using NLog;
+using SolroNor.Data;
 using SolroNor.Key.Crypt;
+using SolroNor.Properties;
 using SolroNor.Source.Config;
+using SolroNor.Source.Utils;
 using SolroNor.Video;
 using VideoServer;
 using Xunit;
@@ -119,6 +124,58 @@ namespace SolroNor.Tests
                 Assert.Contains(_server.Stream.Frames, f => new Bitmap(new MemoryStream(f)).GetPixel(160, 200) == shown);
                 form.Close();
             }
+        }
+    }
+    /// <summary>SaveVideoSystem as the journal reading calls it (ControllerReader.Video), on the test database, to the video server stand-in.</summary>
+    [Collection("Database")]
+    public class VideoSyncTests : IDisposable
+    {
+        readonly RemotingServer _server = new RemotingServer("operator", "secret");
+        readonly string _url;
+
+        public VideoSyncTests(TestDatabase database)
+        {
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            _url = _server.Start(port);
+            _server.Add("clip;10;1;2026-12-01 10:00:00;2026-12-01 10:05:00;clip.avi");
+        }
+
+        public void Dispose() => _server.Dispose();
+
+        [Fact]
+        public void SaveVideo_SendsTheDrivers_AndStoresTheClipIdsOfTheFillings()
+        {
+            long ticks = System.DateTime.Now.Ticks;
+            DbController controller;
+            using (var db = new FendevikDB())
+            {
+                db.Insert(new DbController { Address = 1, Description = "АЗС", DateAdd = ticks, VideoServer = _url, VideoServerIdCamera = 1, VideoUser = "operator", VideoPassword = "secret" });
+                controller = db.Controllers.First(c => c.DateAdd == ticks);
+                db.Insert(new DbUsers { FullName = "Водитель " + ticks, DateAdd = ticks });
+                long user = db.Users.First(u => u.DateAdd == ticks).Id;
+                db.Insert(new DbFuelsType { ShortName = "ДТ" + ticks, UseInApp = true });
+                long fuel = db.FuelsType.First(f => f.ShortName == "ДТ" + ticks).Id;
+                foreach (int hour in new[] { 10, 11 })
+                    db.Insert(new DbFillings { IdController = controller.Id, IdUser = user, IdFuel = fuel, Litre = 10, DateFilling = new System.DateTime(2026, 12, 1, hour, 2, 0).Ticks });
+            }
+
+            bool isVideo = Settings.Default.IsVideo;
+            Settings.Default.IsVideo = true;
+            try
+            {
+                new SaveVideoSystem().SaveVideo(new FendevikDB(), controller, LogManager.GetCurrentClassLogger(), null, null, null);
+            }
+            finally
+            {
+                Settings.Default.IsVideo = isVideo;
+            }
+
+            Assert.Contains(_server.Drivers, d => d.Name == "Водитель " + ticks);
+            using (var db = new FendevikDB())
+                Assert.Equal(new long[] { 10, 0 }, db.Fillings.Where(f => f.IdController == controller.Id).OrderBy(f => f.DateFilling).Select(f => f.IdVideo).ToList());
         }
     }
 }
