@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using FendevikVideo.Remoting;
@@ -13,6 +14,7 @@ using NLog;
 using SolroNor.Data;
 using SolroNor.Key.Crypt;
 using SolroNor.Properties;
+using SolroNor.Source;
 using SolroNor.Source.Config;
 using SolroNor.Source.Utils;
 using SolroNor.Video;
@@ -139,7 +141,7 @@ namespace SolroNor.Tests
             l.Start();
             int port = ((IPEndPoint)l.LocalEndpoint).Port;
             l.Stop();
-            _url = _server.Start(port);
+            _url = _server.Start(port, "VideoSync"); // its own object URI: VideoTests run at the same time in this process
             _server.Add("clip;10;1;2026-12-01 10:00:00;2026-12-01 10:05:00;clip.avi");
         }
 
@@ -176,6 +178,67 @@ namespace SolroNor.Tests
             Assert.Contains(_server.Drivers, d => d.Name == "Водитель " + ticks);
             using (var db = new FendevikDB())
                 Assert.Equal(new long[] { 10, 0 }, db.Fillings.Where(f => f.IdController == controller.Id).OrderBy(f => f.DateFilling).Select(f => f.IdVideo).ToList());
+        }
+
+        [Fact]
+        public void FormShowFillings_PlayOfAFillingsClip_ShowsTheLiveStream_AndStopsItOnClose()
+        {
+            long ticks = System.DateTime.Now.Ticks, fillingTime = System.DateTime.Now.AddHours(-1).Ticks, fillingId;
+            using (var db = new FendevikDB())
+            {
+                db.Insert(new DbController { Address = 1, Description = "АЗС видео", DateAdd = ticks, IsDeleted = 1, VideoServer = _url, VideoServerIdCamera = 1, VideoUser = "operator", VideoPassword = "secret" });
+                long controller = db.Controllers.First(c => c.DateAdd == ticks).Id;
+                db.Insert(new DbUsers { FullName = "Водитель " + ticks, DateAdd = ticks });
+                db.Insert(new DbFuelsType { ShortName = "ДТ" + ticks, UseInApp = true });
+                db.Insert(new DbFillings { IdController = controller, IdUser = db.Users.First(u => u.DateAdd == ticks).Id, IdFuel = db.FuelsType.First(f => f.ShortName == "ДТ" + ticks).Id,
+                    Litre = 10, DateFilling = fillingTime, IdVideo = 10, IsCheckVideo = 1 });
+                fillingId = db.Fillings.First(f => f.DateFilling == fillingTime).Id;
+            }
+            bool shown = false;
+            int waited = 0;
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                // the viewer is closed once it shows a frame; any window still open after 10 s (an error box) too
+                waited++;
+                foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => !(f is FormShowFillings)).ToList())
+                    if ((open as FormVideoMJPEG)?.Controls["pictureBox1"] is PictureBox box && box.BackgroundImage != null)
+                    {
+                        shown = true;
+                        open.Close();
+                    }
+                    else if (waited > 100)
+                        open.Close();
+            };
+
+            bool isVideo = Settings.Default.IsVideo;
+            Settings.Default.IsVideo = true;
+            try
+            {
+                timer.Start();
+                using (var form = new FormShowFillings())
+                {
+                    form.Show();
+                    var grid = (DataGridView)typeof(FormShowFillings).GetField("dataGridViewFillings", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                    for (int i = 0; i < 50 && grid.Rows.Count == 0; i++)
+                    {
+                        Application.DoEvents();
+                        Thread.Sleep(20);
+                    }
+                    int row = grid.Rows.Cast<DataGridViewRow>().First(r => Convert.ToInt64(r.Cells[0].Value) == fillingId).Index;
+                    typeof(FormShowFillings).GetMethod("dataGridViewFillingsEventCellClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(form, new object[] { grid, new DataGridViewCellEventArgs(grid.Columns.Count - 2, row) });
+                    form.Close();
+                }
+            }
+            finally
+            {
+                timer.Dispose();
+                Settings.Default.IsVideo = isVideo;
+            }
+
+            Assert.True(shown);
+            Assert.Null(_server.Stream);
         }
     }
 }

@@ -257,6 +257,8 @@ namespace SolroNor.Source
                     // Колонки создаются один раз; кнопки видео - последними (см. CellPainting/CellClick)
                     dataGridViewFillings.AutoGenerateColumns = true;
                     bindingSourceFillings.DataSource = _listFillings;
+                    dataGridViewFillings.DataSource = null; // Mono makes the columns only when the grid's DataSource is set
+                    dataGridViewFillings.DataSource = bindingSourceFillings;
                     dataGridViewFillings.Columns["Controller"].Visible = false;
                     dataGridViewFillings.Columns["Filling"].Visible = false;
                     if (SolroNor.Properties.Settings.Default.IsVideo)
