@@ -79,7 +79,7 @@ namespace SolroNor.Tests
             }
         }
 
-        [Fact(Skip = "known fault: linq2db refuses the join of fillings.id_car (NullValue converter) with cars.id in the BLToolkit stand-in")]
+        [Fact]
         public void FillingsJournal_ForAPeriod_ShowsOnlyThatPeriodWithThePriceOfItsTime()
         {
             long org = DateTime.Now.Ticks % 1000000000;

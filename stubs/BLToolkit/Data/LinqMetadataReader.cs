@@ -115,8 +115,14 @@ namespace BLToolkit.Data
 				Expression.Condition(Expression.Equal(v, constant), Expression.Constant(null, nullable), Expression.Convert(v, nullable)), v);
 			var p = Expression.Parameter(nullable, "p");
 			var fromProvider = Expression.Lambda(Expression.Coalesce(p, constant), p);
-			var converterType = typeof(ValueConverter<,>).MakeGenericType(type, nullable);
-			return (IValueConverter)Activator.CreateInstance(converterType, toProvider, fromProvider, true);
+			var converterType = typeof(StoredAsIs<>).MakeGenericType(type);
+			return (IValueConverter)Activator.CreateInstance(converterType, toProvider, fromProvider);
+		}
+
+		/// <summary>Stores the value itself (only v as NULL), so linq2db lets the column meet plain columns in joins.</summary>
+		sealed class StoredAsIs<T> : ValueConverter<T, T?>, LinqToDB.Internal.Mapping.IStorageTransparentConverter where T : struct
+		{
+			public StoredAsIs(Expression<Func<T, T?>> toProvider, Expression<Func<T?, T>> fromProvider) : base(toProvider, fromProvider, true) { }
 		}
 
 		public MemberInfo[] GetDynamicColumns(Type type) => new MemberInfo[0];
