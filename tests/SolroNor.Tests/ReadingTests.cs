@@ -43,7 +43,8 @@ namespace SolroNor.Tests
             {
                 db.Insert(new DbController { Address = 1, Description = "АЗС", DateAdd = ticks, LoginController = "operator", PasswordController = "1234" });
                 DbController controller = db.Controllers.First(c => c.DateAdd == ticks);
-                db.Insert(new DbTRK_mechanical { IdController = controller.Id, FuelType = 1 });
+                db.Insert(new DbFuelsType { ShortName = "АИ" + ticks });
+                db.Insert(new DbTRK_mechanical { IdController = controller.Id, FuelType = db.FuelsType.First(f => f.ShortName == "АИ" + ticks).Id });
                 db.Insert(new FendevikDbControllerInfo { IdController = controller.Id, ControllerType = 1 });
                 db.Insert(new FendevikDbSmartTRK { IdController = controller.Id });
                 db.Insert(new DbUsers { FullName = "Петров Петр", DateAdd = ticks });
