@@ -1,10 +1,14 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Resources;
 using ControllerDevice;
 using NLog;
+using SolroNor.Config;
 using SolroNor.Data;
 using SolroNor.Source.Config.Jornal;
+using SolroNor.Source.Data;
 using SolroNor.Source.Utils2.Communicator;
 using SolroNor.Utils;
 using SolroNor.Utils.Protocol;
@@ -101,6 +105,29 @@ namespace SolroNor.Tests
                 var items = new FillingsJornal(org, db, Dialogs).GetData(day, day.AddDays(1).AddSeconds(-1)).Cast<FillingsJornalItem>().ToList();
 
                 Assert.Equal(new[] { 600.0, 500.0 }, items.Select(i => i.Sum).ToArray());
+            }
+        }
+
+        [Fact]
+        public void MessageJournal_ForADay_ShowsExactlyThatDaysMessages()
+        {
+            DbController controller = NewController(out _);
+            var day = new DateTime(2024, 5, 1);
+            using (var db = new FendevikDB())
+            {
+                long id = 0;
+                foreach (var t in new[] { day.AddHours(-1), day.AddHours(10), day.AddHours(13), day.AddDays(1).AddMinutes(30) })
+                    db.Insert(new FendevikDbJournalMessage { IdController = controller.Id, IdMessage = ++id, DateMessage = t.Ticks, TypeMajor = 4, TypeMinor = 100 });
+            }
+            using (var form = new JournalMessageAll { Controller = controller })
+            {
+                const BindingFlags F = BindingFlags.Instance | BindingFlags.NonPublic;
+                typeof(JournalMessageAll).GetField("_start", F).SetValue(form, day);
+                typeof(JournalMessageAll).GetField("_end", F).SetValue(form, day);
+                typeof(JournalMessageAll).GetMethod("toolStripSearchEventClick", F).Invoke(form, new object[] { null, EventArgs.Empty });
+
+                var shown = (List<ListMessageJournal>)typeof(JournalMessageAll).GetField("_listMessage", F).GetValue(form);
+                Assert.Equal(new long[] { 2, 3 }, shown.Select(m => m.IdMessageInController).ToArray());
             }
         }
     }

@@ -250,6 +250,9 @@ namespace SolroNor.Config
                         dataGridView1.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.None;
 
                         bindingSourceMessage.DataSource = _listMessage;
+                        // Mono's grid makes no columns when only the BindingSource's list changes: bind it again.
+                        dataGridView1.DataSource = null;
+                        dataGridView1.DataSource = bindingSourceMessage;
 
                         //Выполнение расчета ширины таблицы [columnWidth]
                         for (int i = 0; i < sizeColumn.Length; i++)

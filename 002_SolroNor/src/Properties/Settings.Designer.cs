@@ -331,7 +331,7 @@ namespace SolroNor.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("0,1,2,3")]
         public string VisibleColumnsJournal {
             get {
                 return ((string)(this["VisibleColumnsJournal"]));

@@ -257,6 +257,9 @@ namespace SolroNor.Source
                     // Колонки создаются один раз; кнопки видео - последними (см. CellPainting/CellClick)
                     dataGridViewFillings.AutoGenerateColumns = true;
                     bindingSourceFillings.DataSource = _listFillings;
+                    // Mono's grid makes no columns when only the BindingSource's list changes: bind it again.
+                    dataGridViewFillings.DataSource = null;
+                    dataGridViewFillings.DataSource = bindingSourceFillings;
                     dataGridViewFillings.Columns["Controller"].Visible = false;
                     dataGridViewFillings.Columns["Filling"].Visible = false;
                     if (SolroNor.Properties.Settings.Default.IsVideo)
