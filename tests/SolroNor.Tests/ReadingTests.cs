@@ -3,12 +3,14 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Resources;
+using System.Threading.Tasks;
 using ControllerDevice;
 using NLog;
 using SolroNor.Config;
 using SolroNor.Data;
 using SolroNor.Source.Config.Jornal;
 using SolroNor.Source.Data;
+using SolroNor.Source.Reserves;
 using SolroNor.Source.Utils2.Communicator;
 using SolroNor.Utils;
 using SolroNor.Utils.Protocol;
@@ -27,6 +29,7 @@ namespace SolroNor.Tests
         public ReadingTests(TestDatabase database)
         {
             _port = _device.Start(0);
+            DataAccessFactory.Instance.Init(); // as FormMain does once the database is set up
         }
 
         public void Dispose()
@@ -129,6 +132,92 @@ namespace SolroNor.Tests
                 var shown = (List<ListMessageJournal>)typeof(JournalMessageAll).GetField("_listMessage", F).GetValue(form);
                 Assert.Equal(new long[] { 2, 3 }, shown.Select(m => m.IdMessageInController).ToArray());
             }
+        }
+
+        /// <summary>A server link to a stand-in and a controller the program adds on it (ControllerManager.AddController), its first settings read.</summary>
+        private static DbController AutoController(int port, int address)
+        {
+            using (var db = new FendevikDB())
+            {
+                string name = "Стенд " + Guid.NewGuid().ToString("N");
+                db.Insert(new FendevikDbLinkType { LinkType = 1, Name = name, ServerName = "127.0.0.1", ServerPort = port });
+                long link = db.LinkConfigs.First(l => l.Name == name).Id;
+                db.Insert(new DbFuelsType { ShortName = name });
+                long id = DataAccessFactory.Instance.ControllerManager.AddController(address, (int)link);
+                DbController controller = db.Controllers.First(c => c.Id == id);
+                controller.FirstConfigRead = 1;
+                controller.IdCpu1 = 0x11111111; controller.IdCpu2 = 0x22222222; controller.IdCpu3 = 0x33333333;
+                db.Update(controller);
+                return controller;
+            }
+        }
+
+        /// <summary>Reads the controllers as the auto-read does for server links: a reader per controller, all at once; gives each controller's last status text.</summary>
+        private static Dictionary<long, string> AutoRead(params ControllerAutoReadWriteOne[] readers)
+        {
+            var status = new Dictionary<long, string>();
+            foreach (var reader in readers)
+                reader.OnSetTextMessage += (c, text, p) => { lock (status) status[c.Id] = text; };
+            using (var main = new FormMain()) // the progress of the journal's saving goes to it
+                Task.WaitAll(readers.Select(r => Task.Run(() => r.Run(null, main))).ToArray());
+            return status;
+        }
+
+        private static ControllerAutoReadWriteOne Reader(DbController controller)
+        {
+            var connection = ConnectionReserve.AddConnectionToReserve(DataAccessFactory.Instance.LinkManager.GetLinkType(controller.LinkTypeId), controller);
+            return new ControllerAutoReadWriteOne(connection, new List<DbController> { controller }, false);
+        }
+
+        private static double[] Litres(DbController controller)
+        {
+            using (var db = new FendevikDB())
+                return db.Fillings.Where(f => f.IdController == controller.Id).OrderBy(f => f.DateFilling).Select(f => f.Litre).ToArray();
+        }
+
+        [Fact]
+        public void AutoRead_TwoControllers_StoresTheirFillingsOnItsSchedule()
+        {
+            var second = new Device();
+            int port2 = second.Start(0);
+            try
+            {
+                NewController(out long user);
+                DbController a = AutoController(_port, 1), b = AutoController(port2, 1);
+                _device.LoadJournal(new[] { "2024-05-01 10:00:00;4;100;" + user + ";1000" });
+                second.LoadJournal(new[] { "2024-05-01 11:00:00;4;100;" + user + ";2000" });
+                ControllerAutoReadWriteOne readerA = Reader(a), readerB = Reader(b);
+
+                AutoRead(readerA, readerB);
+                Assert.Equal(new[] { 10.0 }, Litres(a));
+                Assert.Equal(new[] { 20.0 }, Litres(b));
+
+                // the next pass comes before the period (PeriodAutoRunCaller) is over: the controller is not called
+                _device.LoadJournal(new[] { "2024-05-01 12:00:00;4;100;" + user + ";3000" });
+                AutoRead(readerA);
+                Assert.Equal(new[] { 10.0 }, Litres(a));
+            }
+            finally
+            {
+                second.Stop();
+            }
+        }
+
+        [Fact]
+        public void AutoRead_AControllerThatDoesNotAnswer_IsLoggedAsAnErrorAndTheOthersGoOn()
+        {
+            NewController(out long user);
+            DbController silent = AutoController(_port, 2), live = AutoController(_port, 1); // the stand-in answers address 1 only
+            _device.LoadJournal(new[] { "2024-05-01 10:00:00;4;100;" + user + ";1000" });
+
+            Dictionary<long, string> status = AutoRead(Reader(silent), Reader(live));
+
+            var errors = new ResourceManager("SolroNor.Errors", typeof(FendevikDB).Assembly);
+            Assert.Equal(errors.GetString("ReadDataError"), status[silent.Id]);
+            Assert.Equal(errors.GetString("DataReadSuccessfully"), status[live.Id]);
+            Assert.Equal(new[] { 10.0 }, Litres(live));
+            using (var db = new FendevikDB())
+                Assert.Equal(0, db.ControllerDates.First(d => d.IdController == silent.Id).DateExchangeOk);
         }
     }
 }
