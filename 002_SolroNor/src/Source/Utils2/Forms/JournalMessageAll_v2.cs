@@ -222,6 +222,9 @@ namespace SolroNor.Source.Utils2.Forms
             // Colors are applied after binding, because grid rows only exist once the data source
             // is set.
             bindingSourceMessage.DataSource = _listMessage;
+            // Mono's grid makes no columns when only the BindingSource's list changes: bind it again.
+            dataGridView1.DataSource = null;
+            dataGridView1.DataSource = bindingSourceMessage;
             sw.Stop();
             Trace.WriteLine("SET DATA: " + sw.ElapsedMilliseconds);
             for (int i = 0; i < L_color.Count; i++)
