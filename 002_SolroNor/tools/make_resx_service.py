@@ -150,7 +150,7 @@ gen([F + 'FormAboutController_v2.Designer.cs'], F + 'FormAboutController_v2.resx
 gen([F + 'FormCheckController.Designer.cs'], F + 'FormCheckController.resx', 'Проверка внешних цепей',
     [('checkBoxInp%d.Text' % i, 'Вход %d' % i) for i in range(1, 8)] + [('checkBoxOut%d.Text' % i, 'Выход %d' % i) for i in range(1, 6)])
 gen([F + 'FormTest.cs'], F + 'FormTest.resx', 'Тест команды',
-    [('label1.Text', 'Команда (hex)'), ('label2.Text', 'Данные (hex)'), ('label3.Text', 'Ответ'), ('label4.Text', 'Длина ответа'),
+    [('label1.Text', 'Команда (hex)'), ('label2.Text', 'Подкоманда (hex)'), ('label3.Text', 'Ответ'), ('label4.Text', 'Длина ответа'),
      ('checkBox1.Text', 'Выход после команды'), ('button1.Text', 'Отправить')])
 gen([F + 'FormQualityInterface.cs'], F + 'FormQualityInterface.resx', 'Качество связи')
 gen([F + 'FormPasswordHashController.cs'], F + 'FormPasswordHashController.resx', 'Пароль контроллера', [('label1.Text', 'Пароль (5-20 символов)')])

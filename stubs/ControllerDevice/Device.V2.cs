@@ -24,6 +24,9 @@ namespace ControllerDevice
         public ushort CountChangePassword, CountResetPassword;
         /// <summary>Address of the extension module (command 12.3 moves it).</summary>
         public byte ExtensionAddress;
+        private uint _qualityReads;
+        /// <summary>Dispenser configuration set by 14.4 (the type index of the install window).</summary>
+        public byte ConfigurationTrk;
         /// <summary>Last auto-update action (13.7). GOST digital controller (24.x): password (16 ASCII bytes, zero-padded),
         /// service code, metrology (impulses per litre, adjusting factor x10000) written after an authorisation.</summary>
         public int LastActionUpdating = -1;
@@ -170,6 +173,7 @@ namespace ControllerDevice
                 case 0x0D06: return ok(new byte[6]); // auto-update status: nothing running
                 case 0x0E02: _blobsV2["14"] = Tail(p, 2, SettingsSizeV2); return ok(new byte[] { 0 }); // 0: no restart needed
                 case 0x0E01: return ok(_blobsV2.ContainsKey("14") ? _blobsV2["14"] : new byte[SettingsSizeV2]);
+                case 0x0E04: ConfigurationTrk = p[2]; return ok(new byte[] { 0 }); // dispenser configuration (type); 0: no restart needed
                 case 0x0F01: return ok(BitConverter.GetBytes((uint)Journal.Count));
                 case 0x0F02: // count records, empty slots (time 0) after the last one
                     byte[] rec = JournalV2(U32(p, 2), U16(p, 6));
@@ -237,6 +241,14 @@ namespace ControllerDevice
                     if (known) { PasswordHash = U32(p, 6); CountChangePassword++; }
                     return ok(new byte[] { (byte)(known ? 0 : 1) });
                 case 0x0D07: LastActionUpdating = p[2]; return ok(new byte[0]); // auto-update action
+                case 0x1401: // external circuits: outputs of the mask sent, read back as its state; modem A, K, F
+                    byte[] circuits = new byte[8];
+                    PutU16(circuits, 0, U16(p, 2));
+                    return ok(circuits);
+                case 0x1402: // interface quality: packets received and sent on interfaces 1..3 (interface 1 counts these reads)
+                    byte[] quality = new byte[24];
+                    PutU32(quality, 0, ++_qualityReads); PutU32(quality, 4, _qualityReads);
+                    return ok(quality);
                 case 0x1801: // GOST data: factor u16, impulses/l u16, K u32, counter u32, direction, speed u32, status, data status, summator u32, row u32
                     byte[] gost = new byte[27];
                     PutU16(gost, 0, GostAdjustingFactor); PutU16(gost, 2, GostImpulses1L);

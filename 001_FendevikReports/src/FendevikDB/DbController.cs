@@ -350,11 +350,12 @@ namespace SolroNor.Data
         }
 
         /// <summary>
-        /// BS-01 и BS-02: контроллер работает по протоколу v1
+        /// BS-01 и BS-02: контроллер работает по протоколу v1 (версия 0 - еще не считана: не v1,
+        /// чтобы первое чтение могло перейти к протоколу v2)
         /// </summary>
         public bool IsBS_ver1()
         {
-            return (FirmwareVersion & 0xff) <= 2;
+            return FirmwareVersion != 0 && (FirmwareVersion & 0xff) <= 2;
         }
 
         /// <summary>

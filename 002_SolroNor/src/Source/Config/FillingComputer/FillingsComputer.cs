@@ -70,6 +70,7 @@ namespace SolroNor.Source.Config.FillingComputer
                     var row = new ControlFillingControllerOne();
                     row.Controller = item;
                     row.EventStartStopFilling += EventStartStopFilling;
+                    row.MouseClick += (s, e) => SetDoze(item);
                     _rows.Add(row);
                     _panel.Controls.Add(row);
                 }
@@ -77,20 +78,32 @@ namespace SolroNor.Source.Config.FillingComputer
         }
 
         /// <summary>
-        /// Пуск: запрашивается доза (в пределах DozeMin..DozeMax, если заданы), затем команды дозы и пуска.
-        /// Стоп: команда остановки. Сами команды шлет соединение на следующем проходе.
+        /// Щелчок по строке свободной ТРК: запрашивается доза (в пределах DozeMin..DozeMax, если заданы).
+        /// BS3 начинает отпуск с этой дозой, BS1 получает дозу и ждет кнопку "Пуск".
+        /// </summary>
+        private void SetDoze(ControllerFillingComputer_v1 controller)
+        {
+            if (!controller.IsStart)
+                return;
+            int doze = AskDoze(controller);
+            if (doze <= 0)
+                return;
+            controller.DozeSet = doze;
+            controller.RealDozeSet = true;
+            controller.EnabledFillingStart = SolroNor.Source.Utils2.Function.Controller.IsBS_ver1(controller.Controller);
+        }
+
+        /// <summary>
+        /// Пуск (BS1, после дозы) или стоп. Сами команды шлет соединение на следующем проходе.
         /// </summary>
         private void EventStartStopFilling(ControllerFillingComputer_v1 controller)
         {
             if (controller.IsStart)
             {
-                int doze = AskDoze(controller);
-                if (doze <= 0)
-                    return;
-                controller.DozeSet = doze;
-                controller.RealDozeSet = true;
                 controller.RealDozeStart = true;
                 controller.EnabledFillingStart = false;
+                controller.EnabledFillingStop = true;
+                controller.EnabledDozeSet = false;
             }
             else
             {
