@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using SolroNor.Config;
+using SolroNor.Data;
 using SolroNor.Source.Config;
 using SolroNor.Source.Utils2.Communicator;
 
@@ -61,32 +62,34 @@ namespace SolroNor
 
         private void orgsToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            new FormOrgs().ShowDialog(this);
+            using (FendevikDB DB = new FendevikDB())
+                new FormOrgs { _db = DB, CurrentUserAdmin = (CurrentUser == 2) || (CurrentUser == 3) }.ShowDialog(this);
         }
 
         private void carsToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            new FormCars().ShowDialog(this);
+            using (FendevikDB DB = new FendevikDB())
+                new FormCars { _db = DB, CurrentUserAdmin = (CurrentUser == 2) || (CurrentUser == 3) }.ShowDialog(this);
         }
 
         private void tsbCars_Click(object sender, EventArgs e)
         {
-            new FormCars().ShowDialog(this);
+            carsToolStripMenuItem_Click(sender, e);
         }
 
         private void tanksToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            new FormTanks().ShowDialog(this);
+            new FormTanks { CurrentUserAdmin = (CurrentUser == 2) || (CurrentUser == 3) }.ShowDialog(this);
         }
 
         private void toolStripButtonTanks_Click(object sender, EventArgs e)
         {
-            new FormTanks().ShowDialog(this);
+            new FormTanks { CurrentUserAdmin = (CurrentUser == 2) || (CurrentUser == 3) }.ShowDialog(this);
         }
 
         private void видыТопливаToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            new FormFuelTypes().ShowDialog(this);
+            tsmiFuel_Click(sender, e);
         }
 
         private void tsmiLinkSettings_Click(object sender, EventArgs e)

@@ -3,7 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Npgsql;
 using SolroNor.Config;
+using SolroNor.Data;
+using SolroNor.Source.Data;
 using Xunit;
 
 namespace SolroNor.Tests
@@ -73,6 +76,115 @@ namespace SolroNor.Tests
             timer.Start();
             try { action(); }
             finally { timer.Dispose(); }
+        }
+    }
+
+    /// <summary>
+    /// Reference data (issue 9) through the program's lists and editors, created under Xvfb, on the test database: the list
+    /// form's button handlers are called as the buttons call them, while a timer plays the user in the windows they open.
+    /// </summary>
+    [Collection("Database")]
+    public class RefDataFormTests : IDisposable
+    {
+        private readonly TestDatabase _db;
+        private readonly FendevikDB _fdb = new FendevikDB();
+        private readonly string _name = "Тест " + Guid.NewGuid().ToString("N").Substring(0, 8);
+
+        public RefDataFormTests(TestDatabase db)
+        {
+            _db = db;
+            FendevikDBConnection.Connection = new NpgsqlConnection(db.ConnectionString);
+            // As after log-on as the administrator, with no organisation of his own.
+            if (!_fdb.Users.Any(u => u.FullName == "Администратор"))
+                DataBaseManager.FillNewDB(db.ConnectionString);
+            DataManager.Instance.setCurrentUser(_fdb.Users.First(u => u.FullName == "Администратор").Id);
+            DataManager.Instance.resetCurrentOrganization();
+        }
+
+        public void Dispose()
+        {
+            _fdb.Dispose();
+        }
+
+        [Fact]
+        public void User_WithDayAndMonthLimits_AddedEditedDeleted_ThroughFormUsers()
+        {
+            using (var form = new FormUsers { _db = _fdb, CurrentUserAdmin = true, AllowAddAdmin = true })
+            {
+                form.Show();
+                Press(form, "btnAdd_Click", d => FillUser(d, _name, "100", "1000"));
+                DbUsers user = _fdb.Users.Single(u => u.FullName == _name);
+                Assert.Equal(new long[] { 100, 1000, 1 }, new[] { user.DayLimit, user.MonthLimit, user.IsDeleted });
+                Assert.Equal(1L, _db.Scalar("SELECT count(*) FROM log_action_users WHERE description LIKE '%' || @id || '%'", _name));
+
+                Select(form, "dataGridViewUsers", user.Id);
+                Press(form, "btnConfig_Click", d => FillUser(d, _name, "100", "2000"));
+                Assert.Equal(2000L, _fdb.Users.Single(u => u.Id == user.Id).MonthLimit);
+
+                Select(form, "dataGridViewUsers", user.Id);
+                Press(form, "btnDelete_Click");
+                Assert.Equal(0L, _fdb.Users.Single(u => u.Id == user.Id).IsDeleted);
+            }
+        }
+
+        private static void FillUser(Form dialog, string name, string day, string month)
+        {
+            var general = Field<UserGeneralPanel>(dialog, "_panelGeneral");
+            general.textBoxFullName.Text = general.textBoxShortName.Text = name;
+            general.cbUserAuthType.SelectedIndex = 1; // пароль: метка не нужна
+            var limits = Field<SolroNor.Source.Config.PanelUserLimit.UserLimitDefault>(dialog, "_panelLimitDefault");
+            limits.cbUserDayLimit.Text = day;
+            limits.cbUserMonthLimit.Text = month;
+        }
+
+        /// <summary>Selects the row of the list whose first cell (Id) holds id.</summary>
+        private static void Select(Form form, string grid, long id)
+        {
+            var view = Field<DataGridView>(form, grid);
+            view.CurrentCell = view.Rows.Cast<DataGridViewRow>().First(r => Convert.ToInt64(r.Cells[0].Value) == id).Cells[0];
+        }
+
+        /// <summary>
+        /// Calls the form's button handler while a timer plays the user: a message box is answered with answer and its
+        /// text kept; another window opened is given to fill once and its OK pressed; one still open after that
+        /// (refused) is cancelled.
+        /// </summary>
+        private static List<string> Press(Form form, string handler, Action<Form> fill = null, DialogResult answer = DialogResult.Yes)
+        {
+            var messages = new List<string>();
+            var seen = new HashSet<Form>();
+            var filled = new HashSet<Form>();
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                // A window is played from the tick after it is first seen, once its modal loop runs.
+                var open = Application.OpenForms.Cast<Form>().Where(f => f != form && f.Visible && f.Modal && !seen.Add(f)).ToList();
+                var boxes = open.Where(f => f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic) != null).ToList();
+                foreach (var box in boxes)
+                {
+                    messages.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box));
+                    box.DialogResult = answer;
+                }
+                if (boxes.Count > 0)
+                    return;
+                foreach (var dialog in open)
+                    if (filled.Add(dialog))
+                    {
+                        fill?.Invoke(dialog);
+                        dialog.AcceptButton.PerformClick();
+                    }
+                    else
+                        dialog.DialogResult = DialogResult.Cancel;
+            };
+            timer.Start();
+            try { form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { form, EventArgs.Empty }); }
+            finally { timer.Dispose(); }
+            return messages;
+        }
+
+        private static T Field<T>(object o, string name)
+        {
+            return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
         }
     }
 }

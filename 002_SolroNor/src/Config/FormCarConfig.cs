@@ -212,8 +212,8 @@ namespace SolroNor.Config
       _panelLimitAbsolut.cbUserAbsolutLimit.Text = Car.AbsolutLimit.ToString();
       _panelLimitDefault.cbCarDayLimit.Text = Car.DayLimit.ToString();
       _panelLimitDefault.cbCarMonthLimit.Text = Car.MonthLimit.ToString();
-      // LastDate stores DateTime ticks; GetDataPanelLimit writes it back the same way.
-      _panelLimit.dateTimePickerEndDate.Value = new DateTime(Car.LastDate);
+      // LastDate stores DateTime ticks (0 for a new car: ten years, as the Excel import gives); GetDataPanelLimit writes it back the same way.
+      _panelLimit.dateTimePickerEndDate.Value = Car.LastDate == 0 ? DateTime.Now.Date.AddYears(10) : new DateTime(Car.LastDate);
     }
 
     private void GetData()

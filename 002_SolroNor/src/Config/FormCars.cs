@@ -566,7 +566,9 @@ namespace SolroNor.Config
                     _cars = _cars.OrderBy(c => c.Id);
                     break;
             }
-            this.bindingSourceCars.DataSource = _cars;
+            this.bindingSourceCars.DataSource = _cars.ToList();
+            // The grid shows the cars' own columns (RowPostPaint sizes nine); Mono's grid makes them only when it is bound.
+            if (dataGridViewCars.Columns.Count == 0 && _cars.Any()) { dataGridViewCars.AutoGenerateColumns = true; dataGridViewCars.DataSource = null; dataGridViewCars.DataSource = bindingSourceCars; }
             DoubleBuffer.DoubleBuffered(dataGridViewCars, true);
         }
 

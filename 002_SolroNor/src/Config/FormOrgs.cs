@@ -414,7 +414,7 @@ namespace SolroNor.Config
 								_listOrg.OrderBy(c => c.Id);
 							break;
 					}
-					this.bindingSourceOrgs.DataSource = _listOrg;
+					this.bindingSourceOrgs.DataSource = _listOrg.ToList();
 					this.dataGridViewOrgs.AutoResizeColumns();
 					this.dataGridViewOrgs.AutoResizeRows();
 					DoubleBuffer.DoubleBuffered(this.dataGridViewOrgs, true);

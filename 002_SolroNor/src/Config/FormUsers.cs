@@ -203,8 +203,8 @@ namespace SolroNor.Config
             dataGridViewUsers.Enabled = false;
 
             // Cases follow the visible column order. A column index above 11 leaves the Id order
-            // from GetUsers. OrderBy stays lazy, so the query runs again each time _users or the
-            // binding is enumerated.
+            // from GetUsers. OrderBy stays lazy, so the query runs again each time _users is
+            // enumerated; the binding gets a list (Mono's BindingSource resets the enumerator).
             switch (_columnClickSort)
             {
                 case 0:
@@ -259,7 +259,7 @@ namespace SolroNor.Config
             stop.Start();
 
             dataGridViewUsers.Enabled = true;
-            bindingSourceUsers.DataSource = _users;
+            bindingSourceUsers.DataSource = _users.ToList();
 
             stop.Stop();
         }
@@ -799,6 +799,8 @@ namespace SolroNor.Config
                 else
                 {
                     dataGridViewUsers.AutoGenerateColumns = true;
+                    // Mono's grid makes its columns only when it is bound: bound again while it has none.
+                    if (dataGridViewUsers.Columns.Count == 0) { dataGridViewUsers.DataSource = null; dataGridViewUsers.DataSource = bindingSourceUsers; }
 
                     for (int c = 12; c < dataGridViewUsers.Columns.Count; c++)
                     {

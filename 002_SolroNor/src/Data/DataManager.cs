@@ -176,7 +176,7 @@ namespace SolroNor.Data
                 // Only controllers linked to this user through ControllerUsers are returned, and
                 // user must not be null. The organization filter applies only when CurrentOrg is
                 // set.
-                var res = _db.Controllers.Where(c => c.IsDeleted != 0L && (!UseOrg || c.IdOrganization == CurrentOrg.Id) && _db.ControllerUsers.Where(uc => uc.IdUser == user.Id).Select(uc => uc.IdController).Contains(c.Id)).OrderBy(c => c.Id);
+                var res = _db.Controllers.Where(c => c.IsDeleted != 0L && (!UseOrg || c.IdOrganization == (UseOrg ? CurrentOrg.Id : 0)) && _db.ControllerUsers.Where(uc => uc.IdUser == user.Id).Select(uc => uc.IdController).Contains(c.Id)).OrderBy(c => c.Id);
 
                 return res.ToList();
             }
@@ -206,7 +206,7 @@ namespace SolroNor.Data
             {
                 // Only controllers linked to this car through ControllerCars are returned, and car
                 // must not be null.
-                var res = _db.Controllers.Where(c => c.IsDeleted != 0L && (!UseOrg || c.IdOrganization == CurrentOrg.Id) && _db.ControllerCars.Where(uc => uc.IdCar == car.Id).Select(uc => uc.IdController).Contains(c.Id)).OrderBy(c => c.Id);
+                var res = _db.Controllers.Where(c => c.IsDeleted != 0L && (!UseOrg || c.IdOrganization == (UseOrg ? CurrentOrg.Id : 0)) && _db.ControllerCars.Where(uc => uc.IdCar == car.Id).Select(uc => uc.IdController).Contains(c.Id)).OrderBy(c => c.Id);
 
                 return res.ToList();
             }

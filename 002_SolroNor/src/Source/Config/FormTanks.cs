@@ -127,6 +127,8 @@ public partial class FormTanks : Form
                     else
                     {
                         dataGridViewTanks.AutoGenerateColumns = true;
+                        // Mono's grid makes its columns only when it is bound: bound again while it has none.
+                        if (dataGridViewTanks.Columns.Count == 0) { dataGridViewTanks.DataSource = null; dataGridViewTanks.DataSource = bindingSourceTanks; }
                         // Only the first seven generated columns stay visible. Cell 0 is read as
                         // the tank id when editing or deleting, so the property order of DbTanks
                         // must keep Id first.
