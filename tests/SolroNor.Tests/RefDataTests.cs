@@ -93,7 +93,9 @@ namespace SolroNor.Tests
         public RefDataFormTests(TestDatabase db)
         {
             _db = db;
+            // Open, as the program keeps it from its start.
             FendevikDBConnection.Connection = new NpgsqlConnection(db.ConnectionString);
+            FendevikDBConnection.Connection.Open();
             // As after log-on as the administrator, with no organisation of his own.
             if (!_fdb.Users.Any(u => u.FullName == "Администратор"))
                 DataBaseManager.FillNewDB(db.ConnectionString);
@@ -127,6 +129,148 @@ namespace SolroNor.Tests
             }
         }
 
+        [Fact]
+        public void Car_WithLimits_AddedEditedDeleted_ThroughFormCars()
+        {
+            using (var form = new FormCars { _db = _fdb, CurrentUserAdmin = true })
+            {
+                form.Show();
+                Press(form, "btnAdd_Click", d => FillCar(d, _name, "", "50"));
+                FendevikDbCars car = _fdb.Cars.Single(c => c.Number == _name);
+                Assert.Equal(new long[] { 50, 50, 1 }, new[] { car.DayLimit, car.MonthLimit, car.IsDeleted });
+
+                Select(form, "dataGridViewCars", car.Id);
+                Press(form, "btnConfig_Click", d => FillCar(d, _name, "", "70"));
+                Assert.Equal(70L, _fdb.Cars.Single(c => c.Id == car.Id).DayLimit);
+
+                Select(form, "dataGridViewCars", car.Id);
+                Press(form, "btnDelete_Click");
+                Assert.Equal(0L, _fdb.Cars.Single(c => c.Id == car.Id).IsDeleted);
+            }
+        }
+
+        [Fact]
+        public void EmptyUserName_OrACardHeldByAUser_IsRefused()
+        {
+            string card = Guid.NewGuid().ToString("N").Substring(0, 8).ToUpper();
+            _db.Scalar("INSERT INTO users (id, full_name, short_name, type_auth, rfid_key, rfid_key_size, deleted) SELECT max(id) + 1, 'Владелец', 'Владелец', 0, @id, 4, 1 FROM users", card);
+            long users = _fdb.Users.Count();
+
+            using (var form = new FormUsers { _db = _fdb, CurrentUserAdmin = true, AllowAddAdmin = true })
+            {
+                form.Show();
+                var messages = Press(form, "btnAdd_Click", d => FillUser(d, " ", "100", "1000"));
+                Assert.Equal(FormUserConfig._loc2.GetString("NameEmpty"), messages.Single());
+            }
+            using (var form = new FormCars { _db = _fdb, CurrentUserAdmin = true })
+            {
+                form.Show();
+                var messages = Press(form, "btnAdd_Click", d => FillCar(d, _name, card, "50"));
+                Assert.Equal(FormCarConfig._loc2.GetString("NumberRFIDInUseUser_") + "Владелец", messages.Single());
+            }
+            Assert.Equal(users, _fdb.Users.Count());
+            Assert.False(_fdb.Cars.Any(c => c.Number == _name));
+        }
+
+        [Fact]
+        public void Organisation_AddedEditedDeleted_ThroughFormOrgs()
+        {
+            using (var form = new FormOrgs { _db = _fdb, CurrentUserAdmin = true })
+            {
+                form.Show();
+                Press(form, "btnAdd_Click", d =>
+                {
+                    var general = Field<OrganisationGeneralPanel>(d, "panelGeneral");
+                    general.textBoxFullName.Text = general.textBoxShortName.Text = _name;
+                });
+                FendevikDbOrganizations org = _fdb.Organizations.Single(o => o.Name == _name);
+
+                Select(form, "dataGridViewOrgs", org.Id);
+                Press(form, "btnConfig_Click", d => Field<OrganisationGeneralPanel>(d, "panelGeneral").tbContacts.Text = "тел. 123");
+                Assert.Equal("тел. 123", _fdb.Organizations.Single(o => o.Id == org.Id).Сontacts);
+
+                Select(form, "dataGridViewOrgs", org.Id);
+                Press(form, "btnDelete_Click");
+                Assert.Equal(0L, _fdb.Organizations.Single(o => o.Id == org.Id).IsDeleted);
+            }
+        }
+
+        /// <summary>A fuel type added and renamed in FormFuelTypes, then priced for an organisation on its editor's price page.</summary>
+        [Fact]
+        public void FuelType_AddedEdited_AndPriced_ThroughFormFuelTypesAndTheOrganisationsPrices()
+        {
+            DbFuelsType fuel;
+            using (var form = new FormFuelTypes { _db = _fdb, CurrentUserAdmin = true })
+            {
+                form.Show();
+                Press(form, "btnAdd_Click", d => FillFuel(d, _name));
+                fuel = _fdb.FuelsType.Single(f => f.LongName == _name);
+                var fuels = Field<BindingSource>(form, "bsFuels");
+                fuels.Position = fuels.Cast<DbFuelsType>().ToList().FindIndex(f => f.Id == fuel.Id);
+                Press(form, "btnConfig_Click", d => FillFuel(d, _name + " ред."));
+                Assert.Equal(_name + " ред.", _fdb.FuelsType.Single(f => f.Id == fuel.Id).LongName);
+            }
+
+            long orgId = Convert.ToInt64(_db.Scalar("INSERT INTO organizations (name, short_name, deleted) VALUES (@id, @id, 1) RETURNING id", _name));
+            using (var form = new FormOrgs { _db = _fdb, CurrentUserAdmin = true })
+            {
+                form.Show();
+                Select(form, "dataGridViewOrgs", orgId);
+                Press(form, "btnConfig_Click", d =>
+                {
+                    if (d is FormOrgConfig config)
+                    {
+                        var prices = Field<DataGridView>(config, "dataGridViewPrices");
+                        int row = Field<BindingSource>(config, "bsPrices").Cast<FendevikDbFuelPrices>().ToList().FindIndex(p => p.IdFuelType == fuel.Id);
+                        int button = prices.Columns.Cast<DataGridViewColumn>().First(c => c is DataGridViewButtonColumn).Index;
+                        config.GetType().GetMethod("dataGridViewPrices_CellContentClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                            .Invoke(config, new object[] { prices, new DataGridViewCellEventArgs(button, row) });
+                    }
+                    else
+                        Field<TextBox>(d, "textBoxPrice").Text = "55,5";
+                });
+            }
+            Assert.Equal(55.5, (double)_fdb.FuelPrices.Single(p => p.IdFuelType == fuel.Id && p.IdOrg == orgId).Price, 2);
+        }
+
+        [Fact]
+        public void ExcelExport_OfUsersAndCars_IsReadBackByImport()
+        {
+            ExcelExport.FileName = ExcelImport.FileName = System.IO.Path.Combine(System.IO.Path.GetTempPath(), _name + ".xlsx");
+            try
+            {
+                ExcelExport.GetUsers(new List<DbUsers> { new DbUsers { Id = 7, FullName = "Петров Пётр", ShortName = "Петров", TypeAuth = 0, RfidKey = "0A0B0C0D", DayLimit = 100, MonthLimit = 1000, IsDeleted = 1 } });
+                ExcelImport.GetUsers(out List<ExcelUserConfig> users, out List<string> userErrors);
+                var user = users.Single();
+                Assert.Empty(userErrors);
+                Assert.Equal(new object[] { "Петров Пётр", "Петров", "0A0B0C0D", 100L, 1000L }, new object[] { user.FullName, user.ShortName, user.RfidNumber, user.LimitDay, user.LimitMonth });
+
+                ExcelExport.GetCars(new List<FendevikDbCars> { new FendevikDbCars { Id = 8, Number = "А123ВС", Model = "ГАЗ", TypeAuth = 2, RfidKey = "01020304", DayLimit = 50, MonthLimit = 500, IsDeleted = 1 } });
+                ExcelImport.GetCars(out List<ExcelCarConfig> cars, out List<string> carErrors);
+                var car = cars.Single();
+                Assert.Empty(carErrors);
+                Assert.Equal(new object[] { "А123ВС", "ГАЗ", 2L, "01020304", 50, 500 }, new object[] { car.Number, car.Model, car.TypeAuth, car.RfidNumber, car.LimitDay, car.LimitMonth });
+            }
+            finally { System.IO.File.Delete(ExcelExport.FileName); }
+        }
+
+        private static void FillCar(Form dialog, string number, string card, string limit)
+        {
+            var general = Field<CarGeneralPanel>(dialog, "_panelGeneral");
+            general.textBoxNumber.Text = number;
+            general.textBoxModel.Text = "ГАЗ";
+            general.cbCarAuthType.SelectedIndex = card.Length == 0 ? 1 : 0; // пароль или карта
+            general.tbRFID.Text = card;
+            var limits = Field<SolroNor.Source.Config.PanelCarLimit.CarLimitDefault>(dialog, "_panelLimitDefault");
+            limits.cbCarDayLimit.Text = limits.cbCarMonthLimit.Text = limit;
+        }
+
+        private static void FillFuel(Form dialog, string name)
+        {
+            Field<TextBox>(dialog, "textBoxLongName").Text = name;
+            Field<TextBox>(dialog, "textBoxShortName").Text = name.Substring(name.Length - 4);
+        }
+
         private static void FillUser(Form dialog, string name, string day, string month)
         {
             var general = Field<UserGeneralPanel>(dialog, "_panelGeneral");
@@ -145,11 +289,11 @@ namespace SolroNor.Tests
         }
 
         /// <summary>
-        /// Calls the form's button handler while a timer plays the user: a message box is answered with answer and its
-        /// text kept; another window opened is given to fill once and its OK pressed; one still open after that
-        /// (refused) is cancelled.
+        /// Calls the form's button handler while a timer plays the user in the topmost window: a message box is answered
+        /// with answer and its text kept; another window is given to fill once and its OK pressed; one still open after
+        /// that (refused) is cancelled.
         /// </summary>
-        private static List<string> Press(Form form, string handler, Action<Form> fill = null, DialogResult answer = DialogResult.Yes)
+        internal static List<string> Press(Form form, string handler, Action<Form> fill = null, DialogResult answer = DialogResult.Yes)
         {
             var messages = new List<string>();
             var seen = new HashSet<Form>();
@@ -157,24 +301,25 @@ namespace SolroNor.Tests
             var timer = new Timer { Interval = 100 };
             timer.Tick += (s, e) =>
             {
+                var top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f != form && f.Visible && f.Modal);
                 // A window is played from the tick after it is first seen, once its modal loop runs.
-                var open = Application.OpenForms.Cast<Form>().Where(f => f != form && f.Visible && f.Modal && !seen.Add(f)).ToList();
-                var boxes = open.Where(f => f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic) != null).ToList();
-                foreach (var box in boxes)
-                {
-                    messages.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box));
-                    box.DialogResult = answer;
-                }
-                if (boxes.Count > 0)
+                if (top == null || seen.Add(top))
                     return;
-                foreach (var dialog in open)
-                    if (filled.Add(dialog))
+                var text = top.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+                if (text != null)
+                {
+                    messages.Add((string)text.GetValue(top));
+                    top.DialogResult = answer;
+                }
+                else if (filled.Add(top))
+                    // Played after this tick returns: the windows that OK opens (refusals) need the timer to tick again.
+                    top.BeginInvoke(new Action(() =>
                     {
-                        fill?.Invoke(dialog);
-                        dialog.AcceptButton.PerformClick();
-                    }
-                    else
-                        dialog.DialogResult = DialogResult.Cancel;
+                        fill?.Invoke(top);
+                        (top.AcceptButton ?? Field<IButtonControl>(top, "OKBtn")).PerformClick();
+                    }));
+                else
+                    top.DialogResult = DialogResult.Cancel;
             };
             timer.Start();
             try { form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { form, EventArgs.Empty }); }
@@ -182,7 +327,7 @@ namespace SolroNor.Tests
             return messages;
         }
 
-        private static T Field<T>(object o, string name)
+        internal static T Field<T>(object o, string name)
         {
             return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
         }

@@ -5,10 +5,13 @@ using BLToolkit.Data.Linq;
 using ControllerDevice;
 using SolroNor.Data;
 using SolroNor.Source.Comunicator;
+using SolroNor.Source.Config;
+using SolroNor.Source.Config.Tank;
 using SolroNor.Source.Config.Synchronization;
 using SolroNor.Source.Data;
 using SolroNor.Utils;
 using SolroNor.Utils.Protocol;
+using System.Windows.Forms;
 using Xunit;
 
 namespace SolroNor.Tests
@@ -52,6 +55,54 @@ namespace SolroNor.Tests
             protocol.Open((byte)_controller.Address);
             ControllerSoftwareVersion version = protocol.GetVersionSoftware();
             return new ComunicatorFactory(_controller, protocol.reConnect(version), FormMain._loc).GetComunicator(version);
+        }
+
+        /// <summary>
+        /// A tank of two sections made as the ribbon's "add tank" makes it (CountSection, then FormTankConfig), linked to the
+        /// controller through ExistControllerForTank as the tank's menu does.
+        /// </summary>
+        [Fact]
+        public void Tank_WithTwoSections_LinkedToAController_IsSavedAndReadBack()
+        {
+            string name = "Резервуар " + Guid.NewGuid().ToString("N").Substring(0, 8);
+            using (var db = new FendevikDB())
+                db.Insert(new DbFuelsType { ShortName = "ДТ", LongName = "ДТ", UseInApp = true });
+            using (var main = new FormMain())
+                RefDataFormTests.Press(main, "AddTankEventClick", d =>
+                {
+                    if (d is CountSection)
+                        RefDataFormTests.Field<NumericUpDown>(d, "numericUpDownCount").Value = 2;
+                    else
+                    {
+                        var general = RefDataFormTests.Field<TankCommonPanel>(d, "_panelGeneral");
+                        general.textBoxName.Text = name;
+                        general.textBoxLatitude.Text = general.textBoxLongitude.Text = "0";
+                        for (int i = 1; i <= 2; i++)
+                        {
+                            var section = RefDataFormTests.Field<TankSectionPanel>(d, "_panelSection" + i);
+                            foreach (var box in new[] { section.textBoxHeight, section.textBoxLevelMin, section.textBoxVolumeMinInvoice, section.textBoxLevelMax,
+                                section.textBoxVolumeMin, section.textBoxVolumeMax, section.textBoxVolumFull, section.textBoxPeackVolume })
+                                box.Text = "100";
+                            section.textBoxDescription.Text = "Секция " + i;
+                        }
+                    }
+                });
+            DbTanks tank;
+            using (var db = new FendevikDB())
+                tank = db.Tanks.Single(t => t.Description == name);
+            using (var link = new ExistControllerForTank(tank))
+            {
+                link.Show();
+                var controllers = RefDataFormTests.Field<ComboBox>(link, "comboBoxController");
+                controllers.SelectedIndex = controllers.Items.IndexOf(_controller.Description);
+                link.GetType().GetMethod("OKBtn_Click", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(link, new object[] { link, EventArgs.Empty });
+            }
+            using (var db = new FendevikDB())
+            {
+                Assert.Equal(2L, tank.SectionCount);
+                Assert.Equal(new[] { "Секция 1", "Секция 2" }, db.TankSections.Where(s => s.IdTank == tank.Id).OrderBy(s => s.IndexOfSection).Select(s => s.Description).ToArray());
+                Assert.Equal(_controller.Id, db.Communication.Single(c => c.IDTank == tank.Id).IDController);
+            }
         }
 
         [Fact]

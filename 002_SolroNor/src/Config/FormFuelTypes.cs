@@ -171,7 +171,7 @@ namespace SolroNor.Config
         private void UpdateDataGridView()
         {
             var f = _db.FuelsType.OrderBy(c => c.Id);
-            bsFuels.DataSource = f;
+            bsFuels.DataSource = f.ToList(); // Mono's BindingSource resets the enumerator of a query
         }
 
         private void btnConfig_Click(object sender, EventArgs e)

@@ -283,7 +283,7 @@ namespace SolroNor.Config
       var panelRight = new Panel { Dock = DockStyle.Fill };
       panelRight.Controls.Add(OptionPanelContainer);
       panelRight.Controls.Add(OptionsPanelPath);
-      var panelButtons = new Panel { Dock = DockStyle.Bottom, Height = 40 };
+      var panelButtons = new Panel { Dock = DockStyle.Bottom, Height = 40, Width = 604 };
       OKBtn = new Button { Name = "OKBtn", Text = "OK", DialogResult = DialogResult.OK, Anchor = AnchorStyles.Top | AnchorStyles.Right, Location = new Point(440, 8) };
       var cancelBtn = new Button { Text = "Отмена", DialogResult = DialogResult.Cancel, Anchor = AnchorStyles.Top | AnchorStyles.Right, Location = new Point(521, 8) };
       panelButtons.Controls.Add(OKBtn);

@@ -358,7 +358,9 @@ namespace SolroNor.Config
                     User.Id++;
 
                     string sql = User.Insert2();
-                    FendevikDBConnection.Connection.Open();
+                    // The program keeps this connection open from its start, as the import below finds it.
+                    if (FendevikDBConnection.Connection.State != System.Data.ConnectionState.Open)
+                        FendevikDBConnection.Connection.Open();
                     var comPSQL = FendevikDBConnection.Connection.CreateCommand();
                     comPSQL.CommandText = sql;
                     comPSQL.ExecuteNonQuery();
