@@ -124,7 +124,7 @@ namespace SolroNor.Tests
                 Assert.Equal(2000L, _fdb.Users.Single(u => u.Id == user.Id).MonthLimit);
 
                 Select(form, "dataGridViewUsers", user.Id);
-                Press(form, "btnDelete_Click");
+                Assert.Single(Press(form, "btnDelete_Click")); // the question only
                 Assert.Equal(0L, _fdb.Users.Single(u => u.Id == user.Id).IsDeleted);
             }
         }
@@ -144,7 +144,7 @@ namespace SolroNor.Tests
                 Assert.Equal(70L, _fdb.Cars.Single(c => c.Id == car.Id).DayLimit);
 
                 Select(form, "dataGridViewCars", car.Id);
-                Press(form, "btnDelete_Click");
+                Assert.Single(Press(form, "btnDelete_Click")); // the question only
                 Assert.Equal(0L, _fdb.Cars.Single(c => c.Id == car.Id).IsDeleted);
             }
         }
@@ -297,7 +297,7 @@ namespace SolroNor.Tests
         {
             var messages = new List<string>();
             var seen = new HashSet<Form>();
-            var filled = new HashSet<Form>();
+            var ticksSinceOk = new Dictionary<Form, int>();
             var timer = new Timer { Interval = 100 };
             timer.Tick += (s, e) =>
             {
@@ -311,15 +311,18 @@ namespace SolroNor.Tests
                     messages.Add((string)text.GetValue(top));
                     top.DialogResult = answer;
                 }
-                else if (filled.Add(top))
+                else if (!ticksSinceOk.ContainsKey(top))
+                {
+                    ticksSinceOk[top] = 0;
                     // Played after this tick returns: the windows that OK opens (refusals) need the timer to tick again.
                     top.BeginInvoke(new Action(() =>
                     {
                         fill?.Invoke(top);
                         (top.AcceptButton ?? Field<IButtonControl>(top, "OKBtn")).PerformClick();
                     }));
-                else
-                    top.DialogResult = DialogResult.Cancel;
+                }
+                else if (++ticksSinceOk[top] == 10)
+                    top.DialogResult = DialogResult.Cancel; // still open a second after OK: refused
             };
             timer.Start();
             try { form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { form, EventArgs.Empty }); }

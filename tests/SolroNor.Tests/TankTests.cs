@@ -93,8 +93,8 @@ namespace SolroNor.Tests
             using (var link = new ExistControllerForTank(tank))
             {
                 link.Show();
-                var controllers = RefDataFormTests.Field<ComboBox>(link, "comboBoxController");
-                controllers.SelectedIndex = controllers.Items.IndexOf(_controller.Description);
+                RefDataFormTests.Field<ComboBox>(link, "comboBoxController").SelectedIndex =
+                    RefDataFormTests.Field<System.Collections.Generic.List<DbController>>(link, "_controllers").FindIndex(c => c.Id == _controller.Id);
                 link.GetType().GetMethod("OKBtn_Click", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(link, new object[] { link, EventArgs.Empty });
             }
             using (var db = new FendevikDB())

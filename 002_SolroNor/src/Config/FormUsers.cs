@@ -259,6 +259,7 @@ namespace SolroNor.Config
             stop.Start();
 
             dataGridViewUsers.Enabled = true;
+            bindingSourceUsers.Position = 0; // Mono's grid goes to the old position in the new list, past the end once a user is deleted
             bindingSourceUsers.DataSource = _users.ToList();
 
             stop.Stop();
