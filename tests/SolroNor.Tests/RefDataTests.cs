@@ -106,6 +106,8 @@ namespace SolroNor.Tests
         public void Dispose()
         {
             _fdb.Dispose();
+            // The program numbers new users itself (max + 1); the other tests insert users through the schema's sequence.
+            _db.Scalar("SELECT setval('users_id_seq', (SELECT max(id) FROM users)) + @id", 0);
         }
 
         [Fact]

@@ -566,6 +566,7 @@ namespace SolroNor.Config
                     _cars = _cars.OrderBy(c => c.Id);
                     break;
             }
+            this.bindingSourceCars.Position = 0; // Mono's grid goes to the old position in the new list, past the end once a car is deleted
             this.bindingSourceCars.DataSource = _cars.ToList();
             // The grid shows the cars' own columns (RowPostPaint sizes nine); Mono's grid makes them only when it is bound.
             if (dataGridViewCars.Columns.Count == 0 && _cars.Any()) { dataGridViewCars.AutoGenerateColumns = true; dataGridViewCars.DataSource = null; dataGridViewCars.DataSource = bindingSourceCars; }
