@@ -203,8 +203,8 @@ namespace SolroNor.Config
             dataGridViewUsers.Enabled = false;
 
             // Cases follow the visible column order. A column index above 11 leaves the Id order
-            // from GetUsers. OrderBy stays lazy, so the query runs again each time _users or the
-            // binding is enumerated.
+            // from GetUsers. OrderBy stays lazy, so the query runs again each time _users is
+            // enumerated; the binding gets a list (Mono's BindingSource resets the enumerator).
             switch (_columnClickSort)
             {
                 case 0:
@@ -259,7 +259,8 @@ namespace SolroNor.Config
             stop.Start();
 
             dataGridViewUsers.Enabled = true;
-            bindingSourceUsers.DataSource = _users;
+            bindingSourceUsers.Position = 0; // Mono's grid goes to the old position in the new list, past the end once a user is deleted
+            bindingSourceUsers.DataSource = _users.ToList();
 
             stop.Stop();
         }
@@ -358,7 +359,9 @@ namespace SolroNor.Config
                     User.Id++;
 
                     string sql = User.Insert2();
-                    FendevikDBConnection.Connection.Open();
+                    // The program keeps this connection open from its start, as the import below finds it.
+                    if (FendevikDBConnection.Connection.State != System.Data.ConnectionState.Open)
+                        FendevikDBConnection.Connection.Open();
                     var comPSQL = FendevikDBConnection.Connection.CreateCommand();
                     comPSQL.CommandText = sql;
                     comPSQL.ExecuteNonQuery();
@@ -799,6 +802,8 @@ namespace SolroNor.Config
                 else
                 {
                     dataGridViewUsers.AutoGenerateColumns = true;
+                    // Mono's grid makes its columns only when it is bound: bound again while it has none.
+                    if (dataGridViewUsers.Columns.Count == 0) { dataGridViewUsers.DataSource = null; dataGridViewUsers.DataSource = bindingSourceUsers; }
 
                     for (int c = 12; c < dataGridViewUsers.Columns.Count; c++)
                     {
