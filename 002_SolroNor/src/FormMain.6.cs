@@ -383,9 +383,9 @@ namespace SolroNor
             }
 
             _protocol.SetConfigTRK_mechanical(_TRK_mechanical, _mech_price);
-            // A true result from CheckConfigTRK_mechanical throws, and DoWorkWriteSettings turns
+            // A mismatch (CheckConfigTRK_mechanical false) throws, and DoWorkWriteSettings turns
             // that into false, so no later block is written.
-            if (_protocol.CheckConfigTRK_mechanical(_TRK_mechanical))
+            if (!_protocol.CheckConfigTRK_mechanical(_TRK_mechanical))
                 throw new Utils.Protocol.FendevikProtocolException(_loc2.GetString("DispMechConfWriteNotMatch"));
 
         }

@@ -311,9 +311,8 @@ namespace SolroNor.Source.Utils.Write
                 _protocol.SetConfigTRK_mechanical(_TRK_mechanical, price);
                 var mech_equals = _protocol.CheckConfigTRK_mechanical(_TRK_mechanical);
                 _logger.Info("Конфигурация ТРК(m) успешно записана.");
-                // This throws when the check call returns true, so the write counts as failed on
-                // that result.
-                if (mech_equals)
+                // The check returns true when the controller gives back what was written.
+                if (!mech_equals)
                     throw new FendevikProtocolException(_locErrors.GetString("DispMechConfWriteNotMatch"));
                 return true;
             }
