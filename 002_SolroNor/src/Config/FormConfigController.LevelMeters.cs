@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows.Forms;
 using SolroNor.Data;
 
@@ -12,6 +13,9 @@ namespace SolroNor.Config
         private void InitPanelLevelMeters()
         {
             this._panelLevelMeters.Controller = this.Controller;
+            // Уровнемеры контроллера и их параметры (их сохраняет FormMain.ConfigController по индексам 0..3)
+            this.LevelMetesrList = this.DataBase.LevelMeters.Where(c => c.IdController == this.Controller.Id).OrderBy(c => c.IndexOnController).ToList();
+            this.LevelMetersParamList = this.LevelMetesrList.Select(lm => this.DataBase.LevelMetersParams.First(p => p.IdLevelMeter == lm.Id)).ToList();
             this._panelLevelMeters.LevelMetesrList = this.LevelMetesrList;
             this._panelLevelMeters.LevelMetersParamList = this.LevelMetersParamList;
             SetIndex(this._panelLevelMeters.cbTypeControl, this.Controller.ControlLevel);

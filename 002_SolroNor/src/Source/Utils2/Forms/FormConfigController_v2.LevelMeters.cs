@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows.Forms;
 using SolroNor.Data;
 
@@ -18,11 +19,20 @@ namespace SolroNor.Source.Utils2.Forms
                 _control_levelmeters.CurrentUserAdmin = _currentUserAdmin;
                 AddListGroupControl(FormMain._loc.GetString("SC_levelmeter"), _control_levelmeters);
                 _control_levelmeters.Controller = _controller;
+                // Уровнемеры контроллера и их параметры (их сохраняет FormMain.ConfigController по индексам 0..3)
+                LevelMetesrList = _db.LevelMeters.Where(c => c.IdController == _controller.Id).OrderBy(c => c.IndexOnController).ToList();
+                LevelMetersParamList = LevelMetesrList.Select(lm => _db.LevelMetersParams.First(p => p.IdLevelMeter == lm.Id)).ToList();
                 _control_levelmeters.LevelMetesrList = LevelMetesrList;
                 _control_levelmeters.LevelMetersParamList = LevelMetersParamList;
                 SetIndex(_control_levelmeters.cbTypeControl, _controller.ControlLevel);
                 ComboBox[] types = { _control_levelmeters.cbLevel1, _control_levelmeters.cbLevel2, _control_levelmeters.cbLevel3, _control_levelmeters.cbLevel4 };
                 ComboBox[] addresses = { _control_levelmeters.cbLevelAddress1, _control_levelmeters.cbLevelAddress2, _control_levelmeters.cbLevelAddress3, _control_levelmeters.cbLevelAddress4 };
+                // Типы уровнемеров (позиции, которые читает вкладка: 2 - Omnicomm, 3 - TCP/IP); по умолчанию "нет"
+                foreach (ComboBox type in types)
+                {
+                    type.Items.AddRange(new object[] { "Нет", "RS-485", "Omnicomm", "TCP/IP" });
+                    type.SelectedIndex = 0;
+                }
                 for (int i = 0; i < types.Length && i < LevelMetesrList.Count; i++)
                 {
                     SetIndex(types[i], LevelMetesrList[i].Type);
