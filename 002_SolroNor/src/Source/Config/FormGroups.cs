@@ -29,7 +29,8 @@ namespace SolroNor.Source.Config
                     _groups.Add(g);
             _groups.AllowNew = true;
             dataGridViewGroups.DataSource = _groups;
-            dataGridViewGroups.DataBindingComplete += (s, e) => dataGridViewGroups.Columns["Id"].ReadOnly = true;
+            // Under Mono the binding completes once before the columns are made
+            dataGridViewGroups.DataBindingComplete += (s, e) => { if (dataGridViewGroups.Columns["Id"] != null) dataGridViewGroups.Columns["Id"].ReadOnly = true; };
             dataGridViewGroups.UserDeletingRow += (s, e) => _deleted.Add((FendevikDbGroups)e.Row.DataBoundItem);
         }
 
