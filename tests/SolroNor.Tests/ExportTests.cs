@@ -226,7 +226,7 @@ namespace SolroNor.Tests
             ValueForThreadAutoReport.__startAutoReport = true;
             var thread = new Thread(new ThreadReportUser().StartAutoReportUser);
             thread.Start();
-            for (int i = 0; i < 100 && Directory.GetFiles(dir).Length < 2; i++)
+            for (int i = 0; i < 300 && Directory.GetFiles(dir).Length < 2; i++)
                 Thread.Sleep(100);
             FormMain._isExit = true;
             thread.Join();

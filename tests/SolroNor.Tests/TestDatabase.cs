@@ -6,6 +6,10 @@ using BLToolkit.Data.DataProvider;
 using Npgsql;
 using Xunit;
 
+// Mono's WinForms keeps one X11 connection for the process: windows made on two test threads at once break it
+// (BadWindow, a dialog never closed). The collections therefore run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace SolroNor.Tests
 {
 	/// <summary>
