@@ -309,6 +309,15 @@ namespace SolroNor.Tests
             form.Show();
         }
 
+        /// <summary>Closes a polling window and waits until its worker has logged out: a stand-in stopped under a running
+        /// poll makes the window show its error box on the worker thread.</summary>
+        private static void CloseAndWaitForTheWorker(Form form)
+        {
+            var worker = Field<System.ComponentModel.BackgroundWorker>(form, "_worker");
+            form.Close();
+            Assert.True(Wait(() => !worker.IsBusy));
+        }
+
         private static bool Wait(Func<bool> done)
         {
             DateTime end = DateTime.Now.AddSeconds(15);
@@ -353,7 +362,7 @@ namespace SolroNor.Tests
                 ShowPolling(form);
                 Field<CheckBox>(form, "checkBoxInp1").Checked = true;
                 Assert.True(Wait(() => Field<CheckBox>(form, "checkBoxOut1").Checked));
-                form.Close();
+                CloseAndWaitForTheWorker(form);
             }
         }
 
@@ -378,7 +387,7 @@ namespace SolroNor.Tests
                 ShowPolling(form);
                 var grid = Field<DataGridView>(form, "dataGridView1");
                 Assert.True(Wait(() => grid.Rows[0].Cells[1].Value is uint received && received > 0));
-                form.Close();
+                CloseAndWaitForTheWorker(form);
             }
         }
 
