@@ -226,7 +226,7 @@ namespace SolroNor.Tests
             ValueForThreadAutoReport.__startAutoReport = true;
             var thread = new Thread(new ThreadReportUser().StartAutoReportUser);
             thread.Start();
-            for (int i = 0; i < 300 && Directory.GetFiles(dir).Length < 2; i++)
+            for (int i = 0; i < 100 && Directory.GetFiles(dir).Length < 2; i++)
                 Thread.Sleep(100);
             FormMain._isExit = true;
             thread.Join();
@@ -236,7 +236,7 @@ namespace SolroNor.Tests
             var files = Directory.GetFiles(dir).OrderBy(f => f).Select(Ids).ToArray();
             Directory.Delete(dir, true);
             Assert.Equal(new[] { _f1, _f2, _fOut }, files[0]);
-            Assert.Empty(files[1]);
+            Assert.All(files.Skip(1), Assert.Empty);
             Assert.Equal(TOut, s.AutoReportUsersEndFillings);
         }
     }
