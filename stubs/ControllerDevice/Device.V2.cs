@@ -42,8 +42,8 @@ namespace ControllerDevice
         /// <summary>Firmware (major, minor, fix, board: 4 = BS-02/2 GOST) and protocol version reported by 13.1.</summary>
         public byte[] FirmwareV2 = { 3, 5, 0, 4 };
         public byte ProtocolV2 = 6;
-        /// <summary>Size of the settings block (14.1/14.2) before anything is written.</summary>
-        public const int SettingsSizeV2 = 263;
+        /// <summary>Size of the settings block (14.1/14.2): 263 bytes, 403 from protocol 11 (larger dispenser and printer blocks).</summary>
+        public int SettingsSizeV2 { get { return ProtocolV2 >= 11 ? 403 : 263; } }
         /// <summary>Record sizes of a user (UserConfig_v2), a limit (UserLimit_v2), an organisation (OrganizationConfig_v2).</summary>
         public const int UserSizeV2 = 24, LimitSizeV2 = 13, OrgSizeV2 = 14;
         /// <summary>Size of a journal record (JournalMessage_v2).</summary>
@@ -157,7 +157,7 @@ namespace ControllerDevice
                     h[28] = (byte)(_journalRead < Journal.Count ? 2 : 0);
                     return ok(h);
                 case 0x0D01: // controller data: CPU id, firmware, protocol, type, revision, structure, capacities, loader, date, journal, posts
-                    byte[] hw = new byte[38];
+                    byte[] hw = new byte[ProtocolV2 >= 11 ? 41 : 38]; // from protocol 11: family, indicator and keyboard module types (0)
                     for (int i = 0; i < 3; i++) PutU32(hw, 4 * i, IdCpu[i]);
                     PutU32(hw, 12, (uint)(FirmwareV2[0] << 24 | FirmwareV2[1] << 16 | FirmwareV2[2] << 8 | FirmwareV2[3]));
                     hw[16] = ProtocolV2; hw[17] = 2; hw[18] = 1; hw[19] = 0; hw[20] = 1;
@@ -165,10 +165,19 @@ namespace ControllerDevice
                     PutU32(hw, 25, 0x010000); PutU32(hw, 29, (uint)(new DateTime(2024, 1, 15) - new DateTime(1970, 1, 1)).TotalSeconds);
                     PutU32(hw, 33, (uint)MaxLogMessages); hw[37] = 1;
                     return ok(hw);
-                case 0x0D03: // interface board p[2]: present, firmware, hardware version
-                    byte[] board = new byte[9];
+                case 0x0D02: // expanded data: flash and FRAM sizes, supply voltage (mV), modem, GSM module type and version
+                    byte[] expanded = new byte[43];
+                    PutU32(expanded, 0, 8 << 20); PutU32(expanded, 4, 32 << 10); PutU16(expanded, 8, 12000); expanded[10] = 1;
+                    Encoding.ASCII.GetBytes("SIM800").CopyTo(expanded, 11);
+                    Encoding.ASCII.GetBytes("1418B05").CopyTo(expanded, 27);
+                    return ok(expanded);
+                case 0x0D03: // interface board p[2]: present, firmware, hardware version (from protocol 11: module type, then a second module)
+                    byte[] board = new byte[ProtocolV2 >= 11 ? 20 : 9];
                     board[0] = 1; PutU32(board, 1, (uint)(0x010200 + p[2])); PutU32(board, 5, 1);
                     return ok(board);
+                case 0x0D08: // hashes of the second interface modules (protocol 11 and later)
+                    if (ProtocolV2 < 11) goto default;
+                    return ok(new byte[8]);
                 case 0x0D05: return ok(new byte[] { 0, 0 }); // controller status: no error, no filling
                 case 0x0D06: return ok(new byte[6]); // auto-update status: nothing running
                 case 0x0E02: _blobsV2["14"] = Tail(p, 2, SettingsSizeV2); return ok(new byte[] { 0 }); // 0: no restart needed

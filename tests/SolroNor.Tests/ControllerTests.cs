@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -9,6 +10,7 @@ using SolroNor.Data;
 using SolroNor.Source.Config;
 using SolroNor.Source.Data;
 using SolroNor.Source.Utils2.Forms;
+using SolroNor.Source.Utils2.Protocol;
 using SolroNor.Utils;
 using SolroNor.Utils.Protocol;
 using Npgsql;
@@ -257,6 +259,74 @@ namespace SolroNor.Tests
             finally
             {
                 link.Close();
+            }
+        }
+
+        /// <summary>
+        /// A BS-02 (protocol v2, 11.0) from the main window: the first read (its v1 phase gets no answer, the v2 phase stores
+        /// the controller and its journal parameters), then the configuration written and read back over protocol v2.
+        /// </summary>
+        [Fact]
+        public void WriteConfigurationV2_AfterTheFirstRead_TheControllerGivesBackTheStoredValues()
+        {
+            var device = new Device { V2 = true, ProtocolV2 = 11, Address = 15 };
+            int port = device.Start(0);
+            using (var db = new FendevikDB())
+                db.Insert(new FendevikDbLinkType { LinkType = 1, Name = "стенд v2", ServerName = "127.0.0.1", ServerPort = port });
+            try
+            {
+                long id = Add(15);
+                Select(id);
+                var timer = new Timer { Interval = 200 };
+                timer.Tick += (s, e) =>
+                {
+                    var forms = Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToList();
+                    foreach (Form box in forms.Where(f => f.GetType().Name.Contains("MessageBox"))) box.Close(); // the note on fuel types
+                    // Mono leaves the read window open when its close comes while that note shows
+                    var read = forms.OfType<Source.FormReadInfo>().FirstOrDefault();
+                    if (read != null && forms.Count(f => f.GetType().Name.Contains("MessageBox")) == 0
+                        && !Field<System.ComponentModel.BackgroundWorker>(read, "backgroundWorkerLogger").IsBusy) read.Close();
+                };
+                timer.Start();
+                try { typeof(FormMain).GetMethod("ReadControllerData", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(_main, new object[] { true, false }); }
+                finally { timer.Dispose(); }
+                DbController controller;
+                using (var db = new FendevikDB())
+                {
+                    controller = db.Controllers.Single(c => c.Id == id);
+                    Assert.Equal(new long[] { 1, 11, 1 }, new long[] { controller.FirstConfigRead, controller.ProtocolVersion, db.JournalParams.Count(j => j.IdController == id) });
+                    DbTRK_mechanical trk = db.TRK_mechanical.Single(t => t.IdController == id);
+                    trk.DozeMax = 350;
+                    trk.DozeMin = 3;
+                    db.Update(trk);
+                }
+                Run<Source.FormWhatWrite>("WriteController", f => f.AcceptButton.PerformClick());
+
+                var link = new SolroNor.Source.Utils.DataLinkProtocol(new TcpIpHelper(DatalinkProtocolTcpIp.GetIpAddressParams("127.0.0.1", port)));
+                var protocol = FendevikProtocolFactory_v2.GetProtocol(link, controller, new System.Threading.CancellationTokenSource(), DateTime.MinValue);
+                try
+                {
+                    protocol.Open(15);
+                    protocol.LogonEthernet(controller.LoginController, controller.PasswordController);
+                    protocol.Logon(0, false);
+                    var read = new DbTRK_mechanical();
+                    var modem = new FendevikDbModem();
+                    var smart = new List<FendevikDbSmartTRK> { new FendevikDbSmartTRK() };
+                    var meters = Enumerable.Range(0, 4).Select(i => new DbLevelMeters()).ToList();
+                    var meterParams = Enumerable.Range(0, 4).Select(i => new FendevikDbLevelMeterParams()).ToList();
+                    var info = new FendevikDbControllerInfo();
+                    var printer = new FendevikDbPrinter();
+                    protocol.GetSettingsController(ref controller, ref modem, ref smart, ref read, ref meters, ref meterParams, ref info, ref printer, 0, 0);
+                    Assert.Equal(new long[] { 350, 3 }, new long[] { read.DozeMax, read.DozeMin });
+                }
+                finally
+                {
+                    protocol.Close();
+                }
+            }
+            finally
+            {
+                device.Stop();
             }
         }
     }

@@ -176,10 +176,10 @@ namespace SolroNor.Source.Utils2.Protocol
 			{
 				Byte[] log = new Byte[34];
 
-				Byte[] logIn = Encoding.ASCII.GetBytes(login);
+				Byte[] logIn = Encoding.ASCII.GetBytes(login ?? String.Empty);
 				Array.Copy(logIn, 0, log, 0, logIn.Length);
 
-				Byte[] pass = Encoding.ASCII.GetBytes(password);
+				Byte[] pass = Encoding.ASCII.GetBytes(password ?? String.Empty);
 				Array.Copy(pass, 0, log, 17, pass.Length);
 
 				CryptPacket packet = new CryptPacket(new CryptInfo(_address, _dataLinkProtocol.indexCommand, 0, log, _dataLinkProtocol.IV));
