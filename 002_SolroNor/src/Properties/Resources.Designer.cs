@@ -1,6 +1,6 @@
 //------------------------------------------------------------------------------
 // Картинки программы (Properties.Resources), в форме сгенерированного Resources.Designer.cs.
-// Written by tools/make_resx.py with Resources.resx (blank placeholder images).
+// Goes with Resources.resx (blank placeholder images).
 //------------------------------------------------------------------------------
 
 namespace SolroNor.Properties {
