@@ -175,9 +175,11 @@ namespace ControllerDevice
                     byte[] board = new byte[ProtocolV2 >= 11 ? 20 : 9];
                     board[0] = 1; PutU32(board, 1, (uint)(0x010200 + p[2])); PutU32(board, 5, 1);
                     return ok(board);
-                case 0x0D08: // hashes of the second interface modules (protocol 11 and later)
+                case 0x0D08: // CRC-32 of the second indicator and keyboard module as 13.3 gives them (none: 10 zero bytes each)
                     if (ProtocolV2 < 11) goto default;
-                    return ok(new byte[8]);
+                    byte[] second = new byte[8];
+                    PutU32(second, 0, Crc32(new byte[10])); PutU32(second, 4, Crc32(new byte[10]));
+                    return ok(second);
                 case 0x0D05: return ok(new byte[] { 0, 0 }); // controller status: no error, no filling
                 case 0x0D06: return ok(new byte[6]); // auto-update status: nothing running
                 case 0x0E02: _blobsV2["14"] = Tail(p, 2, SettingsSizeV2); return ok(new byte[] { 0 }); // 0: no restart needed
