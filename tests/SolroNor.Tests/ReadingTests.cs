@@ -4,10 +4,12 @@ using System.Linq;
 using System.Reflection;
 using System.Resources;
 using System.Threading.Tasks;
+using System.Windows.Forms;
 using ControllerDevice;
 using NLog;
 using SolroNor.Config;
 using SolroNor.Data;
+using SolroNor.Source;
 using SolroNor.Source.Config.Jornal;
 using SolroNor.Source.Data;
 using SolroNor.Source.Reserves;
@@ -60,14 +62,9 @@ namespace SolroNor.Tests
             }
         }
 
-        [Fact]
-        public void ReadByHand_StoresTheFillingsAndMessagesTheControllerHolds()
+        /// <summary>Reads the stand-in's journal by hand, as Контроллер → "Считать данные" does over protocol v1.</summary>
+        private void ReadJournal(DbController controller)
         {
-            _device.Login = "operator";
-            _device.Password = "1234";
-            DbController controller = NewController(out long userId);
-            // two fillings (type 4, code MSG_FILLING) of the user: 40.50 l and 12.00 l
-            _device.LoadJournal(new[] { "2024-05-01 10:00:00;4;100;" + userId + ";4050", "2024-05-01 11:00:00;4;100;" + userId + ";1200" });
             var link = new DatalinkProtocolTcpIp(new TcpIpHelper(DatalinkProtocolTcpIp.GetIpAddressParams("127.0.0.1", _port)));
             FendevikProtocol protocol = FendevikProtocolFactory.GetProtocol(link, controller);
             protocol.Open(1);
@@ -77,6 +74,17 @@ namespace SolroNor.Tests
 
             var reader = new ControllerReader(LogManager.GetCurrentClassLogger(), Dialogs, protocol, version);
             Assert.True(reader.ReadJournal(null, out _, null, null, new FendevikDbJournalReadParams { IdController = controller.Id }, new NoProgress()));
+        }
+
+        [Fact]
+        public void ReadByHand_StoresTheFillingsAndMessagesTheControllerHolds()
+        {
+            _device.Login = "operator";
+            _device.Password = "1234";
+            DbController controller = NewController(out long userId);
+            // two fillings (type 4, code MSG_FILLING) of the user: 40.50 l and 12.00 l
+            _device.LoadJournal(new[] { "2024-05-01 10:00:00;4;100;" + userId + ";4050", "2024-05-01 11:00:00;4;100;" + userId + ";1200" });
+            ReadJournal(controller);
 
             using (var db = new FendevikDB())
             {
@@ -84,6 +92,25 @@ namespace SolroNor.Tests
                 var fillings = db.Fillings.Where(f => f.IdController == controller.Id).OrderBy(f => f.DateFilling).ToList();
                 Assert.Equal(new[] { 40.5, 12.0 }, fillings.Select(f => f.Litre).ToArray());
                 Assert.All(fillings, f => Assert.Equal(userId, f.IdUser));
+            }
+        }
+
+        /// <summary>Журналы → Открытия люков over the start and shutdown events (1/56, 1/55) the read stored from the journal.</summary>
+        [Fact]
+        public void HatchOpenings_OfTheLastDay_ShowTheEventsRead()
+        {
+            _device.Login = "operator";
+            _device.Password = "1234";
+            DbController controller = NewController(out _);
+            string hour = "yyyy-MM-dd HH:mm:ss";
+            _device.LoadJournal(new[] { DateTime.Now.AddHours(-2).ToString(hour) + ";1;56;0", DateTime.Now.AddHours(-1).ToString(hour) + ";1;55;0" });
+            ReadJournal(controller);
+
+            using (var form = new FormViewHatchOpens(controller))
+            {
+                form.Show();
+                Application.DoEvents(); // Shown selects the first period (a day)
+                Assert.Equal(2, RefDataFormTests.Field<DataGridView>(form, "dataGridViewLog").Rows.Count);
             }
         }
 

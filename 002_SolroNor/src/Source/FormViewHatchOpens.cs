@@ -118,6 +118,8 @@ namespace SolroNor.Source {
 					return;
 				}
 				dataGridViewLog.AutoGenerateColumns = true;
+				// Mono's grid makes its columns only when it is bound: bound again while it has none.
+				if (dataGridViewLog.Columns.Count == 0) { dataGridViewLog.DataSource = null; dataGridViewLog.DataSource = bindingSourceLog; }
 				// Only the first four generated columns stay visible.
 				for (int i = 4; i < dataGridViewLog.Columns.Count; i++) {
 					dataGridViewLog.Columns[i].Visible = false;
