@@ -138,6 +138,30 @@ namespace SolroNor.Tests
             }
         }
 
+        /// <summary>The calibration table of a v2 Omnicomm level meter (type 2) after an import of 101 points from Excel, shown in its window.</summary>
+        [Fact]
+        public void CalibrationTable_ImportedFromExcel_IsShown()
+        {
+            string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xlsx");
+            ExcelExport.FileName = file;
+            ExcelExport.GetLM(Enumerable.Range(1, 101).Select(i => new FendevikDbLevelMeterTable { Levelmm = 10 * i, Volume = 50 * i }).ToList());
+            try
+            {
+                using (var form = new FormViewCalibrTable { param = _levelMeter, IdLevelMeter = _levelMeter.Id, LevelMeterType = 2, CurrentUserAdmin = true })
+                {
+                    form.Show();
+                    var messages = RefDataFormTests.Press(form, "tbsExcelImport_Click", d =>
+                        ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                            .GetValue(RefDataFormTests.Field<OpenFileDialog>(form, "openFileDialog1"))).Text = file);
+                    Assert.Single(messages); // the question only
+                    var grid = RefDataFormTests.Field<DataGridView>(form, "dataGridViewTable");
+                    Assert.Equal(101, grid.Rows.Count);
+                    Assert.Equal(5050L, Convert.ToInt64(grid.Rows[100].Cells[4].Value));
+                }
+            }
+            finally { System.IO.File.Delete(file); }
+        }
+
         /// <summary>
         /// The controller journals the start and the end of a fuel arrival (4/103) with the level meter's readings; the sync
         /// pairs them (the start carries the end's time) into one arrival of the section whose level meter it is.

@@ -71,6 +71,8 @@ namespace SolroNor.Source.Config
                     else
                     {
                         dataGridViewTable.AutoGenerateColumns = true;
+                        // Mono's grid makes its columns only when it is bound: bound again while it has none.
+                        if (dataGridViewTable.Columns.Count == 0) { dataGridViewTable.DataSource = null; dataGridViewTable.DataSource = bindingSourceTable; }
 
                         // The column indices assume the generated column order Id, IdLevelMeter,
                         // IdPoint, Levelmm, Volume, the same order the cell reads below use.
