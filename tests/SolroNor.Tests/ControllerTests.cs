@@ -73,7 +73,8 @@ namespace SolroNor.Tests
                     foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != _main).ToList()) f.Close();
             };
             timer.Start();
-            try { return typeof(FormMain).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(_main, null); }
+            MethodInfo handler = typeof(FormMain).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic);
+            try { return handler.Invoke(_main, handler.GetParameters().Length == 0 ? null : new object[] { _main, EventArgs.Empty }); }
             finally { timer.Dispose(); }
         }
 
@@ -204,6 +205,52 @@ namespace SolroNor.Tests
                 Assert.Equal("АЗС-12", db.Controllers.Single(c => c.Id == id).Description);
                 Assert.Equal(500L, db.TRK_mechanical.Single(t => t.IdController == id).DozeMax);
             }
+        }
+
+        [Fact]
+        public void ConfigureV1_UsersPage_ShowsTheNameAndTypeOfEachUser()
+        {
+            string name = "Сидоров " + Guid.NewGuid().ToString("N").Substring(0, 6);
+            using (var db = new FendevikDB())
+                db.Insert(new DbUsers { FullName = name, ShortName = name, UserType = (long)DbUsersTypeUser.DRIVER, IsDeleted = 1, DateAdd = DateTime.Now.Ticks });
+            AddRead(16, V1);
+            string[] shown = null;
+            Run<FormConfigController>("ConfigController", f =>
+            {
+                var row = Field<ControllerUsersPanel>(f, "_panelUsers").dataGridViewUsers.Rows.Cast<DataGridViewRow>().Single(r => ((ListUsers)r.DataBoundItem).User.FullName == name);
+                shown = new[] { row.Cells["FullName"].FormattedValue as string, row.Cells["UserType"].FormattedValue as string };
+                f.Close();
+            });
+            Assert.Equal(new[] { name, new DbUsers { UserType = (long)DbUsersTypeUser.DRIVER }.UserTypeString }, shown);
+        }
+
+        /// <summary>Справочники → Группы: a group typed into the new row, then deleted with the Delete key; OK each time.</summary>
+        [Fact]
+        public void Group_AddedThenDeletedWithTheDeleteKey_IsGoneFromTheDatabase()
+        {
+            string name = "Группа " + Guid.NewGuid().ToString("N").Substring(0, 6);
+            Run<FormGroups>("GroupsToolStripMenuItem_Click", f =>
+            {
+                var grid = Field<DataGridView>(f, "dataGridViewGroups");
+                int row = grid.NewRowIndex;
+                grid.CurrentCell = grid.Rows[row].Cells[1]; // ID, Name: the new row gets its group
+                grid.Rows[row].Cells[1].Value = name;
+                Field<Button>(f, "buttonOK").PerformClick();
+            });
+            using (var db = new FendevikDB())
+                Assert.True(db.ControllerGroups.Any(g => g.Name == name));
+
+            Run<FormGroups>("GroupsToolStripMenuItem_Click", f =>
+            {
+                var grid = Field<DataGridView>(f, "dataGridViewGroups");
+                DataGridViewRow group = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[1].Value == name);
+                grid.CurrentCell = group.Cells[1];
+                group.Selected = true; // a click on its row header
+                typeof(DataGridView).GetMethod("ProcessDataGridViewKey", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid, new object[] { new KeyEventArgs(Keys.Delete) });
+                Field<Button>(f, "buttonOK").PerformClick();
+            });
+            using (var db = new FendevikDB())
+                Assert.False(db.ControllerGroups.Any(g => g.Name == name));
         }
 
         [Fact]

@@ -1821,6 +1821,9 @@ namespace SolroNor.Config
                 viewCheckBoxColumn.HeaderText = FormConfigController._loc.GetString("InUse");
                 viewCheckBoxColumn.ReadOnly = false;
                 this._panelUsers.dataGridViewUsers.Columns.Add((DataGridViewColumn) viewCheckBoxColumn);
+                // Mono's grid fills only the columns it had when it was bound: bound again with them.
+                this._panelUsers.dataGridViewUsers.DataSource = null;
+                this._panelUsers.dataGridViewUsers.DataSource = this._panelUsers.bindingSourceUsers;
                 // The panel gets the same list instance, so its edits reach _listUser, which
                 // ValidateCountUserCar and GetDataPanelUsers read.
                 this._panelUsers.ListUserBuf = this._listUser;

@@ -16,7 +16,7 @@ namespace SolroNor.Source.Config
     {
         private static NLog.Logger _logger = NLog.LogManager.GetCurrentClassLogger();
         private readonly BindingList<FendevikDbGroups> _groups = new BindingList<FendevikDbGroups>();
-        private readonly List<FendevikDbGroups> _deleted = new List<FendevikDbGroups>();
+        private readonly List<FendevikDbGroups> _loaded = new List<FendevikDbGroups>();
         private DataGridView dataGridViewGroups;
         private Button buttonOK;
         private Button buttonCancel;
@@ -31,7 +31,8 @@ namespace SolroNor.Source.Config
             dataGridViewGroups.DataSource = _groups;
             // Under Mono the binding completes once before the columns are made
             dataGridViewGroups.DataBindingComplete += (s, e) => { if (dataGridViewGroups.Columns["Id"] != null) dataGridViewGroups.Columns["Id"].ReadOnly = true; };
-            dataGridViewGroups.UserDeletingRow += (s, e) => _deleted.Add((FendevikDbGroups)e.Row.DataBoundItem);
+            // Mono raises no UserDeletingRow for the Delete key: a deleted group is one loaded and gone from the list
+            _loaded.AddRange(_groups);
         }
 
         private void buttonOK_Click(object sender, EventArgs e)
@@ -41,7 +42,7 @@ namespace SolroNor.Source.Config
                 try
                 {
                     db.BeginTransaction();
-                    foreach (FendevikDbGroups g in _deleted.Where(g => g != null && g.Id != 0))
+                    foreach (FendevikDbGroups g in _loaded.Where(g => !_groups.Contains(g)))
                     {
                         db.Controllers.Where(c => c.IdGroup == g.Id).Set(c => c.IdGroup, 0L).Update();
                         db.Delete(g);
