@@ -175,6 +175,17 @@ namespace SolroNor.Tests
         }
 
         [Fact]
+        public void UsersExcelExport_WithTheOrganisationFilterOnAll_IsRefused()
+        {
+            _db.Scalar("INSERT INTO organizations (name, short_name, deleted) VALUES (@id, @id, 1) RETURNING id", _name);
+            using (var form = new FormUsers { _db = _fdb, CurrentUserAdmin = true, AllowAddAdmin = true })
+            {
+                form.Show(); // the filter starts on "Все"
+                Assert.Equal(new[] { FormUsers._loc2.GetString("OrgChoiseNeeded") }, Press(form, "toolStripButtonExportExcel_Click"));
+            }
+        }
+
+        [Fact]
         public void Organisation_AddedEditedDeleted_ThroughFormOrgs()
         {
             using (var form = new FormOrgs { _db = _fdb, CurrentUserAdmin = true })

@@ -1230,8 +1230,8 @@ namespace SolroNor.Config
                 string _all = _loc.GetString("_All_");
                 string _notSet = _loc.GetString("_NotSet_");
                 // The "All" and "not set" entries are refused by comparing display text, not by
-                // index.
-                if (_cbOrgsFilter.SelectedItem.ToString() == _all || _cbOrgsFilter.SelectedItem.ToString() == _notSet)
+                // index (under Mono the combo shows the first entry with no item selected).
+                if (_cbOrgsFilter.Text == _all || _cbOrgsFilter.Text == _notSet)
                 {
                     MessageBox.Show(_loc2.GetString("OrgChoiseNeeded"),
                                     _loc.GetString("CAPTION_Warning"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
