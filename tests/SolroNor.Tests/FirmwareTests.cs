@@ -1,11 +1,10 @@
 using System;
 using System.IO;
-using System.Reflection;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using ControllerDevice;
 using SolroNor.Data;
-using SolroNor.FTP;
 using SolroNor.Source.Utils;
 using SolroNor.Source.Utils.FirmwareUpdate;
 using SolroNor.Utils;
@@ -14,18 +13,15 @@ using Xunit;
 
 namespace SolroNor.Tests
 {
-    /// <summary>Firmware update (v1 bootloader): a file from the local FTP server, written by FormUpdateFirmware to the controller stand-in.</summary>
-    [Collection("Ftp")]
-    public class FirmwareTests : IClassFixture<LocalFtpServer>, IDisposable
+    /// <summary>Firmware update (v1 bootloader): a file chosen in FormUpdateFirmware's open-file dialog, written to the controller stand-in.</summary>
+    public class FirmwareTests : IDisposable
     {
-        private readonly LocalFtpServer _ftp;
         private readonly Device _device = new Device();
         private readonly DatalinkProtocolTcpIp _link;
         private readonly string _work = Path.Combine(Path.GetTempPath(), "solronor-fw-" + Guid.NewGuid().ToString("N"));
 
-        public FirmwareTests(LocalFtpServer ftp)
+        public FirmwareTests()
         {
-            _ftp = ftp;
             Directory.CreateDirectory(_work);
             int port = _device.Start(0);
             _link = new DatalinkProtocolTcpIp(new TcpIpHelper(DatalinkProtocolTcpIp.GetIpAddressParams("127.0.0.1", port)));
@@ -56,22 +52,20 @@ namespace SolroNor.Tests
         }
 
         [Fact]
-        public void FirmwareFromFtp_IsWrittenVerified_AndRunsAfterReboot()
+        public void FirmwareChosenInTheWindow_IsWrittenVerified_AndRunsAfterReboot()
         {
-            File.WriteAllBytes(Path.Combine(_ftp.Root, "BS-02_1.23.11.bin"), FirmwareFile(0x01170B00, 5000));
-            string local = Path.Combine(_work, "fw.bin");
-            var ftp = new FtpClient("127.0.0.1:" + _ftp.Port, "anonymous", "");
-            ftp.Download("BS-02_1.23.11.bin", local);
-            ftp.Close();
+            string local = Path.Combine(_work, "BS-02_1.23.11.bin");
+            File.WriteAllBytes(local, FirmwareFile(0x01170B00, 5000));
 
             var controller = new DbController { Address = 1 };
             using (var form = new FormUpdateFirmware { Controller = controller, Protocol = FendevikProtocolFactory.GetProtocol(_link, controller) })
             {
                 IntPtr handle = form.Handle;
-                const BindingFlags F = BindingFlags.NonPublic | BindingFlags.Instance;
-                typeof(FormUpdateFirmware).GetField("fileName", F).SetValue(form, local);
-                typeof(FormUpdateFirmware).GetMethod("toolStripButtonStart_Click", F).Invoke(form, new object[] { null, EventArgs.Empty });
-                var log = (TextBox)typeof(FormUpdateFirmware).GetField("textBoxDebug", F).GetValue(form);
+                // "Открыть файл": the user types the file's path in the open-file dialog and presses its open button
+                RefDataFormTests.Press(form, "toolStripButtonOpen_Click", dialog =>
+                    dialog.Controls.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = local);
+                RefDataFormTests.Press(form, "toolStripButtonStart_Click");
+                var log = RefDataFormTests.Field<TextBox>(form, "textBoxDebug");
                 for (int i = 0; i < 1500 && !log.Text.Contains("Обновление завершено"); i++)
                 {
                     Application.DoEvents();

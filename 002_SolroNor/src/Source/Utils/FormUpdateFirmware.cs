@@ -75,9 +75,9 @@ namespace SolroNor.Source.Utils
         /// <param name="e"></param>
         private void toolStripButtonOpen_Click(object sender, EventArgs e)
         {
-            // CodeBase is a file URI, and LocalPath turns it into a plain directory path for the
-            // dialog.
-            String path = new Uri(Path.GetDirectoryName(Assembly.GetExecutingAssembly().CodeBase)).LocalPath;
+            // CodeBase is a file URI: LocalPath turns it into a plain path, whose directory the
+            // dialog opens in.
+            String path = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().CodeBase).LocalPath);
             openFileFirmware.InitialDirectory = path;
             openFileFirmware.Title = "Выберите файл прошивки";
 
