@@ -33,6 +33,16 @@ namespace SolroNor
             if (controller == null)
                 return;
 
+            // Окно читает журнал параметров (journal_read_params), который делает только первое чтение v2.
+            if (Source.Utils2.Function.Controller.IsBS_ver1(controller))
+            {
+                using (CenterWinDialog dlg = new CenterWinDialog(this))
+                {
+                    MessageBox.Show(_loc.GetString("AboutControllerV2Only"), _loc.GetString("CAPTION_Info"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                }
+                return;
+            }
+
             FormAboutController_v2 form = new FormAboutController_v2();
             form.IDController = controller.Id;
             form.ShowDialog(this);

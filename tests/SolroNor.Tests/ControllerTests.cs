@@ -144,6 +144,24 @@ namespace SolroNor.Tests
             return id;
         }
 
+        /// <summary>Контроллер → "Считать начальные данные" of the selected controller; the read window is closed once its read ends.</summary>
+        private void FirstRead()
+        {
+            var timer = new Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                var forms = Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToList();
+                foreach (Form box in forms.Where(f => f.GetType().Name.Contains("MessageBox"))) box.Close(); // the note on fuel types
+                // Mono leaves the read window open when its close comes while that note shows
+                var read = forms.OfType<Source.FormReadInfo>().FirstOrDefault();
+                if (read != null && forms.Count(f => f.GetType().Name.Contains("MessageBox")) == 0
+                    && !Field<System.ComponentModel.BackgroundWorker>(read, "backgroundWorkerLogger").IsBusy) read.Close();
+            };
+            timer.Start();
+            try { typeof(FormMain).GetMethod("ReadControllerData", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(_main, new object[] { true, false }); }
+            finally { timer.Dispose(); }
+        }
+
         [Fact]
         public void Add_StoresTheControllerOnTheChosenLinkWithItsConfigurationRows()
         {
@@ -277,19 +295,7 @@ namespace SolroNor.Tests
             {
                 long id = Add(15);
                 Select(id);
-                var timer = new Timer { Interval = 200 };
-                timer.Tick += (s, e) =>
-                {
-                    var forms = Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToList();
-                    foreach (Form box in forms.Where(f => f.GetType().Name.Contains("MessageBox"))) box.Close(); // the note on fuel types
-                    // Mono leaves the read window open when its close comes while that note shows
-                    var read = forms.OfType<Source.FormReadInfo>().FirstOrDefault();
-                    if (read != null && forms.Count(f => f.GetType().Name.Contains("MessageBox")) == 0
-                        && !Field<System.ComponentModel.BackgroundWorker>(read, "backgroundWorkerLogger").IsBusy) read.Close();
-                };
-                timer.Start();
-                try { typeof(FormMain).GetMethod("ReadControllerData", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(_main, new object[] { true, false }); }
-                finally { timer.Dispose(); }
+                FirstRead();
                 DbController controller;
                 using (var db = new FendevikDB())
                 {
@@ -328,6 +334,23 @@ namespace SolroNor.Tests
             {
                 device.Stop();
             }
+        }
+
+        /// <summary>
+        /// О контроллере right after the first read of a BS-01: the about window is the v2 one (it needs the journal
+        /// parameters only a v2 first read stores), so the main window says so instead of ending the program.
+        /// </summary>
+        [Fact]
+        public void AboutController_AfterTheFirstReadOfAV1Controller_SaysItIsForV2Only()
+        {
+            long id = Add(16);
+            _device.Address = 16;
+            Select(id);
+            FirstRead();
+            using (var db = new FendevikDB())
+                Assert.Equal(1, db.Controllers.Single(c => c.Id == id).FirstConfigRead);
+            List<string> messages = RefDataFormTests.Press(_main, "tsmiAboutController_Click", answer: DialogResult.OK);
+            Assert.Equal(new[] { FormMain._loc.GetString("AboutControllerV2Only") }, messages);
         }
     }
 }
