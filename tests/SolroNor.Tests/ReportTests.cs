@@ -181,19 +181,33 @@ namespace SolroNor.Tests
             }
         }
 
+        /// <summary>Графики уровнемеров as the menu runs it: the controller and period chosen in the report's window, OK.</summary>
         [Fact]
-        public void GraphicsLevelMeters_WritesPdfWithOnePage()
+        public void GraphicsLevelMeters_WritesPdfWithOnePage_AndOpensIt()
         {
             long c = Sql("INSERT INTO controllers (description, deleted) VALUES ('АЗС 1', 1) RETURNING id");
             long lm = Sql($"INSERT INTO level_meters (id_controller, number_on_controller) VALUES ({c}, 0) RETURNING id");
             Sql($"INSERT INTO level_meters_data (id_level_meter, id_controller, date_time, level) VALUES ({lm}, {c}, {Day + 1}, 2.5), ({lm}, {c}, {Day + 2}, 2.0)");
-            var cfg = new ReportCfg { StartDate = new DateTime(Day), EndDate = new DateTime(Day).AddDays(2) };
-            cfg.SetControllerInIds(new[] { new Fendevik.Reports.DataModel.Controller { Id = c } });
             File.Delete("ReportGraphicsLevelMeters.pdf");
-
-            // the PDF is opened afterwards by the desktop's viewer, which a test machine may lack
-            try { Fendevik.Reports.PDF.GraphicsLevelMeters.ProcessCreateLevelMeters(cfg); }
-            catch (System.ComponentModel.Win32Exception) { }
+            var report = new Fendevik.Reports.ReportsModel.GraphicsLevelMeters { ConnectionString = _cs, DBType = DataAccessManager.DBTypes.Postgresql };
+            ReportCfgForm.idUserAutorizer = Sql($"INSERT INTO users (full_name, deleted) VALUES ('{_userName}', 1) RETURNING id");
+            var timer = new Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                var form = Application.OpenForms.OfType<ReportCfgForm>().FirstOrDefault(f => f.Visible);
+                if (form == null)
+                    return;
+                timer.Stop();
+                CheckOnly(form.clbControllers, c + " АЗС 1");
+                form.cbPeriod.SelectedIndex = form.cbPeriod.Items.Count - 1; // произвольный период
+                form.dtpStart.Value = new DateTime(Day);
+                form.dtpEnd.Value = new DateTime(Day).AddDays(2);
+                form.btnOk.PerformClick();
+            };
+            timer.Start();
+            // the PDF is then handed to xdg-open (xdg-utils): with no viewer it fails on its own, the program goes on
+            try { report.ShowReport(); }
+            finally { timer.Dispose(); }
 
             Assert.Equal(1, PdfReader.Open("ReportGraphicsLevelMeters.pdf", PdfDocumentOpenMode.Import).PageCount);
         }

@@ -53,7 +53,11 @@ namespace Fendevik.Reports.PDF {
 				gfx.DrawImage(image, new XRect(30, 90, 800, 480));
 			}
 			document.Save("ReportGraphicsLevelMeters.pdf");
-			System.Diagnostics.Process.Start("ReportGraphicsLevelMeters.pdf");
+			// Mono 6 не отдаёт документ xdg-open сам (Win32Exception "Access denied"): под Mono его открывает xdg-open.
+			if (Type.GetType("Mono.Runtime") != null)
+				System.Diagnostics.Process.Start("xdg-open", "ReportGraphicsLevelMeters.pdf");
+			else
+				System.Diagnostics.Process.Start("ReportGraphicsLevelMeters.pdf");
 		}
 		static Bitmap CreateImageGraphics(ReportCfg cfg, FendevikDBReports db)
 		{
