@@ -140,6 +140,26 @@ namespace SolroNor.Tests
         }
 
         [Fact]
+        public void LevelMetersFillingsReport_HoldsOnlyTheCheckedController()
+        {
+            long c1 = Sql("INSERT INTO controllers (description, deleted) VALUES ('АЗС 1', 1) RETURNING id");
+            long c2 = Sql("INSERT INTO controllers (description, deleted) VALUES ('АЗС 2', 1) RETURNING id");
+            long u = Sql("INSERT INTO users (full_name, deleted) VALUES ('Петров', 1) RETURNING id");
+            foreach (long c in new[] { c1, c2 })
+                Sql($"INSERT INTO fillings (id_controller, id_user, id_car, id_fuel, date_time, litre, sleeve) VALUES ({c}, {u}, {_car}, {_fuel}, {Day + 600}, 20.25, 0)");
+            using (var form = OpenForm(new Fendevik.Reports.ReportsModel.ReportLevelMetersFillings()))
+            {
+                form.cbPeriod.SelectedIndex = 6; // произвольный период
+                form.dtpStart.Value = new DateTime(Day);
+                form.dtpEnd.Value = new DateTime(Day).AddDays(1);
+                CheckOnly(form.clbControllers, c2 + " АЗС 2");
+                form.btnOk.PerformClick();
+            }
+            using (var db = new FendevikDBReports())
+                Assert.Equal(new[] { c2 }, db.fendevikDbReportLevelMeter.Select(r => r.IdController).ToArray());
+        }
+
+        [Fact]
         public void SyncLimitsUsers_GivesDayAndMonthRemainders()
         {
             long c = Sql("INSERT INTO controllers (deleted) VALUES (1) RETURNING id");

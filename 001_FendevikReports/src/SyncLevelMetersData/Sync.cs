@@ -40,9 +40,8 @@ namespace Fendevik.Reports.SyncLevelMetersData
                 catch { }
 
 
-                // The OrderBy key is the idContr array, not a column of the filling, so it gives
-                // no ordering; fillings are not filtered by controller either, only by date.
-                var fillings = db.Fillings.Where(c => c.DateFilling >= tStart && c.DateFilling <= tEnd).OrderBy(c => idContr).ToList();
+                // Fillings of the chosen controllers in the period.
+                var fillings = db.Fillings.Where(c => c.DateFilling >= tStart && c.DateFilling <= tEnd && idContr.Contains(c.IdController)).ToList();
                 var comms = db.fendevikDbCommunication.Join(db.fendevikDBTanks, c => c.IDTank, t => t.Id,
              (c, t) => new { c, t })
             .Where(h => h.t.IsDeleted == 1 && idContr.Contains(h.c.IDController)).Select(h => h.c).ToList();
