@@ -171,11 +171,22 @@ namespace Fendevik.Reports
             }
         }
 
-        internal static void Fill<T>(CheckedListBox list, IEnumerable<T> items, Func<T, string> text)
+        /// <summary>
+        /// Заполняет список; отмечены пункты, для которых check дает true (без check - все)
+        /// </summary>
+        internal static void Fill<T>(CheckedListBox list, IEnumerable<T> items, Func<T, string> text, Func<T, bool> check = null)
         {
             list.Items.Clear();
             foreach (var item in items)
-                list.Items.Add(new Item { Value = item, Text = text(item) }, true);
+                list.Items.Add(new Item { Value = item, Text = text(item) }, check == null || check(item));
+        }
+
+        /// <summary>
+        /// Есть ли id в сохраненном списке настройки ("3,7,"); ids == null - настройки нет, отмечено все
+        /// </summary>
+        internal static bool Saved(string ids, long id)
+        {
+            return ids == null || ids.Split(',').Contains(id.ToString());
         }
 
         internal static List<T> Checked<T>(CheckedListBox list)
@@ -214,14 +225,16 @@ namespace Fendevik.Reports
         private void LoadPanel()
         {
             var dbManager = new DataAccessManager(CurrentReport.ConnectionString, CurrentReport.DBType, CurrentReport.OrgId);
+            // У сохраненной настройки отмечены ее пункты, у новой - все
+            var saved = _idConfig > 0 ? dbManager.GetConfig(_idConfig) : null;
             switch (_typeConfig)
             {
-                case 1: _panel = new PanelUser(dbManager); break;
-                case 3:
-                case 4: _panel = new PanelOrgs(dbManager); break;
-                case 5: _panel = new PanelPrice(dbManager); break;
-                case 6: _panel = new PanelTanks(dbManager); break;
-                default: _panel = new PanelCarsSum(dbManager); break;
+                case 1: _panel = saved?.Is_All == 1 ? new PanelUser(dbManager) : new PanelUser(dbManager, saved?.ControllersID, saved?.UsersID); break;
+                case 3: _panel = new PanelOrgs(dbManager, saved?.ControllersID, saved?.OrgsID); break;
+                case 4: _panel = new PanelOrgs(dbManager, saved?.ControllersID, saved?.OrgSum); break;
+                case 5: _panel = new PanelPrice(dbManager, saved?.OrgIDTransaction); break;
+                case 6: _panel = new PanelTanks(dbManager, saved?.TanksID); break;
+                default: _panel = new PanelCarsSum(dbManager, saved?.ControllersID, saved?.CarsID); break;
             }
             tbNameConfig.Text = _idConfig > 0 ? dbManager.GetNameConfig(_idConfig) : CurrentReport.ReportName;
             _lists.Visible = false;

@@ -117,6 +117,42 @@ namespace SolroNor.Tests
         }
 
         [Fact]
+        public void ConfigForm_EditedAutoReportConfig_KeepsWhatWasUnticked()
+        {
+            Sql("INSERT INTO controllers (description, deleted) VALUES ('АЗС 1', 1) RETURNING id");
+            long c2 = Sql("INSERT INTO controllers (description, deleted) VALUES ('АЗС 2', 1) RETURNING id");
+            string name = "Автоотчет " + Guid.NewGuid();
+            using (var form = OpenForm(new ReportFillingsByUsers(), f => { f._typeConfig = 1; f.EnabledSave(); }))
+            {
+                CheckOnly(PanelList(form._panel, "Контроллеры"), c2 + " АЗС 2");
+                form.tbNameConfig.Text = name;
+                form.btnSave.PerformClick();
+            }
+            long id;
+            using (var db = new FendevikDBReports())
+                id = db.fendevikDbConfigAutoReports.Where(a => a.NameConfig == name).Single().Id;
+            // правка сохраненной настройки (кнопка изменения в настройке автоотчета): сохранить как есть
+            using (var form = OpenForm(new ReportFillingsByUsers(), f => { f._idConfig = id; f._typeConfig = 1; f.EnabledSave(); }))
+                form.btnSave.PerformClick();
+            using (var db = new FendevikDBReports())
+                Assert.Equal(c2 + ",", db.fendevikDbConfigAutoReports.Where(a => a.Id == id).Single().ControllersID);
+        }
+
+        /// <summary>The checked list of the panel's group box with that caption.</summary>
+        private static CheckedListBox PanelList(Control panel, string caption)
+        {
+            foreach (Control c in panel.Controls)
+            {
+                if (c is GroupBox box && box.Text == caption)
+                    return box.Controls.OfType<CheckedListBox>().Single();
+                var list = PanelList(c, caption);
+                if (list != null)
+                    return list;
+            }
+            return null;
+        }
+
+        [Fact]
         public void SyncLevelMetersData_GivesVolumesBeforeAndAfterFilling()
         {
             long c = Sql("INSERT INTO controllers (deleted) VALUES (1) RETURNING id");

@@ -17,7 +17,10 @@ namespace Fendevik.Reports.ReportsPanel
         public string NameOrg = Report._loc.GetString("All");
         public string nameGroup = Report._loc.GetString("All");
 
-        public PanelCarsSum(DataAccessManager dbManager)
+        /// <summary>
+        /// controllers, cars - id сохраненной настройки ("3,7,"); null - отмечено все
+        /// </summary>
+        public PanelCarsSum(DataAccessManager dbManager, string controllers = null, string cars = null)
         {
             Dock = DockStyle.Fill;
             var table = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2, RowCount = 1 };
@@ -26,8 +29,8 @@ namespace Fendevik.Reports.ReportsPanel
             table.Controls.Add(ReportCfgForm.Group("Контроллеры", clbControllers), 0, 0);
             table.Controls.Add(ReportCfgForm.Group("Транспортные средства", clbCars), 1, 0);
             Controls.Add(table);
-            ReportCfgForm.Fill(clbControllers, dbManager.GetControllers(ReportCfgForm.idUserAutorizer), c => c.Id + " " + c.Description);
-            ReportCfgForm.Fill(clbCars, dbManager.GetCars(), c => c.Number + " " + c.Model);
+            ReportCfgForm.Fill(clbControllers, dbManager.GetControllers(ReportCfgForm.idUserAutorizer), c => c.Id + " " + c.Description, c => ReportCfgForm.Saved(controllers, c.Id));
+            ReportCfgForm.Fill(clbCars, dbManager.GetCars(), c => c.Number + " " + c.Model, c => ReportCfgForm.Saved(cars, c.Id));
         }
 
         /// <summary>

@@ -16,7 +16,10 @@ namespace Fendevik.Reports.ReportsPanel
         /// </summary>
         public string nameGroup = Report._loc.GetString("All");
 
-        public PanelOrgs(DataAccessManager dbManager)
+        /// <summary>
+        /// controllers, orgs - id сохраненной настройки ("3,7,"); null - отмечено все
+        /// </summary>
+        public PanelOrgs(DataAccessManager dbManager, string controllers = null, string orgs = null)
         {
             Dock = DockStyle.Fill;
             var table = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2, RowCount = 1 };
@@ -25,8 +28,8 @@ namespace Fendevik.Reports.ReportsPanel
             table.Controls.Add(ReportCfgForm.Group("Контроллеры", clbControllers), 0, 0);
             table.Controls.Add(ReportCfgForm.Group("Организации", clbOrgs), 1, 0);
             Controls.Add(table);
-            ReportCfgForm.Fill(clbControllers, dbManager.GetControllers(ReportCfgForm.idUserAutorizer), c => c.Id + " " + c.Description);
-            ReportCfgForm.Fill(clbOrgs, dbManager.GetOrgs(), o => o.ShortName);
+            ReportCfgForm.Fill(clbControllers, dbManager.GetControllers(ReportCfgForm.idUserAutorizer), c => c.Id + " " + c.Description, c => ReportCfgForm.Saved(controllers, c.Id));
+            ReportCfgForm.Fill(clbOrgs, dbManager.GetOrgs(), o => o.ShortName, o => ReportCfgForm.Saved(orgs, o.Id));
         }
 
         /// <summary>

@@ -11,14 +11,17 @@ namespace Fendevik.Reports.ReportsPanel
     {
         private readonly CheckedListBox clbOrgs = new CheckedListBox { CheckOnClick = true, Dock = DockStyle.Fill };
 
-        public PanelPrice(DataAccessManager dbManager)
+        /// <summary>
+        /// orgs - id сохраненной настройки ("3,7,"); null - отмечено все
+        /// </summary>
+        public PanelPrice(DataAccessManager dbManager, string orgs = null)
         {
             Dock = DockStyle.Fill;
             var table = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 1, RowCount = 1 };
             table.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100));
             table.Controls.Add(ReportCfgForm.Group("Организации", clbOrgs), 0, 0);
             Controls.Add(table);
-            ReportCfgForm.Fill(clbOrgs, dbManager.GetOrgs(), o => o.ShortName);
+            ReportCfgForm.Fill(clbOrgs, dbManager.GetOrgs(), o => o.ShortName, o => ReportCfgForm.Saved(orgs, o.Id));
         }
 
         public IEnumerable<Organization> GetConfigOrgs()

@@ -17,7 +17,10 @@ namespace Fendevik.Reports.ReportsPanel
         public string NameOrg = Report._loc.GetString("All");
         public string nameGroup = Report._loc.GetString("All");
 
-        public PanelUser(DataAccessManager dbManager)
+        /// <summary>
+        /// controllers, users - id сохраненной настройки ("3,7,"); null - отмечено все
+        /// </summary>
+        public PanelUser(DataAccessManager dbManager, string controllers = null, string users = null)
         {
             Dock = DockStyle.Fill;
             var table = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2, RowCount = 1 };
@@ -26,8 +29,8 @@ namespace Fendevik.Reports.ReportsPanel
             table.Controls.Add(ReportCfgForm.Group("Контроллеры", clbControllers), 0, 0);
             table.Controls.Add(ReportCfgForm.Group("Пользователи", clbUsers), 1, 0);
             Controls.Add(table);
-            ReportCfgForm.Fill(clbControllers, dbManager.GetControllers(ReportCfgForm.idUserAutorizer), c => c.Id + " " + c.Description);
-            ReportCfgForm.Fill(clbUsers, dbManager.GetUsers(), u => u.FullName);
+            ReportCfgForm.Fill(clbControllers, dbManager.GetControllers(ReportCfgForm.idUserAutorizer), c => c.Id + " " + c.Description, c => ReportCfgForm.Saved(controllers, c.Id));
+            ReportCfgForm.Fill(clbUsers, dbManager.GetUsers(), u => u.FullName, u => ReportCfgForm.Saved(users, u.Id));
         }
 
         /// <summary>
