@@ -469,8 +469,8 @@ namespace Fendevik.Reports {
             }
         }
         public int GetIdFilterSum(long id) {
-            using (var reportContext = GetReportContext()) {
-                return reportContext.ConfigConfigurations.Where(c => c.Id == id).Select(c => c.IdFilterSum).First();
+            using (var reportContext = new FendevikDBReports()) {
+                return reportContext.fendevikDbConfigAutoReports.Where(c => c.Id == id).Select(c => c.IdFilterSum).First();
             }
         }
         public List<Controller> CheckAllController(List<Controller> controllers) {

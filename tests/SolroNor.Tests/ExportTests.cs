@@ -9,10 +9,12 @@ using Fendevik.Reports;
 using Fendevik.Reports.FendevikDB;
 using Npgsql;
 using SolroNor.AutoReports;
+using SolroNor.Config;
 using SolroNor.Data;
 using SolroNor.Properties;
 using SolroNor.Source.Data;
 using SolroNor.Source.Config;
+using SolroNor.Source.Config.Synchronization;
 using SolroNor.TelegramBot;
 using SolroNor.XMLExport;
 using TelegramBotApi;
@@ -154,10 +156,68 @@ namespace SolroNor.Tests
             }
         }
 
-        long AutoConfig(int type) => Sql("INSERT INTO auto_report_config (report_type_config, report_name_config, id_controllers, id_users, id_cars, id_orgs, is_all) " +
-            $"VALUES ({type}, 'Тест', '{_c},', '{_user},', '{_car},', '{_org},', 0) RETURNING id");
+        long AutoConfig(int type, long tank = 0, int sumPeriod = 0) => Sql("INSERT INTO auto_report_config (report_type_config, report_name_config, id_controllers, id_users, id_cars, id_orgs, id_org_sum, id_org_transaction, id_tanks, id_filter_sum, is_all) " +
+            $"VALUES ({type}, 'Тест', '{_c},', '{_user},', '{_car},', '{_org},', '{_org},', '{_org},', '{tank},', {sumPeriod}, 0) RETURNING id");
 
-        static long[] Ids(string file) => XDocument.Load(file).Descendants("filling_id").Select(e => (long)e).ToArray();
+        static long[] Ids(string file) => Ids(XDocument.Load(file), "filling_id");
+
+        static long[] Ids(XDocument xml, string element) => xml.Descendants(element).Select(e => (long)e).ToArray();
+
+        /// <summary>
+        /// A top-up of the organisation's account as the user makes it: its editor (as the organisations list opens it),
+        /// page "Счет", "Добавить", the sum typed in the dialog that opens. Gives the new transaction's id.
+        /// </summary>
+        long TopUp(long org, string sum)
+        {
+            using (var fdb = new FendevikDB())
+            using (var form = new FormOrgConfig { DB = fdb, CurrentUserAdmin = true })
+            {
+                form.Organization = fdb.Organizations.Single(o => o.Id == org);
+                form.Show();
+                RefDataFormTests.Press(form, "tsbAdd_Click", d => d.Controls.OfType<TextBox>().First().Text = sum, owner: RefDataFormTests.Field<Control>(form, "panelAccount"));
+            }
+            return Sql($"SELECT max(id) FROM accounttransactions WHERE id_org = {org}");
+        }
+
+        /// <summary>
+        /// Runs an auto-report thread as the ribbon's button starts it (database from postgresql_config.xml next to the program,
+        /// files into a new folder) until it has written count files, doing whileRunning meanwhile; gives the files in the
+        /// order written. turn switches the report's setting on and off.
+        /// </summary>
+        XDocument[] RunAutoReport(ParameterizedThreadStart run, Action<bool> turn, int count, Action whileRunning = null)
+        {
+            var b = new NpgsqlConnectionStringBuilder(_cs);
+            File.WriteAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "postgresql_config.xml"),
+                $"<config><address>{b.Host}</address><port>{b.Port}</port><user>{b.Username}</user><password>{b.Password}</password><base>{b.Database}</base></config>");
+            DataBaseManager.ReadPostgreSqlConfig();
+            DataBaseManager.CreateConnectionString(DataBaseManager.DataBaseDefaultName);
+            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "autoreports" + Guid.NewGuid().ToString("N"))).FullName;
+            Settings.Default.PathAutoReports = dir;
+            Settings.Default.VersionTypeAutoReport = 0;
+            turn(true);
+            ValueForThreadAutoReport.ButtonAutoReport = new RibbonButton();
+            ValueForThreadAutoReport.__startAutoReport = true;
+            var thread = new Thread(run);
+            thread.Start();
+            try
+            {
+                whileRunning?.Invoke();
+                for (int i = 0; i < 100 && Directory.GetFiles(dir).Length < count; i++)
+                    Thread.Sleep(100);
+            }
+            finally
+            {
+                FormMain._isExit = true;
+                thread.Join();
+                FormMain._isExit = false;
+                ValueForThreadAutoReport.__startAutoReport = false;
+                turn(false);
+            }
+
+            var files = Directory.GetFiles(dir).OrderBy(f => f).Select(XDocument.Load).ToArray();
+            Directory.Delete(dir, true);
+            return files;
+        }
 
         ReportCfg March2026()
         {
@@ -192,6 +252,84 @@ namespace SolroNor.Tests
         }
 
         [Fact]
+        public void ExportByAccountTransaction_GivesTheTopUpsOfTheChosenOrganisationWithTheBalance()
+        {
+            long other = Sql("INSERT INTO organizations (short_name, deleted) VALUES ('Лютик', 1) RETURNING id");
+            long t1 = TopUp(_org, "1000"), t2 = TopUp(_org, "-250,5");
+            TopUp(other, "500");
+            var cfg = new ReportCfg { StartDate = DateTime.Today, EndDate = DateTime.Today.AddDays(1) };
+            cfg.SetOrgIds(new[] { new Fendevik.Reports.DataModel.Organization { Id = _org } });
+
+            Assert.True(Manager().ExportByAccountTransaction(cfg, _file));
+
+            var rows = XDocument.Load(_file).Descendants("transaction")
+                .Select(t => ((long)t.Element("id"), (string)t.Element("org_name"), (double)t.Element("sum"), (double)t.Element("balance"))).ToArray();
+            Assert.Equal(new[] { (t1, "Ромашка", 1000.0, 1000.0), (t2, "Ромашка", -250.5, 749.5) }, rows);
+        }
+
+        [Fact]
+        public void ThreadReportPrice_WritesTheTopUpsOfTheConfiguredOrganisation()
+        {
+            long other = Sql("INSERT INTO organizations (short_name, deleted) VALUES ('Лютик', 1) RETURNING id");
+            var s = Settings.Default;
+            s.AutoReportIdConfigPrice = (int)AutoConfig(5); s.PeriodAutoReportTransaction = 4; // окно выгрузки - 4 с от запуска
+            long t = 0;
+            var files = RunAutoReport(new ThreadReportPrice().StartAutoReportPrice, on => s.AutoReportPrice = on, 1, () =>
+            {
+                t = TopUp(_org, "100");
+                TopUp(other, "200");
+            });
+            Assert.Equal(new[] { t }, Ids(files[0], "id"));
+        }
+
+        [Fact]
+        public void ThreadReportFuelSupply_WritesTheArrivalsOfTheConfiguredTankOnce()
+        {
+            // два резервуара по секции с уровнемерами 0 и 1 контроллера, по приему топлива в журнале каждого
+            long start = 1780000000;
+            var tanks = new long[2];
+            for (int n = 0; n < 2; n++)
+            {
+                long lm = Sql($"INSERT INTO level_meters (id_controller, number_on_controller) VALUES ({_c}, {n}) RETURNING id");
+                tanks[n] = Sql("INSERT INTO tanks (description, section_count, deleted) VALUES ('Резервуар', 1, 1) RETURNING id");
+                Sql($"INSERT INTO sections (id_tank, id_fuels_type, id_level_meter, number_section, deleted) SELECT {tanks[n]}, id_fuel, {lm}, 0, 1 FROM fillings WHERE id = {_f1} RETURNING id");
+                Sql($"INSERT INTO communication (id_controller, id_tank) VALUES ({_c}, {tanks[n]}) RETURNING id");
+                long end = start + 1800;
+                Sql("INSERT INTO journal (id_controller, major, minor, iduser, params_32_0, params_16_0, params_16_1, params_16_4, params_32_2) VALUES " +
+                    $"({_c}, 4, 103, {_user}, {start}, {end & 0xFFFF}, {n}, {end >> 16}, 20000), ({_c}, 4, 103, {_user}, {end}, 5000, {n}, 0, 25000) RETURNING id");
+                start += 7200;
+            }
+            new FuelArrivalSync(new LoadingNotifier(new CancellationTokenSource())).SyncArrival(); // Приход топлива по контроллерам
+            long arrival;
+            using (var db = new FendevikDB())
+                arrival = db.Pourings2.Join(db.TankSections, p => p.IdSection, t => t.Id, (p, t) => new { p.Id, t.IdTank }).Single(p => p.IdTank == tanks[0]).Id;
+            var s = Settings.Default;
+            s.AutoReportIdConfigFuelSupply = (int)AutoConfig(6, tanks[0]); s.PeriodAutoReportUser = 1; s.AutoReportUsersEndIdFuelSupply = 0;
+
+            var files = RunAutoReport(new ThreadReportFuelSupply().StartAutoReportFuelSupply, on => s.AutoReportFuelSupply = on, 2).Select(d => Ids(d, "id")).ToArray();
+
+            Assert.Equal(new[] { arrival }, files[0]);
+            Assert.All(files.Skip(1), Assert.Empty);
+            Assert.Equal(arrival, s.AutoReportUsersEndIdFuelSupply);
+        }
+
+        [Fact]
+        public void AutoExportByOrgSum_GivesTheDayAndMonthSumsOfTheConfiguredOrganisation()
+        {
+            long other = Sql("INSERT INTO organizations (short_name, deleted) VALUES ('Лютик', 1) RETURNING id");
+            long otherUser = Sql($"INSERT INTO users (full_name, id_org, deleted) VALUES ('Сидоров', {other}, 1) RETURNING id");
+            Sql($"INSERT INTO fillings (id_controller, id_fuel, id_user, date_time, litre) SELECT id_controller, id_fuel, {otherUser}, date_time, 3 FROM fillings WHERE id = {_f1} RETURNING id");
+            var sums = new[] { 1, 2 }.Select(period =>
+            {
+                Manager().AutoExportByOrgSum(AutoConfig(4, sumPeriod: period), March, March.AddMonths(1).AddTicks(-1), _file);
+                return XDocument.Load(_file).Descendants("filling")
+                    .Select(f => ((long)f.Element("id_org"), (string)f.Element("date"), (double)f.Element("litre"), (string)f.Element("period"))).OrderBy(f => f.Item2).ToArray();
+            }).ToArray();
+            Assert.Equal(new[] { (_org, "02.03.2026", 10.5, ReportSumPeriods.Day), (_org, "03.03.2026", 20.25, ReportSumPeriods.Day) }, sums[0]);
+            Assert.Equal(new[] { (_org, "01.03.2026", 30.75, ReportSumPeriods.Month) }, sums[1]);
+        }
+
+        [Fact]
         public void AutoExportByUser_v1_GivesTheDensityMeasuredAtTheFilling()
         {
             long lm = Sql($"INSERT INTO level_meters (id_controller) VALUES ({_c}) RETURNING id");
@@ -213,28 +351,9 @@ namespace SolroNor.Tests
         [Fact]
         public void ThreadReportUser_WritesTheFillingsOnceAndNotAgain()
         {
-            var b = new NpgsqlConnectionStringBuilder(_cs);
-            File.WriteAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "postgresql_config.xml"),
-                $"<config><address>{b.Host}</address><port>{b.Port}</port><user>{b.Username}</user><password>{b.Password}</password><base>{b.Database}</base></config>");
-            DataBaseManager.ReadPostgreSqlConfig();
-            DataBaseManager.CreateConnectionString(DataBaseManager.DataBaseDefaultName);
-            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "autoreports" + Guid.NewGuid().ToString("N"))).FullName;
             var s = Settings.Default;
-            s.PathAutoReports = dir; s.AutoReportIdConfigUser = (int)AutoConfig(1); s.PeriodAutoReportUser = 1; s.VersionTypeAutoReport = 0;
-            s.AutoReportUsersEndFillings = 0; s.AutoReportUser = true;
-            ValueForThreadAutoReport.ButtonAutoReport = new RibbonButton();
-            ValueForThreadAutoReport.__startAutoReport = true;
-            var thread = new Thread(new ThreadReportUser().StartAutoReportUser);
-            thread.Start();
-            for (int i = 0; i < 100 && Directory.GetFiles(dir).Length < 2; i++)
-                Thread.Sleep(100);
-            FormMain._isExit = true;
-            thread.Join();
-            FormMain._isExit = false;
-            ValueForThreadAutoReport.__startAutoReport = s.AutoReportUser = false;
-
-            var files = Directory.GetFiles(dir).OrderBy(f => f).Select(Ids).ToArray();
-            Directory.Delete(dir, true);
+            s.AutoReportIdConfigUser = (int)AutoConfig(1); s.PeriodAutoReportUser = 1; s.AutoReportUsersEndFillings = 0;
+            var files = RunAutoReport(new ThreadReportUser().StartAutoReportUser, on => s.AutoReportUser = on, 2).Select(d => Ids(d, "filling_id")).ToArray();
             Assert.Equal(new[] { _f1, _f2, _fOut }, files[0]);
             Assert.All(files.Skip(1), Assert.Empty);
             Assert.Equal(TOut, s.AutoReportUsersEndFillings);

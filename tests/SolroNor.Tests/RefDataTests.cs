@@ -293,9 +293,9 @@ namespace SolroNor.Tests
         /// <summary>
         /// Calls the form's button handler while a timer plays the user in the topmost window: a message box is answered
         /// with answer and its text kept; another window is given to fill once and its OK pressed; one still open after
-        /// that (refused) is cancelled.
+        /// that (refused) is cancelled. A handler of one of the form's panels is called on that panel (owner).
         /// </summary>
-        internal static List<string> Press(Form form, string handler, Action<Form> fill = null, DialogResult answer = DialogResult.Yes)
+        internal static List<string> Press(Form form, string handler, Action<Form> fill = null, DialogResult answer = DialogResult.Yes, Control owner = null)
         {
             var messages = new List<string>();
             var seen = new HashSet<Form>();
@@ -327,7 +327,8 @@ namespace SolroNor.Tests
                     top.DialogResult = DialogResult.Cancel; // still open a second after OK: refused
             };
             timer.Start();
-            try { form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { form, EventArgs.Empty }); }
+            Control target = owner ?? form;
+            try { target.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, new object[] { target, EventArgs.Empty }); }
             finally { timer.Dispose(); }
             return messages;
         }

@@ -653,6 +653,7 @@ namespace Fendevik.Reports.DataModel
     /// each row must have a unique id_transaction.
     /// </summary>
     [System.ComponentModel.DataAnnotations.Schema.Table("vw_transactions_spent", Schema = "public")]
+    [BLToolkit.DataAccess.TableName("vw_transactions_spent")]
     public class TransactionWithSpent
     {
         [System.ComponentModel.DataAnnotations.Key]
@@ -674,6 +675,7 @@ namespace Fendevik.Reports.DataModel
     /// alone.
     /// </summary>
     [System.ComponentModel.DataAnnotations.Schema.Table("vw_transaction_balance", Schema = "public")]
+    [BLToolkit.DataAccess.TableName("vw_transaction_balance")]
     public class TransactionWithBalance
     {
         [System.ComponentModel.DataAnnotations.Key]

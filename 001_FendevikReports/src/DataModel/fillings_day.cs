@@ -4,6 +4,7 @@ namespace Fendevik.Reports.DataModel
     /// Заправки организации, сведённые по дням и топливу (представление fillings_day).
     /// </summary>
     [System.ComponentModel.DataAnnotations.Schema.Table("fillings_day", Schema = "public")]
+    [BLToolkit.DataAccess.TableName("fillings_day")]
     public class fillings_day
     {
         [System.ComponentModel.DataAnnotations.Key]

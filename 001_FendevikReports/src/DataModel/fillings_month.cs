@@ -4,6 +4,7 @@ namespace Fendevik.Reports.DataModel
     /// Заправки организации, сведённые по месяцам и топливу (представление fillings_month).
     /// </summary>
     [System.ComponentModel.DataAnnotations.Schema.Table("fillings_month", Schema = "public")]
+    [BLToolkit.DataAccess.TableName("fillings_month")]
     public class fillings_month
     {
         [System.ComponentModel.DataAnnotations.Key]

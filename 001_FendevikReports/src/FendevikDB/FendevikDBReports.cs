@@ -16,6 +16,26 @@ namespace Fendevik.Reports.FendevikDB
             get { return GetTable<Fendevik.Reports.DataModel.FillingPrice>(); }
         }
 
+        public Table<Fendevik.Reports.DataModel.fillings_day> Fillings_days
+        {
+            get { return GetTable<Fendevik.Reports.DataModel.fillings_day>(); }
+        }
+
+        public Table<Fendevik.Reports.DataModel.fillings_month> Fillings_months
+        {
+            get { return GetTable<Fendevik.Reports.DataModel.fillings_month>(); }
+        }
+
+        public Table<Fendevik.Reports.DataModel.TransactionWithSpent> TransactionWithSpents
+        {
+            get { return GetTable<Fendevik.Reports.DataModel.TransactionWithSpent>(); }
+        }
+
+        public Table<Fendevik.Reports.DataModel.TransactionWithBalance> TransactionWithBalances
+        {
+            get { return GetTable<Fendevik.Reports.DataModel.TransactionWithBalance>(); }
+        }
+
         public Table<FendevikDbConfigAutoReport> fendevikDbConfigAutoReports
         {
             get { return GetTable<FendevikDbConfigAutoReport>(); }

@@ -92,11 +92,5 @@ namespace Fendevik.Reports.XMLExport
         {
             return false;
         }
-
-        public virtual bool ExportByAccountTransaction(ReportCfg cfg,
-            string file)
-        {
-            return false;
-        }
     }
 }

@@ -398,7 +398,7 @@ namespace SolroNor.Config
                 var transactions = DB.AccountTransactions.Where(c => c.IsDeleted != 0 && c.IdOrg == Organization.Id && 
                     c.DateAdd >= FromFilter.Date.Ticks && c.DateAdd <= ToFilter.Date.AddDays(1).AddMilliseconds(-1).Ticks).OrderByDescending(c=>c.DateAdd);
 
-                panelAccount.bsTransactions.DataSource = transactions;
+                panelAccount.bsTransactions.DataSource = transactions.ToList(); // Mono's BindingSource resets the enumerator of a query
 
                 DataAccessFactory.Instance._db = new FendevikDB();
                 DataAccessFactory.Instance.AccountManager.GetTotalOrganizationBalance(Organization, true);

@@ -513,14 +513,14 @@ namespace SolroNor.XMLExport
             string _sumPeriod = "";
             // The context is disposed when the block ends, so the query must be materialized with
             // ToList before leaving it.
-            using (var reportContext = dbManager.GetReportContext())
+            using (var reportContext = new FendevikDBReports())
             {
                 IQueryable<XMLStructure.Orgfilling> Orgesfilling = null;
                 if (filter == 1)
                 {
                     _sumPeriod = ReportSumPeriods.Day;
-                    DbSet<fillings_day> days = reportContext.Fillings_days;
-                    DbSet<Organization> orgs = reportContext.Organizations;
+                    var days = reportContext.Fillings_days;
+                    var orgs = reportContext.Organizations;
                     Orgesfilling = (from sp in days
                                     join org in orgs on sp.id_org equals org.Id
                                     where (sp.fulldate >= StartDate && sp.fulldate <= EndDate) && OrgLongIds.Contains(org.Id)
@@ -542,8 +542,8 @@ namespace SolroNor.XMLExport
                 if (filter == 2)
                 {
                     _sumPeriod = ReportSumPeriods.Month;
-                    DbSet<fillings_month> months = reportContext.Fillings_months;
-                    DbSet<Organization> orgs = reportContext.Organizations;
+                    var months = reportContext.Fillings_months;
+                    var orgs = reportContext.Organizations;
                     Orgesfilling = (from sp in months
                                     join org in orgs on sp.id_org equals org.Id
                                     where (sp.fulldate >= StartDate && sp.fulldate <= EndDate) && OrgLongIds.Contains(org.Id)
@@ -578,6 +578,119 @@ namespace SolroNor.XMLExport
             ser.Serialize(writer, root, ns);
             writer.Close();
             return (true);
+        }
+
+        /**
+         * 
+         * AutoExport By AccountTransaction
+         * 
+         */
+        public override bool AutoExportByAccountTransaction(long idConfig, DateTime StartDate, DateTime EndDate, string file)
+        {
+            // Операции по счетам организаций настройки за период, с теми же правилами, что у
+            // ExportByAccountTransaction.
+            XMLStructure.RootNodeByTransaction root = new XMLStructure.RootNodeByTransaction();
+            Fendevik.Reports.DataAccessManager dbManager = new Fendevik.Reports.DataAccessManager(configInfo.ConnectionString, configInfo.DBType, configInfo.OrgId);
+
+            List<long> OrgLongIds = dbManager.GetIdsAslong(ListOrgTransactions(dbManager, idConfig));
+            root.Transactions = AccountTransactions(OrgLongIds, StartDate.Ticks, EndDate.Ticks);
+
+            XmlSerializer ser = new XmlSerializer(typeof(XMLStructure.RootNodeByTransaction));
+            XmlSerializerNamespaces ns = new XmlSerializerNamespaces();
+            ns.Add("", "");
+
+            TextWriter writer = new StreamWriter(file);
+            ser.Serialize(writer, root, ns);
+            writer.Close();
+            return (true);
+        }
+
+        /**
+         * 
+         * AutoExport By Fuel Supply
+         * 
+         */
+        public override long AutoExportByFuelSupply(long idConfig, long IdEndPouring, string filepath)
+        {
+            // Поступления топлива (pourings2) в секции резервуаров настройки, с id после последнего
+            // выгруженного. Возвращает id последнего выгруженного поступления, 0 - если выгружать
+            // нечего (файл пишется и тогда, с пустым корнем).
+            XMLStructure.RootNodeByFuelSupplyXML root = new XMLStructure.RootNodeByFuelSupplyXML();
+            Fendevik.Reports.DataAccessManager dbManager = new Fendevik.Reports.DataAccessManager(configInfo.ConnectionString, configInfo.DBType, configInfo.OrgId);
+
+            List<long> TankLongIds = dbManager.GetIdsAslong(ListTanks(dbManager, idConfig));
+            using (var context = new FendevikDBReports())
+            {
+                root.Pourings = (from p in context.Pourings2
+                                 join s in context.TankSections on p.IdSection equals s.Id
+                                 join f in context.FuelsType on s.IdFuelType equals f.Id into fs
+                                 from f in fs.DefaultIfEmpty()
+                                 where p.Id > IdEndPouring && TankLongIds.Contains(s.IdTank)
+                                 orderby p.Id
+                                 select new { p, s, fuel = f.ShortName }).ToList()
+                    .Select(c => new XMLStructure.PouringXML
+                    {
+                        id = c.p.Id,
+                        id_section = c.p.IdSection,
+                        id_fueltype = c.s.IdFuelType,
+                        fueltype_name = c.fuel,
+                        id_levelmeter = c.s.IdLevelMeter,
+                        section_height = c.s.Height2,
+                        section_level_height_low = c.s.LevelHeightLow,
+                        section_level_height_up = c.s.LevelHeightUp,
+                        section_volume_low = c.s.VolumeLow,
+                        section_volume_up = c.s.VolumeUp,
+                        section_volume = c.s.Volume,
+                        section_description = c.s.Description,
+                        section_number = c.s.IndexOfSection,
+                        operation_type = c.p.OperationType,
+                        datetime = c.p.DateTimeOperation,
+                        operation_source = c.p.OperationSource,
+                        operation_location = c.p.OperationLocation,
+                        invoice_number = c.p.InvoiceNumber,
+                        invoice_datetime = c.p.InvoiceDateTime,
+                        invoice_volume = c.p.InvoiceVolume.ToString(System.Globalization.CultureInfo.InvariantCulture),
+                        invoice_density = c.p.InvoiceDensity,
+                        invoice_temperetare = c.p.InvoiceTemperature,
+                        invoice_mass = c.p.InvoiceMass,
+                        start_datetime = c.p.StartDateTime,
+                        start_level = c.p.StartLevel,
+                        start_volume = c.p.StartVolume,
+                        start_density = c.p.StartDensity,
+                        start_temperature = c.p.StartTemperature,
+                        end_datetime = c.p.EndDateTime,
+                        end_level = c.p.EndLevel,
+                        end_volume = c.p.EndVolume,
+                        end_density = c.p.EndDensity,
+                        end_temperature = c.p.EndTemperature,
+                        fact_litre = c.p.FactLitre,
+                        fact_kg = c.p.FactKg,
+                        fact_density = c.p.FactDensity,
+                        price = c.p.Price,
+                        invoice_volume_delta = c.p.InvoiceVolumeDelta,
+                        invoice_volume_real = c.p.InvoiceVolumeReal,
+                        metre_stick_start = c.p.MetreStickStart,
+                        metre_stick_end = c.p.MetreStickEnd,
+                        metre_stick_delta_volume = c.p.MetreStickDeltaVolume
+                    }).ToList();
+            }
+
+            XmlSerializer ser = new XmlSerializer(typeof(XMLStructure.RootNodeByFuelSupplyXML));
+            XmlSerializerNamespaces ns = new XmlSerializerNamespaces();
+            ns.Add("", "");
+
+            TextWriter writer = new StreamWriter(filepath);
+            ser.Serialize(writer, root, ns);
+            writer.Close();
+
+            if (root.Pourings.Count > 0)
+            {
+                return (root.Pourings[root.Pourings.Count - 1].id);
+            }
+            else
+            {
+                return 0;
+            }
         }
 
         /**
@@ -672,6 +785,17 @@ namespace SolroNor.XMLExport
         }
 
         /**
+         * 
+         * List OrgTransactions
+         * 
+         */
+        string[] ListOrgTransactions(Fendevik.Reports.DataAccessManager dbManager, long idConfig)
+        {
+            char[] sep = { ',' };
+            return (dbManager.GetConfigAuto_orgtransaction(idConfig).Split(sep, StringSplitOptions.RemoveEmptyEntries));
+        }
+
+        /**
          *
          * Export By Org
          *
@@ -728,15 +852,15 @@ namespace SolroNor.XMLExport
             // Writes organisation totals by day or month, as chosen in the dialog.
             XMLStructure.RootNodeByOrgSum root = new XMLStructure.RootNodeByOrgSum();
             Fendevik.Reports.DataAccessManager dbManager = new Fendevik.Reports.DataAccessManager(configInfo.ConnectionString, configInfo.DBType, configInfo.OrgId);
-            using (var reportContext = dbManager.GetReportContext())
+            using (var reportContext = new FendevikDBReports())
             {
                 IQueryable<XMLStructure.Orgfilling> Orgesfilling = null;
                 // A SumPeriod other than Day or Month leaves Orgesfilling null, and the ToList
                 // below throws.
                 if (cfg.SumPeriod == ReportSumPeriods.Day)
                 {
-                    DbSet<fillings_day> days = reportContext.Fillings_days;
-                    DbSet<Organization> orgs = reportContext.Organizations;
+                    var days = reportContext.Fillings_days;
+                    var orgs = reportContext.Organizations;
                     Orgesfilling = (from sp in days
                                     join org in orgs on sp.id_org equals org.Id
                                     where ((sp.fulldate >= cfg.StartDate || (cfg.UseStart == false)) && (sp.fulldate <= cfg.EndDate || (cfg.UseEnd == false))) && cfg.OrgLongIds.Contains(org.Id)
@@ -757,8 +881,8 @@ namespace SolroNor.XMLExport
 
                 if (cfg.SumPeriod == ReportSumPeriods.Month)
                 {
-                    DbSet<fillings_month> months = reportContext.Fillings_months;
-                    DbSet<Organization> orgs = reportContext.Organizations;
+                    var months = reportContext.Fillings_months;
+                    var orgs = reportContext.Organizations;
                     Orgesfilling = (from sp in months
                                     join org in orgs on sp.id_org equals org.Id
                                     where ((sp.fulldate >= cfg.StartDate || (cfg.UseStart == false)) && (sp.fulldate <= cfg.EndDate || (cfg.UseEnd == false))) && cfg.OrgLongIds.Contains(org.Id)
@@ -877,6 +1001,59 @@ namespace SolroNor.XMLExport
             return (true);
         }
 
+        /**
+         *
+         * Export By AccountTransaction
+         *
+         */
+        public bool ExportByAccountTransaction(ReportCfg cfg, string file)
+        {
+            // Операции по счетам выбранных в форме организаций за период (обе границы включены).
+            XMLStructure.RootNodeByTransaction root = new XMLStructure.RootNodeByTransaction();
+            root.Transactions = AccountTransactions(cfg.OrgLongIds, cfg.StartDateAsLong, cfg.EndDateAsLong);
+
+            XmlSerializer ser = new XmlSerializer(typeof(XMLStructure.RootNodeByTransaction));
+            XmlSerializerNamespaces ns = new XmlSerializerNamespaces();
+            ns.Add("", "");
+
+            TextWriter writer = new StreamWriter(file);
+            ser.Serialize(writer, root, ns);
+            writer.Close();
+
+            return (true);
+        }
+
+        /// <summary>
+        /// Действующие операции по счетам (deleted = 1, как в vw_transactions) организаций из списка,
+        /// DateAdd в [StartDate, EndDate], по времени; израсходовано по операции и остаток после нее -
+        /// из представлений vw_transactions_spent и vw_transaction_balance.
+        /// </summary>
+        List<XMLStructure.AccountTransaction> AccountTransactions(List<long> OrgLongIds, long StartDate, long EndDate)
+        {
+            using (FendevikDBReports context = new FendevikDBReports())
+            {
+                return (from t in context.AccountTransactions
+                        join org in context.Organizations on t.IdOrg equals org.Id
+                        join s in context.TransactionWithSpents on t.Id equals s.id_transaction
+                        join b in context.TransactionWithBalances on t.Id equals b.id_transaction
+                        where t.IsDeleted == 1 && t.DateAdd >= StartDate && t.DateAdd <= EndDate && OrgLongIds.Contains(t.IdOrg)
+                        orderby t.DateAdd, t.Id
+                        select new { t, org, s.spent, b.balance }).ToList()
+                    .Select(c => new XMLStructure.AccountTransaction
+                    {
+                        id = c.t.Id,
+                        datetime = new DateTime(c.t.DateAdd),
+                        id_org = c.t.IdOrg,
+                        org_name = c.org.ShortName,
+                        org_inn = c.org.Inn,
+                        org_kpp = c.org.Kpp,
+                        sum = (double)c.t.Sum,
+                        spend = c.spent,
+                        balance = c.balance,
+                        comment = c.t.Comment
+                    }).ToList();
+            }
+        }
 
         /// <summary>
         /// Ignores both arguments and opens its own context. It returns the ids of controllers
