@@ -117,6 +117,42 @@ namespace SolroNor.Tests
         }
 
         [Fact]
+        public void ConfigForm_EditedAutoReportConfig_KeepsWhatWasUnticked()
+        {
+            Sql("INSERT INTO controllers (description, deleted) VALUES ('АЗС 1', 1) RETURNING id");
+            long c2 = Sql("INSERT INTO controllers (description, deleted) VALUES ('АЗС 2', 1) RETURNING id");
+            string name = "Автоотчет " + Guid.NewGuid();
+            using (var form = OpenForm(new ReportFillingsByUsers(), f => { f._typeConfig = 1; f.EnabledSave(); }))
+            {
+                CheckOnly(PanelList(form._panel, "Контроллеры"), c2 + " АЗС 2");
+                form.tbNameConfig.Text = name;
+                form.btnSave.PerformClick();
+            }
+            long id;
+            using (var db = new FendevikDBReports())
+                id = db.fendevikDbConfigAutoReports.Where(a => a.NameConfig == name).Single().Id;
+            // правка сохраненной настройки (кнопка изменения в настройке автоотчета): сохранить как есть
+            using (var form = OpenForm(new ReportFillingsByUsers(), f => { f._idConfig = id; f._typeConfig = 1; f.EnabledSave(); }))
+                form.btnSave.PerformClick();
+            using (var db = new FendevikDBReports())
+                Assert.Equal(c2 + ",", db.fendevikDbConfigAutoReports.Where(a => a.Id == id).Single().ControllersID);
+        }
+
+        /// <summary>The checked list of the panel's group box with that caption.</summary>
+        private static CheckedListBox PanelList(Control panel, string caption)
+        {
+            foreach (Control c in panel.Controls)
+            {
+                if (c is GroupBox box && box.Text == caption)
+                    return box.Controls.OfType<CheckedListBox>().Single();
+                var list = PanelList(c, caption);
+                if (list != null)
+                    return list;
+            }
+            return null;
+        }
+
+        [Fact]
         public void SyncLevelMetersData_GivesVolumesBeforeAndAfterFilling()
         {
             long c = Sql("INSERT INTO controllers (deleted) VALUES (1) RETURNING id");
@@ -137,6 +173,26 @@ namespace SolroNor.Tests
                 Assert.Equal(80250, row.LaterLevelMeters);
                 Assert.Equal(20250, row.Raz);
             }
+        }
+
+        [Fact]
+        public void LevelMetersFillingsReport_HoldsOnlyTheCheckedController()
+        {
+            long c1 = Sql("INSERT INTO controllers (description, deleted) VALUES ('АЗС 1', 1) RETURNING id");
+            long c2 = Sql("INSERT INTO controllers (description, deleted) VALUES ('АЗС 2', 1) RETURNING id");
+            long u = Sql("INSERT INTO users (full_name, deleted) VALUES ('Петров', 1) RETURNING id");
+            foreach (long c in new[] { c1, c2 })
+                Sql($"INSERT INTO fillings (id_controller, id_user, id_car, id_fuel, date_time, litre, sleeve) VALUES ({c}, {u}, {_car}, {_fuel}, {Day + 600}, 20.25, 0)");
+            using (var form = OpenForm(new Fendevik.Reports.ReportsModel.ReportLevelMetersFillings()))
+            {
+                form.cbPeriod.SelectedIndex = 6; // произвольный период
+                form.dtpStart.Value = new DateTime(Day);
+                form.dtpEnd.Value = new DateTime(Day).AddDays(1);
+                CheckOnly(form.clbControllers, c2 + " АЗС 2");
+                form.btnOk.PerformClick();
+            }
+            using (var db = new FendevikDBReports())
+                Assert.Equal(new[] { c2 }, db.fendevikDbReportLevelMeter.Select(r => r.IdController).ToArray());
         }
 
         [Fact]
