@@ -288,7 +288,7 @@ namespace Fendevik.Reports
             switch (_panel)
             {
                 case PanelUser p: config = auto.UserReportSaveConfig(_idConfig, _typeConfig, dbManager, p, name, org, false); break;
-                case PanelOrgs p when _typeConfig == 4: config = auto.SumOrgsReportSaveConfig(_idConfig, _typeConfig, dbManager, p, name, 0, org); break;
+                case PanelOrgs p when _typeConfig == 4: config = auto.SumOrgsReportSaveConfig(_idConfig, _typeConfig, dbManager, p, name, 1, org); break; // суммы по дням (1), как ReportSumPeriods.Day в ReportCfg
                 case PanelOrgs p: config = auto.OrgsReportSaveConfig(_idConfig, _typeConfig, dbManager, p, name, org); break;
                 case PanelPrice p: config = auto.TransactionReportSaveConfig(_idConfig, _typeConfig, p, name, org); break;
                 case PanelTanks p: config = auto.TanksReportSaveConfig(_idConfig, _typeConfig, p, name, org); break;

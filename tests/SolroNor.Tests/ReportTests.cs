@@ -138,6 +138,22 @@ namespace SolroNor.Tests
                 Assert.Equal(c2 + ",", db.fendevikDbConfigAutoReports.Where(a => a.Id == id).Single().ControllersID);
         }
 
+        [Fact]
+        public void ConfigForm_SumByOrgConfig_IsExportedByTheAutoReport()
+        {
+            string name = "Суммы " + Guid.NewGuid(), file = Path.GetTempFileName();
+            using (var form = OpenForm(new ReportFillingsByOrgSum(), f => { f._typeConfig = 4; f.EnabledSave(); }))
+            {
+                form.tbNameConfig.Text = name;
+                form.btnSave.PerformClick();
+            }
+            long id;
+            using (var db = new FendevikDBReports())
+                id = db.fendevikDbConfigAutoReports.Where(a => a.NameConfig == name).Single().Id;
+            Assert.True(new SolroNor.XMLExport.XmlExportManager(_cs, DataAccessManager.DBTypes.Postgresql, 0).AutoExportByOrgSum(id, DateTime.Today.AddDays(-1), DateTime.Today, file));
+            File.Delete(file);
+        }
+
         /// <summary>The checked list of the panel's group box with that caption.</summary>
         private static CheckedListBox PanelList(Control panel, string caption)
         {
