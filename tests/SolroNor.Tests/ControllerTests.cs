@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -144,6 +144,25 @@ namespace SolroNor.Tests
             return id;
         }
 
+        /// <summary>Контроллер → "Считать начальные данные" on the controller, its notes closed and its read window once done.</summary>
+        private void FirstRead(long id)
+        {
+            Select(id);
+            var timer = new Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                var forms = Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToList();
+                foreach (Form box in forms.Where(f => f.GetType().Name.Contains("MessageBox"))) box.Close(); // the note on fuel types
+                // Mono leaves the read window open when its close comes while that note shows
+                var read = forms.OfType<Source.FormReadInfo>().FirstOrDefault();
+                if (read != null && forms.Count(f => f.GetType().Name.Contains("MessageBox")) == 0
+                    && !Field<System.ComponentModel.BackgroundWorker>(read, "backgroundWorkerLogger").IsBusy) read.Close();
+            };
+            timer.Start();
+            try { typeof(FormMain).GetMethod("ReadControllerData", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(_main, new object[] { true, false }); }
+            finally { timer.Dispose(); }
+        }
+
         [Fact]
         public void Add_StoresTheControllerOnTheChosenLinkWithItsConfigurationRows()
         {
@@ -262,6 +281,51 @@ namespace SolroNor.Tests
             }
         }
 
+        /// <summary>Two stand-ins, each with its own CPU id, first read by the program: "Автоопрос" takes them as two
+        /// controllers (the same id would make it refuse with the pair named).</summary>
+        [Fact]
+        public void AutoRead_TwoStandInsReadFirst_AreTwoControllers()
+        {
+            var second = new Device { Address = 17, IdCpu = new uint[] { 0x17171717, 0x27272727, 0x37373737 } };
+            _device.Address = 16;
+            _device.IdCpu = new uint[] { 0x16161616, 0x26262626, 0x36363636 };
+            try
+            {
+                long a = Add(16);
+                using (var db = new FendevikDB())
+                    db.Insert(new FendevikDbLinkType { LinkType = 1, Name = "стенд 2", ServerName = "127.0.0.1", ServerPort = second.Start(0) });
+                long b = Add(17);
+                FirstRead(a);
+                FirstRead(b);
+                string[] names;
+                using (var db = new FendevikDB())
+                {
+                    var read = db.Controllers.Where(c => c.Id == a || c.Id == b).ToList();
+                    Assert.All(read, c => Assert.NotEqual(0L, c.IdCpu1));
+                    names = read.Select(c => c.Description).ToArray();
+                }
+                // the check "Автоопрос" makes before it starts; its message names each pair of controllers with one id
+                // (other tests' controllers in the database may share one)
+                var messages = new List<string>();
+                var timer = new Timer { Interval = 100 };
+                timer.Tick += (s, e) =>
+                {
+                    var box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name.Contains("MessageBox"));
+                    if (box == null) return;
+                    messages.Add(Field<string>(box, "msgbox_text"));
+                    box.Close();
+                };
+                timer.Start();
+                try { typeof(FormMain).GetMethod("IsControllersRepetition", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(_main, null); }
+                finally { timer.Dispose(); }
+                Assert.DoesNotContain(messages, m => m.Contains(names[0] + " <-> " + names[1]) || m.Contains(names[1] + " <-> " + names[0]));
+            }
+            finally
+            {
+                second.Stop();
+            }
+        }
+
         /// <summary>
         /// A BS-02 (protocol v2, 11.0) from the main window: the first read (its v1 phase gets no answer, the v2 phase stores
         /// the controller and its journal parameters), then the configuration written and read back over protocol v2.
@@ -276,20 +340,7 @@ namespace SolroNor.Tests
             try
             {
                 long id = Add(15);
-                Select(id);
-                var timer = new Timer { Interval = 200 };
-                timer.Tick += (s, e) =>
-                {
-                    var forms = Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToList();
-                    foreach (Form box in forms.Where(f => f.GetType().Name.Contains("MessageBox"))) box.Close(); // the note on fuel types
-                    // Mono leaves the read window open when its close comes while that note shows
-                    var read = forms.OfType<Source.FormReadInfo>().FirstOrDefault();
-                    if (read != null && forms.Count(f => f.GetType().Name.Contains("MessageBox")) == 0
-                        && !Field<System.ComponentModel.BackgroundWorker>(read, "backgroundWorkerLogger").IsBusy) read.Close();
-                };
-                timer.Start();
-                try { typeof(FormMain).GetMethod("ReadControllerData", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(_main, new object[] { true, false }); }
-                finally { timer.Dispose(); }
+                FirstRead(id);
                 DbController controller;
                 using (var db = new FendevikDB())
                 {
