@@ -49,6 +49,9 @@ namespace ControllerDevice
         /// <summary>Size of a journal record (JournalMessage_v2).</summary>
         public const int JournalSizeV2 = 64;
 
+        /// <summary>The settings written (14.2), zeros until then.</summary>
+        private byte[] SettingsV2 { get { return _blobsV2.ContainsKey("14") ? _blobsV2["14"] : new byte[SettingsSizeV2]; } }
+
         private readonly Dictionary<int, uint[]> _gradTables = new Dictionary<int, uint[]>();
         private readonly Dictionary<string, byte[]> _blobsV2 = new Dictionary<string, byte[]>();
         private uint _journalRead;
@@ -163,11 +166,14 @@ namespace ControllerDevice
                     hw[16] = ProtocolV2; hw[17] = 2; hw[18] = 1; hw[19] = 0; hw[20] = 1;
                     PutU16(hw, 21, 1000); PutU16(hw, 23, MaxOrgs);
                     PutU32(hw, 25, 0x010000); PutU32(hw, 29, (uint)(new DateTime(2024, 1, 15) - new DateTime(1970, 1, 1)).TotalSeconds);
-                    PutU32(hw, 33, (uint)MaxLogMessages); hw[37] = 1;
+                    // dispensers: from protocol 11 the count the settings hold (mechanical block, byte 271 of the 403; none at first)
+                    PutU32(hw, 33, (uint)MaxLogMessages); hw[37] = ProtocolV2 >= 11 ? SettingsV2[271] : (byte)1;
                     return ok(hw);
-                case 0x0D02: // expanded data: flash and FRAM sizes, supply voltage (mV), modem, GSM module type and version
+                case 0x0D02: // expanded data: flash and FRAM sizes, supply voltage (mV), modem (in use unless the settings written
+                    // turn it off: bit 0 of ServerPing, bytes 50-51 of the settings), GSM module type and version
                     byte[] expanded = new byte[43];
-                    PutU32(expanded, 0, 8 << 20); PutU32(expanded, 4, 32 << 10); PutU16(expanded, 8, 12000); expanded[10] = 1;
+                    PutU32(expanded, 0, 8 << 20); PutU32(expanded, 4, 32 << 10); PutU16(expanded, 8, 12000);
+                    expanded[10] = (byte)((SettingsV2[50] & 1) == 1 ? 0 : 1);
                     Encoding.ASCII.GetBytes("SIM800").CopyTo(expanded, 11);
                     Encoding.ASCII.GetBytes("1418B05").CopyTo(expanded, 27);
                     return ok(expanded);
@@ -183,7 +189,7 @@ namespace ControllerDevice
                 case 0x0D05: return ok(new byte[] { 0, 0 }); // controller status: no error, no filling
                 case 0x0D06: return ok(new byte[6]); // auto-update status: nothing running
                 case 0x0E02: _blobsV2["14"] = Tail(p, 2, SettingsSizeV2); return ok(new byte[] { 0 }); // 0: no restart needed
-                case 0x0E01: return ok(_blobsV2.ContainsKey("14") ? _blobsV2["14"] : new byte[SettingsSizeV2]);
+                case 0x0E01: return ok(SettingsV2);
                 case 0x0E04: ConfigurationTrk = p[2]; return ok(new byte[] { 0 }); // dispenser configuration (type); 0: no restart needed
                 case 0x0F01: return ok(BitConverter.GetBytes((uint)Journal.Count));
                 case 0x0F02: // count records, empty slots (time 0) after the last one

@@ -144,8 +144,9 @@ namespace SolroNor.Tests
             return id;
         }
 
-        /// <summary>Контроллер → "Считать начальные данные" on the controller, its notes closed and its read window once done.</summary>
-        private void FirstRead(long id)
+        /// <summary>Контроллер → "Считать начальные данные" (or with first false "Считать данные") on the controller, its notes
+        /// closed and its read window once done.</summary>
+        private void FirstRead(long id, bool first = true)
         {
             Select(id);
             var timer = new Timer { Interval = 200 };
@@ -159,8 +160,26 @@ namespace SolroNor.Tests
                     && !Field<System.ComponentModel.BackgroundWorker>(read, "backgroundWorkerLogger").IsBusy) read.Close();
             };
             timer.Start();
-            try { typeof(FormMain).GetMethod("ReadControllerData", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(_main, new object[] { true, false }); }
+            try { typeof(FormMain).GetMethod("ReadControllerData", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(_main, new object[] { first, false }); }
             finally { timer.Dispose(); }
+        }
+
+        /// <summary>The texts of the message boxes that show while <paramref name="act"/> runs (each is closed).</summary>
+        private static List<string> Messages(Action act)
+        {
+            var messages = new List<string>();
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                var box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name.Contains("MessageBox"));
+                if (box == null) return;
+                messages.Add(Field<string>(box, "msgbox_text"));
+                box.Close();
+            };
+            timer.Start();
+            try { act(); }
+            finally { timer.Dispose(); }
+            return messages;
         }
 
         [Fact]
@@ -306,18 +325,7 @@ namespace SolroNor.Tests
                 }
                 // the check "Автоопрос" makes before it starts; its message names each pair of controllers with one id
                 // (other tests' controllers in the database may share one)
-                var messages = new List<string>();
-                var timer = new Timer { Interval = 100 };
-                timer.Tick += (s, e) =>
-                {
-                    var box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name.Contains("MessageBox"));
-                    if (box == null) return;
-                    messages.Add(Field<string>(box, "msgbox_text"));
-                    box.Close();
-                };
-                timer.Start();
-                try { typeof(FormMain).GetMethod("IsControllersRepetition", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(_main, null); }
-                finally { timer.Dispose(); }
+                List<string> messages = Messages(() => typeof(FormMain).GetMethod("IsControllersRepetition", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(_main, null));
                 Assert.DoesNotContain(messages, m => m.Contains(names[0] + " <-> " + names[1]) || m.Contains(names[1] + " <-> " + names[0]));
             }
             finally
@@ -328,7 +336,8 @@ namespace SolroNor.Tests
 
         /// <summary>
         /// A BS-02 (protocol v2, 11.0) from the main window: the first read (its v1 phase gets no answer, the v2 phase stores
-        /// the controller and its journal parameters), then the configuration written and read back over protocol v2.
+        /// the controller and its journal parameters), then the configuration written and read back over protocol v2, and once
+        /// the program has read it back the v2 window saves it again with no new input.
         /// </summary>
         [Fact]
         public void WriteConfigurationV2_AfterTheFirstRead_TheControllerGivesBackTheStoredValues()
@@ -341,6 +350,17 @@ namespace SolroNor.Tests
             {
                 long id = Add(15);
                 FirstRead(id);
+                // what the stand-in never had is set by hand, and its modem with no server unticked
+                List<string> messages = null;
+                Run<FormConfigController_v2>("ConfigController", f =>
+                {
+                    var filling = Field<ControlControllerFilling>(f, "_control_filling");
+                    filling.cbMinDoze.SelectedIndex = 1;
+                    filling.cbMaxDoze.Text = "400";
+                    Field<ControlControllerModem>(f, "_control_modem").checkBoxModemUse.Checked = false;
+                    messages = Messages(() => Field<Button>(f, "btnSave").PerformClick());
+                });
+                Assert.Empty(messages);
                 DbController controller;
                 using (var db = new FendevikDB())
                 {
@@ -374,6 +394,17 @@ namespace SolroNor.Tests
                 {
                     protocol.Close();
                 }
+
+                // read back by the program ("Считать данные"), the window saves what it shows again
+                FirstRead(id, false);
+                bool saved = false;
+                Run<FormConfigController_v2>("ConfigController", f =>
+                {
+                    messages = Messages(() => Field<Button>(f, "btnSave").PerformClick());
+                    saved = f.DialogResult == DialogResult.OK;
+                });
+                Assert.Empty(messages);
+                Assert.True(saved);
             }
             finally
             {
