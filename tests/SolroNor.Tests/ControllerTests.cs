@@ -58,7 +58,7 @@ namespace SolroNor.Tests
         }
 
         /// <summary>Runs the main window's private method; <paramref name="operator"/> acts on the dialog of type T when it shows.</summary>
-        private object Run<T>(string method, Action<T> @operator) where T : Form
+        private object Run<T>(string method, Action<T> @operator, object[] args = null) where T : Form
         {
             var timer = new Timer { Interval = 100 };
             DateTime until = DateTime.Now.AddSeconds(30);
@@ -73,7 +73,7 @@ namespace SolroNor.Tests
                     foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != _main).ToList()) f.Close();
             };
             timer.Start();
-            try { return typeof(FormMain).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(_main, null); }
+            try { return typeof(FormMain).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(_main, args); }
             finally { timer.Dispose(); }
         }
 
@@ -405,6 +405,56 @@ namespace SolroNor.Tests
                 });
                 Assert.Empty(messages);
                 Assert.True(saved);
+            }
+            finally
+            {
+                device.Stop();
+            }
+        }
+
+        /// <summary>
+        /// Сервис → пароль контроллера on a BS-02 on protocol 11.0 that the program has first read: the window sends the
+        /// change, the program keeps the new hash, and the controller then takes only the new password.
+        /// </summary>
+        [Fact]
+        public void ChangePasswordV2_OnProtocol11AfterTheFirstRead_TheControllerTakesOnlyTheNew()
+        {
+            var device = new Device { V2 = true, ProtocolV2 = 11, Address = 18, IdCpu = new uint[] { 0x18181818, 0x28282828, 0x38383838 } };
+            int port = device.Start(0);
+            using (var db = new FendevikDB())
+                db.Insert(new FendevikDbLinkType { LinkType = 1, Name = "стенд v2 пароль", ServerName = "127.0.0.1", ServerPort = port });
+            try
+            {
+                long id = Add(18);
+                FirstRead(id);
+                List<string> messages = null;
+                Run<ChangePassword_v2>("ToolStripMenuItemChangePassword_v2EventClick", f =>
+                {
+                    Field<TextBox>(f, "textBoxCurrent").Text = "factory1"; // a new controller takes any current password
+                    Field<TextBox>(f, "textBoxNew").Text = "newpass1";
+                    messages = Messages(() => Field<Button>(f, "buttonApply").PerformClick());
+                }, new object[] { null, EventArgs.Empty });
+                Assert.Empty(messages);
+
+                uint hash = MurmurHash.MurmurHash3.Hash(System.Text.Encoding.ASCII.GetBytes("newpass1"), 3718490625u);
+                DbController controller;
+                using (var db = new FendevikDB())
+                    controller = db.Controllers.Single(c => c.Id == id);
+                Assert.Equal((long)hash, controller.Hash_v2);
+                var link = new SolroNor.Source.Utils.DataLinkProtocol(new TcpIpHelper(DatalinkProtocolTcpIp.GetIpAddressParams("127.0.0.1", port)));
+                var protocol = FendevikProtocolFactory_v2.GetProtocol(link, controller, new System.Threading.CancellationTokenSource(), DateTime.MinValue);
+                try
+                {
+                    protocol.Open(18);
+                    protocol.LogonEthernet(controller.LoginController, controller.PasswordController);
+                    protocol.Logon(0, false);
+                    Assert.True(protocol.IsAuthorize(hash));
+                    Assert.False(protocol.IsAuthorize(MurmurHash.MurmurHash3.Hash(System.Text.Encoding.ASCII.GetBytes("factory1"), 3718490625u)));
+                }
+                finally
+                {
+                    protocol.Close();
+                }
             }
             finally
             {

@@ -159,9 +159,25 @@ namespace SolroNor.Source.Utils2.Protocol
 			return true;
 		}
 
+		/// <summary>
+		/// Смена пароля (команда 23.2): текущий и новый хеш. Одна на все версии: её наследуют 2.0 и линия 3.0-13.0 (через 1.0).
+		/// </summary>
 		public virtual Boolean IsChangePasswordAuthorize(UInt32 current_hash, UInt32 new_hash)
 		{
-			throw new NotSupportedException(NameProtocol + ": IsChangePasswordAuthorize");
+			byte[] array = new byte[10];
+			array[0] = 23;
+			array[1] = 2;
+			Array.Copy(BitConverter.GetBytes(current_hash), 0, array, 2, 4);
+			Array.Copy(BitConverter.GetBytes(new_hash), 0, array, 6, 4);
+			CryptPacket packet = new CryptPacket(new CryptInfo((int)this._address, this._dataLinkProtocol.indexCommand, 0, array, this._dataLinkProtocol.IV));
+			Packet answer = this._dataLinkProtocol.DoExchange(packet, true, "IsChangePasswordAuthorize - 0x23", 16, new byte[]{23,2});
+			// A non-zero status aborts with an exception instead of returning false. Callers must
+			// handle the exception as the wrong-password case.
+			if (answer.Data[5] != 0)
+			{
+				throw new Exception("Неверный текущий пароль");
+			}
+			return true;
 		}
 
 		public virtual Boolean ChangeAddressExtention(Byte current_address, Byte new_address)

@@ -13,8 +13,8 @@ using SolroNor.Utils;
 namespace SolroNor.Source.Utils2.Protocol
 {
 	/// <summary>
-	/// Protocol 2.0 session for one controller. It adds the password check (sub-commands 23.1 and
-	/// 23.2) and a logon that can verify the stored hash.
+	/// Protocol 2.0 session for one controller. It adds the password check (sub-command 23.1; the
+	/// change 23.2 is in the base, FendevikProtocol_v2) and a logon that can verify the stored hash.
 	/// </summary>
 	public class FendevikProtocol_v2_Protocol_v2_0 : FendevikProtocol_v2_Protocol_v1_0
 	{
@@ -83,24 +83,6 @@ namespace SolroNor.Source.Utils2.Protocol
 					}
 				}
 				return res;
-			}
-			return true;
-		}
-
-		public override bool IsChangePasswordAuthorize(uint current_hash, uint new_hash)
-		{
-			byte[] array = new byte[10];
-			array[0] = 23;
-			array[1] = 2;
-			Array.Copy(BitConverter.GetBytes(current_hash), 0, array, 2, 4);
-			Array.Copy(BitConverter.GetBytes(new_hash), 0, array, 6, 4);
-			CryptPacket packet = new CryptPacket(new CryptInfo((int)this._address, this._dataLinkProtocol.indexCommand, 0, array, this._dataLinkProtocol.IV));
-			Packet answer = this._dataLinkProtocol.DoExchange(packet, true, "IsChangePasswordAuthorize - 0x23", 16, new byte[]{23,2});
-			// A non-zero status aborts with an exception instead of returning false. Callers must
-			// handle the exception as the wrong-password case.
-			if (answer.Data[5] != 0)
-			{
-				throw new Exception("Неверный текущий пароль");
 			}
 			return true;
 		}
