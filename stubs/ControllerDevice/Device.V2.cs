@@ -2,7 +2,8 @@
 // v2 frames SolroNor's v2 link sends (SolroNor.Source.Utils.DataLinkProtocol): 0x7E | address | index (2, LE) | type |
 // body length (2, LE) | 1 = body encrypted | body | CRC-16/CCITT (LE, seeded as the request was). Encrypted bodies are
 // AES-CBC with the device's AesKey and the session IV it hands out in the logon reply. It keeps in memory what is written
-// to it (time, address, users and limits, organisations, grading tables, settings) and serves the journal loaded into it.
+// to it (time, address, users and limits, organisations, grading tables, settings) and serves the journal loaded into it
+// and the level meters' levels given to it.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -314,11 +315,21 @@ namespace ControllerDevice
             return o.ToArray();
         }
 
+        /// <summary>Level meter n (17.1): valid mask, the values as v1 gives them, critical code. Its grading table (17.3) holds
+        /// litres at 10 mm, 20 mm ... up to the last point written.</summary>
         private byte[] LevelMeterV2(int n)
         {
+            var table = new List<KeyValuePair<int, long>>();
+            uint[] grad;
+            if (_gradTables.TryGetValue(n, out grad))
+            {
+                int last = Array.FindLastIndex(grad, x => x != 0);
+                for (int i = 0; i <= last; i++) table.Add(new KeyValuePair<int, long>(10 * (i + 1), grad[i]));
+            }
+            uint valid;
+            float[] v = LevelMeterValues(n, table, out valid);
             byte[] r = new byte[37];
-            r[0] = 0xFF;
-            float[] v = { 1000 + 100 * n, 15.5f, 50f, 20000f, 14000f, 0.84f, 10000f, 0f };
+            r[0] = (byte)valid;
             for (int i = 0; i < v.Length; i++) Array.Copy(BitConverter.GetBytes(v[i]), 0, r, 1 + 4 * i, 4);
             return r;
         }

@@ -1,7 +1,10 @@
 // Stands in for the fuel-dispensing controller (a device) that SolroNor reaches over its TCP server port.
-// Usage: ControllerDevice.exe [--v2] [--cpu-id hex,hex,hex] <port> [journal file] [login password]
+// Usage: ControllerDevice.exe [--v2] [--cpu-id hex,hex,hex] [--levels mm,mm,...] [--firmware a.b.c.d] <port> [journal file] [login password]
 // --v2: a BS-02 speaking protocol v2 (protocol 11.0, the first the program's first read of a BS-02 can take).
 // --cpu-id: the three words of the CPU id the device reports (each stand-in of one database needs its own).
+// --levels: the level of level meter 1, 2 ... in millimetres (their volumes come from the calibration tables written).
+// --firmware: the v1 firmware reported (default 1.20.38.0; the last number is the board: the program writes calibration
+// tables to board 2 only).
 using System;
 using System.Linq;
 
@@ -16,9 +19,15 @@ namespace ControllerDevice
             string cpu = Option(ref args, "--cpu-id");
             if (cpu != null)
                 device.IdCpu = cpu.Split(',').Select(w => Convert.ToUInt32(w.Trim(), 16)).ToArray();
-            if (args.Length < 1 || device.IdCpu.Length != 3)
+            string levels = Option(ref args, "--levels");
+            if (levels != null)
+                device.Levels = levels.Split(',').Select(l => float.Parse(l.Trim(), System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+            string firmware = Option(ref args, "--firmware");
+            if (firmware != null)
+                device.Firmware = firmware.Split('.').Select(byte.Parse).ToArray();
+            if (args.Length < 1 || device.IdCpu.Length != 3 || device.Firmware.Length != 4)
             {
-                Console.Error.WriteLine("usage: ControllerDevice.exe [--v2] [--cpu-id hex,hex,hex] <port> [journal file] [login password]");
+                Console.Error.WriteLine("usage: ControllerDevice.exe [--v2] [--cpu-id hex,hex,hex] [--levels mm,mm,...] [--firmware a.b.c.d] <port> [journal file] [login password]");
                 return 2;
             }
             if (args.Length > 1)

@@ -129,7 +129,7 @@ namespace SolroNor.Tests
                 DbController c = db.Controllers.Single(x => x.Id == id);
                 c.FirstConfigRead = 1;
                 c.FirmwareVersion = firmware;
-                c.ProtocolVersion = firmware == V1 ? 16 : 6;
+                c.ProtocolVersion = c.IsBS_ver1() ? 16 : 6;
                 c.IdCpu1 = 0x11111111; c.IdCpu2 = 0x22222222; c.IdCpu3 = 0x33333333;
                 db.Update(c);
                 FendevikDbControllerInfo info = db.ControllerInfo.Single(x => x.IdController == id);
@@ -298,6 +298,49 @@ namespace SolroNor.Tests
             {
                 link.Close();
             }
+        }
+
+        /// <summary>
+        /// Справочники → Уровнемеры on a BS-01 of board 2 (the one that takes calibration tables) with two level meters: the
+        /// first with a calibration table entered and written by "Записать конфигурацию", the second without. The window
+        /// shows the levels given to the stand-in and the first meter's volume from its table (none for the second).
+        /// </summary>
+        [Fact]
+        public void LevelMeters_ShowTheGivenLevelsAndTheVolumeOfTheWrittenTable()
+        {
+            _device.Address = 19;
+            _device.Firmware = new byte[] { 1, 20, 38, 2 };
+            _device.Levels = new float[] { 1500, 800 }; // mm
+            long id = AddRead(19, V1 + 2);
+            using (var db = new FendevikDB())
+            {
+                var meters = db.LevelMeters.Where(m => m.IdController == id).OrderBy(m => m.IndexOnController).ToList();
+                meters[0].Type = 2; // 1БУ (автомат), with a table
+                meters[0].CalibrChartSize = 3;
+                meters[1].Type = 1;
+                db.Update(meters[0]);
+                db.Update(meters[1]);
+                long point = 0;
+                foreach (var p in new[] { new[] { 500L, 10000 }, new[] { 1000L, 20000 }, new[] { 2000L, 50000 } }) // mm, litres
+                    db.Insert(new FendevikDbLevelMeterTable { IdLevelMeter = meters[0].Id, IdPoint = ++point, Levelmm = p[0], Volume = p[1] });
+            }
+            Run<Source.FormWhatWrite>("WriteController", f => f.AcceptButton.PerformClick());
+
+            var shown = new Dictionary<string, string>();
+            Run<Source.FormLevelMeters>("tlsBntReadLevelMeters_Click", f =>
+            {
+                DateTime until = DateTime.Now.AddSeconds(10);
+                while (Field<Label>(f, "lbLevel1").Text == "---" && DateTime.Now < until) // the first reading comes with the timer
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(50);
+                }
+                foreach (string label in new[] { "lbLevel1", "lbAllVolume1", "lbLevel2", "lbAllVolume2" })
+                    shown[label] = Field<Label>(f, label).Text;
+                f.Close();
+            }, new object[] { null, EventArgs.Empty });
+            Assert.Equal(new[] { 150.0.ToString("0.0"), 35000.0.ToString("0.0"), 80.0.ToString("0.0"), "---" },
+                new[] { shown["lbLevel1"], shown["lbAllVolume1"], shown["lbLevel2"], shown["lbAllVolume2"] });
         }
 
         /// <summary>Two stand-ins, each with its own CPU id, first read by the program: "Автоопрос" takes them as two

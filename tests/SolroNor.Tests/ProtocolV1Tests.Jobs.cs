@@ -70,9 +70,10 @@ namespace SolroNor.Tests
         [Fact]
         public void ReadLevelMeter_GivesItsValues()
         {
+            _device.Levels = new float[] { 1000, 1250 }; // mm
             Connect().LevelMeterReadData(1, out LevelMeterData data);
             Assert.True(data.level.valid);
-            Assert.Equal(1100.0, data.level.data);
+            Assert.Equal(1.25, data.level.data); // m
         }
 
         [Fact]

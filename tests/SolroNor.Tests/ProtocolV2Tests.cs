@@ -107,10 +107,11 @@ namespace SolroNor.Tests
         [Fact]
         public void ReadLevelMeters_GivesTheChosenOnes()
         {
+            _device.Levels = new float[] { 1000, 1100, 1500 }; // mm
             Connect().GetLevelMeterData(new[] { true, false, true, false }, out List<LevelMeterData_v2_1> list);
-            Assert.Equal(1000.0, list[0].Level);
+            Assert.Equal(1.0, list[0].Level); // m
             Assert.Null(list[1]);
-            Assert.Equal(1200.0, list[2].Level);
+            Assert.Equal(1.5, list[2].Level);
         }
 
         [Fact]
