@@ -108,12 +108,13 @@ namespace SolroNor.Tests
         [Fact]
         public void LevelMeters_ReadFromTheController_AreStoredInLevelMetersData()
         {
+            _device.Levels = new float[] { 1500 }; // mm
             Assert.True(Connect().ReadLevelMeter());
             using (var db = new FendevikDB())
             {
                 DbLevelMetersData data = db.LevelMetersData.Single(d => d.IdLevelMeter == _levelMeter.Id);
                 Assert.True(data.LevelValid);
-                Assert.Equal(1000f, data.Level);
+                Assert.Equal(1.5f, data.Level); // m
             }
         }
 
