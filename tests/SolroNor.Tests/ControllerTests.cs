@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -58,7 +58,7 @@ namespace SolroNor.Tests
         }
 
         /// <summary>Runs the main window's private method; <paramref name="operator"/> acts on the dialog of type T when it shows.</summary>
-        private object Run<T>(string method, Action<T> @operator) where T : Form
+        private object Run<T>(string method, Action<T> @operator, object[] args = null) where T : Form
         {
             var timer = new Timer { Interval = 100 };
             DateTime until = DateTime.Now.AddSeconds(30);
@@ -74,7 +74,7 @@ namespace SolroNor.Tests
             };
             timer.Start();
             MethodInfo handler = typeof(FormMain).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic);
-            try { return handler.Invoke(_main, handler.GetParameters().Length == 0 ? null : new object[] { _main, EventArgs.Empty }); }
+            try { return handler.Invoke(_main, args ?? (handler.GetParameters().Length == 0 ? null : new object[] { _main, EventArgs.Empty })); }
             finally { timer.Dispose(); }
         }
 
@@ -130,7 +130,7 @@ namespace SolroNor.Tests
                 DbController c = db.Controllers.Single(x => x.Id == id);
                 c.FirstConfigRead = 1;
                 c.FirmwareVersion = firmware;
-                c.ProtocolVersion = firmware == V1 ? 16 : 6;
+                c.ProtocolVersion = c.IsBS_ver1() ? 16 : 6;
                 c.IdCpu1 = 0x11111111; c.IdCpu2 = 0x22222222; c.IdCpu3 = 0x33333333;
                 db.Update(c);
                 FendevikDbControllerInfo info = db.ControllerInfo.Single(x => x.IdController == id);
@@ -145,9 +145,11 @@ namespace SolroNor.Tests
             return id;
         }
 
-        /// <summary>Контроллер → "Считать начальные данные" of the selected controller; the read window is closed once its read ends.</summary>
-        private void FirstRead()
+        /// <summary>Контроллер → "Считать начальные данные" (or with first false "Считать данные") on the controller, its notes
+        /// closed and its read window once done.</summary>
+        private void FirstRead(long id, bool first = true)
         {
+            Select(id);
             var timer = new Timer { Interval = 200 };
             timer.Tick += (s, e) =>
             {
@@ -159,8 +161,26 @@ namespace SolroNor.Tests
                     && !Field<System.ComponentModel.BackgroundWorker>(read, "backgroundWorkerLogger").IsBusy) read.Close();
             };
             timer.Start();
-            try { typeof(FormMain).GetMethod("ReadControllerData", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(_main, new object[] { true, false }); }
+            try { typeof(FormMain).GetMethod("ReadControllerData", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(_main, new object[] { first, false }); }
             finally { timer.Dispose(); }
+        }
+
+        /// <summary>The texts of the message boxes that show while <paramref name="act"/> runs (each is closed).</summary>
+        private static List<string> Messages(Action act)
+        {
+            var messages = new List<string>();
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                var box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name.Contains("MessageBox"));
+                if (box == null) return;
+                messages.Add(Field<string>(box, "msgbox_text"));
+                box.Close();
+            };
+            timer.Start();
+            try { act(); }
+            finally { timer.Dispose(); }
+            return messages;
         }
 
         [Fact]
@@ -231,7 +251,7 @@ namespace SolroNor.Tests
             string name = "Сидоров " + Guid.NewGuid().ToString("N").Substring(0, 6);
             using (var db = new FendevikDB())
                 db.Insert(new DbUsers { FullName = name, ShortName = name, UserType = (long)DbUsersTypeUser.DRIVER, IsDeleted = 1, DateAdd = DateTime.Now.Ticks });
-            AddRead(16, V1);
+            AddRead(20, V1);
             string[] shown = null;
             Run<FormConfigController>("ConfigController", f =>
             {
@@ -328,8 +348,86 @@ namespace SolroNor.Tests
         }
 
         /// <summary>
+        /// Справочники → Уровнемеры on a BS-01 of board 2 (the one that takes calibration tables) with two level meters: the
+        /// first with a calibration table entered and written by "Записать конфигурацию", the second without. The window
+        /// shows the levels given to the stand-in and the first meter's volume from its table (none for the second).
+        /// </summary>
+        [Fact]
+        public void LevelMeters_ShowTheGivenLevelsAndTheVolumeOfTheWrittenTable()
+        {
+            _device.Address = 19;
+            _device.Firmware = new byte[] { 1, 20, 38, 2 };
+            _device.Levels = new float[] { 1500, 800 }; // mm
+            long id = AddRead(19, V1 + 2);
+            using (var db = new FendevikDB())
+            {
+                var meters = db.LevelMeters.Where(m => m.IdController == id).OrderBy(m => m.IndexOnController).ToList();
+                meters[0].Type = 2; // 1БУ (автомат), with a table
+                meters[0].CalibrChartSize = 3;
+                meters[1].Type = 1;
+                db.Update(meters[0]);
+                db.Update(meters[1]);
+                long point = 0;
+                foreach (var p in new[] { new[] { 500L, 10000 }, new[] { 1000L, 20000 }, new[] { 2000L, 50000 } }) // mm, litres
+                    db.Insert(new FendevikDbLevelMeterTable { IdLevelMeter = meters[0].Id, IdPoint = ++point, Levelmm = p[0], Volume = p[1] });
+            }
+            Run<Source.FormWhatWrite>("WriteController", f => f.AcceptButton.PerformClick());
+
+            var shown = new Dictionary<string, string>();
+            Run<Source.FormLevelMeters>("tlsBntReadLevelMeters_Click", f =>
+            {
+                DateTime until = DateTime.Now.AddSeconds(10);
+                while (Field<Label>(f, "lbLevel1").Text == "---" && DateTime.Now < until) // the first reading comes with the timer
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(50);
+                }
+                foreach (string label in new[] { "lbLevel1", "lbAllVolume1", "lbLevel2", "lbAllVolume2" })
+                    shown[label] = Field<Label>(f, label).Text;
+                f.Close();
+            }, new object[] { null, EventArgs.Empty });
+            Assert.Equal(new[] { 150.0.ToString("0.0"), 35000.0.ToString("0.0"), 80.0.ToString("0.0"), "---" },
+                new[] { shown["lbLevel1"], shown["lbAllVolume1"], shown["lbLevel2"], shown["lbAllVolume2"] });
+        }
+
+        /// <summary>Two stand-ins, each with its own CPU id, first read by the program: "Автоопрос" takes them as two
+        /// controllers (the same id would make it refuse with the pair named).</summary>
+        [Fact]
+        public void AutoRead_TwoStandInsReadFirst_AreTwoControllers()
+        {
+            var second = new Device { Address = 22, IdCpu = new uint[] { 0x17171717, 0x27272727, 0x37373737 } };
+            _device.Address = 21;
+            _device.IdCpu = new uint[] { 0x16161616, 0x26262626, 0x36363636 };
+            try
+            {
+                long a = Add(21);
+                using (var db = new FendevikDB())
+                    db.Insert(new FendevikDbLinkType { LinkType = 1, Name = "стенд 2", ServerName = "127.0.0.1", ServerPort = second.Start(0) });
+                long b = Add(22);
+                FirstRead(a);
+                FirstRead(b);
+                string[] names;
+                using (var db = new FendevikDB())
+                {
+                    var read = db.Controllers.Where(c => c.Id == a || c.Id == b).ToList();
+                    Assert.All(read, c => Assert.NotEqual(0L, c.IdCpu1));
+                    names = read.Select(c => c.Description).ToArray();
+                }
+                // the check "Автоопрос" makes before it starts; its message names each pair of controllers with one id
+                // (other tests' controllers in the database may share one)
+                List<string> messages = Messages(() => typeof(FormMain).GetMethod("IsControllersRepetition", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(_main, null));
+                Assert.DoesNotContain(messages, m => m.Contains(names[0] + " <-> " + names[1]) || m.Contains(names[1] + " <-> " + names[0]));
+            }
+            finally
+            {
+                second.Stop();
+            }
+        }
+
+        /// <summary>
         /// A BS-02 (protocol v2, 11.0) from the main window: the first read (its v1 phase gets no answer, the v2 phase stores
-        /// the controller and its journal parameters), then the configuration written and read back over protocol v2.
+        /// the controller and its journal parameters), then the configuration written and read back over protocol v2, and once
+        /// the program has read it back the v2 window saves it again with no new input.
         /// </summary>
         [Fact]
         public void WriteConfigurationV2_AfterTheFirstRead_TheControllerGivesBackTheStoredValues()
@@ -341,8 +439,18 @@ namespace SolroNor.Tests
             try
             {
                 long id = Add(15);
-                Select(id);
-                FirstRead();
+                FirstRead(id);
+                // what the stand-in never had is set by hand, and its modem with no server unticked
+                List<string> messages = null;
+                Run<FormConfigController_v2>("ConfigController", f =>
+                {
+                    var filling = Field<ControlControllerFilling>(f, "_control_filling");
+                    filling.cbMinDoze.SelectedIndex = 1;
+                    filling.cbMaxDoze.Text = "400";
+                    Field<ControlControllerModem>(f, "_control_modem").checkBoxModemUse.Checked = false;
+                    messages = Messages(() => Field<Button>(f, "btnSave").PerformClick());
+                });
+                Assert.Empty(messages);
                 DbController controller;
                 using (var db = new FendevikDB())
                 {
@@ -376,6 +484,67 @@ namespace SolroNor.Tests
                 {
                     protocol.Close();
                 }
+
+                // read back by the program ("Считать данные"), the window saves what it shows again
+                FirstRead(id, false);
+                bool saved = false;
+                Run<FormConfigController_v2>("ConfigController", f =>
+                {
+                    messages = Messages(() => Field<Button>(f, "btnSave").PerformClick());
+                    saved = f.DialogResult == DialogResult.OK;
+                });
+                Assert.Empty(messages);
+                Assert.True(saved);
+            }
+            finally
+            {
+                device.Stop();
+            }
+        }
+
+        /// <summary>
+        /// Сервис → пароль контроллера on a BS-02 on protocol 11.0 that the program has first read: the window sends the
+        /// change, the program keeps the new hash, and the controller then takes only the new password.
+        /// </summary>
+        [Fact]
+        public void ChangePasswordV2_OnProtocol11AfterTheFirstRead_TheControllerTakesOnlyTheNew()
+        {
+            var device = new Device { V2 = true, ProtocolV2 = 11, Address = 18, IdCpu = new uint[] { 0x18181818, 0x28282828, 0x38383838 } };
+            int port = device.Start(0);
+            using (var db = new FendevikDB())
+                db.Insert(new FendevikDbLinkType { LinkType = 1, Name = "стенд v2 пароль", ServerName = "127.0.0.1", ServerPort = port });
+            try
+            {
+                long id = Add(18);
+                FirstRead(id);
+                List<string> messages = null;
+                Run<ChangePassword_v2>("ToolStripMenuItemChangePassword_v2EventClick", f =>
+                {
+                    Field<TextBox>(f, "textBoxCurrent").Text = "factory1"; // a new controller takes any current password
+                    Field<TextBox>(f, "textBoxNew").Text = "newpass1";
+                    messages = Messages(() => Field<Button>(f, "buttonApply").PerformClick());
+                }, new object[] { null, EventArgs.Empty });
+                Assert.Empty(messages);
+
+                uint hash = MurmurHash.MurmurHash3.Hash(System.Text.Encoding.ASCII.GetBytes("newpass1"), 3718490625u);
+                DbController controller;
+                using (var db = new FendevikDB())
+                    controller = db.Controllers.Single(c => c.Id == id);
+                Assert.Equal((long)hash, controller.Hash_v2);
+                var link = new SolroNor.Source.Utils.DataLinkProtocol(new TcpIpHelper(DatalinkProtocolTcpIp.GetIpAddressParams("127.0.0.1", port)));
+                var protocol = FendevikProtocolFactory_v2.GetProtocol(link, controller, new System.Threading.CancellationTokenSource(), DateTime.MinValue);
+                try
+                {
+                    protocol.Open(18);
+                    protocol.LogonEthernet(controller.LoginController, controller.PasswordController);
+                    protocol.Logon(0, false);
+                    Assert.True(protocol.IsAuthorize(hash));
+                    Assert.False(protocol.IsAuthorize(MurmurHash.MurmurHash3.Hash(System.Text.Encoding.ASCII.GetBytes("factory1"), 3718490625u)));
+                }
+                finally
+                {
+                    protocol.Close();
+                }
             }
             finally
             {
@@ -390,10 +559,9 @@ namespace SolroNor.Tests
         [Fact]
         public void AboutController_AfterTheFirstReadOfAV1Controller_SaysItIsForV2Only()
         {
-            long id = Add(16);
-            _device.Address = 16;
-            Select(id);
-            FirstRead();
+            long id = Add(23);
+            _device.Address = 23;
+            FirstRead(id);
             using (var db = new FendevikDB())
                 Assert.Equal(1, db.Controllers.Single(c => c.Id == id).FirstConfigRead);
             List<string> messages = RefDataFormTests.Press(_main, "tsmiAboutController_Click", answer: DialogResult.OK);
