@@ -83,6 +83,8 @@ namespace SolroNor
         {
             InitializeComponent();
 
+            // Дробные числа читаются с точкой: вызывающие заменяют запятую на точку перед разбором с formatInfo.
+            formatInfo.NumberDecimalSeparator = ".";
             stop = new Stopwatch();
             _passwords = new Passwords();
             _infoMessageThread = new MessageInfoFendevikShow();

@@ -20,8 +20,8 @@ namespace SolroNor.Data
 	{
 		/// <summary>
 		/// Writes one element holding the value's ToString() text. Decimals use the current
-		/// culture, and GetParam parses them with Convert under the current culture, so files load
-		/// on a machine with the same number format. A null value throws here; the catch in
+		/// culture; GetParam reads them with a point or a comma (FormMain.formatInfo), so files
+		/// load whichever separator they hold. A null value throws here; the catch in
 		/// ExportSettingController reports it.
 		/// </summary>
 		internal static void SetParam(XmlTextWriter writer,string param,object obj)
@@ -248,10 +248,10 @@ namespace SolroNor.Data
 					}
 					break;
 				case "controller_levelup":
-					controller.LevelUp = Convert.ToDecimal(value);
+					controller.LevelUp = Convert.ToDecimal(value.Replace(",", "."), FormMain.formatInfo);
 					break;
 				case "controller_levellow":
-					controller.LevelLow = Convert.ToDecimal(value);
+					controller.LevelLow = Convert.ToDecimal(value.Replace(",", "."), FormMain.formatInfo);
 					break;
 				case "controller_leveluse":
 					// Convert.ToBoolean accepts the "True"/"False" text that bool.ToString()
@@ -259,64 +259,64 @@ namespace SolroNor.Data
 					controller.LevelUse = Convert.ToBoolean(value);
 					break;
 				case "controller_temperaturaup":
-					controller.TemperatureUp = Convert.ToDecimal(value);
+					controller.TemperatureUp = Convert.ToDecimal(value.Replace(",", "."), FormMain.formatInfo);
 					break;
 				case "controller_temperaturalow":
-					controller.TemperatureLow = Convert.ToDecimal(value);
+					controller.TemperatureLow = Convert.ToDecimal(value.Replace(",", "."), FormMain.formatInfo);
 					break;
 				case "controller_temperaturause":
 					controller.TemperatureUse = Convert.ToBoolean(value);
 					break;
 				case "controller_fillup":
-					controller.FillUp = Convert.ToDecimal(value);
+					controller.FillUp = Convert.ToDecimal(value.Replace(",", "."), FormMain.formatInfo);
 					break;
 				case "controller_filllow":
-					controller.FillLow = Convert.ToDecimal(value);
+					controller.FillLow = Convert.ToDecimal(value.Replace(",", "."), FormMain.formatInfo);
 					break;
 				case "controller_filluse":
 					controller.FillUse = Convert.ToBoolean(value);
 					break;
 				case "controller_allvolumeup":
-					controller.AllVolumeUp = Convert.ToDecimal(value);
+					controller.AllVolumeUp = Convert.ToDecimal(value.Replace(",", "."), FormMain.formatInfo);
 					break;
 				case "controller_allvolumelow":
-					controller.AllVolumeLow = Convert.ToDecimal(value);
+					controller.AllVolumeLow = Convert.ToDecimal(value.Replace(",", "."), FormMain.formatInfo);
 					break;
 				case "controller_allvolumeuse":
 					controller.AllVolumeUse = Convert.ToBoolean(value);
 					break;
 				case "controller_massup":
-					controller.MassUp = Convert.ToDecimal(value);
+					controller.MassUp = Convert.ToDecimal(value.Replace(",", "."), FormMain.formatInfo);
 					break;
 				case "controller_masslow":
-					controller.MassLow = Convert.ToDecimal(value);
+					controller.MassLow = Convert.ToDecimal(value.Replace(",", "."), FormMain.formatInfo);
 					break;
 				case "controller_massuse":
 					controller.MassUse = Convert.ToBoolean(value);
 					break;
 				case "controller_densityup":
-					controller.DensityUp = Convert.ToDecimal(value);
+					controller.DensityUp = Convert.ToDecimal(value.Replace(",", "."), FormMain.formatInfo);
 					break;
 				case "controller_densitylow":
-					controller.DensityLow = Convert.ToDecimal(value);
+					controller.DensityLow = Convert.ToDecimal(value.Replace(",", "."), FormMain.formatInfo);
 					break;
 				case "controller_densityuse":
 					controller.DensityUse = Convert.ToBoolean(value);
 					break;
 				case "controller_fuelvolumeup":
-					controller.FuelVolumeUp = Convert.ToDecimal(value);
+					controller.FuelVolumeUp = Convert.ToDecimal(value.Replace(",", "."), FormMain.formatInfo);
 					break;
 				case "controller_fuelvolumelow":
-					controller.FuelVolumeLow = Convert.ToDecimal(value);
+					controller.FuelVolumeLow = Convert.ToDecimal(value.Replace(",", "."), FormMain.formatInfo);
 					break;
 				case "controller_fuelvolumeuse":
 					controller.FuelVolumeUse = Convert.ToBoolean(value);
 					break;
 				case "controller_levelwaterup":
-					controller.LevelWaterUp = Convert.ToDecimal(value);
+					controller.LevelWaterUp = Convert.ToDecimal(value.Replace(",", "."), FormMain.formatInfo);
 					break;
 				case "controller_levelwaterlow":
-					controller.LevelWaterLow = Convert.ToDecimal(value);
+					controller.LevelWaterLow = Convert.ToDecimal(value.Replace(",", "."), FormMain.formatInfo);
 					break;
 				case "controller_levelwateruse":
 					controller.LevelWaterUse = Convert.ToBoolean(value);

@@ -194,7 +194,7 @@ namespace SolroNor.Source
                 // The real doze is the entered total minus the top-up. With 20 entered and
                 // DozePlus 0.5 it shows 19.50. Text outside DozeMin..DozeMax leaves the last
                 // value.
-                _realDoze = Convert.ToDouble(textBoxDoze.Text) - DozePlus;
+                _realDoze = Convert.ToDouble(textBoxDoze.Text.Replace(",", "."), FormMain.formatInfo) - DozePlus;
                 textBoxDozeReal.Text = string.Format("{0:0.00}", _realDoze);
             }
         }
@@ -206,7 +206,7 @@ namespace SolroNor.Source
             _ifPressStopFill = false;
             if (ValidateUtils.ValidateDouble(textBoxDoze.Text, _mechanical.DozeMin, _mechanical.DozeMax))
             {
-                _realDoze = Convert.ToDouble(textBoxDoze.Text) - DozePlus;
+                _realDoze = Convert.ToDouble(textBoxDoze.Text.Replace(",", "."), FormMain.formatInfo) - DozePlus;
                 textBoxDozeReal.Text = string.Format("{0:0.00}", _realDoze);
                 buttonStart.Enabled = true;
                 _realDozeSet = true;

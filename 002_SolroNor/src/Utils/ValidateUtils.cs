@@ -6,7 +6,7 @@ namespace SolroNor.Utils
 {
     /// <summary>
     /// Проверка текста полей ввода перед записью: число в диапазоне (границы включаются), IP адрес, hex строка.
-    /// Дробное число принимается и с точкой, и с запятой.
+    /// Дробное число принимается и с точкой, и с запятой: так, как его затем читает Convert.ToDouble(text.Replace(",", "."), FormMain.formatInfo).
     /// </summary>
     public static class ValidateUtils
     {
@@ -59,7 +59,7 @@ namespace SolroNor.Utils
             value = 0;
             if (text == null)
                 return false;
-            return double.TryParse(text.Trim().Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out value);
+            return double.TryParse(text.Replace(",", "."), NumberStyles.Float | NumberStyles.AllowThousands, FormMain.formatInfo, out value);
         }
     }
 }

@@ -756,7 +756,7 @@ namespace SolroNor.Source.Config
             // far.
             if (!FuelArrival.FirstEdit && textBoxTTN_volume.Text.Length != 0)
             {
-                fdelta = Math.Round(Convert.ToDouble(textBoxTTN_volume.Text), 2) -
+                fdelta = Math.Round(Convert.ToDouble(textBoxTTN_volume.Text.Replace(",", "."), FormMain.formatInfo), 2) -
                              FuelArrival.InvoiceVolume;
                 if (Math.Abs(fdelta) >= 0.01)
                 {
@@ -793,7 +793,7 @@ namespace SolroNor.Source.Config
                 // edited to 10050 gives a delta of 50, then edited to 10020 gives a delta of 20.
                 if (!FuelArrival.FirstEdit)
                 {
-                    FuelArrival.InvoiceVolume = Math.Round(Convert.ToDouble(textBoxTTN_volume.Text), 2);
+                    FuelArrival.InvoiceVolume = Math.Round(Convert.ToDouble(textBoxTTN_volume.Text.Replace(",", "."), FormMain.formatInfo), 2);
                     if (bChangeTTNVolume)
                     {
                         FuelArrival.InvoiceVolumeDelta += fdelta;
@@ -802,62 +802,62 @@ namespace SolroNor.Source.Config
                 else
                 {
                     FuelArrival.FirstEdit = false;
-                    FuelArrival.InvoiceVolume = Math.Round(Convert.ToDouble(textBoxTTN_volume.Text), 2);
+                    FuelArrival.InvoiceVolume = Math.Round(Convert.ToDouble(textBoxTTN_volume.Text.Replace(",", "."), FormMain.formatInfo), 2);
                     FuelArrival.InvoiceVolumeDelta = 0;
                     FuelArrival.InvoiceVolumeReal = FuelArrival.InvoiceVolume;
                 }
             }
             if (textBoxTTN_density.Text.Length != 0)
             {
-                FuelArrival.InvoiceDensity = Math.Round(Convert.ToDouble(textBoxTTN_density.Text), 2);
+                FuelArrival.InvoiceDensity = Math.Round(Convert.ToDouble(textBoxTTN_density.Text.Replace(",", "."), FormMain.formatInfo), 2);
             }
             if (textBoxTTN_temperature.Text.Length != 0)
             {
-                FuelArrival.InvoiceTemperature = Math.Round(Convert.ToDouble(textBoxTTN_temperature.Text), 2);
+                FuelArrival.InvoiceTemperature = Math.Round(Convert.ToDouble(textBoxTTN_temperature.Text.Replace(",", "."), FormMain.formatInfo), 2);
             }
             if (textBoxTTN_mass.Text.Length != 0)
             {
-                FuelArrival.InvoiceMass = Math.Round(Convert.ToDouble(textBoxTTN_mass.Text), 2);
+                FuelArrival.InvoiceMass = Math.Round(Convert.ToDouble(textBoxTTN_mass.Text.Replace(",", "."), FormMain.formatInfo), 2);
             }
             // Date from the date picker plus time of day from the separate time picker.
             FuelArrival.InvoiceDateTime = ConvertUtils.GetDateTimeUnspecified(dateTimePickerTTN.Value.Date.Add(dateTimePickerTTNtime.Value.TimeOfDay));
             FuelArrival.StartDateTime = ConvertUtils.GetDateTimeUnspecified(dateTimePickerBeginDate.Value.Date.Add(dateTimePickerBeginTime.Value.TimeOfDay));
             if (textBoxBeginLevel.Text.Length != 0)
             {
-                FuelArrival.StartLevel = Math.Round(Convert.ToDouble(textBoxBeginLevel.Text), 2);
+                FuelArrival.StartLevel = Math.Round(Convert.ToDouble(textBoxBeginLevel.Text.Replace(",", "."), FormMain.formatInfo), 2);
             }
-            FuelArrival.StartVolume = Math.Round(Convert.ToDouble(textBoxBeginVolume.Text), 2);
+            FuelArrival.StartVolume = Math.Round(Convert.ToDouble(textBoxBeginVolume.Text.Replace(",", "."), FormMain.formatInfo), 2);
             if (textBoxBeginDensity.Text.Length != 0)
             {
-                FuelArrival.StartDensity = Math.Round(Convert.ToDouble(textBoxBeginDensity.Text), 2);
+                FuelArrival.StartDensity = Math.Round(Convert.ToDouble(textBoxBeginDensity.Text.Replace(",", "."), FormMain.formatInfo), 2);
             }
             if (textBoxBeginTemp.Text.Length != 0)
             {
-                FuelArrival.StartTemperature = Math.Round(Convert.ToDouble(textBoxBeginTemp.Text), 2);
+                FuelArrival.StartTemperature = Math.Round(Convert.ToDouble(textBoxBeginTemp.Text.Replace(",", "."), FormMain.formatInfo), 2);
             }
             FuelArrival.EndDateTime = ConvertUtils.GetDateTimeUnspecified(dateTimePickerEndDate.Value.Date.Add(dateTimePickerEndTime.Value.TimeOfDay));
             if (textBoxEndLevel.Text.Length != 0)
             {
-                FuelArrival.EndLevel = Math.Round(Convert.ToDouble(textBoxEndLevel.Text), 2);
+                FuelArrival.EndLevel = Math.Round(Convert.ToDouble(textBoxEndLevel.Text.Replace(",", "."), FormMain.formatInfo), 2);
             }
-            FuelArrival.EndVolume = Math.Round(Convert.ToDouble(textBoxEndVolume.Text), 2);
+            FuelArrival.EndVolume = Math.Round(Convert.ToDouble(textBoxEndVolume.Text.Replace(",", "."), FormMain.formatInfo), 2);
             if (textBoxEndDensity.Text.Length != 0)
             {
-                FuelArrival.EndDensity = Math.Round(Convert.ToDouble(textBoxEndDensity.Text), 2);
+                FuelArrival.EndDensity = Math.Round(Convert.ToDouble(textBoxEndDensity.Text.Replace(",", "."), FormMain.formatInfo), 2);
             }
             if (textBoxEndTemp.Text.Length != 0)
             {
-                FuelArrival.EndTemperature = Math.Round(Convert.ToDouble(textBoxEndTemp.Text), 2);
+                FuelArrival.EndTemperature = Math.Round(Convert.ToDouble(textBoxEndTemp.Text.Replace(",", "."), FormMain.formatInfo), 2);
             }
             if (textBoxAutoVolume.Text.Length != 0)
             {
-                FuelArrival.TankTruckVolume = Math.Round(Convert.ToDouble(textBoxAutoVolume.Text), 2);
+                FuelArrival.TankTruckVolume = Math.Round(Convert.ToDouble(textBoxAutoVolume.Text.Replace(",", "."), FormMain.formatInfo), 2);
             }
             if (textBoxAutoDensity.Text.Length != 0)
             {
-                FuelArrival.TankTruckDensity = Math.Round(Convert.ToDouble(textBoxAutoDensity.Text), 2);
+                FuelArrival.TankTruckDensity = Math.Round(Convert.ToDouble(textBoxAutoDensity.Text.Replace(",", "."), FormMain.formatInfo), 2);
             }
-            FuelArrival.Price = Math.Round(Convert.ToDouble(textBoxPrice.Text), 2);
+            FuelArrival.Price = Math.Round(Convert.ToDouble(textBoxPrice.Text.Replace(",", "."), FormMain.formatInfo), 2);
             // The operation time is set once, on the first save. DateTimeCorrection is updated on
             // every save.
             if (FuelArrival.DateTimeOperation == 0)
@@ -870,9 +870,9 @@ namespace SolroNor.Source.Config
             // Recalculated before saving so the stored delta matches the current start and end
             // dipstick readings rather than stale box text.
             UpdateMetreStickDelta();
-            FuelArrival.MetreStickStart = Math.Round(Convert.ToDouble(textBoxMetreStickStart.Text), 2);
-            FuelArrival.MetreStickEnd = Math.Round(Convert.ToDouble(textBoxMetreStickEnd.Text), 2);
-            FuelArrival.MetreStickDeltaVolume = Math.Round(Convert.ToDouble(textBoxMetreStickDelta.Text), 2);
+            FuelArrival.MetreStickStart = Math.Round(Convert.ToDouble(textBoxMetreStickStart.Text.Replace(",", "."), FormMain.formatInfo), 2);
+            FuelArrival.MetreStickEnd = Math.Round(Convert.ToDouble(textBoxMetreStickEnd.Text.Replace(",", "."), FormMain.formatInfo), 2);
+            FuelArrival.MetreStickDeltaVolume = Math.Round(Convert.ToDouble(textBoxMetreStickDelta.Text.Replace(",", "."), FormMain.formatInfo), 2);
             return true;
         }
 
@@ -901,8 +901,8 @@ namespace SolroNor.Source.Config
                 textBoxDeltaVolume.Text = string.Empty;
                 return;
             }
-            double fBegin = Math.Round( Convert.ToDouble(textBoxBeginVolume.Text), 2);
-            double fEnd = Math.Round( Convert.ToDouble(textBoxEndVolume.Text), 2);
+            double fBegin = Math.Round( Convert.ToDouble(textBoxBeginVolume.Text.Replace(",", "."), FormMain.formatInfo), 2);
+            double fEnd = Math.Round( Convert.ToDouble(textBoxEndVolume.Text.Replace(",", "."), FormMain.formatInfo), 2);
             textBoxDeltaVolume.Text = (fEnd - fBegin).ToString();
         }
 
@@ -929,8 +929,8 @@ namespace SolroNor.Source.Config
                 textBoxDeltaTemp.Text = string.Empty;
                 return;
             }
-            double fBegin = Math.Round( Convert.ToDouble(textBoxBeginTemp.Text), 2);
-            double fEnd = Math.Round( Convert.ToDouble(textBoxEndTemp.Text), 2);
+            double fBegin = Math.Round( Convert.ToDouble(textBoxBeginTemp.Text.Replace(",", "."), FormMain.formatInfo), 2);
+            double fEnd = Math.Round( Convert.ToDouble(textBoxEndTemp.Text.Replace(",", "."), FormMain.formatInfo), 2);
             textBoxDeltaTemp.Text = (fEnd - fBegin).ToString();
         }
 
@@ -958,8 +958,8 @@ namespace SolroNor.Source.Config
                 textBoxBeginMass.Text = string.Empty;
                 return;
             }
-            double fDensity = Math.Round( Convert.ToDouble(textBoxBeginDensity.Text), 2);
-            double fVolume = Math.Round( Convert.ToDouble(textBoxBeginVolume.Text), 2);
+            double fDensity = Math.Round( Convert.ToDouble(textBoxBeginDensity.Text.Replace(",", "."), FormMain.formatInfo), 2);
+            double fVolume = Math.Round( Convert.ToDouble(textBoxBeginVolume.Text.Replace(",", "."), FormMain.formatInfo), 2);
             textBoxBeginMass.Text = string.Format("{0:0.0}", (fDensity * fVolume / 1000));
         }
 
@@ -975,8 +975,8 @@ namespace SolroNor.Source.Config
                 textBoxEndMass.Text = string.Empty;
                 return;
             }
-            var fDensity = Math.Round(Convert.ToDouble(textBoxEndDensity.Text), 2);
-            var fVolume = Math.Round( Convert.ToDouble(textBoxEndVolume.Text), 2);
+            var fDensity = Math.Round(Convert.ToDouble(textBoxEndDensity.Text.Replace(",", "."), FormMain.formatInfo), 2);
+            var fVolume = Math.Round( Convert.ToDouble(textBoxEndVolume.Text.Replace(",", "."), FormMain.formatInfo), 2);
             textBoxEndMass.Text = string.Format("{0:0.0}", (fDensity * fVolume / 1000));
         }
 
@@ -1003,8 +1003,8 @@ namespace SolroNor.Source.Config
                 textBoxDeltaMass.Text = string.Empty;
                 return;
             }
-            var fBegin = Math.Round( Convert.ToDouble(textBoxBeginMass.Text), 2);
-            var fEnd = Math.Round( Convert.ToDouble(textBoxEndMass.Text), 2);
+            var fBegin = Math.Round( Convert.ToDouble(textBoxBeginMass.Text.Replace(",", "."), FormMain.formatInfo), 2);
+            var fEnd = Math.Round( Convert.ToDouble(textBoxEndMass.Text.Replace(",", "."), FormMain.formatInfo), 2);
             textBoxDeltaMass.Text = string.Format("{0:0.0}", fEnd - fBegin);
         }
 
@@ -1031,8 +1031,8 @@ namespace SolroNor.Source.Config
                 textBoxDeltaLevel.Text = string.Empty;
                 return;
             }
-            double fBegin = Math.Round( Convert.ToDouble(textBoxBeginLevel.Text), 2);
-            double fEnd = Math.Round( Convert.ToDouble(textBoxEndLevel.Text), 2);
+            double fBegin = Math.Round( Convert.ToDouble(textBoxBeginLevel.Text.Replace(",", "."), FormMain.formatInfo), 2);
+            double fEnd = Math.Round( Convert.ToDouble(textBoxEndLevel.Text.Replace(",", "."), FormMain.formatInfo), 2);
             textBoxDeltaLevel.Text = (fEnd - fBegin).ToString();
         }
 
@@ -1065,8 +1065,8 @@ namespace SolroNor.Source.Config
                 textBoxTTN_mass.Text = string.Empty;
                 return;
             }
-            var fDensity = Math.Round( Convert.ToDouble(textBoxTTN_density.Text), 2);
-            var fVolume = Math.Round(Convert.ToDouble(textBoxTTN_volume.Text), 2);
+            var fDensity = Math.Round( Convert.ToDouble(textBoxTTN_density.Text.Replace(",", "."), FormMain.formatInfo), 2);
+            var fVolume = Math.Round(Convert.ToDouble(textBoxTTN_volume.Text.Replace(",", "."), FormMain.formatInfo), 2);
             textBoxTTN_mass.Text = (fDensity * fVolume / 1000).ToString();
         }
 
@@ -1241,8 +1241,8 @@ namespace SolroNor.Source.Config
                 return;
             }
             // Readings are multiplied by 10 to get the table's mm. Example: 152.3 gives 1523 mm.
-            var fStart = Math.Round( Convert.ToDouble(textBoxMetreStickStart.Text), 2) * 10;
-            var fEnd = Math.Round(Convert.ToDouble(textBoxMetreStickEnd.Text), 2) * 10;
+            var fStart = Math.Round( Convert.ToDouble(textBoxMetreStickStart.Text.Replace(",", "."), FormMain.formatInfo), 2) * 10;
+            var fEnd = Math.Round(Convert.ToDouble(textBoxMetreStickEnd.Text.Replace(",", "."), FormMain.formatInfo), 2) * 10;
             #region Рассчитываем дельту
             double fDelta;
             if (!CalcDeltaLevel(fStart, fEnd, out fDelta))

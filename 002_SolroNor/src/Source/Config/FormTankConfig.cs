@@ -704,8 +704,8 @@ namespace SolroNor.Source.Config
         {
             Tank.Description = _panelGeneral.textBoxName.Text;
             Tank.Note = _panelGeneral.textBoxNote.Text;
-            Tank.Longitude = Convert.ToDecimal(_panelGeneral.textBoxLongitude.Text);
-            Tank.Latitude = Convert.ToDecimal(_panelGeneral.textBoxLatitude.Text);
+            Tank.Longitude = Convert.ToDecimal(_panelGeneral.textBoxLongitude.Text.Replace(",", "."), FormMain.formatInfo);
+            Tank.Latitude = Convert.ToDecimal(_panelGeneral.textBoxLatitude.Text.Replace(",", "."), FormMain.formatInfo);
 
             int idx = _panelGeneral.comboBoxOrg.SelectedIndex;
             if (idx == 0)
@@ -738,13 +738,13 @@ namespace SolroNor.Source.Config
             {
                 SectionDB.Description = panel.textBoxDescription.Text;
                 SectionDB.Note = panel.textBoxNote.Text;
-                SectionDB.Height2 = Convert.ToDouble(panel.textBoxHeight.Text);
-                SectionDB.LevelHeightLow = Convert.ToDouble(panel.textBoxLevelMin.Text);
-                SectionDB.LevelHeightUp = Convert.ToDouble(panel.textBoxLevelMax.Text);
-                SectionDB.VolumeLow = Convert.ToDouble(panel.textBoxVolumeMin.Text);
-                SectionDB.VolumeUp = Convert.ToDouble(panel.textBoxVolumeMax.Text);
-                SectionDB.Volume = Convert.ToDouble(panel.textBoxVolumFull.Text);
-                SectionDB.PeakVolume = Convert.ToDouble(panel.textBoxPeackVolume.Text);
+                SectionDB.Height2 = Convert.ToDouble(panel.textBoxHeight.Text.Replace(",", "."), FormMain.formatInfo);
+                SectionDB.LevelHeightLow = Convert.ToDouble(panel.textBoxLevelMin.Text.Replace(",", "."), FormMain.formatInfo);
+                SectionDB.LevelHeightUp = Convert.ToDouble(panel.textBoxLevelMax.Text.Replace(",", "."), FormMain.formatInfo);
+                SectionDB.VolumeLow = Convert.ToDouble(panel.textBoxVolumeMin.Text.Replace(",", "."), FormMain.formatInfo);
+                SectionDB.VolumeUp = Convert.ToDouble(panel.textBoxVolumeMax.Text.Replace(",", "."), FormMain.formatInfo);
+                SectionDB.Volume = Convert.ToDouble(panel.textBoxVolumFull.Text.Replace(",", "."), FormMain.formatInfo);
+                SectionDB.PeakVolume = Convert.ToDouble(panel.textBoxPeackVolume.Text.Replace(",", "."), FormMain.formatInfo);
 
                 SectionDB.VolumeLowInvoice = Convert.ToInt32(panel.textBoxVolumeMinInvoice.Text);
                 

@@ -179,11 +179,11 @@ namespace SolroNor.Source.Utils2.Forms
             return true;
         }
 
-        private decimal SetData(CheckBox check, TextBox text) => Convert.ToDecimal(text.Text);
+        private decimal SetData(CheckBox check, TextBox text) => Convert.ToDecimal(text.Text.Replace(",", "."), FormMain.formatInfo);
 
         /// <summary>
         /// Both low values are converted and stored whichever mode is checked. Convert.ToDecimal
-        /// follows the current culture's decimal separator.
+        /// takes a point or a comma, as ValidateUtils accepts them.
         /// </summary>
         private void GetData()
         {
