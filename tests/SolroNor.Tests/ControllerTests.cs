@@ -68,9 +68,10 @@ namespace SolroNor.Tests
             {
                 var dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
                 // a few ticks after it shows, once its Load has filled it
-                if (!done && dialog != null && dialog.IsHandleCreated && ++seen > 2) { done = true; @operator(dialog); }
-                else if (DateTime.Now > until) // the dialog refused or never came: close what is open so the test fails, not hangs
-                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != _main).ToList()) f.Close();
+                // posted, so that this timer still ticks while a message box of the dialog waits
+                if (!done && dialog != null && dialog.IsHandleCreated && ++seen > 2) { done = true; dialog.BeginInvoke(new Action(() => @operator(dialog))); }
+                else if (DateTime.Now > until) // the dialog refused or never came: cancel what is open so the test fails, not hangs
+                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != _main).ToList()) { f.DialogResult = DialogResult.Cancel; f.Close(); }
             };
             timer.Start();
             try { return typeof(FormMain).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(_main, null); }
@@ -118,6 +119,27 @@ namespace SolroNor.Tests
                 typeof(FormMain).GetField("selectFormListBox", BindingFlags.Instance | BindingFlags.NonPublic)
                     .SetValue(_main, new exListBoxItem(true, view, null, true));
             }
+        }
+
+        /// <summary>
+        /// Контроллер → "Считать начальные данные" of the selected controller; message boxes that show (the note on fuel
+        /// types of a BS-02) are closed, and the read window once its work is done.
+        /// </summary>
+        private void ReadFirst()
+        {
+            var timer = new Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                var forms = Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToList();
+                foreach (Form box in forms.Where(f => f.GetType().Name.Contains("MessageBox"))) box.Close();
+                // Mono leaves the read window open when its close comes while that note shows
+                var read = forms.OfType<Source.FormReadInfo>().FirstOrDefault();
+                if (read != null && forms.Count(f => f.GetType().Name.Contains("MessageBox")) == 0
+                    && !Field<System.ComponentModel.BackgroundWorker>(read, "backgroundWorkerLogger").IsBusy) read.Close();
+            };
+            timer.Start();
+            try { typeof(FormMain).GetMethod("ReadControllerData", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(_main, new object[] { true, false }); }
+            finally { timer.Dispose(); }
         }
 
         /// <summary>A controller as its first read leaves it: its ids, firmware, hardware (digital, no modem), dispenser strings.</summary>
@@ -183,10 +205,15 @@ namespace SolroNor.Tests
             }
         }
 
+        /// <summary>
+        /// The BS-01 window saves what is typed on it; once that is written to the controller and read back, it saves again
+        /// with the values as it shows them (the correction factor "1.0000") when only the max dose is changed.
+        /// </summary>
         [Fact]
-        public void ConfigureV1_ValuesSetOnTheScreen_AreSavedToTheDatabase()
+        public void ConfigureV1_ValuesSetOnTheScreen_AreSaved_AndSavedAgainAsShownAfterAReadBack()
         {
             long id = AddRead(12, V1);
+            _device.Address = 12;
             Run<FormConfigController>("ConfigController", f =>
             {
                 Field<ControllerGeneralPanel>(f, "_panelGeneral").tbGeneralDescription.Text = "АЗС-12";
@@ -203,6 +230,27 @@ namespace SolroNor.Tests
             {
                 Assert.Equal("АЗС-12", db.Controllers.Single(c => c.Id == id).Description);
                 Assert.Equal(500L, db.TRK_mechanical.Single(t => t.IdController == id).DozeMax);
+            }
+            Run<Source.FormWhatWrite>("WriteController", f => f.AcceptButton.PerformClick());
+            ReadFirst();
+            string factor = null;
+            Run<FormConfigController>("ConfigController", f =>
+            {
+                factor = Field<ControllerMetrologPanel>(f, "_panelMetrolog").cbAdjustingFactor.Text;
+                Field<ControllerFillingPanel>(f, "_panelFilling").cbMaxDoze.Text = "600";
+                // what the window asks for once the read found the modem of the factory description, on a server link
+                var modem = Field<ControllerModemPanel>(f, "_panelModem");
+                modem.textBoxAPN.Text = "internet.example";
+                modem.textBoxServer.Text = "127.0.0.1";
+                modem.textBoxServerPort.Text = "2030";
+                modem.textBoxControllerLogin.Text = modem.textBoxControllerPassword.Text = "admin";
+                f.OKBtn.PerformClick();
+            });
+            using (var db = new FendevikDB())
+            {
+                DbTRK_mechanical trk = db.TRK_mechanical.Single(t => t.IdController == id);
+                Assert.Equal(string.Format("{0:0.0000}", 1.0), factor);
+                Assert.Equal(new long[] { 600, 10000 }, new long[] { trk.DozeMax, trk.AdjustingFactor });
             }
         }
 
@@ -277,19 +325,7 @@ namespace SolroNor.Tests
             {
                 long id = Add(15);
                 Select(id);
-                var timer = new Timer { Interval = 200 };
-                timer.Tick += (s, e) =>
-                {
-                    var forms = Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToList();
-                    foreach (Form box in forms.Where(f => f.GetType().Name.Contains("MessageBox"))) box.Close(); // the note on fuel types
-                    // Mono leaves the read window open when its close comes while that note shows
-                    var read = forms.OfType<Source.FormReadInfo>().FirstOrDefault();
-                    if (read != null && forms.Count(f => f.GetType().Name.Contains("MessageBox")) == 0
-                        && !Field<System.ComponentModel.BackgroundWorker>(read, "backgroundWorkerLogger").IsBusy) read.Close();
-                };
-                timer.Start();
-                try { typeof(FormMain).GetMethod("ReadControllerData", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(_main, new object[] { true, false }); }
-                finally { timer.Dispose(); }
+                ReadFirst();
                 DbController controller;
                 using (var db = new FendevikDB())
                 {
