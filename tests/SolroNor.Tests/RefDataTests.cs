@@ -324,7 +324,7 @@ namespace SolroNor.Tests
                     }));
                 }
                 else if (++ticksSinceOk[top] == 10)
-                    top.DialogResult = DialogResult.Cancel; // still open a second after OK: refused
+                    { top.DialogResult = DialogResult.Cancel; top.Close(); } // still open a second after OK: refused (or failed)
             };
             timer.Start();
             try { form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { form, EventArgs.Empty }); }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Threading;
 using BLToolkit.Data.Linq;
@@ -103,6 +104,43 @@ namespace SolroNor.Tests
                 Assert.Equal(new[] { "Секция 1", "Секция 2" }, db.TankSections.Where(s => s.IdTank == tank.Id).OrderBy(s => s.IndexOfSection).Select(s => s.Description).ToArray());
                 Assert.Equal(_controller.Id, db.Communication.Single(c => c.IDTank == tank.Id).IDController);
             }
+        }
+
+        /// <summary>
+        /// "Приход топлива" entered by hand in the culture the program sets at its start (ru): the price is stored whether
+        /// it is typed with a point or with a comma.
+        /// </summary>
+        [Fact]
+        public void FuelArrival_EnteredByHand_IsStoredWithThePriceTypedWithAPointOrAComma()
+        {
+            string name = "Резервуар " + Guid.NewGuid().ToString("N").Substring(0, 8);
+            long sectionId;
+            using (var db = new FendevikDB())
+            {
+                db.Insert(new DbTanks { Description = name, SectionCount = 1, IsDeleted = 1 });
+                db.Insert(new DbFuelsType { ShortName = "ДТ", UseInApp = true });
+                db.Insert(new DbTankSections { IdTank = db.Tanks.Max(t => t.Id), IdFuelType = db.FuelsType.Max(f => f.Id), Description = "Секция 1", Volume = 10000, IsDeleted = 1 });
+                sectionId = db.TankSections.Max(s => s.Id);
+            }
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = CultureInfo.CreateSpecificCulture("ru"); // as FormMain_Shown sets it
+            try
+            {
+                using (var main = new FormMain())
+                    foreach (string price in new[] { "56.70", "56,70" })
+                        RefDataFormTests.Press(main, "toolStripButtonFuelArrival_Click", d => // the questions on the fields left empty: yes
+                        {
+                            var form = (FormFuelArrivalConfig)d;
+                            form.comboBoxTank.SelectedIndex = form.comboBoxTank.Items.IndexOf(name);
+                            form.comboBoxSection.SelectedIndex = 0;
+                            RefDataFormTests.Field<TextBox>(d, "textBoxBeginVolume").Text = "1000";
+                            RefDataFormTests.Field<TextBox>(d, "textBoxEndVolume").Text = "5000";
+                            RefDataFormTests.Field<TextBox>(d, "textBoxPrice").Text = price;
+                        });
+            }
+            finally { Thread.CurrentThread.CurrentCulture = culture; }
+            using (var db = new FendevikDB())
+                Assert.Equal(new[] { 56.7, 56.7 }, db.Pourings2.Where(p => p.IdSection == sectionId).Select(p => p.Price).ToArray());
         }
 
         [Fact]
