@@ -335,7 +335,7 @@ namespace SolroNor.Tests
                     }));
                 }
                 else if (++ticksSinceOk[top] == 10)
-                    top.DialogResult = DialogResult.Cancel; // still open a second after OK: refused
+                    { top.DialogResult = DialogResult.Cancel; top.Close(); } // still open a second after OK: refused (or failed)
             };
             timer.Start();
             Control target = owner ?? form;
