@@ -820,6 +820,9 @@ namespace SolroNor
         private void buttonMenuDBEventClick(object sender, EventArgs e)
         {
             ProcessStartInfo sInfo = new ProcessStartInfo("https://vendor.example/help/office_manual");
+            // Mono 6 не отдаёт ссылку браузеру сам (Win32Exception "Cannot find the specified file"): под Mono её открывает xdg-open.
+            if (Type.GetType("Mono.Runtime") != null)
+                sInfo = new ProcessStartInfo("xdg-open", sInfo.FileName);
             Process.Start(sInfo);
         }
 

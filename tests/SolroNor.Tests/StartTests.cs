@@ -94,6 +94,20 @@ namespace SolroNor.Tests
             Assert.False(LogOn(name, ""));
         }
 
+        /// <summary>Справка → Помощь hands the help link to the browser (under Mono through xdg-open); the browser here is a script that notes the link.</summary>
+        [Fact]
+        public void Help_OpensTheLinkInTheBrowser()
+        {
+            string opened = Path.GetTempFileName(), browser = opened + ".sh";
+            File.WriteAllText(browser, "echo \"$1\" > " + opened);
+            Environment.SetEnvironmentVariable("BROWSER", "sh " + browser);
+            using (var form = new FormMain())
+                RefDataFormTests.Field<RibbonButton>(form, "ribbonButton74").PerformClick();
+            for (int i = 0; i < 100 && new FileInfo(opened).Length == 0; i++)
+                System.Threading.Thread.Sleep(100);
+            Assert.Equal("https://vendor.example/help/office_manual", File.ReadAllText(opened).Trim());
+        }
+
         [Fact]
         public void Logon_ByLoginName_RefusesAnEmptyLogin()
         {
