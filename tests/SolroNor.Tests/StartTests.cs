@@ -6,6 +6,7 @@ using System.Text;
 using System.Windows.Forms;
 using Npgsql;
 using SolroNor.Data;
+using SolroNor.Source;
 using SolroNor.Source.Config.Password;
 using Xunit;
 
@@ -106,6 +107,24 @@ namespace SolroNor.Tests
             for (int i = 0; i < 100 && new FileInfo(opened).Length == 0; i++)
                 System.Threading.Thread.Sleep(100);
             Assert.Equal("https://vendor.example/help/office_manual", File.ReadAllText(opened).Trim());
+        }
+
+        /// <summary>A window that saves its place (Журналы → Открытия люков) saves the settings; the next start still reads the messages journal's columns.</summary>
+        [Fact]
+        public void SettingsSavedByAWindow_AreReadAgainAtTheNextStart()
+        {
+            // a new user: no user.config yet (the file of Mono's settings provider, named once a setting is read)
+            var settings = SolroNor.Properties.Settings.Default;
+            _ = settings.FormHatchOpensLocation;
+            File.Delete((string)typeof(System.Configuration.SettingsProvider).Assembly.GetType("System.Configuration.CustomizableFileSettingsProvider")
+                .GetProperty("UserLocalFullPath", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null));
+            settings.Reload();
+            using (var form = new FormViewHatchOpens(new DbController()))
+            {
+                form.Show();
+                form.Close();
+            }
+            Assert.Equal("0,1,2,3", new SolroNor.Properties.Settings().VisibleColumnsJournal);
         }
 
         [Fact]
