@@ -117,7 +117,7 @@ namespace SolroNor
             {
                 FormFuelArrivalConfig form = new FormFuelArrivalConfig
                 {
-                    FuelArrival = new DbPourings2 { InvoiceNumber = string.Empty },
+                    FuelArrival = new DbPourings2 { InvoiceNumber = string.Empty, FirstEdit = true },
                     CurrentUserID = CurrentUserId
                 };
                 if (form.ShowDialog(this) != DialogResult.OK) return;

@@ -308,6 +308,13 @@ namespace SolroNor.Tests
         /// </summary>
         internal static List<string> Press(Form form, string handler, Action<Form> fill = null, DialogResult answer = DialogResult.Yes, Control owner = null)
         {
+            Control target = owner ?? form;
+            return Press(form, () => target.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, new object[] { target, EventArgs.Empty }), fill, answer);
+        }
+
+        /// <summary>The same for the windows that <paramref name="press"/> opens.</summary>
+        internal static List<string> Press(Form form, Action press, Action<Form> fill = null, DialogResult answer = DialogResult.Yes)
+        {
             var messages = new List<string>();
             var seen = new HashSet<Form>();
             var ticksSinceOk = new Dictionary<Form, int>();
@@ -338,8 +345,7 @@ namespace SolroNor.Tests
                     { top.DialogResult = DialogResult.Cancel; top.Close(); } // still open a second after OK: refused (or failed)
             };
             timer.Start();
-            Control target = owner ?? form;
-            try { target.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, new object[] { target, EventArgs.Empty }); }
+            try { press(); }
             finally { timer.Dispose(); }
             return messages;
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Threading;
@@ -114,14 +115,7 @@ namespace SolroNor.Tests
         public void FuelArrival_EnteredByHand_IsStoredWithThePriceTypedWithAPointOrAComma()
         {
             string name = "Резервуар " + Guid.NewGuid().ToString("N").Substring(0, 8);
-            long sectionId;
-            using (var db = new FendevikDB())
-            {
-                db.Insert(new DbTanks { Description = name, SectionCount = 1, IsDeleted = 1 });
-                db.Insert(new DbFuelsType { ShortName = "ДТ", UseInApp = true });
-                db.Insert(new DbTankSections { IdTank = db.Tanks.Max(t => t.Id), IdFuelType = db.FuelsType.Max(f => f.Id), Description = "Секция 1", Volume = 10000, IsDeleted = 1 });
-                sectionId = db.TankSections.Max(s => s.Id);
-            }
+            long sectionId = AddSection(name);
             var culture = Thread.CurrentThread.CurrentCulture;
             Thread.CurrentThread.CurrentCulture = CultureInfo.CreateSpecificCulture("ru"); // as FormMain_Shown sets it
             try
@@ -141,6 +135,51 @@ namespace SolroNor.Tests
             finally { Thread.CurrentThread.CurrentCulture = culture; }
             using (var db = new FendevikDB())
                 Assert.Equal(new[] { 56.7, 56.7 }, db.Pourings2.Where(p => p.IdSection == sectionId).Select(p => p.Price).ToArray());
+        }
+
+        /// <summary>
+        /// A new "Приход топлива" entered by hand is a first edit: the invoice volume is stored as the real one, with no
+        /// question and a zero delta. A second edit of its volume asks and adds the difference to the delta.
+        /// </summary>
+        [Fact]
+        public void FuelArrival_New_IsAFirstEdit_ASecondEditAsksAndAddsTheDifference()
+        {
+            string name = "Резервуар " + Guid.NewGuid().ToString("N").Substring(0, 8);
+            long sectionId = AddSection(name);
+            string question = FormFuelArrivalConfig._loc.GetString("InvoiceVolumeChanged1");
+            List<string> messages;
+            using (var main = new FormMain())
+                messages = RefDataFormTests.Press(main, "toolStripButtonFuelArrival_Click", d => // the questions on the fields left empty: yes
+                {
+                    var form = (FormFuelArrivalConfig)d;
+                    form.comboBoxTank.SelectedIndex = form.comboBoxTank.Items.IndexOf(name);
+                    form.comboBoxSection.SelectedIndex = 0;
+                    foreach (var box in new[] { "textBoxTTN_number:1", "textBoxTTN_volume:1000", "textBoxTTN_density:840", "textBoxBeginVolume:4000",
+                        "textBoxBeginDensity:840", "textBoxEndVolume:5000", "textBoxEndDensity:840", "textBoxPrice:50" })
+                        RefDataFormTests.Field<TextBox>(d, box.Split(':')[0]).Text = box.Split(':')[1];
+                });
+            Assert.DoesNotContain(messages, m => m.StartsWith(question));
+            DbPourings2 arrival;
+            using (var db = new FendevikDB())
+                arrival = db.Pourings2.Single(p => p.IdSection == sectionId);
+            Assert.Equal(new[] { 1000.0, 1000, 0 }, new[] { arrival.InvoiceVolume, arrival.InvoiceVolumeReal, arrival.InvoiceVolumeDelta });
+
+            using (var form = new FormFuelArrivalConfig { FuelArrival = arrival, CurrentUserID = arrival.IdUser })
+                messages = RefDataFormTests.Press(null, () => form.ShowDialog(), d => RefDataFormTests.Field<TextBox>(d, "textBoxTTN_volume").Text = "1050");
+            Assert.Single(messages, m => m.StartsWith(question));
+            Assert.Equal(new[] { 1050.0, 1000, 50 }, new[] { arrival.InvoiceVolume, arrival.InvoiceVolumeReal, arrival.InvoiceVolumeDelta });
+        }
+
+        /// <summary>A tank with one section of fuel, as the reference windows make them; gives the section's id.</summary>
+        private static long AddSection(string name)
+        {
+            using (var db = new FendevikDB())
+            {
+                db.Insert(new DbTanks { Description = name, SectionCount = 1, IsDeleted = 1 });
+                db.Insert(new DbFuelsType { ShortName = "ДТ", UseInApp = true });
+                db.Insert(new DbTankSections { IdTank = db.Tanks.Max(t => t.Id), IdFuelType = db.FuelsType.Max(f => f.Id), Description = "Секция 1", Volume = 10000, IsDeleted = 1 });
+                return db.TankSections.Max(s => s.Id);
+            }
         }
 
         [Fact]
