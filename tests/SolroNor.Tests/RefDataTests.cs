@@ -246,6 +246,36 @@ namespace SolroNor.Tests
             Assert.Equal(55.5, (double)_fdb.FuelPrices.Single(p => p.IdFuelType == fuel.Id && p.IdOrg == orgId).Price, 2);
         }
 
+        /// <summary>
+        /// The balance on the organisation editor's page "Счет" after "Добавить" in it, and after "Пересчитать" in it once
+        /// another editor of the organisation has added to the account.
+        /// </summary>
+        [Fact]
+        public void OrganisationBalance_OnTheAccountPage_FollowsAddAndRecalculate()
+        {
+            long orgId = Convert.ToInt64(_db.Scalar("INSERT INTO organizations (name, short_name, deleted) VALUES (@id, @id, 1) RETURNING id", _name));
+            var editors = new[] { new FormOrgConfig(), new FormOrgConfig() };
+            foreach (var editor in editors)
+            {
+                editor.DB = _fdb;
+                editor.CurrentUserAdmin = true;
+                editor.Organization = _fdb.Organizations.Single(o => o.Id == orgId);
+                editor.Show();
+                Field<ListBox>(editor, "listBoxGroup").SelectedIndex = 1; // "Счет"
+            }
+            Func<FormOrgConfig, string> balance = f => Field<Label>(Field<Control>(f, "panelAccount"), "labelBalance").Text;
+            Action<FormOrgConfig, string> add = (f, sum) => Press(f, "tsbAdd_Click", d => d.Controls.OfType<TextBox>().First().Text = sum, owner: Field<Control>(f, "panelAccount"));
+            try
+            {
+                add(editors[0], "700");
+                Assert.Equal(700m.ToString("0.00"), balance(editors[0]));
+                add(editors[1], "-200");
+                editors[0].button1_Click(null, EventArgs.Empty); // "Пересчитать"
+                Assert.Equal(500m.ToString("0.00"), balance(editors[0]));
+            }
+            finally { foreach (var editor in editors) editor.Dispose(); }
+        }
+
         [Fact]
         public void ExcelExport_OfUsersAndCars_IsReadBackByImport()
         {

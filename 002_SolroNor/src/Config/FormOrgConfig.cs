@@ -68,7 +68,7 @@ namespace SolroNor.Config
             
             Column1.Text = LocStrings.GetH("ChangePrice");
             
-            panelAccount = new OrganisationAccountPanel(this, _loc, _locDialogs);
+            panelAccount = new OrganisationAccountPanel(this, bsOrg, _loc, _locDialogs);
             
             panelGeneral = new OrganisationGeneralPanel(this);
             panelReport = new OrganisationReportPanel(this);
@@ -649,7 +649,7 @@ namespace SolroNor.Config
         public void button1_Click(object sender, EventArgs e)
         {
             DataAccessFactory.Instance.AccountManager.GetTotalOrganizationBalance(Organization, true);
-            bsOrg.ResetCurrentItem();
+            bsOrg.ResetBindings(false); // ResetCurrentItem does not refresh simple bindings under Mono
         }
     }
 }

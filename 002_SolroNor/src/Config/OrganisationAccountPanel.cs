@@ -20,11 +20,12 @@ namespace SolroNor.Config
 		public DataGridView dataGridViewTransactions;
 		public BindingSource bsTransactions;
 		private Label labelBalance;
-		private BindingSource bsOrg = new BindingSource();
+		private readonly BindingSource bsOrg;
 
-		public OrganisationAccountPanel(FormOrgConfig form, ResourceManager loc, ResourceManager locDialogs)
+		public OrganisationAccountPanel(FormOrgConfig form, BindingSource org, ResourceManager loc, ResourceManager locDialogs)
 		{
 			_form = form;
+			bsOrg = org;
 			_loc = loc;
 			_locDialogs = locDialogs;
 			InitializeComponent();
@@ -33,7 +34,6 @@ namespace SolroNor.Config
 		protected override void OnLoad(EventArgs e)
 		{
 			base.OnLoad(e);
-			bsOrg.DataSource = _form.Organization;
 			labelBalance.DataBindings.Add("Text", bsOrg, "AcountState", true);
 		}
 
