@@ -255,7 +255,7 @@ namespace SolroNor.Tests
 
         /// <summary>Графики уровнемеров as the menu runs it: the controller and period chosen in the report's window, OK.</summary>
         [Fact]
-        public void GraphicsLevelMeters_WritesPdfWithOnePage_AndOpensIt()
+        public void GraphicsLevelMeters_WritesPdfWithOneLandscapePage_AndOpensIt()
         {
             long c = Sql("INSERT INTO controllers (description, deleted) VALUES ('АЗС 1', 1) RETURNING id");
             long lm = Sql($"INSERT INTO level_meters (id_controller, number_on_controller) VALUES ({c}, 0) RETURNING id");
@@ -281,7 +281,9 @@ namespace SolroNor.Tests
             try { report.ShowReport(); }
             finally { timer.Dispose(); }
 
-            Assert.Equal(1, PdfReader.Open("ReportGraphicsLevelMeters.pdf", PdfDocumentOpenMode.Import).PageCount);
+            var pdf = PdfReader.Open("ReportGraphicsLevelMeters.pdf", PdfDocumentOpenMode.Import);
+            Assert.Equal(1, pdf.PageCount);
+            Assert.True(pdf.Pages[0].Width.Point > pdf.Pages[0].Height.Point); // the chart is laid out for A4 landscape
         }
 
         [Fact]

@@ -175,12 +175,12 @@ namespace SolroNor.Tests
         }
 
         /// <summary>A controller with the rows the settings file reads; the id is read back by its DateAdd, as ControllerDAManager does.</summary>
-        private static long AddController(FendevikDB db, long dozeMax, long modeFilling, long firmware = 0)
+        private static long AddController(FendevikDB db, long dozeMax, long modeFilling, long firmware = 0, double impulseLength = 0)
         {
             long ticks = DateTime.Now.Ticks + Guid.NewGuid().GetHashCode();
             db.Insert(new DbController { Description = "ТРК", DateAdd = ticks, FirmwareVersion = firmware });
             long id = db.Controllers.First(c => c.DateAdd == ticks).Id;
-            db.Insert(new DbTRK_mechanical { IdController = id, DozeMax = dozeMax });
+            db.Insert(new DbTRK_mechanical { IdController = id, DozeMax = dozeMax, FlowSensorImpulseLength = impulseLength });
             db.Insert(new FendevikDbSmartTRK { IdController = id, ModeFilling = modeFilling });
             db.Insert(new FendevikDbControllerInfo { IdController = id });
             db.Insert(new FendevikDbModem { IdController = id });
@@ -189,6 +189,7 @@ namespace SolroNor.Tests
             return id;
         }
 
+        /// <summary>The impulse length 2,5 (the window takes 0.5-50) is exported in the culture the program sets (ru) and read back.</summary>
         [Fact]
         public void ExportedSettings_ImportedIntoAnotherController_GiveTheSameConfiguration()
         {
@@ -196,16 +197,26 @@ namespace SolroNor.Tests
             long from, to;
             using (var db = new FendevikDB())
             {
-                from = AddController(db, 500, 1);
+                from = AddController(db, 500, 1, impulseLength: 2.5);
                 to = AddController(db, 100, 2);
             }
 
-            SettingsControllerXML.ExportSettingController(file, from);
-            SettingsControllerXML.ImportSettingController(file, to);
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.CreateSpecificCulture("ru"); // as FormMain_Shown sets it
+            try
+            {
+                using (new FormMain()) // the window of the menu; its constructor sets the decimal point of FormMain.formatInfo
+                {
+                    SettingsControllerXML.ExportSettingController(file, from);
+                    ServiceFormTests.Answering("", f => f.Close(), () => SettingsControllerXML.ImportSettingController(file, to)); // a failed import says so in a message box
+                }
+            }
+            finally { Thread.CurrentThread.CurrentCulture = culture; }
 
             using (var db = new FendevikDB())
             {
-                Assert.Equal(500, db.TRK_mechanical.Where(m => m.IdController == to).First().DozeMax);
+                var mech = db.TRK_mechanical.Where(m => m.IdController == to).First();
+                Assert.Equal((500L, 2.5), (mech.DozeMax, mech.FlowSensorImpulseLength));
                 Assert.Equal(1, db.SmartTRK.Where(s => s.IdController == to).First().ModeFilling);
             }
             File.Delete(file);

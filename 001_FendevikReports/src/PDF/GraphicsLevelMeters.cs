@@ -22,8 +22,8 @@ namespace Fendevik.Reports.PDF {
 			PdfDocument document = new PdfDocument();
 			document.PageLayout = PdfPageLayout.OneColumn;
 			PdfPage page = document.AddPage();
-			page.Orientation = PdfSharp.PageOrientation.Landscape;
 			page.Size = PdfSharp.PageSize.A4;
+			page.Orientation = PdfSharp.PageOrientation.Landscape;
 			XGraphics gfx = XGraphics.FromPdfPage(page);
 			using (FendevikDBReports db = new FendevikDBReports())
 			{

@@ -337,10 +337,10 @@ namespace SolroNor.Data
 					trkmech.DozeMax= Convert.ToInt64(value);
 					break;
 				case "trkmechanikal_volumebeforestop":
-					trkmech.VolumeBeforeStop = Convert.ToInt64(value);
+					trkmech.VolumeBeforeStop = Convert.ToDouble(value.Replace(",", "."), FormMain.formatInfo);
 					break;
 				case "trkmechanikal_volumeafterstart":
-					trkmech.VolumeAfterStart = Convert.ToInt64(value);
+					trkmech.VolumeAfterStart = Convert.ToDouble(value.Replace(",", "."), FormMain.formatInfo);
 					break;
 				case "trkmechanikal_dozestopafterpumpoff":
 					trkmech.DelayDozeStopAfterPumpOff= Convert.ToInt64(value);
@@ -391,7 +391,7 @@ namespace SolroNor.Data
 					trkmech.FlowSensorInput2 = Convert.ToInt64(value);
 					break;
 				case "trkmechanikal_flowsensorimpulselenght":
-					trkmech.FlowSensorImpulseLength = Convert.ToInt64(value);
+					trkmech.FlowSensorImpulseLength = Convert.ToDouble(value.Replace(",", "."), FormMain.formatInfo);
 					break;
 				case "trkmechanikal_flowsensorimpulsefirsttime":
 					trkmech.FlowSensorImpulseFirstTime = Convert.ToInt64(value);
