@@ -417,6 +417,36 @@ namespace SolroNor.Tests
                 new[] { shown["lbLevel1"], shown["lbAllVolume1"], shown["lbLevel2"], shown["lbAllVolume2"] });
         }
 
+        /// <summary>
+        /// A BS-01 whose level meter 1 has a tank section with an invoice change to send: "Записать конфигурацию" sends the
+        /// change (120/9), then "Считать данные" stores the balance that change made in the controller (120/10) and its read time.
+        /// </summary>
+        [Fact]
+        public void ReadData_OfASectionOnTheLevelMeter_StoresTheBalanceTheWrittenChangeMade()
+        {
+            _device.Address = 32;
+            _device.Firmware = new byte[] { 1, 20, 38, 2 };
+            _device.Levels = new float[] { 1500, 800 }; // mm
+            long id = AddRead(32, V1 + 2), sectionId;
+            using (var db = new FendevikDB())
+            {
+                DbLevelMeters meter = db.LevelMeters.Where(m => m.IdController == id).OrderBy(m => m.IndexOnController).First();
+                meter.Type = 1;
+                db.Update(meter);
+                db.Insert(new DbTanks { Description = "Резервуар 32", SectionCount = 1, IsDeleted = 1 });
+                db.Insert(new DbTankSections { IdTank = db.Tanks.Max(t => t.Id), IdFuelType = db.FuelsType.Max(f => f.Id), IdLevelMeter = meter.Id, Description = "Секция 1", VolumeDelta = 150, IsDeleted = 1 });
+                sectionId = db.TankSections.Max(s => s.Id);
+            }
+            Run<Source.FormWhatWrite>("WriteController", f => f.AcceptButton.PerformClick());
+            FirstRead(id, false);
+            using (var db = new FendevikDB())
+            {
+                DbTankSections section = db.TankSections.Single(s => s.Id == sectionId);
+                Assert.Equal(new[] { 150.0, 0 }, new[] { section.FuelBalanceController, section.VolumeDelta }); // litres
+                Assert.NotEqual(0L, section.DateReadController);
+            }
+        }
+
         /// <summary>Two stand-ins, each with its own CPU id, first read by the program: "Автоопрос" takes them as two
         /// controllers (the same id would make it refuse with the pair named).</summary>
         [Fact]
