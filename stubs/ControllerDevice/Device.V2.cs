@@ -56,10 +56,14 @@ namespace ControllerDevice
         private readonly Dictionary<int, uint[]> _gradTables = new Dictionary<int, uint[]>();
         private readonly Dictionary<string, byte[]> _blobsV2 = new Dictionary<string, byte[]>();
         private uint _journalRead;
+        /// <summary>Session IV handed out by the last logon (1.0). The program's v2 link keeps it over its reconnects and goes on
+        /// numbering its frames, while a new session numbers them from 0 with a zero IV: so a connection whose first frame is
+        /// numbered 0 speaks with a zero IV until its logon, any other with the kept one.</summary>
+        private byte[] _ivV2 = new byte[16];
 
         private void ServeV2(TcpClient client)
         {
-            byte[] iv = new byte[16];
+            byte[] iv = null;
             bool refused = false;
             try
             {
@@ -81,6 +85,7 @@ namespace ControllerDevice
                     else if (Crc16(0, frame, 1, frame.Length - 1) == crc) seed = 0;
                     else continue; // a damaged request gets no answer
                     if (head[0] != Address) continue;
+                    if (iv == null) iv = head[1] == 0 && head[2] == 0 ? new byte[16] : _ivV2;
                     byte type = head[3];
                     bool crypt = head[6] == 1;
                     byte[] body = new byte[len];
@@ -90,7 +95,7 @@ namespace ControllerDevice
                     byte[] reply;
                     if (!crypt && len == 6 && body[0] == 1 && body[1] == 0)
                     {
-                        new Random().NextBytes(iv); // logon: a new session IV
+                        new Random().NextBytes(iv = _ivV2 = new byte[16]); // logon: a new session IV
                         reply = Result(1, 0, 0, iv);
                     }
                     else if (!crypt)

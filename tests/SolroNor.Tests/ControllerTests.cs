@@ -451,6 +451,22 @@ namespace SolroNor.Tests
             }
         }
 
+        /// <summary>The v2 window on a BS-02 just first read: what the stand-in never had set by hand, its modem with no server
+        /// unticked, saved; gives the texts of the message boxes the save shows.</summary>
+        private List<string> ConfigureV2()
+        {
+            List<string> messages = null;
+            Run<FormConfigController_v2>("ConfigController", f =>
+            {
+                var filling = Field<ControlControllerFilling>(f, "_control_filling");
+                filling.cbMinDoze.SelectedIndex = 1;
+                filling.cbMaxDoze.Text = "400";
+                Field<ControlControllerModem>(f, "_control_modem").checkBoxModemUse.Checked = false;
+                messages = Messages(() => Field<Button>(f, "btnSave").PerformClick());
+            });
+            return messages;
+        }
+
         /// <summary>
         /// A BS-02 (protocol v2, 11.0) from the main window: the first read (its v1 phase gets no answer, the v2 phase stores
         /// the controller and its journal parameters), then the configuration written and read back over protocol v2, and once
@@ -467,17 +483,7 @@ namespace SolroNor.Tests
             {
                 long id = Add(15);
                 FirstRead(id);
-                // what the stand-in never had is set by hand, and its modem with no server unticked
-                List<string> messages = null;
-                Run<FormConfigController_v2>("ConfigController", f =>
-                {
-                    var filling = Field<ControlControllerFilling>(f, "_control_filling");
-                    filling.cbMinDoze.SelectedIndex = 1;
-                    filling.cbMaxDoze.Text = "400";
-                    Field<ControlControllerModem>(f, "_control_modem").checkBoxModemUse.Checked = false;
-                    messages = Messages(() => Field<Button>(f, "btnSave").PerformClick());
-                });
-                Assert.Empty(messages);
+                Assert.Empty(ConfigureV2());
                 DbController controller;
                 using (var db = new FendevikDB())
                 {
@@ -514,6 +520,7 @@ namespace SolroNor.Tests
 
                 // read back by the program ("Считать данные"), the window saves what it shows again
                 FirstRead(id, false);
+                List<string> messages = null;
                 bool saved = false;
                 Run<FormConfigController_v2>("ConfigController", f =>
                 {
@@ -522,6 +529,41 @@ namespace SolroNor.Tests
                 });
                 Assert.Empty(messages);
                 Assert.True(saved);
+            }
+            finally
+            {
+                device.Stop();
+            }
+        }
+
+        /// <summary>
+        /// "Считать данные" on a BS-02 (protocol 11.0) first read by the program: the journal read logs on again inside the
+        /// program's session (with the last logon's IV) and stores both fillings of the journal.
+        /// </summary>
+        [Fact]
+        public void ReadDataV2_StoresTheFillingsOfTheJournal()
+        {
+            var device = new Device { V2 = true, ProtocolV2 = 11, Address = 29, IdCpu = new uint[] { 0x29292929, 0x39393939, 0x49494949 } };
+            using (var db = new FendevikDB())
+            {
+                db.Insert(new DbUsers { FullName = "Водитель 29", ShortName = "Водитель 29", UserType = (long)DbUsersTypeUser.DRIVER, DateAdd = DateTime.Now.Ticks });
+                long user = db.Users.Max(u => u.Id);
+                device.LoadJournal(new[] { "2026-12-01 10:00:00;3;1;1;" + user + ";0;2550", "2026-12-01 11:00:00;3;1;2;" + user + ";0;4000" });
+                db.Insert(new FendevikDbLinkType { LinkType = 1, Name = "стенд v2 журнал", ServerName = "127.0.0.1", ServerPort = device.Start(0) });
+            }
+            try
+            {
+                long id = Add(29);
+                FirstRead(id);
+                // the fuel type the first read asks for (the window's first), written to the controller
+                Assert.Empty(ConfigureV2());
+                Run<Source.FormWhatWrite>("WriteController", f => f.AcceptButton.PerformClick());
+                FirstRead(id, false);
+                using (var db = new FendevikDB())
+                {
+                    Assert.Equal(new[] { 25.5, 40.0 }, db.Fillings.Where(f => f.IdController == id).OrderBy(f => f.DateFilling).Select(f => f.Litre).ToArray());
+                    Assert.Equal(2, db.Journal_v2.Count(j => j.IdController == id));
+                }
             }
             finally
             {
