@@ -102,13 +102,13 @@ namespace SolroNor.Source.Utils2.Communicator
             {
                 var AllReq = (from c in db.Users
                               from uc in db.ControllerUsers
-                              where c.IsDeleted != 1 && this._controller.Id == uc.IdController && c.Id == uc.IdUser
+                              where c.IsDeleted != 0 && this._controller.Id == uc.IdController && c.Id == uc.IdUser
                               orderby c.Id
                               select c).ToList();
 
                 var allUC = (from f in db.ControllerUsers
                              join us in db.Users on f.IdUser equals us.Id
-                             where us.IsDeleted != 1 && this._controller.Id == f.IdController
+                             where us.IsDeleted != 0 && this._controller.Id == f.IdController
                              orderby us.Id
                              select f).ToList();
 
@@ -167,13 +167,13 @@ namespace SolroNor.Source.Utils2.Communicator
 
                 var AllReq2 = (from c in db.Cars
                                from uc in db.ControllerCars
-                               where c.IsDeleted != 1 && this._controller.Id == uc.IdController && c.Id == uc.IdCar
+                               where c.IsDeleted != 0 && this._controller.Id == uc.IdController && c.Id == uc.IdCar
                                orderby c.Id
                                select c).ToList();
 
                 var allUC2 = (from f in db.ControllerCars
                               join us in db.Cars on f.IdCar equals us.Id
-                              where us.IsDeleted != 1 && this._controller.Id == f.IdController
+                              where us.IsDeleted != 0 && this._controller.Id == f.IdController
                               orderby us.Id
                               select f).ToList();
 
@@ -251,7 +251,7 @@ namespace SolroNor.Source.Utils2.Communicator
 
                 List<FendevikDbOrganizations> resOrgs = ( from c in db.Organizations
                                                        from uc in db.ControllerOrgs
-                                                       where c.IsDeleted != 1 && this._controller.Id == uc.IdController && c.Id == uc.IdOrg
+                                                       where c.IsDeleted != 0 && this._controller.Id == uc.IdController && c.Id == uc.IdOrg
                                                        select c ).ToList();
 
                 int countOrgs = 0;
