@@ -30,11 +30,13 @@ namespace SolroNor.Tests
         private readonly FormMain _main = new FormMain();
         private readonly long _linkId;
         private readonly int _port;
+        private readonly TestDatabase _database;
         /// <summary>The stand-in's firmware 1.20.38.0 as the program stores it (BS-01).</summary>
         private const long V1 = 18097664;
 
         public ControllerTests(TestDatabase database)
         {
+            _database = database;
             _port = _device.Start(0);
             // as FormMain_Shown does: the data managers and the open connection of the plain SQL lists
             DataAccessFactory.Instance.Init();
@@ -287,6 +289,57 @@ namespace SolroNor.Tests
                 f.Close();
             });
             Assert.Equal(new[] { name, new DbUsers { UserType = (long)DbUsersTypeUser.DRIVER }.UserTypeString }, shown);
+        }
+
+        /// <summary>
+        /// Справочники → Пользователи: a user added, ticked on the users page of a BS-01 (1.20) and saved, then "Записать
+        /// конфигурацию": the controller gives the user back.
+        /// </summary>
+        [Fact]
+        public void WriteConfiguration_AUserAddedAndTickedOnTheController_IsOnTheController()
+        {
+            string name = "Водитель " + Guid.NewGuid().ToString("N").Substring(0, 6);
+            using (var db = new FendevikDB())
+                if (!db.Users.Any(u => u.FullName == "Администратор"))
+                    DataBaseManager.FillNewDB(_database.ConnectionString); // as the program's start on a new database
+            using (var users = new FormUsers { _db = new FendevikDB(), CurrentUserAdmin = true, AllowAddAdmin = true })
+            {
+                users.Show();
+                RefDataFormTests.Press(users, "btnAdd_Click", d => RefDataFormTests.FillUser(d, name, "100", "1000"));
+            }
+            _database.Scalar("SELECT setval('users_id_seq', (SELECT max(id) FROM users)) + @id", 0); // as RefDataFormTests leaves it
+            AddRead(33, V1);
+            _device.Address = 33;
+            Run<FormConfigController>("ConfigController", f =>
+            {
+                Field<System.ComponentModel.BindingList<ListUsers>>(f, "_listUser").Single(u => u.User.FullName == name).MemberController = true;
+                Field<ControllerFillingPanel>(f, "_panelFilling").cbMaxDoze.Text = "500";
+                Field<ControllerFlowRatePanel>(f, "_panelFlowRate").cbFlowSensorImpulseLength.Text = "10";
+                var metrology = Field<ControllerMetrologPanel>(f, "_panelMetrolog");
+                metrology.cbImpulseOnLitr.Text = "100";
+                metrology.cbAdjustingFactor.Text = "1";
+                f.OKBtn.PerformClick();
+            });
+            Run<Source.FormWhatWrite>("WriteController", f =>
+            {
+                Field<CheckBox>(f, "checkBoxUsers").Checked = true; // "Пользователи и лимиты"
+                f.AcceptButton.PerformClick();
+            });
+
+            var link = new DatalinkProtocolTcpIp(new TcpIpHelper(DatalinkProtocolTcpIp.GetIpAddressParams("127.0.0.1", _port)));
+            try
+            {
+                FendevikProtocol protocol = FendevikProtocolFactory.GetProtocol(link, new DbController { Address = 33 });
+                protocol.Open(33);
+                protocol = protocol.reConnect(protocol.GetVersionSoftware());
+                protocol.GroupGetConfigUserLimit10(0, 1, false, out ControllerUser10[] written, out UserLimit[] limits);
+                using (var db = new FendevikDB())
+                    Assert.Equal(db.Users.Single(u => u.FullName == name).Id, written[0].Id);
+            }
+            finally
+            {
+                link.Close();
+            }
         }
 
         /// <summary>Справочники → Группы: a group typed into the new row, then deleted with the Delete key; OK each time.</summary>

@@ -314,7 +314,7 @@ namespace SolroNor.Tests
             Field<TextBox>(dialog, "textBoxShortName").Text = name.Substring(name.Length - 4);
         }
 
-        private static void FillUser(Form dialog, string name, string day, string month)
+        internal static void FillUser(Form dialog, string name, string day, string month)
         {
             var general = Field<UserGeneralPanel>(dialog, "_panelGeneral");
             general.textBoxFullName.Text = general.textBoxShortName.Text = name;

@@ -348,7 +348,7 @@ namespace SolroNor.Source.Comunicator
             {
                 var users = (from c in _db.Users
                              from uc in _db.ControllerUsers
-                             where c.IsDeleted == 0
+                             where c.IsDeleted != 0
                              && _controller.Id == uc.IdController
                              && c.Id == uc.IdUser
                              orderby c.Id
@@ -363,7 +363,7 @@ namespace SolroNor.Source.Comunicator
                 }
 
                 //Таблица пользователей заправляющихся транспортных средств
-                var cars = (from car in _db.Cars where car.IsDeleted == 0 orderby car.Id select car);
+                var cars = (from car in _db.Cars where car.IsDeleted != 0 orderby car.Id select car);
 
                 // A second connection is used because the cars query is still being enumerated on
                 // the first while the links are read.
@@ -402,7 +402,7 @@ namespace SolroNor.Source.Comunicator
             {
                 var users = (from c in _db.Users
                              from uc in _db.ControllerUsers
-                             where c.IsDeleted == 0
+                             where c.IsDeleted != 0
                              && _controller.Id == uc.IdController
                              && c.Id == uc.IdUser
                              orderby c.Id
@@ -418,7 +418,7 @@ namespace SolroNor.Source.Comunicator
 
 
                 //Таблица пользователей заправляющихся транспортных средств
-                var cars = (from car in _db.Cars where car.IsDeleted == 0 orderby car.Id select car);
+                var cars = (from car in _db.Cars where car.IsDeleted != 0 orderby car.Id select car);
 
                 using (var _db_1 = new FendevikDB())
                 {

@@ -40,7 +40,7 @@ namespace SolroNor.Source.Comunicator
                     // cell assignment is deterministic between runs.
                     foreach (var user in from u in _db.Users
                                          from cu in _db.ControllerUsers
-                                         where u.IsDeleted != 1
+                                         where u.IsDeleted != 0
                                            && this._controller.Id == cu.IdController
                                            && u.Id == cu.IdUser
                                            && u.IdOrg == org.Id
@@ -55,7 +55,7 @@ namespace SolroNor.Source.Comunicator
 
                     foreach (var car in from car in _db.Cars
                                         from cc in _db.ControllerCars
-                                        where car.IsDeleted != 1
+                                        where car.IsDeleted != 0
                                          && cc.IdCar == car.Id
                                          && cc.IdController == this._controller.Id
                                          && car.IdOrg == org.Id
