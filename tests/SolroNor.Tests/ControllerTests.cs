@@ -302,12 +302,13 @@ namespace SolroNor.Tests
             using (var db = new FendevikDB())
                 if (!db.Users.Any(u => u.FullName == "Администратор"))
                     DataBaseManager.FillNewDB(_database.ConnectionString); // as the program's start on a new database
-            using (var users = new FormUsers { _db = new FendevikDB(), CurrentUserAdmin = true, AllowAddAdmin = true })
+            using (var fdb = new FendevikDB())
+            using (var users = new FormUsers { _db = fdb, CurrentUserAdmin = true, AllowAddAdmin = true })
             {
                 users.Show();
                 RefDataFormTests.Press(users, "btnAdd_Click", d => RefDataFormTests.FillUser(d, name, "100", "1000"));
             }
-            _database.Scalar("SELECT setval('users_id_seq', (SELECT max(id) FROM users)) + @id", 0); // as RefDataFormTests leaves it
+            _database.Scalar("SELECT setval('users_id_seq', (SELECT max(id) FROM users)) + @id", 0); // the form numbers users max + 1, other tests use the sequence
             AddRead(33, V1);
             _device.Address = 33;
             Run<FormConfigController>("ConfigController", f =>
