@@ -221,7 +221,7 @@ namespace SolroNor.Source.Comunicator
                     }
                     else
                     {
-                        query20.Exists(user => user.Id == userLimit.UserId);
+                        queryFlag = query20.Exists(user => user.Id == userLimit.UserId);
 
                         if (!queryFlag)
                         {
@@ -287,7 +287,7 @@ namespace SolroNor.Source.Comunicator
 
                     var queryCarFind = db.Cars.Where(car => car.Id == id && car.IsDeleted == 0);
 
-                    if (db.Cars.Where(car => car.Id == userLimit.UserId).Count() == 0)
+                    if (db.Cars.Where(car => car.Id == id).Count() == 0)
                     {
                         string message = $"Транспортное средство с ID[{userLimit.UserId}] не найдено (чтение лимита).";
                         _logger.Error(message);
@@ -302,7 +302,7 @@ namespace SolroNor.Source.Comunicator
                         // is kept, and any other row is replaced.
                         if ((queryUserLimt2.Count() == 0) || (queryUserLimt2.First().LimitChanged == 0))
                         {
-                            var query = db.Cars.Where(Carlimits => Carlimits.Id == userLimit.UserId).First();
+                            var query = db.Cars.Where(Carlimits => Carlimits.Id == id).First();
 
                             // Deleting before the insert keeps at most one CarsLimit2 row per
                             // vehicle id.
