@@ -292,13 +292,11 @@ namespace SolroNor.Tests
         }
 
         /// <summary>
-        /// Справочники → Пользователи: a user added, ticked on the users page of a BS-01 (1.20) and saved, then "Записать
-        /// конфигурацию": the controller gives the user back.
+        /// Справочники → Пользователи: a user added, then ticked on the users page of the controller at
+        /// <paramref name="address"/> (a BS-01 of <paramref name="firmware"/>) and saved; returns the controller's id.
         /// </summary>
-        [Fact]
-        public void WriteConfiguration_AUserAddedAndTickedOnTheController_IsOnTheController()
+        private long AddUserTicked(string name, byte address, long firmware)
         {
-            string name = "Водитель " + Guid.NewGuid().ToString("N").Substring(0, 6);
             using (var db = new FendevikDB())
                 if (!db.Users.Any(u => u.FullName == "Администратор"))
                     DataBaseManager.FillNewDB(_database.ConnectionString); // as the program's start on a new database
@@ -309,8 +307,8 @@ namespace SolroNor.Tests
                 RefDataFormTests.Press(users, "btnAdd_Click", d => RefDataFormTests.FillUser(d, name, "100", "1000"));
             }
             _database.Scalar("SELECT setval('users_id_seq', (SELECT max(id) FROM users)) + @id", 0); // the form numbers users max + 1, other tests use the sequence
-            AddRead(33, V1);
-            _device.Address = 33;
+            long id = AddRead(address, firmware);
+            _device.Address = address;
             Run<FormConfigController>("ConfigController", f =>
             {
                 Field<System.ComponentModel.BindingList<ListUsers>>(f, "_listUser").Single(u => u.User.FullName == name).MemberController = true;
@@ -321,6 +319,18 @@ namespace SolroNor.Tests
                 metrology.cbAdjustingFactor.Text = "1";
                 f.OKBtn.PerformClick();
             });
+            return id;
+        }
+
+        /// <summary>
+        /// Справочники → Пользователи: a user added, ticked on the users page of a BS-01 (1.20) and saved, then "Записать
+        /// конфигурацию": the controller gives the user back.
+        /// </summary>
+        [Fact]
+        public void WriteConfiguration_AUserAddedAndTickedOnTheController_IsOnTheController()
+        {
+            string name = "Водитель " + Guid.NewGuid().ToString("N").Substring(0, 6);
+            AddUserTicked(name, 33, V1);
             Run<Source.FormWhatWrite>("WriteController", f =>
             {
                 Field<CheckBox>(f, "checkBoxUsers").Checked = true; // "Пользователи и лимиты"
@@ -340,6 +350,36 @@ namespace SolroNor.Tests
             finally
             {
                 link.Close();
+            }
+        }
+
+        /// <summary>
+        /// A BS-01 of firmware 1.05.8: a user added and ticked, "Считать данные" (which reckons its limit), then "Записать
+        /// конфигурацию" twice: the second reads the user's limit back from the controller first and stores it anew.
+        /// </summary>
+        [Fact]
+        public void WriteConfiguration_V1_05_8_StoresTheLimitOfALiveUserReadFromTheController()
+        {
+            string name = "Водитель " + Guid.NewGuid().ToString("N").Substring(0, 6);
+            long id = AddUserTicked(name, 46, 0x01050800);
+            _device.Firmware = new byte[] { 1, 5, 8, 0 };
+            FirstRead(id, false);
+            long before = 0;
+            for (int i = 0; i < 2; i++)
+            {
+                before = DateTime.Now.Ticks;
+                Run<Source.FormWhatWrite>("WriteController", f =>
+                {
+                    Field<CheckBox>(f, "checkBoxUsers").Checked = true; // "Пользователи и лимиты"
+                    f.AcceptButton.PerformClick();
+                });
+            }
+            using (var db = new FendevikDB())
+            {
+                long user = db.Users.Single(u => u.FullName == name).Id;
+                for (int i = 0; i < 50 && !db.UsersLimit2.Any(l => l.IdUser == user && l.DateRead > before); i++)
+                    System.Threading.Thread.Sleep(100); // the limits read are stored on a task of their own
+                Assert.True(db.UsersLimit2.Any(l => l.IdUser == user && l.DateRead > before));
             }
         }
 
