@@ -102,15 +102,15 @@ namespace SolroNor.Tests
         }
 
         /// <summary>Adds a controller through the main window's add dialog (address, the stand-in's link).</summary>
-        private long Add(int address)
+        private long Add(int address, string method = "AddController")
         {
-            return (long)Run<FormAddController>("AddController", f =>
+            return (long)(Run<FormAddController>(method, f =>
             {
                 f.Address = address;
                 ComboBox links = Field<ComboBox>(f, "comboBoxLink");
                 links.SelectedIndex = links.Items.Count - 1;
                 f.AcceptButton.PerformClick();
-            });
+            }) ?? 0L);
         }
 
         /// <summary>Selects the controller in the main window's list, as a click on its row does.</summary>
@@ -223,6 +223,22 @@ namespace SolroNor.Tests
                 Assert.Equal(0, db.Controllers.Single(c => c.Id == id).IsDeleted);
                 Assert.False(db.Communication.Any(c => c.IDController == id));
             }
+        }
+
+        /// <summary>The tank's menu "Новый контроллер": the controller added in its dialog shows under the tank in the main list at once.</summary>
+        [Fact]
+        public void NewController_FromTheTankMenu_ShowsUnderTheTankInTheList()
+        {
+            using (var db = new FendevikDB())
+                db.Insert(new DbTanks { Description = "Резервуар 41", SectionCount = 1, IsDeleted = 1 });
+            new Source.Config.StatusConnect.StatusConnectController(NLog.LogManager.GetCurrentClassLogger()); // as FormMain_Shown makes it before its first UpdateListBox
+            typeof(FormMain).GetMethod("UpdateListBox", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(_main, null);
+            var list = Field<exListBox>(_main, "exListBox1");
+            list.SelectedIndex = list.Items.Cast<exListBoxItem>().ToList().FindIndex(i => !i.IsController && i.Tank.Description == "Резервуар 41");
+            Add(41, "ToolStripMenuItemCommunicationNewControllerEventClick");
+            List<exListBoxItem> items = list.Items.Cast<exListBoxItem>().ToList();
+            int tank = items.FindIndex(i => !i.IsController && i.Tank.Description == "Резервуар 41");
+            Assert.Contains(items.Skip(tank + 1).TakeWhile(i => i.IsController), i => i.Controller.Address == 41);
         }
 
         /// <summary>
