@@ -108,6 +108,36 @@ namespace SolroNor.Tests
         }
 
         /// <summary>
+        /// Справочники → Резервуары → "Добавить": a minimum volume by invoice typed with a decimal comma, which the window's
+        /// check lets through, is stored in the section's whole litres.
+        /// </summary>
+        [Fact]
+        public void Tank_AddedWithADecimalMinimumVolumeByInvoice_IsStoredInWholeLitres()
+        {
+            string name = "Резервуар " + Guid.NewGuid().ToString("N").Substring(0, 8);
+            using (var db = new FendevikDB())
+                db.Insert(new DbFuelsType { ShortName = "ДТ", LongName = "ДТ", UseInApp = true });
+            using (new FormMain()) // the window of the menu; its constructor sets the decimal point of FormMain.formatInfo
+            using (var form = new FormTanks { CurrentUserAdmin = true })
+            {
+                form.Show();
+                RefDataFormTests.Press(form, "btnAdd_Click", d =>
+                {
+                    var general = RefDataFormTests.Field<TankCommonPanel>(d, "_panelGeneral");
+                    general.textBoxName.Text = name;
+                    general.textBoxLatitude.Text = general.textBoxLongitude.Text = "0";
+                    var section = RefDataFormTests.Field<TankSectionPanel>(d, "_panelSection1");
+                    foreach (var box in new[] { section.textBoxHeight, section.textBoxLevelMin, section.textBoxLevelMax,
+                        section.textBoxVolumeMin, section.textBoxVolumeMax, section.textBoxVolumFull, section.textBoxPeackVolume })
+                        box.Text = "100";
+                    section.textBoxVolumeMinInvoice.Text = "150,6";
+                });
+            }
+            using (var db = new FendevikDB())
+                Assert.Equal(151L, db.TankSections.Single(s => s.IdTank == db.Tanks.Single(t => t.Description == name).Id).VolumeLowInvoice);
+        }
+
+        /// <summary>
         /// "Приход топлива" entered by hand in the culture the program sets at its start (ru): the price is stored whether
         /// it is typed with a point or with a comma.
         /// </summary>

@@ -746,7 +746,7 @@ namespace SolroNor.Source.Config
                 SectionDB.Volume = Convert.ToDouble(panel.textBoxVolumFull.Text.Replace(",", "."), FormMain.formatInfo);
                 SectionDB.PeakVolume = Convert.ToDouble(panel.textBoxPeackVolume.Text.Replace(",", "."), FormMain.formatInfo);
 
-                SectionDB.VolumeLowInvoice = Convert.ToInt32(panel.textBoxVolumeMinInvoice.Text);
+                SectionDB.VolumeLowInvoice = Convert.ToInt32(Convert.ToDouble(panel.textBoxVolumeMinInvoice.Text.Replace(",", "."), FormMain.formatInfo));
                 
 
                 panel.SectionCrit.ToDbTankSections(SectionDB);
