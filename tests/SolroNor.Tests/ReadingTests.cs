@@ -95,7 +95,7 @@ namespace SolroNor.Tests
             }
         }
 
-        /// <summary>Журналы → Открытия люков over the start and shutdown events (1/56, 1/55) the read stored from the journal.</summary>
+        /// <summary>Журналы → Открытия люков over the hatch closed and opened events (1/56, 1/55) the read stored from the journal.</summary>
         [Fact]
         public void HatchOpenings_OfTheLastDay_ShowTheEventsRead()
         {
@@ -110,7 +110,8 @@ namespace SolroNor.Tests
             {
                 form.Show();
                 Application.DoEvents(); // Shown selects the first period (a day)
-                Assert.Equal(2, RefDataFormTests.Field<DataGridView>(form, "dataGridViewLog").Rows.Count);
+                Assert.Equal(new[] { "EventHatchOpening", "EventHatchClosing" }.Select(FormViewHatchOpens._loc.GetString), // newest first
+                    RefDataFormTests.Field<DataGridView>(form, "dataGridViewLog").Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[2].Value));
             }
         }
 

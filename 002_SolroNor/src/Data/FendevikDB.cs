@@ -524,13 +524,13 @@ namespace SolroNor.Data
           public const long START = 2;
 
           /// <summary>
-          /// События контроллера из журнала (сообщения 1/56, 1/55, 1/0): запуск, выключение, занятость
+          /// События контроллера из журнала (сообщения 1/56, 1/55, 1/0): люк закрыт, люк открыт, запуск (HATCH_CLOSE, HATCH_OPEN, START)
           /// </summary>
           public enum Events
           {
-              Start = 2,
-              Shutdown = 3,
-              Еmployment = 4,
+              Start = 0,
+              Shutdown = 1,
+              Еmployment = 2,
           }
 
         public FendevikDbControllerEvent()
