@@ -131,6 +131,31 @@ namespace SolroNor.Tests
             }
         }
 
+        /// <summary>
+        /// Справочники → Пользователи: the list's twelve columns carry the DataHeaders captions in the order FormUsers sorts
+        /// them by, and a click on a header orders the rows by that column.
+        /// </summary>
+        [Fact]
+        public void UsersList_ShowsItsCaptionedColumns_AndSortsByTheClickedOne()
+        {
+            using (var form = new FormUsers { _db = _fdb, CurrentUserAdmin = true, AllowAddAdmin = true })
+            {
+                form.Show();
+                Press(form, "btnAdd_Click", d => FillUser(d, "Я " + _name, "100", "1000"));
+                Press(form, "btnAdd_Click", d => FillUser(d, "А " + _name, "100", "1000"));
+                var grid = Field<DataGridView>(form, "dataGridViewUsers");
+                Assert.Equal(new[] { "ID", "NameP", "ShortNameP", "UserType", "Organisation", "AutorisationType", "RfidKeySize", "RfidNumber",
+                        "Admin_controller", "LimitDay", "LimitMonth", "DateLastFilling" }.Select(DataHeaders.ResourceManager.GetString),
+                    grid.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).Select(c => c.HeaderText));
+
+                form.GetType().GetMethod("dataGridViewUsers_ColumnHeaderMouseClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(form, new object[] { grid, new DataGridViewCellMouseEventArgs(1, -1, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)) });
+                var names = grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[1].Value).ToList();
+                Assert.Equal(names.OrderBy(n => n), names);
+                Assert.True(names.IndexOf("А " + _name) < names.IndexOf("Я " + _name));
+            }
+        }
+
         [Fact]
         public void Car_WithLimits_AddedEditedDeleted_ThroughFormCars()
         {

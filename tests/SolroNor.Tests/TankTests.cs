@@ -212,15 +212,25 @@ namespace SolroNor.Tests
             }
         }
 
+        /// <summary>
+        /// Level meter 1 of type 1 (all values needed) and meter 2 of type 2 (LS_0372), neither with a table, so no volumes:
+        /// each reading is judged by its own meter's type, so meter 2's is stored and meter 1's is refused.
+        /// </summary>
         [Fact]
-        public void LevelMeters_ReadFromTheController_AreStoredInLevelMetersData()
+        public void LevelMetersOfTwoTypes_ReadFromTheController_AreEachJudgedByTheirOwnType()
         {
-            _device.Levels = new float[] { 1500 }; // mm
+            _device.Levels = new float[] { 800, 1500 }; // mm
+            using (var db = new FendevikDB())
+            {
+                _levelMeter.IndexOnController = 1;
+                db.Update(_levelMeter);
+                db.Insert(new DbLevelMeters { IdController = _controller.Id, IndexOnController = 0, Type = 1 });
+            }
             Assert.True(Connect().ReadLevelMeter());
             using (var db = new FendevikDB())
             {
-                DbLevelMetersData data = db.LevelMetersData.Single(d => d.IdLevelMeter == _levelMeter.Id);
-                Assert.True(data.LevelValid);
+                DbLevelMetersData data = db.LevelMetersData.Single(d => d.IdController == _controller.Id);
+                Assert.Equal(_levelMeter.Id, data.IdLevelMeter);
                 Assert.Equal(1.5f, data.Level); // m
             }
         }

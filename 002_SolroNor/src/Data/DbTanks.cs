@@ -19,25 +19,25 @@ namespace SolroNor.Data
             Visible = 1;
         }
 
-        [MapField("id"), PrimaryKey, NonUpdatable, DisplayName("ID")]
+        [MapField("id"), PrimaryKey, NonUpdatable, LocDisplayName("ID")]
         public long Id { get; set; }
 
-        [MapField("description")]
+        [MapField("description"), LocDisplayName("Description")]
         public string Description { get; set; }
 
-        [MapField("section_count"), NotNull]
+        [MapField("section_count"), NotNull, LocDisplayName("SectionCount")]
         public int SectionCount { get; set; }
 
-        [MapField("note")]
+        [MapField("note"), LocDisplayName("Note")]
         public string Note { get; set; }
 
         [MapField("id_organization"), NotNull]
         public long IdOrganization { get; set; }
 
-        [MapField("latitude"), NotNull]
+        [MapField("latitude"), NotNull, LocDisplayName("Latitude")]
         public decimal Latitude { get; set; }
 
-        [MapField("longitude"), NotNull]
+        [MapField("longitude"), NotNull, LocDisplayName("Longitude")]
         public decimal Longitude { get; set; }
 
         [MapField("deleted"), NotNull]

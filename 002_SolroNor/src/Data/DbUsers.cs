@@ -44,32 +44,56 @@ namespace SolroNor.Data
 
         #region Field
 
-        [MapField("id"), PrimaryKey, NonUpdatable, DisplayName("ID")]
+        [MapField("id"), PrimaryKey, NonUpdatable, LocDisplayName("ID")]
         public long Id { get; set; }
 
-        [MapField("full_name"), NotNull]
+        [MapField("full_name"), NotNull, LocDisplayName("NameP")]
         public string FullName { get; set; }
 
-        [MapField("short_name"), NotNull]
+        [MapField("short_name"), NotNull, LocDisplayName("ShortNameP")]
         public string ShortName { get; set; }
+
+        [MapIgnore, LocDisplayName("UserType")]
+        public string UserTypeString
+        {
+            get { return GetUserTypeString(UserType); }
+        }
+
+        [MapIgnore, LocDisplayName("Organisation")]
+        public string OrgName { get; set; }
+
+        [MapIgnore, LocDisplayName("AutorisationType")]
+        public string TypeAuthString
+        {
+            get { return GetTypeAuthString(TypeAuth); }
+        }
+
+        [MapField("rfid_key_size"), NotNull, LocDisplayName("RfidKeySize")]
+        public long RfidKeySize { get; set; }
+
+        [MapField("rfid_key"), NotNull, LocDisplayName("RfidNumber")]
+        public string RfidKey { get; set; }
+
+        /// <summary>
+        /// Права на контроллере: 0 - разрешено, 1 - запрещено
+        /// </summary>
+        [MapField("admin_controller"), NotNull, LocDisplayName("Admin_controller")]
+        public long AdminController { get; set; }
+
+        [MapField("day_limit"), NotNull, LocDisplayName("LimitDay")]
+        public long DayLimit { get; set; }
+
+        [MapField("month_limit"), NotNull, LocDisplayName("LimitMonth")]
+        public long MonthLimit { get; set; }
+
+        [MapIgnore, LocDisplayName("DateLastFilling")]
+        public string LastDateString { get; set; }
 
         /// <summary>
         /// Тип авторизации (DbUsersTypeAuth)
         /// </summary>
         [MapField("type_auth"), NotNull]
         public long TypeAuth { get; set; }
-
-        [MapIgnore]
-        public string TypeAuthString
-        {
-            get { return GetTypeAuthString(TypeAuth); }
-        }
-
-        [MapField("rfid_key_size"), NotNull]
-        public long RfidKeySize { get; set; }
-
-        [MapField("rfid_key"), NotNull]
-        public string RfidKey { get; set; }
 
         /// <summary>
         /// Пароль пользователя на контроллере
@@ -101,18 +125,6 @@ namespace SolroNor.Data
         [MapField("type"), NotNull]
         public long UserType { get; set; }
 
-        [MapIgnore]
-        public string UserTypeString
-        {
-            get { return GetUserTypeString(UserType); }
-        }
-
-        /// <summary>
-        /// Права на контроллере: 0 - разрешено, 1 - запрещено
-        /// </summary>
-        [MapField("admin_controller"), NotNull]
-        public long AdminController { get; set; }
-
         [MapField("admin_fill_tank"), NotNull]
         public long AdminFillTank { get; set; }
 
@@ -121,12 +133,6 @@ namespace SolroNor.Data
 
         [MapField("admin_view_level_meters"), NotNull]
         public long AdminViewLevelMeters { get; set; }
-
-        [MapField("day_limit"), NotNull]
-        public long DayLimit { get; set; }
-
-        [MapField("month_limit"), NotNull]
-        public long MonthLimit { get; set; }
 
         /// <summary>
         /// Тип лимита: 0 - месячный, 1 - абсолютный, 2 - без лимита
@@ -151,9 +157,6 @@ namespace SolroNor.Data
             }
         }
 
-        [MapIgnore]
-        public string LastDateString { get; set; }
-
         [MapField("deleted"), NotNull]
         public long IsDeleted { get; set; }
 
@@ -171,9 +174,6 @@ namespace SolroNor.Data
 
         [MapField("id_org"), NotNull]
         public long IdOrg { get; set; }
-
-        [MapIgnore]
-        public string OrgName { get; set; }
 
         [MapField("note")]
         public string Note { get; set; }

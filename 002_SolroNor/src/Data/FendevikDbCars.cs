@@ -21,47 +21,53 @@ namespace SolroNor.Data
             IsDeleted = 1;
         }
 
-        [MapField("id"), PrimaryKey, NonUpdatable, DisplayName("ID")]
+        [MapField("id"), PrimaryKey, NonUpdatable, LocDisplayName("ID")]
         public long Id { get; set; }
 
-        [MapField("number"), NotNull]
+        [MapField("number"), NotNull, LocDisplayName("NumberPlate")]
         public string Number { get; set; }
 
-        [MapField("model"), NotNull]
+        [MapField("model"), NotNull, LocDisplayName("VehicleModel")]
         public string Model { get; set; }
 
-        [MapIgnore]
+        [MapIgnore, LocDisplayName("Organisation")]
+        public string OrgName { get; set; }
+
+        [MapIgnore, LocDisplayName("AutorisationType")]
         public string TypeAuthString
         {
             get { return DbUsers.GetTypeAuthString(TypeAuth); }
         }
 
-        [MapField("rfid_key_size"), NotNull]
-        public long RfidKeySize { get; set; }
-
-        [MapField("rfid_key"), NotNull]
-        public string RfidKey { get; set; }
-
-        [MapField("password"), NotNull]
-        public long Password { get; set; }
-
-        [MapField("day_limit"), NotNull]
+        [MapField("day_limit"), NotNull, LocDisplayName("LimitDay")]
         public long DayLimit { get; set; }
 
-        [MapField("month_limit"), NotNull]
+        [MapField("month_limit"), NotNull, LocDisplayName("LimitMonth")]
         public long MonthLimit { get; set; }
+
+        [MapIgnore, LocDisplayName("DateLastFilling")]
+        public string LastDateString { get; set; }
+
+        [MapIgnore, LocDisplayName("DateChange")]
+        public string DateChangeConfigString { get; set; }
+
+        [MapField("rfid_key_size"), NotNull, LocDisplayName("RfidKeySize")]
+        public long RfidKeySize { get; set; }
+
+        [MapField("rfid_key"), NotNull, LocDisplayName("RfidNumber")]
+        public string RfidKey { get; set; }
+
+        [MapField("password"), NotNull, LocDisplayName("password")]
+        public long Password { get; set; }
 
         /// <summary>
         /// 0 - месячный лимит, 1 - абсолютный, 2 - без лимита
         /// </summary>
-        [MapField("type_limit"), NotNull]
+        [MapField("type_limit"), NotNull, LocDisplayName("TypeLimit")]
         public int TypeLimit { get; set; }
 
-        [MapField("absolut_limit"), NotNull]
+        [MapField("absolut_limit"), NotNull, LocDisplayName("Absolut_Limit")]
         public long AbsolutLimit { get; set; }
-
-        [MapIgnore]
-        public string LastDateString { get; set; }
 
         [MapField("deleted"), NotNull]
         public long IsDeleted { get; set; }
@@ -69,22 +75,16 @@ namespace SolroNor.Data
         [MapField("date_add"), NotNull]
         public long DateAdd { get; set; }
 
-        [MapIgnore]
-        public string DateChangeConfigString { get; set; }
-
         [MapField("date_delete"), NotNull]
         public long DateDelete { get; set; }
 
         [MapField("id_org"), NotNull]
         public long IdOrg { get; set; }
 
-        [MapIgnore]
-        public string OrgName { get; set; }
-
-        [MapField("contract")]
+        [MapField("contract"), LocDisplayName("Agreement")]
         public string Contract { get; set; }
 
-        [MapField("extern_code"), NotNull]
+        [MapField("extern_code"), NotNull, LocDisplayName("ExternalCode")]
         public long ExternCode { get; set; }
 
         public object Clone()

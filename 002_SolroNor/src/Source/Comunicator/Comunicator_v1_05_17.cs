@@ -118,6 +118,7 @@ namespace SolroNor.Source.Comunicator
 
                         dbData.IdLevelMeter = lMetersList[i].Id;
                         dbData.IdController = lMetersList[i].IdController;
+                        dbData.IndexOnController = lMetersList[i].IndexOnController;
                         dbData.IdUser = SolroNor.FormMain.CurrentUserId;
 
                         // DateMeasure holds raw DateTime ticks of local time, not a formatted
