@@ -213,25 +213,40 @@ namespace SolroNor.Tests
         }
 
         /// <summary>
-        /// Level meter 1 of type 1 (all values needed) and meter 2 of type 2 (LS_0372), neither with a table, so no volumes:
-        /// each reading is judged by its own meter's type, so meter 2's is stored and meter 1's is refused.
+        /// Level meter 1 of type 1 (all values needed) and meter 2 of type 2 (LS_0372) with no table, so no volumes: each
+        /// reading is judged by its own meter's type, so both are stored. Meter 1's table is on the controller, written
+        /// while it was of type 2 (only that type gets one written); the stand-in gives volumes only from a table.
         /// </summary>
         [Fact]
-        public void LevelMetersOfTwoTypes_ReadFromTheController_AreEachJudgedByTheirOwnType()
+        public void LevelMetersOfTwoTypes_ReadFromTheController_AreBothStored()
         {
             _device.Levels = new float[] { 800, 1500 }; // mm
+            DbLevelMeters second = _levelMeter;
             using (var db = new FendevikDB())
             {
-                _levelMeter.IndexOnController = 1;
-                db.Update(_levelMeter);
-                db.Insert(new DbLevelMeters { IdController = _controller.Id, IndexOnController = 0, Type = 1 });
+                second.IndexOnController = 1;
+                db.Update(second);
+                db.Insert(new DbLevelMeters { IdController = _controller.Id, IndexOnController = 0, Type = (int)LMTypes.LS_0372 });
             }
-            Assert.True(Connect().ReadLevelMeter());
+            DbLevelMeters first = new FendevikDB().LevelMeters.Single(l => l.IdController == _controller.Id && l.IndexOnController == 0);
             using (var db = new FendevikDB())
             {
-                DbLevelMetersData data = db.LevelMetersData.Single(d => d.IdController == _controller.Id);
-                Assert.Equal(_levelMeter.Id, data.IdLevelMeter);
-                Assert.Equal(1.5f, data.Level); // m
+                for (int i = 1; i <= 200; i++) // only a table of 200 points is written
+                    db.Insert(new FendevikDbLevelMeterTable { IdLevelMeter = first.Id, IdPoint = i, Levelmm = 10 * i, Volume = 50 * i });
+                db.Insert(new FendevikDbLevelMeterParams { IdLevelMeter = first.Id });
+            }
+            Comunicator comunicator = Connect();
+            comunicator.WriteLevelMetersParams_(first, 0);
+            using (var db = new FendevikDB())
+            {
+                first.Type = 1;
+                db.Update(first);
+            }
+            Assert.True(comunicator.ReadLevelMeter());
+            using (var db = new FendevikDB())
+            {
+                Assert.Equal(0.8f, db.LevelMetersData.Single(d => d.IdLevelMeter == first.Id).Level); // m
+                Assert.Equal(1.5f, db.LevelMetersData.Single(d => d.IdLevelMeter == second.Id).Level);
             }
         }
 
