@@ -221,16 +221,13 @@ namespace SolroNor.Tests
         public void LevelMetersOfTwoTypes_ReadFromTheController_AreBothStored()
         {
             _device.Levels = new float[] { 800, 1500 }; // mm
-            DbLevelMeters second = _levelMeter;
+            DbLevelMeters first, second = _levelMeter;
             using (var db = new FendevikDB())
             {
                 second.IndexOnController = 1;
                 db.Update(second);
                 db.Insert(new DbLevelMeters { IdController = _controller.Id, IndexOnController = 0, Type = (int)LMTypes.LS_0372 });
-            }
-            DbLevelMeters first = new FendevikDB().LevelMeters.Single(l => l.IdController == _controller.Id && l.IndexOnController == 0);
-            using (var db = new FendevikDB())
-            {
+                first = db.LevelMeters.Single(l => l.IdController == _controller.Id && l.IndexOnController == 0);
                 for (int i = 1; i <= 200; i++) // only a table of 200 points is written
                     db.Insert(new FendevikDbLevelMeterTable { IdLevelMeter = first.Id, IdPoint = i, Levelmm = 10 * i, Volume = 50 * i });
                 db.Insert(new FendevikDbLevelMeterParams { IdLevelMeter = first.Id });
