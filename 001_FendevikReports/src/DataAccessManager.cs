@@ -693,6 +693,7 @@ namespace Fendevik.Reports {
             query.NameGroupFilter = config.NameGroupFilter;
             query.NameOrgFilter = config.NameOrgFilter;
             query.IdFilterSum = config.IdFilterSum;
+            query.IdOrgConfig = config.OrgConfigID;
             query.TanksID = config.TankID;
             reportContext.Update(query);
         }
