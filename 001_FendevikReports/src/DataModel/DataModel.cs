@@ -532,9 +532,9 @@ namespace Fendevik.Reports.DataModel
         {
             get
             {
-                // Builds the DateTime from date_time read as a tick count, then returns those same
-                // ticks as text. The result is the number itself, not a formatted date.
-                return (new DateTime(date_time)).Ticks.ToString();
+                // Builds the DateTime from date_time read as a tick count, then returns it as a
+                // formatted date.
+                return (new DateTime(date_time)).ToString();
             }
         } 
         [System.ComponentModel.DataAnnotations.Display(Name = "Топливо")]
