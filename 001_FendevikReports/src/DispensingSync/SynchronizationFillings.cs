@@ -125,7 +125,7 @@ namespace Fendevik.Reports.DispensingSync
                                     if (_listSync[j].state != SyncLevelAndFilling.StateFilling.Finish)
                                     {
                                         // Consumes consecutive messages while they belong to this
-                                        // session's user; i stops at the last index, and reaching
+                                        // session's user and the session is open; i stops at the last index, and reaching
                                         // it ends the whole controller loop through work = false.
                                         while (_listSync[j].user == riskinfo[i].idUser)
                                         {
@@ -171,6 +171,10 @@ namespace Fendevik.Reports.DispensingSync
                                             else
                                             {
                                                 work = false;
+                                                break;
+                                            }
+                                            if (_listSync[j].state == SyncLevelAndFilling.StateFilling.Finish)
+                                            {
                                                 break;
                                             }
                                         }
@@ -254,8 +258,8 @@ namespace Fendevik.Reports.DispensingSync
         }
 
         /// <summary>
-        /// Advances index across messages of sync's user until the session completes; unlike the
-        /// loop in Process it has no upper bound check on index.
+        /// Advances index across messages of sync's user until the session completes; like the
+        /// loop in Process it stops at the last index.
         /// </summary>
         private bool SyncOption3(List<FendevikDbJournalMessage> listJournal, ref SyncLevelAndFilling sync, ref int index)
         {
@@ -296,6 +300,10 @@ namespace Fendevik.Reports.DispensingSync
                     {
                         sync.state = SyncLevelAndFilling.StateFilling.Finish;
                         result = true;
+                        break;
+                    }
+                    if (index >= listJournal.Count - 1)
+                    {
                         break;
                     }
                     index++;
