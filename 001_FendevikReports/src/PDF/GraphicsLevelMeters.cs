@@ -48,6 +48,7 @@ namespace Fendevik.Reports.PDF {
 				Bitmap bitmap = CreateImageGraphics(cfg, db);
 				// The JPEG bytes must be written to the stream before XImage reads them from it.
 				bitmap.Save(stream, ImageFormat.Jpeg);
+				stream.Position = 0;
 				XImage image = XImage.FromStream(stream);
 				// The 1000x700 bitmap is scaled into this 800x480 box.
 				gfx.DrawImage(image, new XRect(30, 90, 800, 480));
@@ -91,7 +92,7 @@ namespace Fendevik.Reports.PDF {
 			var countDays = (cfg.EndDate -cfg.StartDate).Days;
 			// The plot is 940 px wide (x 30 to 970). For example, 10 days gives 94 px per day and
 			// 11 date labels, one per day boundary.
-			float px1Day = 940f / countDays;
+			float px1Day = 940f / Math.Max(countDays, 1);
 			DateTime dt = cfg.StartDate;		
 			Font f = new Font("Arial",8);
 			for (int i =0; i <= countDays;++i)
