@@ -59,9 +59,8 @@ namespace Fendevik.Reports
             }
             _ci = new CultureInfo(locSuffix);
             Thread.CurrentThread.CurrentUICulture = _ci;
-            // This path is relative, so it resolves against the current working directory, not
-            // against StartupPath as on the option set above.
-            Stimulsoft.Report.StiOptions.Localization.Load(Path.Combine("Localization", locSuffix + ".xml"));
+            // This path is built from StartupPath, matching the option set above.
+            Stimulsoft.Report.StiOptions.Localization.Load(Path.Combine(Path.Combine(Application.StartupPath, "Localization"), locSuffix + ".xml"));
         }
 
         /// <summary>
