@@ -448,18 +448,11 @@ public class ReadInfo
                         tmpFuel.LongName = _locDialogs.GetString("UnknownFuelType");
                         tmpFuel.MeasurementUnits = 0;
                         tmpFuel.UseInApp = true;
-                        db.Insert(tmpFuel);
+                        var tmpId_UnknownFuel = Convert.ToInt64(db.InsertWithIdentity(tmpFuel));
                         _logger.Error(
                             $"Контроллер {_protocol._controller.Id}. Добавлен неизвестный тип топлива с ID {tmpTRK_mecanichesk.SvoyClubFuelType}.");
-                        // The new row is found again by its localized name, and the first match is
-                        // used. The placeholder then takes the controller's ID, and SetUpdateId
+                        // The placeholder then takes the controller's ID, and SetUpdateId
                         // receives the ID the database gave it.
-                        var q_tmp_fuel =
-                            (from fuel in db.FuelsType
-                                where fuel.LongName == _locDialogs.GetString("UnknownFuelType")
-                                select fuel).ToList();
-                        tmpFuel = q_tmp_fuel[0];
-                        var tmpId_UnknownFuel = q_tmp_fuel[0].Id;
                         tmpFuel.Id = tmpDbTRK.SvoyClubFuelType;
 
                         tmpFuel.SetUpdateId(tmpId_UnknownFuel);
