@@ -30,9 +30,9 @@ public class AutoReportConfigDAManager
     public void AddNewConfig(ConfigConfiguration NewConfig)
     {
         using FendevikDB fendevikDB = new FendevikDB();
-        // The value Insert returns is written back into NewConfig.Id, so after the call the
+        // The identity InsertWithIdentity returns is written back into NewConfig.Id, so after the call the
         // caller's object carries its new key.
-        int val = fendevikDB.Insert(NewConfig);
+        int val = Convert.ToInt32(fendevikDB.InsertWithIdentity(NewConfig));
         NewConfig.Id = val;
     }
 

@@ -83,6 +83,12 @@ namespace BLToolkit.Data
 			return list.Sum(obj => _connection.Insert(obj));
 		}
 
+		/// <summary>Inserts the object and returns the key the database generated for it.</summary>
+		public object InsertWithIdentity<T>(T obj)
+		{
+			return _connection.InsertWithIdentity(obj);
+		}
+
 		public int Update<T>(T obj)
 		{
 			if (obj is IEnumerable list && !(obj is string))
