@@ -367,8 +367,7 @@ namespace SolroNor.AutoReports
                             timePeriodAutoReport = timePeriodAutoReport.AddSeconds(second);
 
                             // The window's end is the planned deadline, not the moment of export,
-                            // so up to one loop pass can fall between one window's end and the
-                            // next window's start.
+                            // and the next window starts exactly at that end.
                             DateTime timeEndReport = timePeriodAutoReport;
 
                             DateTime timeStartReport = testTime;
@@ -378,8 +377,8 @@ namespace SolroNor.AutoReports
                             {
                                 GetXmlExportManager(Properties.Settings.Default.VersionTypeAutoReport).AutoExportByAccountTransaction(Properties.Settings.Default.AutoReportIdConfigPrice, timeStartReport, timeEndReport, _path);
 
-                                // The next window starts at the actual export time.
-                                testTime = DateTime.Now;
+                                // The next window starts where this one ended.
+                                testTime = timeEndReport;
                             }
                         }
                         catch (Exception)
@@ -457,7 +456,7 @@ namespace SolroNor.AutoReports
                             if (timeEndReport <= currentTime)
                             {
                                 GetXmlExportManager(Properties.Settings.Default.VersionTypeAutoReport).AutoExportByOrgSum(Properties.Settings.Default.AutoReportIdConfigSumOrg, timeStartReport, timeEndReport, _path);
-                                testTime = DateTime.Now;
+                                testTime = timeEndReport;
                             }
                         }
                         catch (Exception)
@@ -498,8 +497,8 @@ namespace SolroNor.AutoReports
         /// </summary>
         public void StartAutoReportUser(Object sender)
         {
-            // Set once and never updated, so every period's start time handed to the export is the
-            // thread's start time.
+            // The first period starts at the thread's start time; each later period starts where
+            // the previous one ended.
             DateTime testTime = DateTime.Now;
 
             while (!FormMain._isExit)
@@ -547,6 +546,7 @@ namespace SolroNor.AutoReports
                                     PreviousPeriodUser.EndTime = timePeriodReport;
                                     PreviousPeriodUser.StartTime = startTimeReport;
                                     PreviousPeriodUser.FillingPrices = fillingPrices;
+                                    testTime = timePeriodAutoReport;
                                     break;
                                 }
                                 Thread.Sleep(1000);
