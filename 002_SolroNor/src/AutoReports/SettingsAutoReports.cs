@@ -123,6 +123,12 @@ namespace SolroNor.AutoReports
         private AutoReportConfigDAManager configDAManager = new AutoReportConfigDAManager();
         private NLog.Logger _logger = NLog.LogManager.GetCurrentClassLogger();
 
+        /// <summary>
+        /// True while config lists are being bound; the SelectedIndexChanged handlers then do not
+        /// open the new-configuration export.
+        /// </summary>
+        private bool reloadingLists;
+
         public SettingsAutoReports()
         {
             this.InitializeComponent();
@@ -327,7 +333,7 @@ namespace SolroNor.AutoReports
         /// </summary>
         private void comboBoxAutoUser_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (this.comboBoxAutoUser.SelectedIndex == 0)
+            if (this.comboBoxAutoUser.SelectedIndex == 0 && !this.reloadingLists)
             {
                 GetXmlExportManager().ExportByUser(ConfigTarget.AutoReport, (long)TypeAutoConfig.NewConfig, TypeAutoConfig.ConfigUser);
             }
@@ -351,9 +357,36 @@ namespace SolroNor.AutoReports
         }
 
         /// <summary>
+        /// Rebinds a config list and selects again the config that was selected before, when it is
+        /// still in the list. With the new-configuration entry selected, the rebinding still opens
+        /// the new-configuration export.
+        /// </summary>
+        private void RebindConfigs(ComboBox comb, BindingSource bs, List<FendevikDbConfigAutoReport> configs)
+        {
+            long? selectedId = comb.SelectedIndex > 0 ? (long?)((FendevikDbConfigAutoReport)bs[comb.SelectedIndex]).Id : null;
+            this.reloadingLists = selectedId != null;
+            try
+            {
+                bs.DataSource = new BindingList<FendevikDbConfigAutoReport>(configs);
+                for (int i = 1; i < bs.Count; i++)
+                {
+                    if (((FendevikDbConfigAutoReport)bs[i]).Id == selectedId)
+                    {
+                        comb.SelectedIndex = i;
+                        break;
+                    }
+                }
+            }
+            finally
+            {
+                this.reloadingLists = false;
+            }
+        }
+
+        /// <summary>
         /// Reloads the list on every click, so configs created, edited or deleted in the export
-        /// editor appear without reopening the dialog. Replacing DataSource rebuilds the items, so
-        /// the selection may move.
+        /// editor appear without reopening the dialog. Replacing DataSource rebuilds the items; the
+        /// selected config is kept when it is still in the list.
         /// </summary>
         private void comboBoxAutoUser_Click(object sender, EventArgs e)
         {
@@ -362,7 +395,7 @@ namespace SolroNor.AutoReports
                 List<FendevikDbConfigAutoReport> configUser = new List<FendevikDbConfigAutoReport>();
                 configUser = this.configDAManager.GetConfigAutoReportUser(this.IdOrg);
 
-                bsConfigsUser.DataSource = new BindingList<FendevikDbConfigAutoReport>(configUser);
+                RebindConfigs(comboBoxAutoUser, bsConfigsUser, configUser);
             }
             catch (Exception ex)
             {
@@ -481,7 +514,15 @@ namespace SolroNor.AutoReports
         /// </summary>
         private void SettingsAutoReports_Load(object sender, EventArgs e)
         {
-            AddDefaultSettingsCb();
+            this.reloadingLists = true;
+            try
+            {
+                AddDefaultSettingsCb();
+            }
+            finally
+            {
+                this.reloadingLists = false;
+            }
             LoadTypeVersion();
             LoadIdsConfig();
             LoadSettingsDateTime();
@@ -579,7 +620,7 @@ namespace SolroNor.AutoReports
                 List<FendevikDbConfigAutoReport> configCars = new List<FendevikDbConfigAutoReport>();
                 configCars = this.configDAManager.GetConfigAutoReportCars(this.IdOrg);
 
-                bsConfigsCars.DataSource = new BindingList<FendevikDbConfigAutoReport>(configCars);
+                RebindConfigs(comboBoxAutoTC, bsConfigsCars, configCars);
             }
             catch (Exception ex)
             {
@@ -591,7 +632,7 @@ namespace SolroNor.AutoReports
 
         private void comboBoxAutoTC_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (comboBoxAutoTC.SelectedIndex == 0)
+            if (comboBoxAutoTC.SelectedIndex == 0 && !this.reloadingLists)
             {
                 GetXmlExportManager().ExportByCar(ConfigTarget.AutoReport, (long)TypeAutoConfig.NewConfig, TypeAutoConfig.ConfigCar);
             }
@@ -621,7 +662,7 @@ namespace SolroNor.AutoReports
                 List<FendevikDbConfigAutoReport> configOrgs = new List<FendevikDbConfigAutoReport>();
                 configOrgs = this.configDAManager.GetConfigAutoReportOrgs(this.IdOrg);
 
-                bsConfigsOrgs.DataSource = new BindingList<FendevikDbConfigAutoReport>(configOrgs);
+                RebindConfigs(comboBoxAutoOrg, bsConfigsOrgs, configOrgs);
             }
             catch (Exception ex)
             {
@@ -633,7 +674,7 @@ namespace SolroNor.AutoReports
 
         private void comboBoxAutoOrg_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (comboBoxAutoOrg.SelectedIndex == 0)
+            if (comboBoxAutoOrg.SelectedIndex == 0 && !this.reloadingLists)
             {
                 GetXmlExportManager().ExportByOrg(ConfigTarget.AutoReport, (long)TypeAutoConfig.NewConfig, TypeAutoConfig.ConfigOrs);
             }
@@ -662,7 +703,7 @@ namespace SolroNor.AutoReports
                 List<FendevikDbConfigAutoReport> configSumOrgs = new List<FendevikDbConfigAutoReport>();
                 configSumOrgs = this.configDAManager.GetConfigAutoReportSumOrgs(this.IdOrg);
 
-                bsConfigsSumOrgs.DataSource = new BindingList<FendevikDbConfigAutoReport>(configSumOrgs);
+                RebindConfigs(comboBoxAutoSumOrg, bsConfigsSumOrgs, configSumOrgs);
             }
             catch (Exception ex)
             {
@@ -673,7 +714,7 @@ namespace SolroNor.AutoReports
 
         private void comboBoxAutoSumOrg_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (comboBoxAutoSumOrg.SelectedIndex == 0)
+            if (comboBoxAutoSumOrg.SelectedIndex == 0 && !this.reloadingLists)
             {
                 GetXmlExportManager().ExportByOrgSumXml(ConfigTarget.AutoReport, (long)TypeAutoConfig.NewConfig, TypeAutoConfig.ConfigSumOrg);
             }
@@ -702,7 +743,7 @@ namespace SolroNor.AutoReports
                 List<FendevikDbConfigAutoReport> configTransactions = new List<FendevikDbConfigAutoReport>();
                 configTransactions = this.configDAManager.GetConfigAutoReportTransactions(this.IdOrg);
 
-                bsTransactions.DataSource = new BindingList<FendevikDbConfigAutoReport>(configTransactions);
+                RebindConfigs(comboBoxAutoPrice, bsTransactions, configTransactions);
             }
             catch (Exception ex)
             {
@@ -714,7 +755,7 @@ namespace SolroNor.AutoReports
 
         private void comboBoxAutoPrice_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (comboBoxAutoPrice.SelectedIndex == 0)
+            if (comboBoxAutoPrice.SelectedIndex == 0 && !this.reloadingLists)
             {
                 GetXmlExportManager().ExportByAccountTransaction(ConfigTarget.AutoReport, (long)TypeAutoConfig.NewConfig, TypeAutoConfig.ConfigTransaction);
             }
@@ -812,7 +853,7 @@ namespace SolroNor.AutoReports
                 List<FendevikDbConfigAutoReport> configOrgs = new List<FendevikDbConfigAutoReport>();
                 configOrgs = this.configDAManager.GetConfigAutoReportFuelSupply(this.IdOrg);
 
-                bsConfigFuelSupply.DataSource = new BindingList<FendevikDbConfigAutoReport>(configOrgs);
+                RebindConfigs(comboBoxAutoFuelSupply, bsConfigFuelSupply, configOrgs);
             }
             catch (Exception ex)
             {
@@ -840,7 +881,7 @@ namespace SolroNor.AutoReports
 
         private void comboBoxAutoFuelSupply_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (comboBoxAutoFuelSupply.SelectedIndex == 0)
+            if (comboBoxAutoFuelSupply.SelectedIndex == 0 && !this.reloadingLists)
             {
                 this.GetXmlExportManager().ExportByFuelSupply(ConfigTarget.AutoReport, (long)TypeAutoConfig.NewConfig, TypeAutoConfig.ConfigFuelSupply);
             }
