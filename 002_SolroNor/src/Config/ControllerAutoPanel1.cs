@@ -170,9 +170,9 @@ namespace SolroNor.Config
         private void splitContainer1_Resize(object sender, EventArgs e)
         {
             splitContainer1.Panel1MinSize = 100;
-            // Pins the splitter: a panel 400 high gives Panel2 a minimum of 300, leaving Panel1
-            // its 100.
-            splitContainer1.Panel2MinSize = splitContainer1.Size.Height - splitContainer1.Panel1MinSize;
+            // Pins the splitter: Panel2's minimum takes the height left after Panel1's 100 and the
+            // splitter width.
+            splitContainer1.Panel2MinSize = splitContainer1.Size.Height - splitContainer1.Panel1MinSize - splitContainer1.SplitterWidth;
         }
 
         private void comboBoxOrgs_SelectedIndexChanged(object sender, EventArgs e)
