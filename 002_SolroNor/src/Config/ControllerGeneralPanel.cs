@@ -87,9 +87,16 @@ namespace SolroNor.Config
 
         private void buttonUpdateLinkTypeEventClick(object sender, EventArgs e)
         {
+            load = true;
             _listLinksShown = _data.GetAllLinkTypes();
             cbConnectionLinkType.DataSource = new BindingSource(_listLinksShown, null);
             cbConnectionLinkType.DisplayMember = "Description";
+            int selectedIndex = FindConnectionTypeIndex(_Controller.LinkTypeId);
+            if (selectedIndex >= 0)
+            {
+                cbConnectionLinkType.SelectedIndex = selectedIndex;
+            }
+            load = false;
         }
 
         private void comboBoxModeWork_SelectedIndexChanged(object sender, EventArgs e)
