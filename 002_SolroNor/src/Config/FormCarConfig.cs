@@ -12,6 +12,7 @@ using SolroNor.Source.Utils;
 using SolroNor.Source.Config.PanelCarLimit;
 using SolroNor.Properties;
 using BLToolkit.Data.Linq;
+using System.Globalization;
 
 namespace SolroNor.Config
 {
@@ -270,8 +271,8 @@ namespace SolroNor.Config
       else
       {
         // Magnetic card path: the text is parsed as hex and stored as eight upper-case digits, so
-        // "a1b2" becomes "0000A1B2". Text that is not hex or exceeds 32 bits throws here, inside
-        // FormClosing.
+        // "a1b2" becomes "0000A1B2". Validation rejects card-auth text that is not hex or exceeds
+        // 32 bits before this point.
         uint magnetCard = Convert.ToUInt32(_panelGeneral.tbRFID.Text, 16);
         Car.RfidKey = magnetCard.ToString("X8");
         Car.RfidKeySize = 4;
@@ -401,6 +402,22 @@ namespace SolroNor.Config
           using (new CenterWinDialog(this))
           {
             MessageBox.Show(_loc2.GetString("NumberRFIDIncorrectChars"),
+              _loc.GetString("CAPTION_Error"),
+              MessageBoxButtons.OK,
+              MessageBoxIcon.Hand);
+          }
+          return false;
+        }
+
+        uint magnetCardValue;
+        if (Settings.Default.RfidType != 0 &&
+            !uint.TryParse(_panelGeneral.tbRFID.Text, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out magnetCardValue))
+        {
+          listBoxGroup.SelectedIndex = 0;
+          _panelGeneral.tbRFID.Focus();
+          using (new CenterWinDialog(this))
+          {
+            MessageBox.Show(_loc2.GetString("NumberRFIDIncorrectLength"),
               _loc.GetString("CAPTION_Error"),
               MessageBoxButtons.OK,
               MessageBoxIcon.Hand);
