@@ -175,7 +175,7 @@ namespace SolroNor.Config
                 // The insert does not return the new key. The row is found again by tag key, model
                 // and number, and First throws if nothing matches. The Id must be set before
                 // SaveDataPanelControllers, which is given this record.
-                var car = _db.Cars.Where(c => c.RfidKey == form.Car.RfidKey && c.Model == form.Car.Model && c.Number == form.Car.Number).First();
+                var car = _db.Cars.Where(c => c.RfidKey == form.Car.RfidKey && c.Model == form.Car.Model && c.Number == form.Car.Number).OrderByDescending(c => c.Id).First();
                 record.Id = car.Id;
 
                 form.SaveDataPanelControllers(_db, record);
@@ -598,7 +598,15 @@ namespace SolroNor.Config
                     // The export writes the current query with its current ordering.
                     ExcelExport.GetCars(_cars.ToList());
                 }
-                catch (Exception) { }
+                catch (Exception ex)
+                {
+                    _logger.Error(ex, ex.Message);
+                    using (new CenterWinDialog(this))
+                    {
+                        MessageBox.Show(ex.Message, _loc.GetString("CAPTION_Error"),
+                            MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    }
+                }
             }
             UpdateDataGridView();
         }
