@@ -572,6 +572,7 @@ namespace SolroNor.Config
                     this._panels.Remove((UserControl)this._panelButton);
                     this._panelButton.Dispose();
                     this._panelButton = (ControllerButtonPanel)null;
+                    this._initPanels.InitButton = false;
                 }
 
                 if (this._panelUsers != null)
@@ -580,6 +581,7 @@ namespace SolroNor.Config
                     this._panels.Remove((UserControl)this._panelUsers);
                     this._panelUsers.Dispose();
                     this._panelUsers = (ControllerUsersPanel)null;
+                    this._initPanels.InitUsers = false;
                 }
 
                 if (this._panelCars != null)
@@ -588,6 +590,7 @@ namespace SolroNor.Config
                     this._panels.Remove((UserControl)this._panelCars);
                     this._panelCars.Dispose();
                     this._panelCars = (ControllerAutoPanel)null;
+                    this._initPanels.InitCars = false;
                 }
 
                 if (this._panelOrgs != null)
@@ -596,10 +599,11 @@ namespace SolroNor.Config
                     this._panels.Remove((UserControl)this._panelOrgs);
                     this._panelOrgs.Dispose();
                     this._panelOrgs = (ControllerOrganizations)null;
+                    this._initPanels.InitOrgs = false;
                 }
 
                 // The loyalty-club page is added only once, at the end of both lists. The flag
-                // makes sure its fields are loaded from TRK_mechanical only the first time.
+                // makes sure each new page's fields are loaded from TRK_mechanical once.
                 if (this._panelSvoyClub == null)
                 {
                     this.listBoxGroup.Items.Add((object)"SvoyClub");
@@ -647,6 +651,7 @@ namespace SolroNor.Config
                     this.listBoxGroup.Items.Remove((object)"SvoyClub");
                     this._panels.Remove((UserControl)this._panelSvoyClub);
                     this._panelSvoyClub = (SolroNor.Source.Config.ControllerSvoyClub)null;
+                    this._initPanels.InitSvoyClub = false;
                 }
                 if (this._panelFilling != null)
                 {
@@ -655,7 +660,7 @@ namespace SolroNor.Config
                 }
 
                 // Each page is re-added only if it is missing, and its data is loaded only if that
-                // initializer has never run.
+                // initializer's flag is clear.
                 if (this._panelButton == null)
                 {
                     this.AddItems.AddItemButton(ref this.listBoxGroup, ref this.OptionPanelContainer,
