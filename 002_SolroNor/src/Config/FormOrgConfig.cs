@@ -584,6 +584,7 @@ namespace SolroNor.Config
                                 // For all organizations, the same newPrice object has its IdOrg
                                 // changed and is inserted again for each organization without a
                                 // row for that day.
+                                DB.BeginTransaction();
                                 foreach (var org in DB.Organizations.Where(c => c.IsDeleted == 1).ToList())
                                 {
                                     var oldPrice = DB.FuelPrices.Where(c => c.IdFuelType == newPrice.IdFuelType && c.IdOrg == org.Id && c.DateAdd == newPrice.DateAdd).FirstOrDefault();
@@ -599,6 +600,7 @@ namespace SolroNor.Config
                                     }
                                     FendevikDbLogActionUser.UpdatePrice(newPrice, org);
                                 }
+                                DB.CommitTransaction();
                             }                            
                         }
                         catch (Exception error)
