@@ -307,7 +307,8 @@ namespace SolroNor.Config
 				Dialog.OKBtn.Enabled = false;
 			}
 
-			FendevikDbOrganizations backOrg = Dialog.Organization;
+			FendevikDbOrganizations backOrg = exprOrg.First();
+			backOrg.AccountSum = 0;
 
 			if (Dialog.ShowDialog(this) != DialogResult.OK)
 			{
