@@ -836,9 +836,9 @@ namespace SolroNor.Config
 
         private void cbSelect_SelectedIndexChanged(object sender, System.EventArgs e)
         {
-            // Index 0 is skipped, so setting it in FormUsers_Shown and btnFindByRfid_Click does
-            // not reload here. Those paths load through their own later call.
-            if (cbSelect.SelectedIndex > 0)
+            // Every selection reloads here, including index 0 set by FormUsers_Shown and
+            // btnFindByRfid_Click before their own later call.
+            if (cbSelect.SelectedIndex >= 0)
             {
                 ChangeSelectedUsers();
             }
@@ -1254,8 +1254,16 @@ namespace SolroNor.Config
                         ExcelExport.GetUsers(db.Users.Where(c => c.IdOrg == org.Id && c.IsDeleted == 1).ToList());
                     }
                 }
-                catch (System.Exception)
+                catch (System.Exception ex)
                 {
+                    _logger.Error(ex, ex.Message);
+                    using (new CenterWinDialog(this))
+                    {
+                        MessageBox.Show(ex.Message,
+                                        _loc.GetString("CAPTION_Error"),
+                                        MessageBoxButtons.OK,
+                                        MessageBoxIcon.Error);
+                    }
                 }
             }
             UpdateDataGridView();
