@@ -533,8 +533,9 @@ namespace SolroNor
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                _logger.Error(ex, ex.Message);
                 return false;
             }
             finally
@@ -717,6 +718,11 @@ namespace SolroNor
                                     }
                                     return true;
                                 }
+                                if (this.OnSetTextMessage != null)
+                                {
+                                    this.OnSetTextMessage(controller, _loc2.GetString("LimitWriteError"), 100);
+                                }
+                                return false;
                             }
                         }
                     }
@@ -920,6 +926,7 @@ namespace SolroNor
                     {
                         return true;
                     }
+                    return false;
                 }
             }
             catch 
