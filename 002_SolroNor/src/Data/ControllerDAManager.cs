@@ -77,6 +77,7 @@ namespace SolroNor.Data {
                 controllers = (from controller in db.Controllers
                                where controller.IsDeleted != 0
                                 && controller.DoScanning == 0
+                                && controller.IdGroup == g.Id
                                orderby controller.Id
                                select controller).ToList();
 
@@ -124,6 +125,7 @@ namespace SolroNor.Data {
             IQueryable< DbFuelsType > tmp;
             using ( FendevikDB db = new FendevikDB() ) {
                 try {
+                    db.BeginTransaction();
                     DbController controller = new DbController();
                     controller.Address = netAddress;
                     controller.DateAdd = DateTime.Now.Ticks;
@@ -199,6 +201,7 @@ namespace SolroNor.Data {
                     ControllerDates dates = new ControllerDates();
                     dates.IdController = controller.Id;
                     db.Insert( dates );
+                    db.CommitTransaction();
                     return controller.Id;
                 }
                 catch ( Exception e ) {
