@@ -244,7 +244,7 @@ namespace SolroNor.Data
             byte[] emptyData;
             byte[] tmpArray;
             emptyData = Encoding.ASCII.GetBytes(str.SvoyClubServer1);
-            Array.Copy(emptyData, 0, arr, 50, emptyData.Length);
+            Array.Copy(emptyData, 0, arr, 50, Math.Min(emptyData.Length, 20));
 
             tmpArray = BitConverter.GetBytes(str.SvoyClubPort1);
             arr[70] = tmpArray[0];
@@ -253,7 +253,7 @@ namespace SolroNor.Data
             arr[73] = tmpArray[3];
 
             emptyData = Encoding.ASCII.GetBytes(str.SvoyClubServer2);
-            Array.Copy(emptyData, 0, arr, 74, emptyData.Length);
+            Array.Copy(emptyData, 0, arr, 74, Math.Min(emptyData.Length, 20));
 
             tmpArray = BitConverter.GetBytes(str.SvoyClubPort2);
             arr[94] = tmpArray[0];
