@@ -28,8 +28,8 @@ namespace SolroNor.Data
 
             using (FendevikDB db = new FendevikDB())
             {
-                // The value returned by Insert is stored as the new type's Id.
-                int id = db.Insert(link);
+                // The identity generated on insert is stored as the new type's Id.
+                int id = Convert.ToInt32(db.InsertWithIdentity(link));
                 link.Id = id;
             }
             return link;
