@@ -134,8 +134,8 @@ namespace SolroNor
 
                                 // These hold the same references as the loaded rows. The dialog
                                 // gets Clone() results instead, and the history call compares
-                                // these references against the dialog's objects. Info and the
-                                // dispenser list are handed over without Clone().
+                                // these references against the dialog's objects. Info is handed
+                                // over without Clone().
                                 DbController controller_CopyToHistory = controller;
                                 FendevikDbPrinter printer_CopyToHistory = printer;
 
@@ -149,7 +149,7 @@ namespace SolroNor
                                 fc.FendevikTRKMechanical = trkMech.Clone() as DbTRK_mechanical;
                                 fc.FendevikInfo = info;
                                 fc.PrinterCheck = printer.Clone() as FendevikDbPrinter;
-                                fc.FendevikTRKSmart = smartTrk;
+                                fc.FendevikTRKSmart = smartTrk.Select(s => s.Clone() as FendevikDbSmartTRK).ToList();
                                 fc.FendevikModem = modem.Clone() as FendevikDbModem;
                                 fc.DB = DB;
 
@@ -523,15 +523,19 @@ namespace SolroNor
                         WriteConfigParams writeConfParams = FendevikComunicator.PrepareWriteConfig(idRecordString, CallControllersTask);
 
                         // The lock is added on the list item's ControllerDb and removed on the
-                        // loaded row. RunLockDelete runs only if the sync dialog returns normally;
-                        // an exception jumps straight to the catches.
+                        // loaded row, also when the sync dialog throws.
                         TaskAutoUpdater.RunLockAdd(selectFormListBox.Controller.ControllerDb);
+                        try
+                        {
                         TaskAutoUpdater.IsLockWait(selectFormListBox.Controller.ControllerDb, 800);
 
                         Source.FormSyncConfig fc = new Source.FormSyncConfig(syncConfig, writeConfParams);
                         fc.ShowDialog(this);
-
+                        }
+                        finally
+                        {
                         TaskAutoUpdater.RunLockDelete(controller);
+                        }
                     }
                 }
             }
