@@ -299,6 +299,8 @@ namespace SolroNor
                         // The controller is locked against the auto-updater before any work. The
                         // second call waits on that lock, passing 800 as its limit.
                         TaskAutoUpdater.RunLockAdd(this.selectFormListBox.Controller.ControllerDb);
+                        try
+                        {
                         TaskAutoUpdater.IsLockWait(this.selectFormListBox.Controller.ControllerDb, 800);
 
                         // Если контроллер на Bs 1 
@@ -310,8 +312,7 @@ namespace SolroNor
                         else
                         {
                                 // A controller with a recorded updater error is refused. Its lock
-                                // is released before returning, because the release at the end is
-                                // skipped.
+                                // is released before returning.
                                 if (IsCheckErrorControllerUpdater(controller.Id) == true)
                                 {
                                     using (CenterWinDialog frm = new CenterWinDialog(this))
@@ -333,7 +334,11 @@ namespace SolroNor
                                 // events hide the ControlBox.
                                 _listFormUpdater.Add(_frm);
                         }
+                        }
+                        finally
+                        {
                         TaskAutoUpdater.RunLockDelete(this.selectFormListBox.Controller.ControllerDb);
+                        }
                     }
                 }
             }
@@ -413,13 +418,13 @@ namespace SolroNor
 
             _ = Task.Factory.StartNew(new Action(() =>
               {
+                  Thread.Sleep(5000);
                   this.BeginInvoke((Action)(() =>
                   {
                       this._listFormUpdater.Remove(form);
                       // The result text stays for 5 seconds and is then cleared. The form has
                       // already left the list, so the ControlBox check below sees the remaining
                       // updaters.
-                      Thread.Sleep(5000);
                       SetProzentInstall(form.Controller, "");
                       form.Dispose();
                       if (this._listFormUpdater.Count == 0)
