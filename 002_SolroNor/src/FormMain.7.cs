@@ -422,6 +422,8 @@ namespace SolroNor
                             {
                                 // закрепили блокировку обновления
                                 TaskAutoUpdater.RunLockAdd(selectFormListBox.Controller.ControllerDb);
+                                try
+                                {
                                 // ждем когда обновление уже выполняется
                                 TaskAutoUpdater.IsLockWait(selectFormListBox.Controller.ControllerDb, 800);
 
@@ -478,8 +480,12 @@ namespace SolroNor
                                         ReadControllerData(false, false);
                                     }
                                 }
-                                // отпускание блокировку обновления
-                                TaskAutoUpdater.RunLockDelete(selectFormListBox.Controller.ControllerDb);
+                                }
+                                finally
+                                {
+                                    // отпускание блокировку обновления
+                                    TaskAutoUpdater.RunLockDelete(selectFormListBox.Controller.ControllerDb);
+                                }
 
                             }
                         }
