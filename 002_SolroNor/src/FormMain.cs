@@ -371,6 +371,10 @@ namespace SolroNor
 
 
             EnterProgramm();
+            if (IsDisposed)
+            {
+                return;
+            }
 
             #region SA32_ADvertising
             // Next(0, 11) yields 0..10, so the dialog appears on roughly 1 start in 11.
