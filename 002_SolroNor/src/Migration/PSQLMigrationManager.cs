@@ -5,6 +5,7 @@ using Npgsql;
 using System;
 using System.Data;
 using System.Data.SQLite;
+using System.Globalization;
 
 namespace SolroNor.Migration
 {
@@ -90,8 +91,8 @@ namespace SolroNor.Migration
                         }
                         else
                         {
-                            // Any other type is written with its default ToString form.
-                            strValue += row[col.ColumnName].ToString();
+                            // Any other type is written as a quoted literal in a culture-independent form.
+                            strValue += FormatLiteral(row[col.ColumnName]);
                         }
                     }
 
@@ -110,5 +111,17 @@ namespace SolroNor.Migration
                 throw;
             }
             }
+
+        private static string FormatLiteral(object value)
+        {
+            string text;
+            if (value is byte[])
+                text = "\\x" + BitConverter.ToString((byte[])value).Replace("-", "");
+            else if (value is DateTime)
+                text = ((DateTime)value).ToString("yyyy-MM-dd HH:mm:ss.ffffff", CultureInfo.InvariantCulture);
+            else
+                text = Convert.ToString(value, CultureInfo.InvariantCulture);
+            return "'" + text.Replace("'", "''") + "'";
+        }
     }
 }
