@@ -29,7 +29,7 @@ namespace SolroNor.Source.Comunicator {
           // Cмарт ТРК
           var controllerSmart = new FendevikDbSmartTRK();
           // First throws when the controller has no smart dispenser row; the catch below logs it
-          // and the method still returns true.
+          // and the method returns false.
           controllerSmart = _db_temp.SmartTRK.Where(smart => smart.IdController == this._controller.Id).First();
 
           // The device fills the row loaded from the database, so its Id and IdController are kept
@@ -43,9 +43,10 @@ namespace SolroNor.Source.Comunicator {
           _db.RollbackTransaction();
           var msg = "DataReadError.\r\n"+ e.Message;
           _logger.Error(e, msg);
+          return false;
         }
       }
-      // Always true, even after a failed read; callers learn of failures only from the log.
+      // True only after a successful read; a failed read is logged and returns false above.
       return true;
     }
 
