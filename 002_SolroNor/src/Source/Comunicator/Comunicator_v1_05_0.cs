@@ -50,9 +50,10 @@ namespace SolroNor.Source.Comunicator {
           _db.RollbackTransaction();
           var msg = "DataReadError.\r\n"+ e.Message;
           _logger.Error(e, msg);
+          return false;
         }
       }
-      // Always true, even when the read failed and was only logged.
+      // Reached only when the read succeeded.
       return true;
     }
 
