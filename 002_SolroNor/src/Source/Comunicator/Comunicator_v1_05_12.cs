@@ -51,6 +51,7 @@ namespace SolroNor.Source.Comunicator {
           _db.RollbackTransaction();
           var msg  = "DataReadError.\r\n"+ e.Message;
           _logger.Error(e, msg);
+          return false;
         }
       }
       return true;
@@ -111,6 +112,7 @@ namespace SolroNor.Source.Comunicator {
           _db.RollbackTransaction();
           var msg = "DataReadError.\r\n"+ e.Message;
           _logger.Error(e, msg);
+          return false;
         }
       }
       return true;
