@@ -24,8 +24,8 @@ namespace SolroNor.Source.Comunicator
         /// <returns>Получилось ли прочитать</returns>
         public override bool ReadLevelMeter()
         {
-            // Stays false unless the whole read finishes without an exception, so the caller sees
-            // false only on a thrown error.
+            // Stays false unless the whole read finishes without an exception or a failed read, so
+            // the caller sees false on either.
             var result = false;
             _logger.Info("Контроллер {0}. Начало чтения данных с уровнемеров.", _controller.Id);
 
@@ -61,12 +61,11 @@ namespace SolroNor.Source.Comunicator
                     else // в противном случае читаем уровнемеры из конфигурации
                     {
                         // опрашиваем уровнемеры
-                        ReadDataLevelMeter();
+                        if (!ReadDataLevelMeter()) return false;
                     }
                 }
 
-                // Reached even when no meters are configured; the return value of
-                // ReadDataLevelMeter is ignored here.
+                // Reached even when no meters are configured.
                 result = true;
             }
             catch (Exception ex)
@@ -91,9 +90,9 @@ namespace SolroNor.Source.Comunicator
             // метод протокола для чтения данных уровнемеров с контроллера
             if (!_protocol.GroupGetLevelMeters(0, num, out lMData))
             {
-                // A failed read is only logged; execution continues to the save loop, so lMData
-                // may be unusable there.
+                // A failed read is logged and nothing is saved.
                 _logger.Error("Контроллер {0}. Чтение данных с уровнемеров завершено с ошибкой.", _controller.Id);
+                return false;
             }
 
             // сохраняем в базу в таблицу данных
@@ -179,7 +178,7 @@ namespace SolroNor.Source.Comunicator
                 }
             }
 
-            // Always returns true, even when the protocol read failed.
+            // Returns true once the protocol read has succeeded.
             return true;
         }
     }
