@@ -97,6 +97,7 @@ namespace SolroNor.Source.Comunicator {
 
       var level_meter_table_to_db = new FendevikDbLevelMeterTable();
       
+      _db_temp.BeginTransaction();
       try {
         // Stored points are deleted only after all 200 were read, so a failed read keeps the old
         // table.
@@ -110,9 +111,12 @@ namespace SolroNor.Source.Comunicator {
           level_meter_table_to_db.Reserv       = level_meter_table[i_j].Reserv;
           _db_temp.Insert(level_meter_table_to_db);
         }
+        _db_temp.CommitTransaction();
       } catch(Exception e) {
+        _db_temp.RollbackTransaction();
         var msg = "CalibrChartReadDBError\r\n"+ e.Message;
         _logger.Error(e, msg);
+        throw;
       }
     }
   }
