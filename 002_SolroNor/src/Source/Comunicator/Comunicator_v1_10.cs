@@ -38,6 +38,7 @@ namespace SolroNor.Source.Comunicator
             // until the first release below.
             SemaphoreSlim semaphore = new SemaphoreSlim(0,1); //запрет на чтение по умолчанию
             TQueue<UserLimit> queueLimits = new TQueue<UserLimit>(int.MaxValue);
+            bool readFinished = false;
             // The handler is subscribed on every call and never unsubscribed here, so repeated
             // reads add repeated handlers.
             Notify += Comunicator_v1_10_Notify;
@@ -80,17 +81,16 @@ namespace SolroNor.Source.Comunicator
                         {
                             // The dequeue waits up to 100 ms and may leave limit null when the
                             // queue stays empty.
+                            bool finished = Volatile.Read(ref readFinished);
                             queueLimits.Dequeue(out UserLimit limit, 100);
 
-                            // Each pass consumes the single permit, so after one item the task
-                            // blocks until something releases again. The Notify handler and the
-                            // final release provide those permits.
-                            semaphore.Wait();
+                            // Each pass waits until a permit is available without taking it, so
+                            // every queued item is processed once reading is allowed.
+                            semaphore.AvailableWaitHandle.WaitOne();
 
-                            // The task exits only when the queue is empty and a permit is still
-                            // available after its own Wait. Items enqueued after that point are
-                            // not saved.
-                            if (limit == null && semaphore.CurrentCount > 0)
+                            // The task exits only when the queue is empty after reading has
+                            // finished.
+                            if (limit == null && finished)
                             {
                                 _logger.Info($"Контроллер: {_controller.Id} Выход из Потока сохранения лимитов. Семафор. Количество: {semaphore.CurrentCount}");
                                 return;
@@ -112,14 +112,16 @@ namespace SolroNor.Source.Comunicator
                     // it returns false and still falls through to the final release.
                     ret = ReadGroupGetUserLimit_v_1_10(userCountToRead, usageCountByOneCommand, queueLimits, maxCountUsers, notifier);
                     
-                    // The final release is what allows the save task to reach its exit condition
-                    // once the queue drains. The method returns without waiting for that task.
+                    // Marking the read as finished allows the save task to reach its exit
+                    // condition once the queue drains. The method returns without waiting for that task.
+                    Volatile.Write(ref readFinished, true);
                     ReleaseSimaphore(true, semaphore); // разрешаем чтение
                     return ret;
                 }
             }
             catch (Exception err)
             {
+                Volatile.Write(ref readFinished, true);
                 String message = "Ошибка при добавлении данных о лимите.\r\n" + err.Message;
                 _logger.Error(err, message);
                 // "throw err" resets the stack trace to this frame.
