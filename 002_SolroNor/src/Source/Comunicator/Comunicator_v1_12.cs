@@ -55,9 +55,8 @@ namespace SolroNor.Source.Comunicator
                 }
             }
             // Hands the converted list to the overload that actually talks to the controller; its
-            // result is not passed on and this method returns true.
-            WriteUsersAndLimits(id_controller, notifier, maxCountUsers, userList10, limitList);
-            return true;
+            // result is returned to the caller.
+            return WriteUsersAndLimits(id_controller, notifier, maxCountUsers, userList10, limitList);
         }
 
         /// <summary>
