@@ -248,11 +248,8 @@ namespace SolroNor.Source.Config.AutoUpdaterInsertion
                                                         }
                                                     }
                                                 }
-                                                else
-                                                {
-                                                    return "Неподдерживаемая структура конфигурации в контроллере";
-                                                }
                                             }
+                                            return "Неподдерживаемая структура конфигурации в контроллере";
                                         }
                                     }
                                 }
@@ -599,7 +596,10 @@ namespace SolroNor.Source.Config.AutoUpdaterInsertion
                 }
                 finally
                 {
-                    protocol.Close();
+                    if (protocol != null)
+                    {
+                        protocol.Close();
+                    }
                 }
 
                 controll.IsRun = false;
