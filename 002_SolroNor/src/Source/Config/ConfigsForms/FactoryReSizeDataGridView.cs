@@ -149,8 +149,11 @@ internal class ResizeColumnListMessage : ParamsResizeColumn<ListMessageJournal>
         var journalTemp = new ListMessageJournalTemp();
 
         for (var i = 0; i < MessageID.Length; i++)
-            journalTemp[i] = _listMessage.Where(journal => journal.MessageId == MessageID[i])
-                .FirstOrDefault()[i];
+        {
+            var row = _listMessage.Where(journal => journal.MessageId == MessageID[i])
+                .FirstOrDefault();
+            if (row != null) journalTemp[i] = row[i];
+        }
 
         return journalTemp;
     }
