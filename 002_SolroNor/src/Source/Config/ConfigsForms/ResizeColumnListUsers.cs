@@ -101,7 +101,11 @@ namespace SolroNor.Source.Config.ConfigsForms
         {
             DbUsers DbUsersObjBest = new DbUsers();
             for (int i = 0; i < MessageID.Length; i++)
-                DbUsersObjBest[i] = ListData.Where(data => data.Id == MessageID[i]).FirstOrDefault()[i];
+            {
+                DbUsers found = ListData.Where(data => data.Id == MessageID[i]).FirstOrDefault();
+                if (found != null)
+                    DbUsersObjBest[i] = found[i];
+            }
 
             return DbUsersObjBest;
         }
