@@ -110,9 +110,7 @@ namespace SolroNor.Source.Config.FillingComputer
                                 ListControllers[i].FillValid = true;
                                 ListControllers[i].FillComplete = complete;
 
-                                // The port is closed only on success. When an exception is thrown
-                                // here, this pass leaves it open.
-                                datalink.Close();
+                                // The port is closed in the finally block on every path.
                             }
                             catch (DataLinkProtocolException ex)
                             {
@@ -123,6 +121,10 @@ namespace SolroNor.Source.Config.FillingComputer
                             {
                                 FormMain._logger.Error(ex, ex.Message);
                                 ListControllers[i].StatusText = "Нет связи";
+                            }
+                            finally
+                            {
+                                datalink?.Close();
                             }
                         }
 
@@ -298,10 +300,9 @@ namespace SolroNor.Source.Config.FillingComputer
                                     }
                                     else
                                     {
-                                        // RealDozeStart was already cleared above, so this branch
-                                        // only runs when the UI raises a new start request during
-                                        // this exchange.
-                                        if (this.ListControllers[i].RealDozeStart)
+                                        // Start is enabled again once the pump has stopped, unless
+                                        // the UI raised a new start request during this exchange.
+                                        if (!this.ListControllers[i].RealDozeStart)
                                             ListControllers[i].IsStart = true;
                                     }
                                     // A protocol error clears itself on the next successful
