@@ -146,6 +146,7 @@ namespace SolroNor.Source.Config.FillingComputer
                         }
                         catch (Exception)
                         {
+                            ListControllers[0].StatusText = "Нет связи";
                         }
                         finally
                         {
