@@ -38,13 +38,14 @@ namespace SolroNor.Source.Config
 
         private void buttonAdd_Click(object sender, EventArgs e)
         {
-            _currentLink = _data.AddLinkType();
+            var addedLink = _currentLink = _data.AddLinkType();
 
             FendevikDbLogActionUser.Insert(FormMain._locAction.GetString("LinkTypeInsert") + _currentLink.Description);
 
             // Rebinding the list can raise SelectedIndexChanged, which replaces _currentLink with
             // the selected row.
             RefreshLinkList();
+            _currentLink = addedLink;
             UpdateLinkConfigFields();
         }
 
@@ -140,6 +141,7 @@ namespace SolroNor.Source.Config
             FendevikDbLogActionUser.Insert(FormMain._locAction.GetString("LinkTypeDelete") + _currentLink.Description);
 
             RefreshLinkList();
+            if (_listLinksShown.Count == 0) { _currentLink = null; }
             UpdateLinkConfigFields();
         }
 
