@@ -303,10 +303,11 @@ public partial class FormTanks : Form
                     // получаем вставленный, тк нам нужен его id для вставки секций
                     DbTanks addedTank = fendevikDB.Tanks
                         .Where(c => tank.Description == c.Description && tank.IdOrganization == c.IdOrganization)
+                        .OrderByDescending(c => c.Id)
                         .First();
 
                     // The tank id comes from a lookup by description and organisation, so the
-                    // section is attached to the first tank matching both.
+                    // section is attached to the newest tank matching both.
                     section = formTank.Section1;
                     section.IdTank = addedTank.Id;
 
