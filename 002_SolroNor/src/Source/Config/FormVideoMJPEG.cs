@@ -40,7 +40,9 @@ namespace SolroNor.Source.Config
                     // копия - для возможности закрыть формы
                     //  иначе люболь обращение к eventArgs.Frame приводит к ошибке общего доступа
                     Bitmap frame = new Bitmap(eventArgs.Frame);
+                    Image previous = pictureBox1.BackgroundImage;
                     pictureBox1.BackgroundImage = frame;
+                    if (previous != null) previous.Dispose();
                 }));
             }
             catch { }
