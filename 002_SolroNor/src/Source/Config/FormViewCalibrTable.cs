@@ -194,6 +194,7 @@ namespace SolroNor.Source.Config
                 {
                     // Import replaces the meter's whole table. The old points are deleted before
                     // the new ones are inserted.
+                    db.BeginTransaction();
                     db.LmTable.Where(tt => tt.IdLevelMeter == IdLevelMeter).Delete();
 
                     for (int i = 0; i < list_config.Count(); i++)
@@ -208,6 +209,8 @@ namespace SolroNor.Source.Config
 
                         db.Insert(table_lm);
                     }
+
+                    db.CommitTransaction();
 
                     // The stored point count is updated only after all inserts have succeeded.
                     SetCountTochek();
