@@ -49,8 +49,8 @@ namespace SolroNor.Source.Config.StatusConnect
         }
 
         /// <summary>
-        /// Accepts only a literal IP string, since it goes through IPAddress.Parse; any reply,
-        /// including a timeout status, counts as reachable.
+        /// Accepts only a literal IP string, since it goes through IPAddress.Parse; only a
+        /// successful reply counts as reachable.
         /// </summary>
         public bool PingHost(string nameOrAddress)
         {
@@ -59,8 +59,8 @@ namespace SolroNor.Source.Config.StatusConnect
             Ping pinger = new Ping();
             try
             {
-                pinger.Send(IPAddress.Parse(nameOrAddress));
-                _ping = true;
+                PingReply reply = pinger.Send(IPAddress.Parse(nameOrAddress));
+                _ping = reply.Status == IPStatus.Success;
             }
             catch (PingException)
             {
