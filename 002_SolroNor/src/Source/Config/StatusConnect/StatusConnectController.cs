@@ -137,6 +137,8 @@ namespace SolroNor.Source.Config.StatusConnect
                 bool EndYes = false;
                 Task.Factory.StartNew(() =>
                 {
+                    try
+                    {
                     using (FendevikDB _db = new FendevikDB())
                     {
                         ErrorConnect = false;
@@ -153,6 +155,7 @@ namespace SolroNor.Source.Config.StatusConnect
                         catch (DataException ex)
                         {
                             _logger.Error($"Ошибка при формировании листа из контроллеров для качества связи {ex}");
+                            return;
                         }
                         // A new buffer each pass means controllers left out of this pass drop off
                         // the published list.
@@ -339,7 +342,15 @@ namespace SolroNor.Source.Config.StatusConnect
                     connectList = _connectListBuf;
                     if (Status != null)
                         Status.Invoke(connectList);
-                    EndYes = true;
+                    }
+                    catch (Exception ex)
+                    {
+                        _logger.Error(ex, $"Ошибка при проверке качества связи {ex.Message}");
+                    }
+                    finally
+                    {
+                        EndYes = true;
+                    }
                 });
                 while (!EndYes)
                 {
