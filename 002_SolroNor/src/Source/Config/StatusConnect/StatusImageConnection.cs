@@ -258,6 +258,10 @@ namespace SolroNor.Source.Config.StatusConnect
 
             // If both the icon and the text are missing, the width and height are 0. The Bitmap
             // constructor rejects a zero size.
+            if ((bitCon == null) && (infoTxt == ""))
+            {
+                return null;
+            }
             Bitmap bmp = new Bitmap(widthBit, heightBit);
 
             Graphics g = Graphics.FromImage(bmp);
