@@ -235,7 +235,8 @@ namespace SolroNor.Source.Config.Synchronization {
                 ulong time_first = (ulong)message.params_32_0;
                 // params_32_0 is a Unix time in seconds; an arrival already in memory with this
                 // DateFirst means this message ends it.
-                var pourings_list = _listMessageFillTank.Where(pourings => pourings.DateFirst == (long)time_first);
+                var idSection = querySection.First().Id;
+                var pourings_list = _listMessageFillTank.Where(pourings => pourings.DateFirst == (long)time_first && pourings.IdSection == idSection);
                 var new_insert = false;
                 if (pourings_list.Count() == 0)
                 {
@@ -303,9 +304,10 @@ namespace SolroNor.Source.Config.Synchronization {
 
                 } else
                 {
-                    // The end message always completes the last arrival in the list, not
-                    // necessarily the one matched above.
-                    messageFill = _listMessageFillTank.Last();
+                    // The end message completes the latest arrival in the list with the same
+                    // start time and section.
+                    int indexFill = _listMessageFillTank.FindLastIndex(pourings => pourings.DateFirst == (long)time_first && pourings.IdSection == idSection);
+                    messageFill = _listMessageFillTank[indexFill];
 
                     messageFill.InvoiceVolume = message.params_16_0 | (message.params_16_4 << 16);
                     messageFill.InvoiceVolumeReal = messageFill.InvoiceVolume;
@@ -327,7 +329,7 @@ namespace SolroNor.Source.Config.Synchronization {
                         // Cleared to 0 once the end reading is filled; the start record sets 1.
                         messageFill.ArrivalReady = 0;
                         messageFill.InvoiceNumber = "Fendevik BS-02";
-                        _listMessageFillTank[_listMessageFillTank.Count() - 1] = messageFill;
+                        _listMessageFillTank[indexFill] = messageFill;
                     }
                 }
 
