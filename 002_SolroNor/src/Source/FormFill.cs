@@ -270,13 +270,13 @@ namespace SolroNor.Source
                             // Выполняем только если была нажата кнопка
                             if (_realDozeSet == true)
                             {
-                                // Volumes go to the controller as integer hundredths. The cast
-                                // truncates, so 12.345 becomes 1234.
-                                var _dozeInCL = (int)(_realDoze * 100);
-                                var _dozeInCL_2 = (int)(DozePlus * 100);
+                                // Volumes go to the controller as integer hundredths. The value
+                                // is rounded, so 12.346 becomes 1235.
+                                var _dozeInCL = (int)Math.Round(_realDoze * 100);
+                                var _dozeInCL_2 = (int)Math.Round(DozePlus * 100);
 
                                 // The price is sent in hundredths, so 45.5 becomes 4550.
-                                var tempPrice = (int)(CustomPrice * 100);
+                                var tempPrice = (int)Math.Round(CustomPrice * 100);
                                 _protocol.FillSetDoze(_dozeInCL, _dozeInCL_2, CurrentUserId, tempPrice, TrkIndex);
                                 // Each flag is cleared only after its call returns. If the call
                                 // throws, the catch below runs and the same request is sent again
@@ -368,7 +368,7 @@ namespace SolroNor.Source
                 {
                     // Controls may only be touched on the UI thread. Errors from BeginInvoke, for
                     // example when the form has no handle, are ignored and polling goes on until
-                    // _isExit.
+                    // the fill signal is on or _isExit.
                     this.BeginInvoke(new System.Action(() =>
                     {
                         // Если нажали кнопку, включаем активность кнопки старта налива
@@ -385,6 +385,8 @@ namespace SolroNor.Source
                     }));
                 }
                 catch { }
+                if (tmpFill)
+                    break;
                 Thread.Sleep(500);          
 
             }
