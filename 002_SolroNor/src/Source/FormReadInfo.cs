@@ -603,6 +603,7 @@ namespace SolroNor.Source
                             throw new SettingsProgramsNo();
                         }
                         _protocol.Open((byte)_controller.Address);
+                        version = _protocol.GetVersionSoftware();
                         _comunicatorFactory = new ComunicatorFactory(_controller, _protocol, _loc);
                         //считали сколько допускает контроллер считывать пользователей
                         int maxCountUsers = _comunicatorFactory.GetComunicator(version)
@@ -1094,6 +1095,7 @@ namespace SolroNor.Source
                     var c = _comunicatorFactory.GetComunicator(version);
                     var typeController = ConvertUtils.GetTypeController(_protocol._controller.FirmwareVersion);
                     #region [ -- OnEvent -- ]
+                    _protocol.Notify -= new FendevikProtocol.AnErrorOccured(StructRead_Notify);
                     _protocol.Notify += new FendevikProtocol.AnErrorOccured(StructRead_Notify);
                     if (_protocol._structRead.token.IsCancellationRequested) return false;
                     #endregion
