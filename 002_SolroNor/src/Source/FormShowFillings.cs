@@ -519,9 +519,11 @@ namespace SolroNor.Source
                             .First();
                     if (filling.Filling.IdVideo != 0)
                     {
+                        TcpVideo tcpclient = null;
+                        bool streamStarted = false;
                         try
                         {
-                            TcpVideo tcpclient =
+                            tcpclient =
                                 new TcpVideo(filling.Controller.VideoServer);
 
                             string alogin;
@@ -535,6 +537,7 @@ namespace SolroNor.Source
                                     "<VIDEO_LOGIN_KEY>")
                                 + ":" + filling.Controller.VideoPassword, filling.Filling.IdVideo,
                                 out alogin, out apassword, out port);
+                            streamStarted = true;
                             // The returned login and password each use their own key, different
                             // from the one used for sending.
                             alogin = SolroNor.Key.Crypt.Rijndael.Decrypt(alogin, "<VIDEO_PROTECTED_LOGIN_KEY>");
@@ -555,9 +558,25 @@ namespace SolroNor.Source
                                 SolroNor.Key.Crypt.Rijndael.Encrypt(filling.Controller.VideoUser,
                                     "<VIDEO_LOGIN_KEY>")
                                 + ":" + filling.Controller.VideoPassword);
+                            streamStarted = false;
                         }
-                        catch
+                        catch (Exception ex)
                         {
+                            if (streamStarted)
+                            {
+                                try
+                                {
+                                    tcpclient.Video.StopStreamArchive(
+                                        SolroNor.Key.Crypt.Rijndael.Encrypt(filling.Controller.VideoUser,
+                                            "<VIDEO_LOGIN_KEY>")
+                                        + ":" + filling.Controller.VideoPassword);
+                                }
+                                catch (Exception stopEx)
+                                {
+                                    _logger.Error(stopEx);
+                                }
+                            }
+                            AppNotificationManager.Instance.ShowError(_loc2.GetString("LoadError") + "\r\n" + ex.Message, ex, this);
                         }
                     }
                 }
@@ -611,8 +630,9 @@ namespace SolroNor.Source
                                 process.Start();
                             }
                         }
-                        catch
+                        catch (Exception ex)
                         {
+                            AppNotificationManager.Instance.ShowError(_loc2.GetString("LoadError") + "\r\n" + ex.Message, ex, this);
                         }
                     }
                 }
