@@ -52,6 +52,7 @@ namespace SolroNor.Source
         public bool ReadUserCarLimitOld()
         {
             bool res = false;
+            bool readDone = false;
             Notify += ReadUserCarLimit_Notify;
             // Starts with no permit and allows at most one. A second Release while the count is
             // already 1 would throw, so releases go through ReadUserCarLimit_Notify, which
@@ -77,12 +78,10 @@ namespace SolroNor.Source
                             // null.
                             queueLimits.Dequeue(out userLimit, 100);
                             //Предыдущая задача еще выполняется.
-                            semaphore.Wait();
 
-                            // The task exits only when the queue gave nothing and a permit is
-                            // still available after this pass's Wait. An empty dequeue alone does
-                            // not end the loop.
-                            if (userLimit == null && semaphore.CurrentCount > 0)
+                            // The task exits only when the queue gave nothing and reading has
+                            // finished. An empty dequeue alone does not end the loop.
+                            if (userLimit == null && Volatile.Read(ref readDone))
                                 break;
 
                             if (userLimit != null)
@@ -122,6 +121,7 @@ namespace SolroNor.Source
                         queueLimits.Enqueue(userLimit);
                     }
 
+                    Volatile.Write(ref readDone, true);
                     res = true;
                 }
                 catch (FormReadInfo.SettingsProgramsNo)
@@ -133,6 +133,7 @@ namespace SolroNor.Source
                 }
                 catch (Exception ex)
                 {
+                    Volatile.Write(ref readDone, true);
                     // Rolls back on this connection before reporting the error.
                     db.RollbackTransaction();
                     string message = FormReadInfo._loc.GetString("LimitDataAddError") + "\r\n" + ex.Message;
@@ -152,6 +153,7 @@ namespace SolroNor.Source
         public bool ReadUserCarLimitNew(ComunicatorFactory _comunicatorFactory)
         {
             bool res = true;
+            bool readDone = false;
             Notify += ReadUserCarLimit_Notify;
             SemaphoreSlim semaphore = new SemaphoreSlim(0, 1);
             TQueue<UserLimit> queueLimits = new TQueue<UserLimit>(int.MaxValue);
@@ -209,9 +211,8 @@ namespace SolroNor.Source
                                 UserLimit userLimit;
                                 queueLimits.Dequeue(out userLimit, 100);
                                 //Предыдущая задача еще выполняется.
-                                semaphore.Wait();
 
-                                if (userLimit == null && semaphore.CurrentCount > 0)
+                                if (userLimit == null && Volatile.Read(ref readDone))
                                 {
                                     _logger.Info($"Контроллер: {_protocol._controller.Id} Выход из Потока сохранения лимитов. Семафор. Количество: {semaphore.CurrentCount}");
                                     break;
@@ -231,6 +232,7 @@ namespace SolroNor.Source
                         // The arguments go in the order total count first, then group size, which
                         // matches the parameter order of ReadGroupGetUserLimit.
                         res = ReadGroupGetUserLimit(usersCount, usersToReadCount, queueLimits);
+                        Volatile.Write(ref readDone, true);
                         //Задержка запуск потока чтения 
                         ReadUserCarLimit_Notify(true, semaphore);
                     }
