@@ -20,8 +20,8 @@ namespace SolroNor.Source.Reserves
         private FendevikDbLinkType _connection;
         private List<DbController> _cList = new List<DbController>();
         /// <summary>
-        /// The enumerator position is static and never reset, so each list can be walked only once
-        /// per process; a second enumeration starts past the end and yields nothing.
+        /// The enumerator position is static and is reset by GetEnumerator, so only one enumeration
+        /// of the list can run at a time.
         /// </summary>
         private static int position = -1;
         private int reqCounter;
@@ -114,6 +114,7 @@ namespace SolroNor.Source.Reserves
 
         public Enumerator GetEnumerator()
         {
+            position = -1;
             return new Enumerator();
         }
 
