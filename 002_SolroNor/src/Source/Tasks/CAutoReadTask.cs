@@ -108,6 +108,7 @@ namespace SolroNor.Source.Tasks
                     // The exception is recorded and the loop continues, so one failed cycle does
                     // not end the thread; only _stopThread does.
                     _failReason = ("Ошибка автоматического опроса.\r\n" + ex.Message);
+                    _startWork = false;
                 }
             }
             _stateChangeRequest = TaskState.COMPLETED;
@@ -192,8 +193,8 @@ namespace SolroNor.Source.Tasks
 
         private void GoRequestTask(FormMain formMain)
         {
-            // Connections are rebuilt from the database on every cycle and cleared after WaitAll
-            // succeeds, so each cycle starts from the current link settings.
+            // Connections are rebuilt from the database on every cycle and cleared after WaitAll,
+            // so each cycle starts from the current link settings.
             _connNumber = MakeConnections();
             List<Task<bool>> tasks = new List<Task<bool>>();
             List<ConnectionReserve> connections = ConnectionReserve.GetConnections();
@@ -207,14 +208,13 @@ namespace SolroNor.Source.Tasks
                     // Always takes the first element and removes it, so the loop drains the queue;
                     // i stays 0 and the loop ends when the list is empty.
                     WriteConfigOfController config = _listConfig_Controllers[0];
+                    _listConfig_Controllers.Remove(config);
                     WriteConfigParams paramsLogger = FendevikComunicator.PrepareWriteConfigAuto(long.Parse(config.idRecord), this);
 
                     var newForm = new FormSyncConfig(config.syncConfig, paramsLogger);
                     // Each queued configuration opens a modal dialog on this worker thread, and
                     // polling does not start until the user closes it.
                     newForm.ShowDialog();
-
-                    _listConfig_Controllers.Remove(config);
                 }
             }
 
@@ -244,11 +244,6 @@ namespace SolroNor.Source.Tasks
             {
                 Task[] Wait = tasks.ToArray();
                 Task.WaitAll(Wait);
-
-                // Skipped when a task throws, so the static connection list carries over into the
-                // next cycle, and AddConnectionToReserve then adds the controllers again to the
-                // existing entries.
-                ConnectionReserve.ClearConnections();
             }
             catch (AggregateException ae)
             {
@@ -260,6 +255,12 @@ namespace SolroNor.Source.Tasks
                 }
                 exception += "\nThe following exceptions have been thrown by WaitAll():" + ae.Message;
                 _failReason = exception;
+            }
+            finally
+            {
+                // Runs even when a task throws, so the static connection list does not carry over
+                // into the next cycle.
+                ConnectionReserve.ClearConnections();
             }
 
             // Raised after every cycle, including failed ones, with null sender and args.
