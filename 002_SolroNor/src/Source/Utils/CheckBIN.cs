@@ -41,11 +41,12 @@ namespace SolroNor.Source.Utils
             char[] chars = text.ToCharArray();
 
             // The length is checked before parsing. Any non-digit character then makes
-            // Convert.ToInt32 throw instead of returning false.
+            // the check return false.
             if (chars.Length != 12) return false;
 
             for (int i = 0; i < 12; i++)
             {
+                if (chars[i] < '0' || chars[i] > '9') return false;
                 bin[i] = Convert.ToInt32(chars[i].ToString());
             }
             return true;
