@@ -84,7 +84,7 @@ namespace SolroNor.Source.Utils
 
     public static bool check_KPP(string KPPstring)
     {
-      return new System.Text.RegularExpressions.Regex("\\d{4}[\\dA-Z][\\dA-Z]\\d{3}").IsMatch(KPPstring);
+      return new System.Text.RegularExpressions.Regex("\\A\\d{4}[\\dA-Z][\\dA-Z]\\d{3}\\z").IsMatch(KPPstring);
     }
 
     public static bool check_OGRN(string OGRNstring)
