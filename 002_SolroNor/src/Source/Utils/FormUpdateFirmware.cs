@@ -303,11 +303,11 @@ namespace SolroNor.Source.Utils
                 }
                 catch (SolroNor.Utils.Protocol.FendevikProtocolException exc)
                 {
-                    ErrorTextFieldInvoke(exc.Message);
+                    ReportFromWorker(exc.Message);
                 }
                 catch (Exception exc)
                 {
-                    ErrorTextFieldInvoke(exc.Message);
+                    ReportFromWorker(exc.Message);
                 }
 
                 // The flag is cleared whether DoUpdate returns or throws. The UI-thread timer then
@@ -315,6 +315,24 @@ namespace SolroNor.Source.Utils
                 firmwareUpdateInProgress = false;
 
                 return;
+            }
+        }
+
+        private void ReportFromWorker(string msg)
+        {
+            if (IsDisposed || Disposing)
+            {
+                return;
+            }
+            try
+            {
+                ErrorTextFieldInvoke(msg);
+            }
+            catch (ObjectDisposedException)
+            {
+            }
+            catch (InvalidOperationException)
+            {
             }
         }
 
