@@ -169,7 +169,8 @@ namespace SolroNor.Source.Utils
                                         try
                                         {
                                             DbFillings fill;
-                                            this.SaveMessage(index1, lM, out fill);
+                                            if (!this.SaveMessage(index1, lM, out fill))
+                                                break;
                                             _listFillingsOnLimitsWriter.Add(fill);
                                             // A dispensing with user 0 needs a user row with Id 0;
                                             // it is created once through a raw command when the
@@ -232,9 +233,11 @@ namespace SolroNor.Source.Utils
                                         try
                                         {
                                             DbPourings2 messageFillTank;
-                                            this.SaveMessageFillTankLog(index1, lM, out messageFillTank);
+                                            if (!this.SaveMessageFillTankLog(index1, lM, out messageFillTank))
+                                                break;
 
-                                            db.Insert<DbPourings2>(messageFillTank);
+                                            if (messageFillTank.Id == 0)
+                                                db.Insert<DbPourings2>(messageFillTank);
                                             // The insert does not return the generated key, so the
                                             // row is read back by section and operation time to
                                             // get its Id, which then also becomes the invoice
@@ -679,8 +682,8 @@ namespace SolroNor.Source.Utils
 
         /// <summary>
         /// A delivery arrives as two minor-103 messages: the first, whose start time has no pending
-        /// entry, creates a new record; the next one is treated as the end and completes the last
-        /// record in _listMessageFillTank.
+        /// entry, creates a new record; the next one is treated as the end and completes the
+        /// record with the matching start time in _listMessageFillTank.
         /// </summary>
         private bool SaveMessageFillTankLog(uint index2, ControllerLoggerMessage message, out DbPourings2 messageFill)
         {
@@ -771,9 +774,8 @@ namespace SolroNor.Source.Utils
                     }
                     else
                     {
-                        // The end message updates the last cached delivery, not necessarily the
-                        // one whose start time matched.
-                        messageFill = _listMessageFillTank.Last();
+                        // The end message updates the cached delivery whose start time matched.
+                        messageFill = plist.Last();
                         messageFill.InvoiceVolume = message.m_params_16_0 | (int)message.m_params_16_4 << 16;
                         messageFill.InvoiceVolumeReal = messageFill.InvoiceVolume;
                         messageFill.InvoiceVolumeDelta = 0.0;
@@ -791,7 +793,7 @@ namespace SolroNor.Source.Utils
                         messageFill.DateTimeCorrection = ConvertUtils.GetDateTimeUnspecified(now);
                         messageFill.ArrivalReady = 0;
                         messageFill.InvoiceNumber = "Fendevik BS-02";
-                        _listMessageFillTank[Enumerable.Count<DbPourings2>(_listMessageFillTank) - 1] = messageFill;
+                        _listMessageFillTank[_listMessageFillTank.IndexOf(messageFill)] = messageFill;
                     }
                 }
                 return true;
@@ -801,7 +803,7 @@ namespace SolroNor.Source.Utils
         /// <summary>
         /// Builds a dispensing for major 4 with minors 100, 101, 104, 106 or 107. Minors 106 and
         /// 107 skip the user check; for the others an unknown user yields false with an empty
-        /// DbFillings that the caller still stores.
+        /// DbFillings that the caller skips.
         /// </summary>
         private bool SaveMessage(uint index2, ControllerLoggerMessage message, out DbFillings fill)
         {
