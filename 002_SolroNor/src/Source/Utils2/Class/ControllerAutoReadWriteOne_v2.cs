@@ -30,9 +30,9 @@ namespace SolroNor.Source.Utils2.Class {
         private int _countOrgs = -1;
 
         /// <summary>
-        /// Set only by WriteSettings and passed to WriteOrganizations by DoWriteLimit.
+        /// Set only by WriteSettings, by controller Id, and passed to WriteOrganizations by DoWriteLimit.
         /// </summary>
-        private uint _hashOrgs;
+        private Dictionary<long, uint> _hashOrgs = new Dictionary<long, uint>();
 
         /// <summary>
         /// WriteSettings adds one entry per controller it reads; this class never clears the list.
@@ -257,9 +257,8 @@ namespace SolroNor.Source.Utils2.Class {
 
                 _countUsers = (int)fendevikDbControllerInfo.MaxUsers;
                 _countOrgs = (int)fendevikDbControllerInfo.MaxOrgs;
-                // With several controllers, the last one read supplies this hash for every later
-                // DoWriteLimit.
-                _hashOrgs = hashGetControllerInfo.HashDataOrganizations;
+                // Each controller's hash is kept by its Id for DoWriteLimit.
+                _hashOrgs[controller.Id] = hashGetControllerInfo.HashDataOrganizations;
                 db.Update(modemConfig);
                 for(int i = 0; i < listSmartTRK.Count; i++) {
                     // Id 0 marks a dispenser row not yet in the database.
@@ -320,19 +319,24 @@ namespace SolroNor.Source.Utils2.Class {
 
         /// <summary>
         /// Uploads user limits and organizations. Counts come from the database; the organization
-        /// hash comes from the last WriteSettings on this instance and is unset if none ran.
+        /// hash comes from the WriteSettings for that controller on this instance and is 0 if none ran.
         /// </summary>
         protected void DoWriteLimit(DbController controller) {
             FendevikProtocol_v2 protocol = null;
             try {
                 using(var db = new FendevikDB()) {
                     protocol = ConnectionReserve_v2.GetProtocol(controller, _cancel);
+                    protocol.Open((Byte)controller.Address);
+                    protocol.LogonEthernet(controller.LoginController, controller.PasswordController);
+                    protocol.Logon();
 
                     FendevikDbControllerInfo fendevikDbControllerInfo = db.ControllerInfo.Where(info => info.IdController == controller.Id).First();
                     SolroNor.Source.Utils2.Communicator.Communicator communicator = CommunicatorFactory.GetCommunicator(controller, protocol);
 
                     communicator.WriteUserLimitAll(this._progress, (int)fendevikDbControllerInfo.MaxUsers);
-                    communicator.WriteOrganizations(this._progress, (int)fendevikDbControllerInfo.MaxOrgs, _hashOrgs);
+                    uint hashOrgs;
+                    _hashOrgs.TryGetValue(controller.Id, out hashOrgs);
+                    communicator.WriteOrganizations(this._progress, (int)fendevikDbControllerInfo.MaxOrgs, hashOrgs);
 
                     // The finally block closes again and ignores any error from that second Close.
                     protocol.Logout();
