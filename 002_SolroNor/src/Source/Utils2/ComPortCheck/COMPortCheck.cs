@@ -75,7 +75,7 @@ namespace SolroNor.Source.Utils2.ComPortCheck
                     if (ClassGuid.ToString().ToUpper() != "{4D36E978-E325-11CE-BFC1-08002BE10318}") continue;
 
                     var Caption = obj.GetPropertyValue("Caption").ToString();
-                    var manufact = obj.GetPropertyValue("Manufacturer").ToString();
+                    var manufact = System.Convert.ToString(obj.GetPropertyValue("Manufacturer"));
                     var DeviceID = obj.GetPropertyValue("PnpDeviceID").ToString();
                     var RegPath = "HKEY_LOCAL_MACHINE\\System\\CurrentControlSet\\Enum\\" + DeviceID + "\\Device Parameters";
                     // The registry PortName under Device Parameters holds the assigned name such
