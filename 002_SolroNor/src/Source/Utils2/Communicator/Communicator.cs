@@ -763,7 +763,10 @@ namespace SolroNor.Source.Utils2.Communicator
                         list.Add(l.limit);
                     }
 
-                    this._protocol.WriteUserLimit(us.Start, us.ListUserLimits.Count, list);
+                    if (!this._protocol.WriteUserLimit(us.Start, us.ListUserLimits.Count, list))
+                    {
+                        continue;
+                    }
 
                     allWriteUser += us.ListUserLimits.Count;
 
