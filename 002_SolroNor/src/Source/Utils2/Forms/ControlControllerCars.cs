@@ -156,7 +156,7 @@ namespace SolroNor.Source.Utils2.Forms
 
         private void linkLabelSelectNone_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            _isEdit = false;
+            _isEdit = true;
             List<ListCars> temp = new List<ListCars>();
             if (this.comboBoxOrgs.SelectedIndex == 0)
             {
