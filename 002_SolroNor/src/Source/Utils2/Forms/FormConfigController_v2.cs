@@ -499,7 +499,7 @@ namespace SolroNor.Source.Utils2.Forms
                     int cnd = 0;
                     for (int k = 0; k < _fuels.Count(); k++)
                     {
-                        if (_fuels[k].Id == _trk_mech.FuelType)
+                        if (_fuels[k].Id == _trk_smart[i].FuelType1)
                         {
                             cnd = k;
                             break;
@@ -1745,6 +1745,7 @@ namespace SolroNor.Source.Utils2.Forms
                     using (var db = new FendevikDB())
                     {
                         List<FendevikDbCars> carsAll = DataManager.Instance.GetCarsList();
+                        _listCars.Clear();
 
                         var stopWatch = new System.Diagnostics.Stopwatch();
                         stopWatch.Start();
@@ -2258,6 +2259,13 @@ namespace SolroNor.Source.Utils2.Forms
                     {
                         PressGroup(group);
                         _control_svoyclub.comboBoxCurrency.Focus();
+                        return false;
+                    }
+                    int servicePointNumber;
+                    if (!int.TryParse(_control_svoyclub.textBoxNumberTochkaUse.Text, out servicePointNumber))
+                    {
+                        PressGroup(group);
+                        _control_svoyclub.textBoxNumberTochkaUse.Focus();
                         return false;
                     }
                 }
