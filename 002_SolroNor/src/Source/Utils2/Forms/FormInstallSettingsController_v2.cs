@@ -69,6 +69,7 @@ namespace SolroNor.Source.Utils2.Forms
                 if (protocol.SetConfigurationTrk(cbTypeController.SelectedIndex, out isReload))
                 {
                     // The database is updated only after the controller accepts the configuration.
+                    _controllerInfo.ControllerType = cbTypeController.SelectedIndex;
                     _db.Update(_controllerInfo);
                     if (isReload)
                     {
