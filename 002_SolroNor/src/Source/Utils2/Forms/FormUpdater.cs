@@ -411,7 +411,11 @@ public class FormUpdater : Form
 						AddTextFieldInvoke(FormMain._loc.GetString("Updater_v2_Log_CheckErase"));
 					}
 				}
-				WriteInsertion(fendevikProtocol_, param, param2);
+				if (!WriteInsertion(fendevikProtocol_, param, param2))
+				{
+					_isError = true;
+					return;
+				}
 				if (_typePlate != 0 && _typePlate != 4)
 				{
 					continue;
