@@ -95,7 +95,7 @@ namespace SolroNor.Source.Utils2.Protocol
             uint oHashInk2 = Crc32Algorithm.Compute(stInk2.ToArray());
             if (device==Device_ForBs_ver2.Indicator && (oHash != hash.HashInterfacePanelOrIndicator || oHashInk2 != hash.HashInterfacePanelOrIndicator2)
                 || device == Device_ForBs_ver2.KeyBoard && (oHash != hash.HashKeyboard || oHashInk2 != hash.HashKeyboard2)
-                || device == Device_ForBs_ver2.InterfacePanel && (oHash == hash.HashInterfacePanelOrIndicator))
+                || device == Device_ForBs_ver2.InterfacePanel && (oHash != hash.HashInterfacePanelOrIndicator))
             {
                 FormMain._logger.Debug("GetFirmwareHardwareInterface hash!={0}, My hash={1}", hash, oHash);
 
