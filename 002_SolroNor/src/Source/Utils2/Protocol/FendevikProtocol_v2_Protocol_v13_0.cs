@@ -97,7 +97,7 @@ namespace SolroNor.Source.Utils2.Protocol
             // read.
             if ((device == Device_ForBs_ver2.Indicator && (hashOfMyController != hash.HashInterfacePanelOrIndicator || hashOfMyController2 != hash.HashInterfacePanelOrIndicator2))
                 || (device == Device_ForBs_ver2.KeyBoard && (hashOfMyController != hash.HashKeyboard || hashOfMyController2 != hash.HashKeyboard2))
-                || (device == Device_ForBs_ver2.InterfacePanel && hashOfMyController == hash.HashInterfacePanelOrIndicator))
+                || (device == Device_ForBs_ver2.InterfacePanel && hashOfMyController != hash.HashInterfacePanelOrIndicator))
             {
                 FormMain._logger.Debug("GetFirmwareHardwareInterface hash!={0}, My hash={1}", hash, hashOfMyController);
 
