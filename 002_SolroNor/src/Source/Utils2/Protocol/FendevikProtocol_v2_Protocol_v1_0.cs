@@ -969,9 +969,9 @@ namespace SolroNor.Source.Utils2.Protocol
 			for (Int32 j = 0; j < results.Count; j++)
 			{
 				// Each packet holds at most 20 records. The loop stops early when the next record
-				// start at offset 5 would reach the last byte of the packet's length, so a short
+				// start at offset 5 would reach the two trailing bytes of the packet, so a short
 				// final packet yields fewer records.
-				for (Int32 i = 0; i < countMessagesInPacket && i * sizeJournalAbonentMessageStruct + 5 < results[j].Lenght - 1; i++)
+				for (Int32 i = 0; i < countMessagesInPacket && i * sizeJournalAbonentMessageStruct + 5 < results[j].Lenght - 2; i++)
 				{
 					Byte[] dataMessagePacket = new byte[sizeJournalAbonentMessageStruct];
 					Array.Copy(results[j].Data, i * sizeJournalAbonentMessageStruct + 5, dataMessagePacket, 0, sizeJournalAbonentMessageStruct);
@@ -1397,7 +1397,7 @@ namespace SolroNor.Source.Utils2.Protocol
 			for (int i = 0; i < array_input.Length; i++)
 			{
 				if (array_input[i] == true)
-					start_index += (Byte)(1 << i);
+					start_index += (UInt16)(1 << i);
 			}
 
 			Console.WriteLine((Int32)start_index);
