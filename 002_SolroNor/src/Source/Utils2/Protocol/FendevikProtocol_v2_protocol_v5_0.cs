@@ -91,7 +91,7 @@ namespace SolroNor.Source.Utils2.Protocol
       uint num = Crc32Algorithm.Compute(interfaceVersionV21.ToArray());
       // A version block is fetched only for the device and hash pairing that the condition
       // accepts. In every case the method reports true once the connection is open.
-      if (device == Device_ForBs_ver2.Indicator && (int) num != (int) hash.HashInterfacePanelOrIndicator || device == Device_ForBs_ver2.KeyBoard && (int) num != (int) hash.HashKeyboard || device == Device_ForBs_ver2.InterfacePanel && (int) num == (int) hash.HashInterfacePanelOrIndicator)
+      if (device == Device_ForBs_ver2.Indicator && (int) num != (int) hash.HashInterfacePanelOrIndicator || device == Device_ForBs_ver2.KeyBoard && (int) num != (int) hash.HashKeyboard || device == Device_ForBs_ver2.InterfacePanel && (int) num != (int) hash.HashInterfacePanelOrIndicator)
       {
         FormMain._logger.Debug("GetFirmwareHardwareInterface hash!={0}, My hash={1}", new object[2]
         {
