@@ -112,7 +112,7 @@ namespace SolroNor.Source.Utils2.Structs
                             // The copy length is the remaining payload, so a DataMessage longer
                             // than 50 bytes throws on the 48-byte buffer.
                             Array.Copy(message.DataMessage, 2, stAutoSave, 0, message.DataMessage.Length - 2);
-                            MessageLevelMeter_v2 autosavest = MessageLevelMeter_v2.FromBytes(stAutoSave);
+                            MessageLevelMeter_v2_1 autosavest = MessageLevelMeter_v2_1.FromBytes(stAutoSave);
                             DbLevelMetersData levelmeteAutoSave = new DbLevelMetersData();
                             msg += String.Format(FormMain._loc.GetString("MSG7"), Environment.NewLine);
                             // With a null db the reading is only formatted; the out object is not
