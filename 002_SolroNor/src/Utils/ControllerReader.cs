@@ -350,16 +350,16 @@ namespace SolroNor.Utils
             ControllerLoggerMessage[] msg;
             int idCurrentMessage = indexFistMsg;
 
-            // SaveMessages is created inside the task. The 2 s sleep below is what lets
-            // _saveMessages exist before the loop uses it; if it were shortened, the loop could
-            // dereference null.
+            // SaveMessages is created before the task starts, so the loop always uses the saver
+            // that belongs to this read.
+            var saver = new SaveMessages(_logger, _locDialogs, _protocol, loggerInfo, listMessage, progress);
+            _saveMessages = saver;
             var task = Task.Factory.StartNew(() =>
             {
                 try
                 {
                     
-                    _saveMessages = new SaveMessages(_logger, _locDialogs, _protocol, loggerInfo, listMessage, progress);
-                    _saveMessages.SaveAllMessages((uint)indexFistMsg, JournalParams);
+                    saver.SaveAllMessages((uint)indexFistMsg, JournalParams);
                 }
                 catch (Exception exRead1)
                 {
@@ -422,6 +422,10 @@ namespace SolroNor.Utils
                             _saveMessages.cancel.Cancel();
                             break;
                         }
+
+                        // A null entry marks the end of a partial reply.
+                        if (msg[j] == null)
+                            break;
 
                         _saveMessages.ControllerLoggerMessage.Add(msg[j]);
 
@@ -502,12 +506,13 @@ namespace SolroNor.Utils
             ControllerLoggerMessage[] msg;
             uint idCurrentMessage = indexFistMsg_id;
 
+            var saver = new SaveMessages(_logger, _locDialogs, _protocol, loggerInfo, listMessage, progress);
+            _saveMessages = saver;
             var task = Task.Factory.StartNew(() =>
             {
                 try
                 {
-                    _saveMessages = new SaveMessages(_logger, _locDialogs, _protocol, loggerInfo, listMessage, progress);
-                    _saveMessages.SaveAllMessages(indexFistMsg_id, JournalParams);
+                    saver.SaveAllMessages(indexFistMsg_id, JournalParams);
                 }
                 catch (Exception exRead1)
                 {
@@ -795,15 +800,18 @@ namespace SolroNor.Utils
 
             bool res = false;
 
+            Exception lastException = null;
+
             if (loggerInfo != null)
             {
                 _logger.Info("ReadJournalMessagesOld TaskStart ReleaseSimaphore ");
+                var saver = new SaveMessages(this._logger, this._locDialogs, this._protocol, loggerInfo, this.listMessage, progress);
+                this._saveMessages = saver;
                 task = Task.Factory.StartNew((Action)(() =>
                 {
                     try
                     {
-                        this._saveMessages = new SaveMessages(this._logger, this._locDialogs, this._protocol, loggerInfo, this.listMessage, progress);
-                        this._saveMessages.SaveAllMessages((uint)indexFistMsg, JournalParams);
+                        saver.SaveAllMessages((uint)indexFistMsg, JournalParams);
                     }
                     catch (Exception ex)
                     {
@@ -814,6 +822,8 @@ namespace SolroNor.Utils
              Thread.Sleep(2000);
             
 
+            try
+            {
             for (int i = 0; i < countMessage; i++)
             {
                 _protocol.LoggerReadMessage(indexCurrentMessage, out msg);
@@ -838,7 +848,7 @@ namespace SolroNor.Utils
                     if (worker.CancellationPending)
                     {
                         _logger.Info("Чтение журнала событий прервано.");
-                        // This assumes the save task has already created _saveMessages. When
+                        // This assumes a saver was created for this read. When
                         // loggerInfo is null it is never created.
                         _saveMessages.cancel.Cancel();
                         res = false;
@@ -862,6 +872,11 @@ namespace SolroNor.Utils
 
                 res = true;
             }
+            }
+            catch (Exception exRead)
+            {
+                lastException = exRead;
+            }
 
             // The null check covers the probe call, where no saver exists.
             if (_saveMessages != null && !_saveMessages.cancel.IsCancellationRequested)
@@ -871,6 +886,9 @@ namespace SolroNor.Utils
 
             Thread.Sleep(2000);
             task?.Wait();
+
+            if (lastException != null)
+                throw lastException;
 
             return res;
         }
