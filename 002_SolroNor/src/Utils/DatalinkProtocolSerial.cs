@@ -301,7 +301,7 @@ namespace SolroNor.Utils
                 read = (0, false);
                 result = read.Item2;
 
-                int counterTimeout = 5;
+                int counterTimeout = 0;
                 int counterProtocol = 0;
                 while (true)
                 {
