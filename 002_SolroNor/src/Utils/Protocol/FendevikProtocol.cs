@@ -322,6 +322,8 @@ namespace SolroNor.Utils.Protocol
                     // strError stays empty when the CRC is good. Exceptions then still checks the
                     // reply for NACK and size.
                     Exceptions(i, strError, countRead, cmdName, sizeIn);
+                    if (!resultCRC)
+                        GenerateException(strError);
                 }
             }
             catch (DataLinkProtocolException exp)
