@@ -1210,17 +1210,17 @@ namespace SolroNor.Utils.Protocol
 		  _outBuffer[4] = (byte) ((count) & 0xff);
 		  _outBuffer[5] = (byte) ((count >> 8) & 0xff);
           
-		  // Each balance record is 28 bytes: seven 4-byte little-endian fields. The decimal fields
-		  // are cast straight to uint, so fractions are truncated. They are not scaled by 100
-		  // here, while the read side divides by 100.
+		  // Each balance record is 28 bytes: seven 4-byte little-endian fields. The two balance
+		  // amounts are sent in hundredths, as the read side divides by 100; smaller fractions
+		  // are truncated.
 		  int size_oneinfo = 28;
 		  for (int i = 0; i < count; i++)
 		  {
 			  int j = 6 + (i * size_oneinfo);
 
 			  Pack.UInt32_To_LE((uint) balance[i]._useBalance, _outBuffer, j);
-			  Pack.UInt32_To_LE((uint) balance[i]._balanceInvoice, _outBuffer, j + 4);
-			  Pack.UInt32_To_LE((uint) balance[i]._balanceReal, _outBuffer, j + 8);
+			  Pack.UInt32_To_LE((uint) (balance[i]._balanceInvoice * 100), _outBuffer, j + 4);
+			  Pack.UInt32_To_LE((uint) (balance[i]._balanceReal * 100), _outBuffer, j + 8);
 			  Pack.UInt32_To_LE((uint) balance[i]._volumeLowInvoice, _outBuffer, j + 12);
 			  Pack.UInt32_To_LE((uint) balance[i]._volumeDelta, _outBuffer, j + CMD_GROUP_WRITE_ORGANIZATIONS);
 			  Pack.UInt32_To_LE((uint) balance[i]._reserv3, _outBuffer, j + 20);
@@ -1427,8 +1427,7 @@ namespace SolroNor.Utils.Protocol
       _outBuffer[4] = (byte)((count) & 0xff);
       _outBuffer[5] = (byte)((count >> 8) & 0xff);
 
-      // The answer holds a single status byte at 5, so the CRC below covers count bytes. It only
-      // lines up when count is 1.
+      // The answer holds a single status byte at 5, so the CRC below covers that one byte.
       int size_answer = (byte)1 + (byte)5 + (byte)2;
       SendCommand(6, size_answer, "SetConfigUserTrail_120_13", false);
 
@@ -1436,7 +1435,7 @@ namespace SolroNor.Utils.Protocol
       {
         int k = size_answer;
         ushort _crcin = (ushort)(_inBuffer[k - 2] | (_inBuffer[k - 1] << 8));
-        ushort crcCalc = CrcHelper.CRC16(_inBuffer, 5, count);
+        ushort crcCalc = CrcHelper.CRC16(_inBuffer, 5, 1);
 
         if (crcCalc != _crcin)
         {
