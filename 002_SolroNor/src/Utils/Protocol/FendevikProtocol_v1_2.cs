@@ -136,7 +136,7 @@ namespace SolroNor.Utils.Protocol
 			_outBuffer[5] = (Byte)(config.CalibrChartSize & 0xFF);
 			_outBuffer[6] = (Byte)((config.CalibrChartSize >> 8) & 0xFF);
 
-			SendCommand(5, 6, "SetConfigLevelMeter_114", true, true);
+			SendCommand(7, 6, "SetConfigLevelMeter_114", true, true);
 
 			return _inBuffer[3];
 		}
