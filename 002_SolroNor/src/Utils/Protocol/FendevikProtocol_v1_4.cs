@@ -357,7 +357,7 @@ namespace SolroNor.Utils.Protocol
 			{
 				int end_pos1 = size_answer;
 				UInt16 crc_orig = (UInt16)(_inBuffer[end_pos1 - 2] | (_inBuffer[end_pos1 - 1] << 8));
-				UInt16 crc_calc = CrcHelper.CRC16(_inBuffer, 5, count);
+				UInt16 crc_calc = CrcHelper.CRC16(_inBuffer, 5, 1);
 				if (crc_calc != crc_orig)
 				{
 					string msg = string.Format("Входящий пакет. Не совпала контрольная сумма (данные)[{0:X}] - [{1:X}].", crc_calc, crc_orig);
