@@ -121,8 +121,8 @@ namespace SolroNor.Utils
             // The delay before the first read lets slow commands finish. Erase passes 2500 ms.
             Thread.Sleep(timeToSleep);
 
-            // A reply is matched by its command byte. The reply is read at most 6 times, 10 ms
-            // apart, and then the method throws.
+            // A reply is matched by its command byte and packet index. Each check allows at most
+            // 6 reads, 10 ms apart, and then the method throws.
             while (true)
             {
 
@@ -134,7 +134,12 @@ namespace SolroNor.Utils
                 }
                 if (_inBuffer[2] == _outBuffer[2])
                 {
-                    break;
+                    if (_inBuffer[1] == regIndexPacket)
+                        break;
+                    if (++attempsToCorrectIndexData > 5)
+                        GenerateException("Входящий пакет. Получен ответ не на текущий запрос.");
+                    Thread.Sleep(10);
+                    continue;
                 }
                 if (++attempsToRead > 5)
                 {
