@@ -24,7 +24,7 @@ namespace WizardUpdater.Args
         /// </summary>
         public static bool operator ==(DBVersion v1, DBVersion v2)
         {
-            if ((Object)v1 == null && (Object)v2 == null)
+            if ((Object)v1 == null || (Object)v2 == null)
                 return false;
             if (v1.Major == v2.Major && v1.Minor == v2.Minor) return true;
             return false;
@@ -32,6 +32,8 @@ namespace WizardUpdater.Args
 
         public static bool operator !=(DBVersion v1, DBVersion v2)
         {
+            if ((Object)v1 == null || (Object)v2 == null)
+                return true;
             if (v1.Major != v2.Major || v1.Minor != v2.Minor) return true;
             return false;
         }
