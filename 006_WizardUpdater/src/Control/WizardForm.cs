@@ -230,7 +230,6 @@ namespace WizardUpdater.Control
             if (msg.Msg == 0x11)
             {
                 this._clickCancel = true;
-                return;
             }
             base.WndProc(ref msg);
         }
