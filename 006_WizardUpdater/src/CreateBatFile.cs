@@ -38,7 +38,8 @@ namespace WizardUpdater
         {
             var Pathexe = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
 
-            Pathexe = Path.Combine(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "zenlator office"), Pathexe);
+            Pathexe = Path.Combine(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "zenlator office"), Path.GetFileName(Pathexe));
+            Directory.CreateDirectory(Pathexe);
             return Pathexe;
         }
 
@@ -130,12 +131,17 @@ namespace WizardUpdater
         private string MainCreateLine(string pathScript)
         {
             return string.Format(@"psql --dbname=""postgresql://{0}:{1}@{2}:{3}/demo"" < ""{4}""",
-                       ParametersPostgreSQL.Instance.Username,
-                       ParametersPostgreSQL.Instance.Password,
+                       EscapeForBat(ParametersPostgreSQL.Instance.Username),
+                       EscapeForBat(ParametersPostgreSQL.Instance.Password),
                        ParametersPostgreSQL.Instance.Server,
                        ParametersPostgreSQL.Instance.Port,
                        pathScript
             );
+        }
+
+        private static string EscapeForBat(object value)
+        {
+            return Uri.EscapeDataString(Convert.ToString(value) ?? "").Replace("%", "%%");
         }
 
         private string MainCreateLineVBS(string fullPathBat)
