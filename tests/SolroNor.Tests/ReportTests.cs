@@ -139,6 +139,24 @@ namespace SolroNor.Tests
         }
 
         [Fact]
+        public void ConfigForm_EditedAutoReportConfigOfAnOrganisation_StaysInItsList()
+        {
+            long org = Sql("INSERT INTO organizations (short_name, deleted) VALUES ('Ромашка', 1) RETURNING id");
+            string name = "Автоотчет " + Guid.NewGuid();
+            using (var form = OpenForm(new ReportFillingsByUsers { OrgId = org }, f => { f._typeConfig = 1; f.EnabledSave(); }))
+            {
+                form.tbNameConfig.Text = name;
+                form.btnSave.PerformClick();
+            }
+            long id;
+            using (var db = new FendevikDBReports())
+                id = db.fendevikDbConfigAutoReports.Where(a => a.NameConfig == name).Single().Id;
+            using (var form = OpenForm(new ReportFillingsByUsers { OrgId = org }, f => { f._idConfig = id; f._typeConfig = 1; f.EnabledSave(); }))
+                form.btnSave.PerformClick();
+            Assert.Contains(new SolroNor.AutoReports.AutoReportConfigDAManager().GetConfigAutoReportUser(org), c => c.Id == id);
+        }
+
+        [Fact]
         public void ConfigForm_SumByOrgConfig_IsExportedByTheAutoReport()
         {
             string name = "Суммы " + Guid.NewGuid(), file = Path.GetTempFileName();
