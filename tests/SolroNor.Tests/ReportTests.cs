@@ -271,6 +271,36 @@ namespace SolroNor.Tests
             }
         }
 
+        [Fact]
+        public void SynchronizationFillings_TwoFillsOfOneUserInARow_GiveTwoRows()
+        {
+            Sql("UPDATE controllers SET deleted = 0");
+            long c = Sql("INSERT INTO controllers (deleted) VALUES (1) RETURNING id");
+            Sql($"INSERT INTO level_meters (id_controller, number_on_controller, type) VALUES ({c}, 0, 1), ({c}, 1, 0), ({c}, 2, 0), ({c}, 3, 0)");
+            // пользователь 5 заправляется дважды подряд: 25,00 л, затем 10,00 л
+            Sql($"INSERT INTO journal (id_controller, date_time, major, minor, iduser, params_16_0, params_32_1, params_32_0) VALUES " +
+                $"({c}, {Day}, 4, 102, 5, 0, 1000, 0), ({c}, {Day + 10}, 4, 100, 5, 0, 0, 2500), ({c}, {Day + 20}, 4, 102, 5, 0, 760, 0), " +
+                $"({c}, {Day + 30}, 4, 102, 5, 0, 760, 0), ({c}, {Day + 40}, 4, 100, 5, 0, 0, 1000), ({c}, {Day + 50}, 4, 102, 5, 0, 660, 0)");
+
+            Assert.True(new SynchronizationFillings().Process());
+
+            using (var db = new FendevikDBReports())
+                Assert.Equal(new[] { 25m, 10m }, db.fendevikDBFuelDispensingSyncs.Where(r => r.Id_controller == c).OrderBy(r => r.DateTime).Select(r => r.Litrejournal).ToArray());
+        }
+
+        [Fact]
+        public void SynchronizationFillings_JournalEndingInAFillOfTwoInterleavedUsers_IsSynchronized()
+        {
+            Sql("UPDATE controllers SET deleted = 0");
+            long c = Sql("INSERT INTO controllers (deleted) VALUES (1) RETURNING id");
+            Sql($"INSERT INTO level_meters (id_controller, number_on_controller, type) VALUES ({c}, 0, 1), ({c}, 1, 0), ({c}, 2, 0), ({c}, 3, 0)");
+            // пользователь 5 начал, между его сообщениями - сообщение пользователя 6; журнал кончается отпуском пользователя 5
+            Sql($"INSERT INTO journal (id_controller, date_time, major, minor, iduser, params_16_0, params_32_1, params_32_0) VALUES " +
+                $"({c}, {Day}, 4, 102, 5, 0, 1000, 0), ({c}, {Day + 10}, 4, 102, 6, 0, 1000, 0), ({c}, {Day + 20}, 4, 100, 5, 0, 0, 2500)");
+
+            Assert.True(new SynchronizationFillings().Process());
+        }
+
         /// <summary>Графики уровнемеров as the menu runs it: the controller and period chosen in the report's window, OK.</summary>
         [Fact]
         public void GraphicsLevelMeters_WritesPdfWithOneLandscapePage_AndOpensIt()
