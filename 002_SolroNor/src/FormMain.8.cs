@@ -739,7 +739,8 @@ namespace SolroNor
 
                         // The lock is held for the whole time the modal dialog is open.
                         TaskAutoUpdater.RunLockAdd(selectFormListBox.Controller.ControllerDb);
-
+                        try
+                        {
                         TaskAutoUpdater.IsLockWait(selectFormListBox.Controller.ControllerDb,800);
 
                         // The dialog opens only when FirmwareVersionBSString equals this string
@@ -749,8 +750,11 @@ namespace SolroNor
                             DigitalFendevikGost form = new DigitalFendevikGost(controller);
                             form.ShowDialog();
                         }
-
+                        }
+                        finally
+                        {
                         TaskAutoUpdater.RunLockDelete(selectFormListBox.Controller.ControllerDb);
+                        }
 
                     }
                 }

@@ -71,6 +71,8 @@ namespace SolroNor
                 // The lock is added before waiting on it and is held while the dialog is open.
                 // 2000 is passed as the wait limit.
                 SolroNor.Source.Config.AutoUpdaterInsertion.TaskAutoUpdater.RunLockAdd(this.selectFormListBox.Controller.ControllerDb);
+                try
+                {
                 SolroNor.Source.Config.AutoUpdaterInsertion.TaskAutoUpdater.IsLockWait(this.selectFormListBox.Controller.ControllerDb, 2000);
 
                 SolroNor.Source.Config.AutoUpdaterInsertion.AutoUpdaterInsertionForm updaterForm = new SolroNor.Source.Config.AutoUpdaterInsertion.AutoUpdaterInsertionForm()
@@ -86,9 +88,12 @@ namespace SolroNor
                 {
                   SolroNor.Source.Config.AutoUpdaterInsertion.TaskAutoUpdater.RunController.Add(this.selectFormListBox.Controller.ControllerDb);
                 }
-
-                // The lock is removed whatever status the dialog returned.
+                }
+                finally
+                {
+                // The lock is removed whatever status the dialog returned, also when it throws.
                 SolroNor.Source.Config.AutoUpdaterInsertion.TaskAutoUpdater.RunLockDelete(this.selectFormListBox.Controller.ControllerDb);
+                }
               }
             }
           }
