@@ -199,6 +199,33 @@ namespace SolroNor.Tests
             }
         }
 
+        /// <summary>Настройки → Связь: a link added, named and saved at once is stored as a row of its own; the other links stay.</summary>
+        [Fact]
+        public void LinkSettings_AddedLinkSaved_IsANewRowAndLeavesTheOthers()
+        {
+            string name = "Связь " + Guid.NewGuid().ToString("N").Substring(0, 6);
+            List<string> before;
+            using (var db = new FendevikDB())
+                before = db.LinkConfigs.OrderBy(l => l.Id).Select(l => l.Name).ToList();
+            Run<FormLinkParams>("tsmiLinkSettings_Click", f =>
+            {
+                Field<Button>(f, "buttonAdd").PerformClick();
+                Field<Button>(f, "buttonEditLink").PerformClick();
+                Field<TextBox>(f, "textBoxName").Text = name;
+                Field<ComboBox>(f, "cbTypeLink").SelectedIndex = 1; // server
+                Field<TextBox>(f, "textBoxServer").Text = "127.0.0.1";
+                Field<TextBox>(f, "textBoxServerPort").Text = "2031";
+                Field<Button>(f, "btnSaveLink").PerformClick();
+                f.Close();
+            });
+            using (var db = new FendevikDB())
+            {
+                List<FendevikDbLinkType> links = db.LinkConfigs.OrderBy(l => l.Id).ToList();
+                Assert.Equal(before.Concat(new[] { name }), links.Select(l => l.Name));
+                Assert.Equal(2031L, links.Last().ServerPort);
+            }
+        }
+
         [Fact]
         public void Add_WithTheAddressOfAnotherController_IsRefusedUnlessConfirmed()
         {
@@ -444,6 +471,30 @@ namespace SolroNor.Tests
             {
                 Assert.Equal("АЗС-13", db.Controllers.Single(c => c.Id == id).Description);
                 Assert.Equal(400L, db.TRK_mechanical.Single(t => t.IdController == id).DozeMax);
+            }
+        }
+
+        /// <summary>A dispenser setting changed in the v2 configuration window goes into the users' action log.</summary>
+        [Fact]
+        public void ConfigureV2_ADispenserSettingChanged_IsLogged()
+        {
+            long id = AddRead(16, 0x04000503); // firmware 3.5.0.4: BS-02
+            bool on = false;
+            Run<FormConfigController_v2>("ConfigController", f =>
+            {
+                var filling = Field<ControlControllerFilling>(f, "_control_filling"); // doses the check takes, as the test above sets
+                filling.cbMinDoze.SelectedIndex = 1;
+                filling.cbMaxDoze.Text = "400";
+                CheckBox start = Field<ControlControllerButton>(f, "_control_button").checkBox1;
+                on = start.Checked = !start.Checked;
+                Field<Button>(f, "btnSave").PerformClick();
+            });
+            string line = FormMain._locAction.GetString("RunFromStartButton");
+            using (var db = new FendevikDB())
+            {
+                Assert.Equal(on, db.SmartTRK.Where(s => s.IdController == id).OrderBy(s => s.IndexDispenser).First().RunFromStartButton != 0);
+                string description = db.Controllers.Single(c => c.Id == id).Description;
+                Assert.Contains(db.LogActionUser.Select(l => l.Description).ToList(), d => d.Contains(description) && d.Contains(line));
             }
         }
 
