@@ -77,9 +77,10 @@ namespace SolroNor.Source.Comunicator
                             // The dequeue waits up to 100 ms, so userLimit can be null when the
                             // reader has queued fewer entries than maxCountUsers.
                             queueLimits.Dequeue(out UserLimit userLimit, 100);
-                            // Each iteration blocks until the semaphore is released, either by
-                            // ReleaseSimaphore or by on_Receive.
-                            semaphore.Wait();
+                            // Each iteration waits until the semaphore is released, either by
+                            // ReleaseSimaphore or by on_Receive, without taking the permit, so
+                            // every queued limit is saved.
+                            semaphore.AvailableWaitHandle.WaitOne();
 
                             // The worker stops early only when the queue gave nothing within the
                             // 100 ms timeout and the semaphore still holds a count. Otherwise the
