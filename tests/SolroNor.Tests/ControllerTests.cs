@@ -426,6 +426,55 @@ namespace SolroNor.Tests
             }
         }
 
+        /// <summary>
+        /// A BS-01 of firmware 1.05.8 or 1.10 with three users ticked, "Считать данные" (which reckons their limits), then
+        /// "Записать конфигурацию" twice: the second reads the users' limits back from the controller first and stores each anew.
+        /// </summary>
+        [Theory]
+        [InlineData(5, 8)]
+        [InlineData(10, 0)]
+        public void WriteConfiguration_StoresTheLimitsOfEveryLiveUserReadFromTheController(byte minor, byte bugfix)
+        {
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 6);
+            string[] names = { "Водитель А" + tag, "Водитель Б" + tag, "Водитель В" + tag };
+            long id = AddUserTicked(names[0], (byte)(50 + minor), 0x01000000 | minor << 16 | bugfix << 8); // addresses 55 and 60
+            using (var fdb = new FendevikDB())
+            using (var users = new FormUsers { _db = fdb, CurrentUserAdmin = true, AllowAddAdmin = true })
+            {
+                users.Show();
+                foreach (string name in names.Skip(1))
+                    RefDataFormTests.Press(users, "btnAdd_Click", d => RefDataFormTests.FillUser(d, name, "100", "1000"));
+            }
+            _database.Scalar("SELECT setval('users_id_seq', (SELECT max(id) FROM users)) + @id", 0);
+            Run<FormConfigController>("ConfigController", f =>
+            {
+                foreach (ListUsers user in Field<System.ComponentModel.BindingList<ListUsers>>(f, "_listUser").Where(u => names.Contains(u.User.FullName)))
+                    user.MemberController = true;
+                f.OKBtn.PerformClick();
+            });
+            _device.Firmware = new byte[] { 1, minor, bugfix, 0 };
+            FirstRead(id, false);
+            long before = 0;
+            for (int i = 0; i < 2; i++)
+            {
+                before = DateTime.Now.Ticks;
+                Run<Source.FormWhatWrite>("WriteController", f =>
+                {
+                    Field<CheckBox>(f, "checkBoxUsers").Checked = true; // "Пользователи и лимиты"
+                    f.AcceptButton.PerformClick();
+                });
+            }
+            using (var db = new FendevikDB())
+            {
+                List<long> ids = db.Users.Where(u => names.Contains(u.FullName)).Select(u => u.Id).ToList();
+                Func<bool> stored = () => ids.All(user => db.UsersLimit2.Any(l => l.IdUser == user && l.DateRead > before));
+                for (int i = 0; i < 50 && !stored(); i++)
+                    System.Threading.Thread.Sleep(100); // the limits read are stored on a task of their own
+                Assert.Equal(3, ids.Count);
+                Assert.True(stored());
+            }
+        }
+
         /// <summary>Справочники → Группы: a group typed into the new row, then deleted with the Delete key; OK each time.</summary>
         [Fact]
         public void Group_AddedThenDeletedWithTheDeleteKey_IsGoneFromTheDatabase()
