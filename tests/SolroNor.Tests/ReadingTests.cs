@@ -95,6 +95,42 @@ namespace SolroNor.Tests
             }
         }
 
+        /// <summary>
+        /// A fuel arrival journalled as its start (4/103, carrying the end's time) and its end, both read in one pass:
+        /// one arrival of the section of level meter 0, completed by the end.
+        /// </summary>
+        [Fact]
+        public void ReadByHand_AFuelArrivalsStartAndEnd_GiveOneArrival()
+        {
+            _device.Login = "operator";
+            _device.Password = "1234";
+            DbController controller = NewController(out long userId);
+            long sectionId;
+            using (var db = new FendevikDB())
+            {
+                db.Insert(new DbLevelMeters { IdController = controller.Id, IndexOnController = 0 });
+                long meterId = db.LevelMeters.Single(l => l.IdController == controller.Id).Id;
+                db.Insert(new DbTanks { Description = "Резервуар " + controller.Id, SectionCount = 1, IsDeleted = 1 });
+                db.Insert(new DbTankSections { IdTank = db.Tanks.Max(t => t.Id), IdFuelType = db.FuelsType.Max(f => f.Id), Description = "Секция 1", IdLevelMeter = meterId, IsDeleted = 1 });
+                sectionId = db.TankSections.Single(s => s.IdLevelMeter == meterId).Id;
+            }
+            DateTime start = new DateTime(2024, 5, 1, 10, 0, 0), end = start.AddMinutes(30);
+            long endSeconds = (long)(end - new DateTime(1970, 1, 1)).TotalSeconds;
+            _device.LoadJournal(new[]
+            {
+                start.ToString("yyyy-MM-dd HH:mm:ss") + ";4;103;" + userId + ";" + (long)(start - new DateTime(1970, 1, 1)).TotalSeconds + ";0;20000;" + (endSeconds & 0xFFFF) + ";0;12345;0;" + (endSeconds >> 16),
+                end.ToString("yyyy-MM-dd HH:mm:ss") + ";4;103;" + userId + ";" + endSeconds + ";0;25000;5000;0;15432;0;0",
+            });
+            ReadJournal(controller);
+
+            using (var db = new FendevikDB())
+            {
+                DbPourings2 arrival = db.Pourings2.Single(p => p.IdSection == sectionId);
+                Assert.Equal(5000.0, arrival.FactLitre);
+                Assert.Equal(end.Ticks, arrival.EndDateTime);
+            }
+        }
+
         /// <summary>Журналы → Открытия люков over the hatch closed and opened events (1/56, 1/55) the read stored from the journal.</summary>
         [Fact]
         public void HatchOpenings_OfTheLastDay_ShowTheEventsRead()
