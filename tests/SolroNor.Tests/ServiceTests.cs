@@ -443,6 +443,20 @@ namespace SolroNor.Tests
             Assert.Equal(3, _device.ConfigurationTrk);
         }
 
+        /// <summary>The dispenser configuration the controller took is also the controller's type in the database.</summary>
+        [Fact]
+        public void InstallSettings_V2_StoresTheTypeTheControllerTook()
+        {
+            DbController controller = AddController(FirmwareBs3);
+            using (var form = new FormInstallSettingsController_v2 { Controller = controller, ControllerInfo = Info(controller.Id) })
+            {
+                form.Show();
+                Field<ComboBox>(form, "cbTypeController").SelectedIndex = 2;
+                Answering(FormMain._loc2.GetString("CAPTION_Info"), f => f.Close(), () => Call(form, "btnSetHadrwareConfig_Click", form, EventArgs.Empty));
+            }
+            Assert.Equal(2, Info(controller.Id).ControllerType);
+        }
+
         /// <summary>FillingsComputer on a BS-02 (v1) controller: a click on its row asks the dose, "Пуск" starts it, the window shows it dispensed.</summary>
         [Fact]
         public void FillFromThePc_V1_TheWindowSetsTheDoseStartsAndShowsTheFill()
