@@ -150,6 +150,23 @@ namespace SolroNor.Tests
             Assert.Equal(1000, info.MaxUsers);
         }
 
+        /// <summary>As FormReadInfo reads a present interface panel: versions stored from an older read are read again.</summary>
+        [Theory]
+        [InlineData(5)]
+        [InlineData(11)]
+        [InlineData(13)]
+        public void ReadInterfacePanel_WithOlderStoredVersions_GivesTheControllersOnes(byte version)
+        {
+            _controller.ProtocolVersion = version;
+            _device.ProtocolV2 = version;
+            var info = new FendevikDbControllerInfo { IsInterfacePanel = 1, InterfaceVersionFirmware = 0x010100, InterfaceVersionHardware = 1 };
+            var mech = new DbTRK_mechanical();
+            FendevikProtocol_v2 protocol = Connect();
+            protocol.GetHashControllerInfo(out HashGetControllerInfo_2_0 hashes, out bool isReadJournal);
+            Assert.True(protocol.GetFirmwareHardwareInterface(Device_ForBs_ver2.InterfacePanel, hashes, ref info, ref mech));
+            Assert.Equal(0x010201, info.InterfaceVersionFirmware);
+        }
+
         [Fact]
         public void WriteSettings_ThenReadGivesThemBack()
         {
