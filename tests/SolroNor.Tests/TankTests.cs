@@ -328,5 +328,46 @@ namespace SolroNor.Tests
                 Assert.Equal(new DateTime(1970, 1, 1).AddSeconds(end).Ticks, arrival.EndDateTime);
             }
         }
+
+        /// <summary>
+        /// Two tanks of one controller take fuel at the same time: both starts are journalled before the first end. Each
+        /// end completes the arrival of its own level meter's section.
+        /// </summary>
+        [Fact]
+        public void FuelArrivals_OfTwoTanksAtOnce_EachGetTheVolumeOfItsOwnEnd()
+        {
+            long start = 1780000000;
+            long[] sections = new long[2];
+            using (var db = new FendevikDB())
+            {
+                db.Insert(new DbUsers { FullName = "Оператор", ShortName = "Оператор", DateAdd = DateTime.Now.Ticks });
+                long userId = db.Users.Max(u => u.Id);
+                db.Insert(new DbLevelMeters { IdController = _controller.Id, IndexOnController = 1, Type = (int)LMTypes.LS_0372 });
+                long[] meters = { _levelMeter.Id, db.LevelMeters.Max(l => l.Id) };
+                db.Insert(new DbFuelsType { ShortName = "АИ-92", UseInApp = true });
+                long fuelId = db.FuelsType.Max(f => f.Id);
+                for (int i = 0; i < 2; i++)
+                {
+                    db.Insert(new DbTanks { Description = "Резервуар " + (i + 1), SectionCount = 1, IsDeleted = 1 });
+                    long tankId = db.Tanks.Max(t => t.Id);
+                    db.Insert(new DbTankSections { IdTank = tankId, IdFuelType = fuelId, Description = "Секция 1", IdLevelMeter = meters[i], IsDeleted = 1 });
+                    sections[i] = db.TankSections.Max(s => s.Id);
+                    db.Insert(new FendevikDbCommunication { IDController = _controller.Id, IDTank = tankId });
+                }
+                // level meter, start, end, volumes at the start and at the end: 5000 l reach the first tank, 3000 l the second
+                long[][] arrivals = { new[] { 0, start, start + 1800, 20000, 25000L }, new[] { 1, start + 600, start + 2400, 10000, 13000L } };
+                foreach (long[] a in arrivals)
+                    db.Insert(new FendevikDbJournalMessage { IdController = _controller.Id, TypeMajor = 4, TypeMinor = 103, idUser = userId,
+                        params_16_1 = a[0], params_32_0 = a[1], params_16_0 = a[2] & 0xFFFF, params_16_4 = a[2] >> 16, params_16_2 = 12345, params_32_2 = a[3] });
+                foreach (long[] a in arrivals)
+                    db.Insert(new FendevikDbJournalMessage { IdController = _controller.Id, TypeMajor = 4, TypeMinor = 103, idUser = userId,
+                        params_16_1 = a[0], params_32_0 = a[2], params_16_0 = 5000, params_16_2 = 15432, params_32_2 = a[4] });
+            }
+
+            new FuelArrivalSync(new LoadingNotifier(new CancellationTokenSource())).SyncArrival();
+
+            using (var db = new FendevikDB())
+                Assert.Equal(new[] { 5000.0, 3000.0 }, sections.Select(s => db.Pourings2.Single(p => p.IdSection == s).FactLitre));
+        }
     }
 }
