@@ -62,9 +62,16 @@ namespace SolroNor.Source.Utils2.Forms {
 
         private void buttonUpdateLinkTypeEventClick(object sender, EventArgs e)
         {
+            load = true;
             this._listLinksShown = this._data.GetAllLinkTypes();
             this.cbConnectionLinkType.DataSource = new BindingSource(_listLinksShown, null);
             this.cbConnectionLinkType.DisplayMember = "Description";
+            int selectedIndex = FindConnectionTypeIndex(this._Controller.LinkTypeId);
+            if (selectedIndex >= 0)
+            {
+                this.cbConnectionLinkType.SelectedIndex = selectedIndex;
+            }
+            load = false;
         }
 
         public FendevikDbLinkType linkTypeSelect;
