@@ -199,6 +199,25 @@ namespace SolroNor.Tests
             Assert.False(_fdb.Cars.Any(c => c.Number == _name));
         }
 
+        /// <summary>With the magnetic-card reader (RfidType 1), a vehicle's card of ten hex digits (over 32 bits) is refused.</summary>
+        [Fact]
+        public void MagneticCardOfMoreThan32Bits_IsRefused()
+        {
+            int rfidType = SolroNor.Properties.Settings.Default.RfidType;
+            SolroNor.Properties.Settings.Default.RfidType = 1;
+            try
+            {
+                using (var form = new FormCars { _db = _fdb, CurrentUserAdmin = true })
+                {
+                    form.Show();
+                    var messages = Press(form, "btnAdd_Click", d => FillCar(d, _name, "A1B2C3D4E5", "50"));
+                    Assert.Equal(FormCarConfig._loc2.GetString("NumberRFIDIncorrectLength"), messages.Single());
+                }
+                Assert.False(_fdb.Cars.Any(c => c.Number == _name));
+            }
+            finally { SolroNor.Properties.Settings.Default.RfidType = rfidType; }
+        }
+
         [Fact]
         public void UsersExcelExport_WithTheOrganisationFilterOnAll_IsRefused()
         {
