@@ -283,6 +283,7 @@ public class ReadInfo
             var tmpTable_m = new FendevikDbLevelMeterTable();
 
             // Удалим таблицу для текущего уровнемера
+            db.BeginTransaction();
             (from table_lm in db.LmTable
                 where table_lm.IdLevelMeter == id_lm
                 select table_lm)
@@ -303,6 +304,7 @@ public class ReadInfo
                     db.Insert(tmpTable_m);
                 }
             }
+            db.CommitTransaction();
 
             return true;
         }
