@@ -278,8 +278,14 @@ namespace SolroNor.Source.Config
                         ExcelExport.FileName = dlg.FileName + ".xlsx";
                         ExcelExport.GetLM(list);
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        _logger.Error(ex, ex.Message);
+                        using (new CenterWinDialog(this))
+                        {
+                            MessageBox.Show(ex.Message, _loc.GetString("CAPTION_Error"),
+                                MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        }
                     }
                 }
             }
