@@ -3069,6 +3069,11 @@ namespace SolroNor.Config
             if (!this.ValidateDataLevelMeters())
                 return false;
             stopwatch3.Stop();
+            if (this._panelSvoyClub != null && !int.TryParse(this._panelSvoyClub.textBoxNumberTochkaUse.Text, out _))
+            {
+                this._panelSvoyClub.textBoxNumberTochkaUse.Focus();
+                return false;
+            }
             Stopwatch stopwatch4 = new Stopwatch();
             stopwatch4.Start();
             // The user and vehicle count is checked even when those pages do not exist. The counts
