@@ -3,7 +3,7 @@ namespace SolroNor
     public partial class FormMain
     {
         /// <summary>
-        /// Компоненты, которые создаёт InitializeComponent (FormMain.10.cs).
+        /// Компоненты, которые создаёт InitializeComponent (FormMain.InitializeComponent.cs).
         /// </summary>
         private System.ComponentModel.IContainer components = null;
 

@@ -402,7 +402,7 @@ namespace SolroNor.Tests
             }
         }
 
-        /// <summary>FormMain.7 opens the v1 window with the link of the controller: the hardware type is written over it.</summary>
+        /// <summary>FormMain.ReportsAndJournals opens the v1 window with the link of the controller: the hardware type is written over it.</summary>
         [Fact]
         public void InstallSettings_V1_WritesTheControllerTypeOverTheLink()
         {
