@@ -19,7 +19,7 @@ using Xunit;
 namespace SolroNor.Tests
 {
     /// <summary>
-    /// Controllers (issue 8) as the main window runs them: FormMain.AddController / ConfigController / WriteController /
+    /// Controllers as the main window runs them: FormMain.AddController / ConfigController / WriteController /
     /// DeleteController with their dialogs, driven as the operator would (a timer acts on the dialog once it is shown),
     /// on the shared test database and the device stand-in (v1) on a free port.
     /// </summary>

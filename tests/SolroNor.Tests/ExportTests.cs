@@ -115,7 +115,7 @@ namespace SolroNor.Tests
     }
 
     /// <summary>
-    /// XML export (issue 15) on fillings put in the test database: the menu's by-user and by-car exports for the form's
+    /// XML export on fillings put in the test database: the menu's by-user and by-car exports for the form's
     /// ReportCfg, the auto reports' by-organisation export and the v1 by-user export (density), and the user auto-report
     /// thread. Each test reads back only its own controller's fillings.
     /// </summary>

@@ -12,7 +12,7 @@ using Xunit;
 namespace SolroNor.Tests
 {
     /// <summary>
-    /// Reference data (issue 9): the RFID card number typed by hand where no USB reader is found.
+    /// Reference data: the RFID card number typed by hand where no USB reader is found.
     /// </summary>
     public class RefDataTests
     {
@@ -80,7 +80,7 @@ namespace SolroNor.Tests
     }
 
     /// <summary>
-    /// Reference data (issue 9) through the program's lists and editors, created under Xvfb, on the test database: the list
+    /// Reference data through the program's lists and editors, created under Xvfb, on the test database: the list
     /// form's button handlers are called as the buttons call them, while a timer plays the user in the windows they open.
     /// </summary>
     [Collection("Database")]

@@ -13,7 +13,7 @@ using Xunit;
 namespace SolroNor.Tests
 {
     /// <summary>
-    /// Reports (issue 14): the config form's ReportCfg, the sync routines on rows put in the test database
+    /// Reports: the config form's ReportCfg, the sync routines on rows put in the test database
     /// (TestDatabase: schema from the 006 scripts, shared by the "Database" collection), the level-meter PDF,
     /// Report.ExportPdfFile. Each test puts in its own rows and reads back only what belongs to them.
     /// </summary>

@@ -20,7 +20,7 @@ using FendevikProtocol_v2 = SolroNor.Source.Utils2.Protocol.FendevikProtocol_v2;
 namespace SolroNor.Tests
 {
     /// <summary>
-    /// Controller service jobs (issue 12) through the program's own classes to the controller stand-in: time check,
+    /// Controller service jobs through the program's own classes to the controller stand-in: time check,
     /// password change, extension address, fill from the PC (v1 and v2 controllers).
     /// </summary>
     public class ServiceTests : IDisposable
@@ -256,7 +256,7 @@ namespace SolroNor.Tests
     using Timer = System.Windows.Forms.Timer;
 
     /// <summary>
-    /// The service windows (issue 12) as FormMain opens them, on the test database, each with a controller row whose link
+    /// The service windows as FormMain opens them, on the test database, each with a controller row whose link
     /// points at the controller stand-in.
     /// </summary>
     [Collection("Database")]

@@ -13,7 +13,7 @@ using Xunit;
 namespace SolroNor.Tests
 {
     /// <summary>
-    /// Start of SolroNor (issue 7): connection from postgresql_config.xml, the database version check of
+    /// Start of SolroNor: connection from postgresql_config.xml, the database version check of
     /// FormMain, log-on. On the shared test database (TestDatabase: the wizard's schema script).
     /// </summary>
     [Collection("Database")]

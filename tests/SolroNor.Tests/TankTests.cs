@@ -19,7 +19,7 @@ using Xunit;
 namespace SolroNor.Tests
 {
     /// <summary>
-    /// Tanks and level meters (issue 10) as the program joins them: the communicator of the controller's version over
+    /// Tanks and level meters as the program joins them: the communicator of the controller's version over
     /// protocol v1 to the device stand-in, the fuel-arrival sync over the journal, on a fresh database.
     /// </summary>
     [Collection("Database")]
