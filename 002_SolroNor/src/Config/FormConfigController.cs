@@ -240,7 +240,7 @@ namespace SolroNor.Config
                     FormConfigController._logger.Error(message);
                     using (new CenterWinDialog((Form) this))
                     {
-                        int num = (int) MessageBox.Show(message,
+                        MessageBox.Show(message,
                             FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK,
                             MessageBoxIcon.Hand);
                     }
@@ -635,7 +635,7 @@ namespace SolroNor.Config
                 {
                     using (new CenterWinDialog((Form) this))
                     {
-                        int num = (int) MessageBox.Show(
+                        MessageBox.Show(
                             FormConfigController._loc2.GetString("SvoyClubErrorCheck"),
                             FormConfigController._loc.GetString("CAPTION_Info"), MessageBoxButtons.OK,
                             MessageBoxIcon.Asterisk);
@@ -817,7 +817,7 @@ namespace SolroNor.Config
             if (!this._panelButton.checkBoxViewLevelMeter.Checked ||
                 this._panelLevelMeters.cbLevel1.SelectedIndex + this._panelLevelMeters.cbLevel2.SelectedIndex + this._panelLevelMeters.cbLevel3.SelectedIndex + this._panelLevelMeters.cbLevel4.SelectedIndex >= 1)
                 return;
-            int num = (int)MessageBox.Show(FormConfigController._loc.GetString("NoLevelMeters"), FormConfigController._loc.GetString("Warning"),
+            MessageBox.Show(FormConfigController._loc.GetString("NoLevelMeters"), FormConfigController._loc.GetString("Warning"),
                 MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             // Unchecking here raises this handler again. On that second call the first condition
             // returns at once.
@@ -1164,7 +1164,7 @@ namespace SolroNor.Config
                 if ((int) this.TRK_mechanical.PumpControlOutput > 1)
                 {
                     this.TRK_mechanical.PumpControlOutput = 0L;
-                    int num = (int) MessageBox.Show(
+                    MessageBox.Show(
                         FormConfigController._loc2.GetString("ConfigReadError") + " " +
                         FormConfigController._loc.GetString("DefaultSettings"),
                         FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK,
@@ -1181,7 +1181,7 @@ namespace SolroNor.Config
             }
             catch (Exception ex)
             {
-                int num = (int) MessageBox.Show(
+                MessageBox.Show(
                     FormConfigController._loc2.GetString("ConfigReadError") + " " +
                     FormConfigController._loc.GetString("DefaultSettings"),
                     FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK,
@@ -1839,7 +1839,7 @@ namespace SolroNor.Config
                 FormConfigController._logger.Error(ex, message);
                 using (new CenterWinDialog((Form) this))
                 {
-                    int num = (int) MessageBox.Show(message,
+                    MessageBox.Show(message,
                         FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
             }
@@ -1915,7 +1915,7 @@ namespace SolroNor.Config
                 FormConfigController._logger.Error(ex, message);
                 using (new CenterWinDialog((Form) this))
                 {
-                    int num = (int) MessageBox.Show(message,
+                    MessageBox.Show(message,
                         FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
             }
@@ -1994,7 +1994,7 @@ namespace SolroNor.Config
                 FormConfigController._logger.Error(ex, message);
                 using (new CenterWinDialog((Form) this))
                 {
-                    int num = (int) MessageBox.Show(message,
+                    MessageBox.Show(message,
                         FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
             }
@@ -2233,7 +2233,7 @@ namespace SolroNor.Config
                 this._panelModem.textBoxAPN.Focus();
                 using (new CenterWinDialog((Form) this))
                 {
-                    int num = (int) MessageBox.Show(
+                    MessageBox.Show(
                         FormConfigController._loc2.GetString("AccessPointEmpty"),
                         FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK,
                         MessageBoxIcon.Hand);
@@ -2257,7 +2257,7 @@ namespace SolroNor.Config
                 this._panelModem.textBoxServer.Focus();
                 using (new CenterWinDialog((Form) this))
                 {
-                    int num = (int) MessageBox.Show(
+                    MessageBox.Show(
                         FormConfigController._loc2.GetString("ServerAddressEmpty"),
                         FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK,
                         MessageBoxIcon.Hand);
@@ -2282,7 +2282,7 @@ namespace SolroNor.Config
                 this._panelModem.textBoxServerPort.Focus();
                 using (new CenterWinDialog((Form) this))
                 {
-                    int num = (int) MessageBox.Show(
+                    MessageBox.Show(
                         FormConfigController._loc2.GetString("PortRangeWrong"),
                         FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK,
                         MessageBoxIcon.Hand);
@@ -2309,7 +2309,7 @@ namespace SolroNor.Config
                 this._panelModem.textBoxPwdSMSRestart.Focus();
                 using (new CenterWinDialog((Form) this))
                 {
-                    int num = (int) MessageBox.Show(
+                    MessageBox.Show(
                         FormConfigController._loc2.GetString("ErrorPwdSMS"),
                         FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK,
                         MessageBoxIcon.Hand);
@@ -2326,7 +2326,7 @@ namespace SolroNor.Config
                 {
                     using (new CenterWinDialog((Form) this))
                     {
-                        int num = (int) MessageBox.Show(FormConfigController._loc2.GetString("ErrorEmptyLoginController"), FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                        MessageBox.Show(FormConfigController._loc2.GetString("ErrorEmptyLoginController"), FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     }
 
                     return false;
@@ -2336,7 +2336,7 @@ namespace SolroNor.Config
                 {
                     using (new CenterWinDialog((Form) this))
                     {
-                        int num = (int) MessageBox.Show(FormConfigController._loc2.GetString("ErrorEmptyPasswordController"), FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                        MessageBox.Show(FormConfigController._loc2.GetString("ErrorEmptyPasswordController"), FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     }
 
                     return false;
@@ -2358,7 +2358,7 @@ namespace SolroNor.Config
                 {
                     using (new CenterWinDialog((Form) this))
                     {
-                        int num = (int) MessageBox.Show(
+                        MessageBox.Show(
                             FormConfigController._loc2.GetString("SvoyClubIpAdress1"),
                             FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK,
                             MessageBoxIcon.Hand);
@@ -2371,7 +2371,7 @@ namespace SolroNor.Config
                 {
                     using (new CenterWinDialog((Form) this))
                     {
-                        int num = (int) MessageBox.Show(
+                        MessageBox.Show(
                             FormConfigController._loc2.GetString("SvoyClubIpAdress2"),
                             FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK,
                             MessageBoxIcon.Hand);
@@ -2405,7 +2405,7 @@ namespace SolroNor.Config
                 this._panelFilling.cbMaxDoze.Focus();
                 using (new CenterWinDialog((Form) this))
                 {
-                    int num = (int) MessageBox.Show(
+                    MessageBox.Show(
                         FormConfigController._loc2.GetString("MaxDozeRangeWrong"),
                         FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK,
                         MessageBoxIcon.Hand);
@@ -2430,7 +2430,7 @@ namespace SolroNor.Config
                 this._panelFilling.cbFillingLow.Focus();
                 using (new CenterWinDialog((Form) this))
                 {
-                    int num = (int) MessageBox.Show(
+                    MessageBox.Show(
                         FormConfigController._loc2.GetString("EndPumpRangeWrong"),
                         FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK,
                         MessageBoxIcon.Hand);
@@ -2455,7 +2455,7 @@ namespace SolroNor.Config
                 this._panelFilling.cbFillingFull.Focus();
                 using (new CenterWinDialog((Form) this))
                 {
-                    int num = (int) MessageBox.Show(
+                    MessageBox.Show(
                         FormConfigController._loc2.GetString("DozeAfterPumpRangeWrong"),
                         FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK,
                         MessageBoxIcon.Hand);
@@ -2480,7 +2480,7 @@ namespace SolroNor.Config
                 this._panelFilling.cbFillingEndAfterOffPump.Focus();
                 using (new CenterWinDialog((Form) this))
                 {
-                    int num = (int) MessageBox.Show(
+                    MessageBox.Show(
                         FormConfigController._loc2.GetString("EndAfterEndPumpRangeWrong"),
                         FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK,
                         MessageBoxIcon.Hand);
@@ -2505,7 +2505,7 @@ namespace SolroNor.Config
                 this._panelFilling.cbTimeShowLastDoze.Focus();
                 using (new CenterWinDialog((Form) this))
                 {
-                    int num = (int) MessageBox.Show(
+                    MessageBox.Show(
                         FormConfigController._loc2.GetString("FillIndicationTimeRangeWrong"),
                         FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK,
                         MessageBoxIcon.Hand);
@@ -2548,7 +2548,7 @@ namespace SolroNor.Config
                 this._panelFlowRate.cbFlowSensorImpulseLength.Focus();
                 using (new CenterWinDialog((Form) this))
                 {
-                    int num = (int) MessageBox.Show(
+                    MessageBox.Show(
                         FormConfigController._loc2.GetString("ImpulseLengthRangeWrong"),
                         FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK,
                         MessageBoxIcon.Hand);
@@ -2564,7 +2564,7 @@ namespace SolroNor.Config
                 this._panelFlowRate.cbFlowSensorImpulseFirstTime.Focus();
                 using (new CenterWinDialog((Form) this))
                 {
-                    int num = (int) MessageBox.Show(
+                    MessageBox.Show(
                         FormConfigController._loc2.GetString("FistImpulseWaitRangeWrong"),
                         FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK,
                         MessageBoxIcon.Hand);
@@ -2579,7 +2579,7 @@ namespace SolroNor.Config
                 this._panelFlowRate.cbFlowSensorImpulseNextTime.Focus();
                 using (new CenterWinDialog((Form) this))
                 {
-                    int num = (int) MessageBox.Show(
+                    MessageBox.Show(
                         FormConfigController._loc2.GetString("NextImpulseWaitRangeWrong"),
                         FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK,
                         MessageBoxIcon.Hand);
@@ -2612,7 +2612,7 @@ namespace SolroNor.Config
                 this._panelMetrolog.cbImpulseOnLitr.Focus();
                 using (new CenterWinDialog((Form) this))
                 {
-                    int num = (int) MessageBox.Show(
+                    MessageBox.Show(
                         FormConfigController._loc2.GetString("ImpulsePerLitreRangeWrong"),
                         FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK,
                         MessageBoxIcon.Hand);
@@ -2636,7 +2636,7 @@ namespace SolroNor.Config
                 this._panelMetrolog.cbAdjustingFactor.Focus();
                 using (new CenterWinDialog((Form) this))
                 {
-                    int num = (int) MessageBox.Show(
+                    MessageBox.Show(
                         FormConfigController._loc2.GetString("AdjustmentFactorRangeWrong"),
                         FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK,
                         MessageBoxIcon.Hand);
@@ -2669,7 +2669,7 @@ namespace SolroNor.Config
                 cbLevelAddress.Focus();
                 using (new CenterWinDialog((Form) this))
                 {
-                    int num = (int) MessageBox.Show(
+                    MessageBox.Show(
                         FormConfigController._loc2.GetString("LevelSensorAddressWrong1") +
                         string.Format(" {0} ", (object) LevelIndex) +
                         FormConfigController._loc2.GetString("LevelSensorAddressWrong2"),
@@ -2725,7 +2725,7 @@ namespace SolroNor.Config
                     this._panelSmartTrk485.cbAddress1.Focus();
                     using (new CenterWinDialog((Form) this))
                     {
-                        int num = (int) MessageBox.Show(
+                        MessageBox.Show(
                             FormConfigController._loc2.GetString("DispenserAddrWrong"),
                             FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK,
                             MessageBoxIcon.Hand);
@@ -2741,7 +2741,7 @@ namespace SolroNor.Config
                     this._panelSmartTrk485.cbAddress2.Focus();
                     using (new CenterWinDialog((Form) this))
                     {
-                        int num = (int) MessageBox.Show(
+                        MessageBox.Show(
                             FormConfigController._loc2.GetString("DispenserAddrWrong"),
                             FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK,
                             MessageBoxIcon.Hand);
@@ -2757,7 +2757,7 @@ namespace SolroNor.Config
                     this._panelSmartTrk485.cbAddress3.Focus();
                     using (new CenterWinDialog((Form) this))
                     {
-                        int num = (int) MessageBox.Show(
+                        MessageBox.Show(
                             FormConfigController._loc2.GetString("DispenserAddrWrong"),
                             FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK,
                             MessageBoxIcon.Hand);
@@ -2773,7 +2773,7 @@ namespace SolroNor.Config
                     this._panelSmartTrk485.cbAddress4.Focus();
                     using (new CenterWinDialog((Form) this))
                     {
-                        int num = (int) MessageBox.Show(
+                        MessageBox.Show(
                             FormConfigController._loc2.GetString("DispenserAddrWrong"),
                             FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK,
                             MessageBoxIcon.Hand);
@@ -2808,7 +2808,7 @@ namespace SolroNor.Config
                 {
                     using (new CenterWinDialog((Form) this))
                     {
-                        int num = (int) MessageBox.Show(
+                        MessageBox.Show(
                             FormConfigController._loc2.GetString("GilbarcoSelectCountParty"),
                             FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK,
                             MessageBoxIcon.Hand);
@@ -2823,7 +2823,7 @@ namespace SolroNor.Config
                 {
                     using (new CenterWinDialog((Form) this))
                     {
-                        int num = (int) MessageBox.Show(
+                        MessageBox.Show(
                             string.Format(FormConfigController._loc2.GetString("AddressGilbarcoError"), (object) 1),
                             FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK,
                             MessageBoxIcon.Hand);
@@ -2841,7 +2841,7 @@ namespace SolroNor.Config
                     {
                         using (new CenterWinDialog((Form) this))
                         {
-                            int num = (int) MessageBox.Show(
+                            MessageBox.Show(
                                 FormConfigController._loc2.GetString("GilbarcoAddress1EqualAddress2"),
                                 FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK,
                                 MessageBoxIcon.Hand);
@@ -2855,7 +2855,7 @@ namespace SolroNor.Config
                     {
                         using (new CenterWinDialog((Form) this))
                         {
-                            int num = (int) MessageBox.Show(
+                            MessageBox.Show(
                                 string.Format(FormConfigController._loc2.GetString("AddressGilbarcoError"), (object) 2),
                                 FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK,
                                 MessageBoxIcon.Hand);
@@ -2872,7 +2872,7 @@ namespace SolroNor.Config
                 {
                     using (new CenterWinDialog((Form) this))
                     {
-                        int num = (int) MessageBox.Show(
+                        MessageBox.Show(
                             string.Format(FormConfigController._loc2.GetString("GilbarcoRukavTypeTuelNoSelect"),
                                 (object) 1), FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK,
                             MessageBoxIcon.Hand);
@@ -2886,7 +2886,7 @@ namespace SolroNor.Config
                 {
                     using (new CenterWinDialog((Form) this))
                     {
-                        int num = (int) MessageBox.Show(
+                        MessageBox.Show(
                             string.Format(FormConfigController._loc2.GetString("GilbarcoRukavTypeTuelNoSelect"),
                                 (object) 2), FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK,
                             MessageBoxIcon.Hand);
@@ -2900,7 +2900,7 @@ namespace SolroNor.Config
                 {
                     using (new CenterWinDialog((Form) this))
                     {
-                        int num = (int) MessageBox.Show(
+                        MessageBox.Show(
                             string.Format(FormConfigController._loc2.GetString("GilbarcoRukavTypeTuelNoSelect"),
                                 (object) 3), FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK,
                             MessageBoxIcon.Hand);
@@ -2914,7 +2914,7 @@ namespace SolroNor.Config
                 {
                     using (new CenterWinDialog((Form) this))
                     {
-                        int num = (int) MessageBox.Show(
+                        MessageBox.Show(
                             string.Format(FormConfigController._loc2.GetString("GilbarcoRukavTypeTuelNoSelect"),
                                 (object) 4), FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK,
                             MessageBoxIcon.Hand);
@@ -2928,7 +2928,7 @@ namespace SolroNor.Config
                 {
                     using (new CenterWinDialog((Form) this))
                     {
-                        int num = (int) MessageBox.Show(
+                        MessageBox.Show(
                             string.Format(FormConfigController._loc2.GetString("GilbarcoRukavTypeTuelNoSelect"),
                                 (object) 5), FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK,
                             MessageBoxIcon.Hand);
@@ -2942,7 +2942,7 @@ namespace SolroNor.Config
                 {
                     using (new CenterWinDialog((Form) this))
                     {
-                        int num = (int) MessageBox.Show(
+                        MessageBox.Show(
                             string.Format(FormConfigController._loc2.GetString("GilbarcoRukavTypeTuelNoSelect"),
                                 (object) 6), FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK,
                             MessageBoxIcon.Hand);
@@ -2969,7 +2969,7 @@ namespace SolroNor.Config
                     this._panelSmartTRK.cbAddress1.Focus();
                     using (new CenterWinDialog((Form) this))
                     {
-                        int num = (int) MessageBox.Show(
+                        MessageBox.Show(
                             FormConfigController._loc2.GetString("DispenserLivenkaAddrWrong"),
                             FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK,
                             MessageBoxIcon.Hand);
@@ -2985,7 +2985,7 @@ namespace SolroNor.Config
                     this._panelSmartTRK.cbAddress2.Focus();
                     using (new CenterWinDialog((Form) this))
                     {
-                        int num = (int) MessageBox.Show(
+                        MessageBox.Show(
                             FormConfigController._loc2.GetString("DispenserLivenkaAddrWrong"),
                             FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK,
                             MessageBoxIcon.Hand);
@@ -3001,7 +3001,7 @@ namespace SolroNor.Config
                     this._panelSmartTRK.cbAddress3.Focus();
                     using (new CenterWinDialog((Form) this))
                     {
-                        int num = (int) MessageBox.Show(
+                        MessageBox.Show(
                             FormConfigController._loc2.GetString("DispenserLivenkaAddrWrong"),
                             FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK,
                             MessageBoxIcon.Hand);
@@ -3017,7 +3017,7 @@ namespace SolroNor.Config
                     this._panelSmartTRK.cbAddress4.Focus();
                     using (new CenterWinDialog((Form) this))
                     {
-                        int num = (int) MessageBox.Show(
+                        MessageBox.Show(
                             FormConfigController._loc2.GetString("DispenserLivenkaAddrWrong"),
                             FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK,
                             MessageBoxIcon.Hand);
@@ -3119,7 +3119,7 @@ namespace SolroNor.Config
                 this._panelGeneral.tbExternCode.Focus();
                 using (new CenterWinDialog((Form) this))
                 {
-                    int num = (int) MessageBox.Show(output, FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    MessageBox.Show(output, FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
 
                 return false;
@@ -3172,7 +3172,7 @@ namespace SolroNor.Config
 
                     using (new CenterWinDialog((Form) this))
                     {
-                        int num3 = (int) MessageBox.Show(string.Format(FormConfigController._loc2.GetString("MaxUserCountExceeded1") + "\r\n" + FormConfigController._loc2.GetString("MaxUserCountExceeded2") + " - {0}.\r\n\r\n" + FormConfigController._loc2.GetString("MaxUserCountExceeded3") + "\r\n" + FormConfigController._loc2.GetString("MaxUserCountExceeded4"), (object) num1), FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                        MessageBox.Show(string.Format(FormConfigController._loc2.GetString("MaxUserCountExceeded1") + "\r\n" + FormConfigController._loc2.GetString("MaxUserCountExceeded2") + " - {0}.\r\n\r\n" + FormConfigController._loc2.GetString("MaxUserCountExceeded3") + "\r\n" + FormConfigController._loc2.GetString("MaxUserCountExceeded4"), (object) num1), FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     }
 
                     return false;
@@ -3203,7 +3203,7 @@ namespace SolroNor.Config
                     {
                         using (new CenterWinDialog((Form) this))
                         {
-                            int num3 = (int) MessageBox.Show(string.Format(FormConfigController._loc2.GetString("CountOrgsError"), (object) OrgsCount, (object) MaxOrgs), FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                            MessageBox.Show(string.Format(FormConfigController._loc2.GetString("CountOrgsError"), (object) OrgsCount, (object) MaxOrgs), FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                         }
                         return false;
                     }
@@ -3821,7 +3821,7 @@ namespace SolroNor.Config
                 FormConfigController._logger.Error(ex, message);
                 using (new CenterWinDialog((Form) this))
                 {
-                    int num = (int) MessageBox.Show(message, FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    MessageBox.Show(message, FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
             }
             finally
@@ -3862,7 +3862,7 @@ namespace SolroNor.Config
                 FormConfigController._logger.Error(ex, message);
                 using (new CenterWinDialog((Form) this))
                 {
-                    int num = (int) MessageBox.Show(message, FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    MessageBox.Show(message, FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
             }
             finally
@@ -3905,7 +3905,7 @@ namespace SolroNor.Config
                 FormConfigController._logger.Error(ex, message);
                 using (new CenterWinDialog((Form) this))
                 {
-                    int num = (int) MessageBox.Show(message, FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    MessageBox.Show(message, FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
             }
             finally
