@@ -227,11 +227,10 @@ namespace SolroNor.Utils.Protocol
 			ControllerMetrolog result = new ControllerMetrolog();
 
 			// Fields are read at offsets 4 to 20, leaving byte 3 unread.
-			// CMD_GROUP_WRITE_ORGANIZATIONS is used here only as the number 16.
 			result.CountCnahgeK = (int)Pack.LE_To_UInt32(_inBuffer, 4);
 			result.MetrologVersion = (int)Pack.LE_To_UInt32(_inBuffer, 8);
 			result.MetrologCrc = (int)Pack.LE_To_UInt32(_inBuffer, 12);
-			result.ImpulseCount = (int)Pack.LE_To_UInt32(_inBuffer, CMD_GROUP_WRITE_ORGANIZATIONS);
+			result.ImpulseCount = (int)Pack.LE_To_UInt32(_inBuffer, 16);
 			result.AdjustingFactor = (int)Pack.LE_To_UInt32(_inBuffer, 20);
 
 			return result;
@@ -367,9 +366,8 @@ namespace SolroNor.Utils.Protocol
 			_outBuffer[11] = (byte)((user_id >> 8) & 0xff);
 			_outBuffer[12] = (byte)((user_id >> 16) & 0xff);
 			_outBuffer[13] = (byte)((user_id >> 24) & 0xff);
-			// CMD_GROUP_WRITE_ORGANIZATION is used here only as the outgoing length 14: one
-			// command byte, one subcommand byte and 12 data bytes.
-			SendCommand(CMD_GROUP_WRITE_ORGANIZATION, 5, "FillSetDoze");
+			// The outgoing length is 14: one command byte, one subcommand byte and 12 data bytes.
+			SendCommand(14, 5, "FillSetDoze");
 		}
 
 		public override void FillSetStart(bool start)
@@ -389,9 +387,8 @@ namespace SolroNor.Utils.Protocol
 
 			SendCommand(1, ReadImpulseCounterSize, "ReadImpulseCounter");
 			// This assembles a little-endian 32-bit value from bytes 3 to 6.
-			// CMD_GROUP_WRITE_ORGANIZATIONS serves as the shift of 16. For example, bytes 10 27 00
-			// 00 give 10000.
-			int Doze = (int)((_inBuffer[3]) | (_inBuffer[4] << 8) | (_inBuffer[5] << CMD_GROUP_WRITE_ORGANIZATIONS) | (_inBuffer[6] << 24));
+			// For example, bytes 10 27 00 00 give 10000.
+			int Doze = (int)((_inBuffer[3]) | (_inBuffer[4] << 8) | (_inBuffer[5] << 16) | (_inBuffer[6] << 24));
 			PumpOn = (_inBuffer[7] != 0);
 			FillComplete = (_inBuffer[8] != 0);
 			return Doze;
@@ -411,9 +408,8 @@ namespace SolroNor.Utils.Protocol
 			loggerInfo.MaxCountMessage = (int)Pack.LE_To_UInt32(_inBuffer, 3);
 			loggerInfo.IndexLastMessage = (int)Pack.LE_To_UInt32(_inBuffer, 7);
 			loggerInfo.IdLastMessage = Pack.LE_To_UInt32(_inBuffer, 11);
-			// CMD_GROUP_READ_ORGANIZATIONS serves as offset 15, the byte right after the three
-			// 4-byte fields at 3, 7 and 11.
-			loggerInfo.HasRoll = (_inBuffer[CMD_GROUP_READ_ORGANIZATIONS] != 0);
+			// Offset 15 is the byte right after the three 4-byte fields at 3, 7 and 11.
+			loggerInfo.HasRoll = (_inBuffer[15] != 0);
 		}
 
 		public override void LevelMeterReadData(int index, out LevelMeterData data)
@@ -421,25 +417,23 @@ namespace SolroNor.Utils.Protocol
 			_outBuffer[0] = LEVEL_METER_READ_DATA;
 			_outBuffer[1] = (byte)((index) & 0xff);
 			_outBuffer[2] = (byte)((index >> 8) & 0xff);
-			// The index is sent as 4 bytes little-endian. The named constant in this line is the
-			// shift of 16.
-			_outBuffer[3] = (byte)((index >> CMD_GROUP_WRITE_ORGANIZATIONS) & 0xff);
+			// The index is sent as 4 bytes little-endian.
+			_outBuffer[3] = (byte)((index >> 16) & 0xff);
 			_outBuffer[4] = (byte)((index >> 24) & 0xff);
 
 			SendCommand(5, RevelMeterReadDataSize, "LevelMeterReadData");
 			data = new LevelMeterData();
 
 			// The answer holds eight little-endian floats at 3, 7, 11, 15, 19, 23, 27 and 31, then
-			// critical_level as a uint at 35 and a validity bitmask at 39. The constants in these
-			// lines are used only for their values 15, 19, 23 and 31.
+			// critical_level as a uint at 35 and a validity bitmask at 39.
 			data.level.data = BitConverter.ToSingle(_inBuffer, 3);
 			data.temperature.data = BitConverter.ToSingle(_inBuffer, 7);
 			data.fill.data = BitConverter.ToSingle(_inBuffer, 11);
-			data.all_volume.data = BitConverter.ToSingle(_inBuffer, CMD_GROUP_READ_ORGANIZATIONS);
-			data.mass.data = BitConverter.ToSingle(_inBuffer, CMD_GROUP_READ_JOURNAL);
-			data.density.data = BitConverter.ToSingle(_inBuffer, CLEAR_IMPULSE_COUNTER);
+			data.all_volume.data = BitConverter.ToSingle(_inBuffer, 15);
+			data.mass.data = BitConverter.ToSingle(_inBuffer, 19);
+			data.density.data = BitConverter.ToSingle(_inBuffer, 23);
 			data.fuel_volume.data = BitConverter.ToSingle(_inBuffer, 27);
-			data.water_level.data = BitConverter.ToSingle(_inBuffer, READ_LOGGER_INFO);
+			data.water_level.data = BitConverter.ToSingle(_inBuffer, 31);
 			data.critical_level.data = BitConverter.ToUInt32(_inBuffer, 35);
 
 			uint valid = BitConverter.ToUInt32(_inBuffer, 39);
@@ -743,18 +737,17 @@ namespace SolroNor.Utils.Protocol
         messages[i].ErrorCode = _inBuffer[k];
 
         // Offsets inside a record are k+1 crc16, k+3 time, k+7 id, k+11 and k+13 codes, k+15 user,
-        // k+19, k+23 and k+27 the 32-bit params, and k+31 to k+39 the 16-bit params. The named
-        // constants in these lines stand for 15, 19, 23 and 31.
+        // k+19, k+23 and k+27 the 32-bit params, and k+31 to k+39 the 16-bit params.
         messages[i].m_crc16 = (ushort)(Pack.LE_To_UInt32(_inBuffer, k + 1) & 0xFFFF);
 				messages[i].m_time = Pack.LE_To_UInt32(_inBuffer, k + 3);
 				messages[i].m_msgId = Pack.LE_To_UInt32(_inBuffer, k + 7);
 				messages[i].m_codeMajor = (ushort)(Pack.LE_To_UInt32(_inBuffer, k + 11) & 0xFFFF);
 				messages[i].m_codeMinor = (ushort)(Pack.LE_To_UInt32(_inBuffer, k + 13) & 0xFFFF);
-				messages[i].m_userId = Pack.LE_To_UInt32(_inBuffer, k + CMD_GROUP_READ_ORGANIZATIONS);
-				messages[i].m_params_32_0 = Pack.LE_To_UInt32(_inBuffer, k + CMD_GROUP_READ_JOURNAL);
-				messages[i].m_params_32_1 = Pack.LE_To_UInt32(_inBuffer, k + CLEAR_IMPULSE_COUNTER);
+				messages[i].m_userId = Pack.LE_To_UInt32(_inBuffer, k + 15);
+				messages[i].m_params_32_0 = Pack.LE_To_UInt32(_inBuffer, k + 19);
+				messages[i].m_params_32_1 = Pack.LE_To_UInt32(_inBuffer, k + 23);
 				messages[i].m_params_32_2 = Pack.LE_To_UInt32(_inBuffer, k + 27);
-				messages[i].m_params_16_0 = (ushort)(Pack.LE_To_UInt32(_inBuffer, k + READ_LOGGER_INFO) & 0xFFFF);
+				messages[i].m_params_16_0 = (ushort)(Pack.LE_To_UInt32(_inBuffer, k + 31) & 0xFFFF);
 				messages[i].m_params_16_1 = (ushort)(Pack.LE_To_UInt32(_inBuffer, k + 33) & 0xFFFF);
 				messages[i].m_params_16_2 = (ushort)(Pack.LE_To_UInt32(_inBuffer, k + 35) & 0xFFFF);
 				// m_params_16_3 is the only signed 16-bit field, so 0xFFFF reads as -1.
@@ -770,23 +763,22 @@ namespace SolroNor.Utils.Protocol
 			_outBuffer[0] = READ_LOG_MESSAGE;
 			_outBuffer[1] = (byte)((index) & 0xff);
 			_outBuffer[2] = (byte)((index >> 8) & 0xff);
-			_outBuffer[3] = (byte)((index >> CMD_GROUP_WRITE_ORGANIZATIONS) & 0xff);
+			_outBuffer[3] = (byte)((index >> 16) & 0xff);
 			_outBuffer[4] = (byte)((index >> 24) & 0xff);
 			SendCommand(5, ReadLogMessageSize, "LoggerReadMessage");
 			message = new ControllerLoggerMessage();
 			// The single-message layout is the group record shifted by 3. Its status is at 3 and
-			// its fields at 4 to 42. The constants in these lines are used as plain offsets: 14,
-			// 16, 26, 30, 34 and 38.
+			// its fields at 4 to 42.
 			message.ErrorCode = _inBuffer[3];
       message.m_crc16 = (ushort)(Pack.LE_To_UInt32(_inBuffer, 4) & 0xFFFF);
 			message.m_time = Pack.LE_To_UInt32(_inBuffer, 6);
 			message.m_msgId = Pack.LE_To_UInt32(_inBuffer, 10);
-			message.m_codeMajor = (ushort)(Pack.LE_To_UInt32(_inBuffer, CMD_GROUP_WRITE_ORGANIZATION) & 0xFFFF);
-			message.m_codeMinor = (ushort)(Pack.LE_To_UInt32(_inBuffer, CMD_GROUP_WRITE_ORGANIZATIONS) & 0xFFFF);
+			message.m_codeMajor = (ushort)(Pack.LE_To_UInt32(_inBuffer, 14) & 0xFFFF);
+			message.m_codeMinor = (ushort)(Pack.LE_To_UInt32(_inBuffer, 16) & 0xFFFF);
 			message.m_userId = Pack.LE_To_UInt32(_inBuffer, 18);
 			message.m_params_32_0 = Pack.LE_To_UInt32(_inBuffer, 22);
-			message.m_params_32_1 = Pack.LE_To_UInt32(_inBuffer, TESTER_WRITE_OUTPUTS);
-			message.m_params_32_2 = Pack.LE_To_UInt32(_inBuffer, READ_LOG_MESSAGE);
+			message.m_params_32_1 = Pack.LE_To_UInt32(_inBuffer, 26);
+			message.m_params_32_2 = Pack.LE_To_UInt32(_inBuffer, 30);
 			message.m_params_16_0 = (ushort)(Pack.LE_To_UInt32(_inBuffer, ReadModemConfigServerSize) & 0xFFFF);
 			message.m_params_16_1 = (ushort)(Pack.LE_To_UInt32(_inBuffer, 36) & 0xFFFF);
 			message.m_params_16_2 = (ushort)(Pack.LE_To_UInt32(_inBuffer, ReadConfigLmSize) & 0xFFFF);
@@ -878,23 +870,21 @@ namespace SolroNor.Utils.Protocol
 			_outBuffer[11] = (byte)((config.Speed >> 8) & 0xff);
 			_outBuffer[12] = (byte)(config.DataBits);
 			_outBuffer[13] = (byte)(config.StopBits);
-			// The constants used as indexes in this method stand only for the byte positions 14,
-			// 15, 16, 19, 21, 23 and 25.
-			_outBuffer[CMD_GROUP_WRITE_ORGANIZATION] = (byte)(config.Parity);
-			_outBuffer[CMD_GROUP_READ_ORGANIZATIONS] = (byte)(config.Address2);
-			_outBuffer[CMD_GROUP_WRITE_ORGANIZATIONS] = (byte)(config.Address3);
+			_outBuffer[14] = (byte)(config.Parity);
+			_outBuffer[15] = (byte)(config.Address2);
+			_outBuffer[16] = (byte)(config.Address3);
 			_outBuffer[17] = (byte)(config.Address4);
 			_outBuffer[18] = (byte)(config.Address5);
-			_outBuffer[CMD_GROUP_READ_JOURNAL] = (byte)(config.Address6);
+			_outBuffer[19] = (byte)(config.Address6);
 			_outBuffer[20] = (byte)(config.Address7);
-			_outBuffer[WRITE_PIN_STATE] = (byte)(config.Address8);
+			_outBuffer[21] = (byte)(config.Address8);
 			_outBuffer[22] = (byte)(config.ModeFilling);
-			_outBuffer[CLEAR_IMPULSE_COUNTER] = (byte)(config.RunFromStartButton);
+			_outBuffer[23] = (byte)(config.RunFromStartButton);
 			_outBuffer[24] = (byte)(config.ModeRfid);
-			_outBuffer[TESTER_READ_INPUTS] = (byte)(config.ModeTopaz20);
-			// RESET_PRINTERS serves here as the outgoing length 47, not as a command. Bytes 26 to
+			_outBuffer[25] = (byte)(config.ModeTopaz20);
+			// The outgoing length is 47. Bytes 26 to
 			// 46 are the zeros left by the clear.
-			SendCommand(RESET_PRINTERS, WriteConfigTRK_smartSize, "SetConfigTRK_smart_102");
+			SendCommand(47, WriteConfigTRK_smartSize, "SetConfigTRK_smart_102");
 			return _inBuffer[3];
 		}
 
@@ -909,19 +899,19 @@ namespace SolroNor.Utils.Protocol
 			config.Type = _inBuffer[10];
 			config.SubType = _inBuffer[11];
 			config.Speed = (int)(Pack.LE_To_UInt32(_inBuffer, 12) & 0xFFFF);
-			config.DataBits = _inBuffer[CMD_GROUP_WRITE_ORGANIZATION];
-			config.StopBits = _inBuffer[CMD_GROUP_READ_ORGANIZATIONS];
-			config.Parity = _inBuffer[CMD_GROUP_WRITE_ORGANIZATIONS];
+			config.DataBits = _inBuffer[14];
+			config.StopBits = _inBuffer[15];
+			config.Parity = _inBuffer[16];
 			config.Address2 = _inBuffer[17];
 			config.Address3 = _inBuffer[18];
-			config.Address4 = _inBuffer[CMD_GROUP_READ_JOURNAL];
+			config.Address4 = _inBuffer[19];
 			config.Address5 = _inBuffer[20];
-			config.Address6 = _inBuffer[WRITE_PIN_STATE];
+			config.Address6 = _inBuffer[21];
 			config.Address7 = _inBuffer[22];
-			config.Address8 = _inBuffer[CLEAR_IMPULSE_COUNTER];
+			config.Address8 = _inBuffer[23];
 			config.ModeFilling = _inBuffer[24];
-			config.RunFromStartButton = _inBuffer[TESTER_READ_INPUTS];
-			config.ModeRfid = _inBuffer[TESTER_WRITE_OUTPUTS];
+			config.RunFromStartButton = _inBuffer[25];
+			config.ModeRfid = _inBuffer[26];
 			config.ModeTopaz20 = _inBuffer[27];
 		}
 		#endregion
@@ -959,35 +949,34 @@ namespace SolroNor.Utils.Protocol
 			_outBuffer[10] = (byte)((0 >> 8) & 0xff);
 			_outBuffer[11] = (byte)((0) & 0xff);
 			_outBuffer[12] = (byte)((0 >> 8) & 0xff);
-			// Bytes 7 to 14 are sent as zero. The named constants in this method stand for the
-			// shift of 16 and the offsets 14, 15, 16, 19, 21, 23, 25, 26 and 30.
-			_outBuffer[13] = (byte)((0 >> CMD_GROUP_WRITE_ORGANIZATIONS) & 0xff);
-			_outBuffer[CMD_GROUP_WRITE_ORGANIZATION] = (byte)((0 >> 24) & 0xff);
-			_outBuffer[CMD_GROUP_READ_ORGANIZATIONS] = (byte)((maxVolume) & 0xff);
-			_outBuffer[CMD_GROUP_WRITE_ORGANIZATIONS] = (byte)((maxVolume >> 8) & 0xff);
-			_outBuffer[17] = (byte)((maxVolume >> CMD_GROUP_WRITE_ORGANIZATIONS) & 0xff);
+			// Bytes 7 to 14 are sent as zero.
+			_outBuffer[13] = (byte)((0 >> 16) & 0xff);
+			_outBuffer[14] = (byte)((0 >> 24) & 0xff);
+			_outBuffer[15] = (byte)((maxVolume) & 0xff);
+			_outBuffer[16] = (byte)((maxVolume >> 8) & 0xff);
+			_outBuffer[17] = (byte)((maxVolume >> 16) & 0xff);
 			_outBuffer[18] = (byte)((maxVolume >> 24) & 0xff);
 
 			int Zero3 = 0;
-			_outBuffer[CMD_GROUP_READ_JOURNAL] = (byte)((Zero3) & 0xff);
+			_outBuffer[19] = (byte)((Zero3) & 0xff);
 			_outBuffer[20] = (byte)((Zero3 >> 8) & 0xff);
-			_outBuffer[WRITE_PIN_STATE] = (byte)((Zero3 >> CMD_GROUP_WRITE_ORGANIZATIONS) & 0xff);
+			_outBuffer[21] = (byte)((Zero3 >> 16) & 0xff);
 			_outBuffer[22] = (byte)((Zero3 >> 24) & 0xff);
 
 			int Zero4 = 0;
-			_outBuffer[CLEAR_IMPULSE_COUNTER] = (byte)((Zero4) & 0xff);
+			_outBuffer[23] = (byte)((Zero4) & 0xff);
 			_outBuffer[24] = (byte)((Zero4 >> 8) & 0xff);
-			_outBuffer[TESTER_READ_INPUTS] = (byte)((Zero4 >> CMD_GROUP_WRITE_ORGANIZATIONS) & 0xff);
-			_outBuffer[TESTER_WRITE_OUTPUTS] = (byte)((Zero4 >> 24) & 0xff);
+			_outBuffer[25] = (byte)((Zero4 >> 16) & 0xff);
+			_outBuffer[26] = (byte)((Zero4 >> 24) & 0xff);
 
 			int Zero5 = 0;
 			_outBuffer[27] = (byte)((Zero5) & 0xff);
 			_outBuffer[28] = (byte)((Zero5 >> 8) & 0xff);
-			_outBuffer[29] = (byte)((Zero5 >> CMD_GROUP_WRITE_ORGANIZATIONS) & 0xff);
-			_outBuffer[READ_LOG_MESSAGE] = (byte)((Zero5 >> 24) & 0xff);
-			// READ_LOGGER_INFO serves here as the outgoing length 31, covering bytes 0 to 30. The
+			_outBuffer[29] = (byte)((Zero5 >> 16) & 0xff);
+			_outBuffer[30] = (byte)((Zero5 >> 24) & 0xff);
+			// The outgoing length is 31, covering bytes 0 to 30. The
 			// config.Type and Address values are truncated to 8 and 16 bits.
-			SendCommand(READ_LOGGER_INFO, WriteConfigLmSize, "SetConfigLevelMeter_1_121");
+			SendCommand(31, WriteConfigLmSize, "SetConfigLevelMeter_1_121");
 			return _inBuffer[3];
 		}
 
@@ -1027,29 +1016,29 @@ namespace SolroNor.Utils.Protocol
 			_outBuffer[12] = (byte)((value >> 8) & 0xff);
 			value = (int)config.LevelDown;
 			_outBuffer[13] = (byte)((value) & 0xff);
-			_outBuffer[CMD_GROUP_WRITE_ORGANIZATION] = (byte)((value >> 8) & 0xff);
+			_outBuffer[14] = (byte)((value >> 8) & 0xff);
 			value = (int)(config.DestinyChange);
-			_outBuffer[CMD_GROUP_READ_ORGANIZATIONS] = (byte)((value) & 0xff);
-			_outBuffer[CMD_GROUP_WRITE_ORGANIZATIONS] = (byte)((value >> 8) & 0xff);
+			_outBuffer[15] = (byte)((value) & 0xff);
+			_outBuffer[16] = (byte)((value >> 8) & 0xff);
 			value = (int)(config.TemperatureChange);
 			_outBuffer[17] = (byte)((value) & 0xff);
 			_outBuffer[18] = (byte)((value >> 8) & 0xff);
 			value = (int)(config.WaterLevelChange);
-			_outBuffer[CMD_GROUP_READ_JOURNAL] = (byte)((value) & 0xff);
+			_outBuffer[19] = (byte)((value) & 0xff);
 			_outBuffer[20] = (byte)((value >> 8) & 0xff);
 			// ControlLevel overwrites the caller's config.Param1 before it is packed. The caller
 			// sees that change.
 			config.Param1 = ControlLevel;
 			value = (int)(config.Param1);
-			_outBuffer[WRITE_PIN_STATE] = (byte)((value) & 0xff);
+			_outBuffer[21] = (byte)((value) & 0xff);
 			_outBuffer[22] = (byte)((value >> 8) & 0xff);
 			value = (int)(config.Param2);
-			_outBuffer[CLEAR_IMPULSE_COUNTER] = (byte)((value) & 0xff);
+			_outBuffer[23] = (byte)((value) & 0xff);
 			_outBuffer[24] = (byte)((value >> 8) & 0xff);
 			value = (int)(config.Param3);
-			_outBuffer[TESTER_READ_INPUTS] = (byte)((value) & 0xff);
-			_outBuffer[TESTER_WRITE_OUTPUTS] = (byte)((value >> 8) & 0xff);
-			_outBuffer[27] = (byte)((value >> CMD_GROUP_WRITE_ORGANIZATIONS) & 0xff);
+			_outBuffer[25] = (byte)((value) & 0xff);
+			_outBuffer[26] = (byte)((value >> 8) & 0xff);
+			_outBuffer[27] = (byte)((value >> 16) & 0xff);
 			_outBuffer[28] = (byte)((value >> 24) & 0xff);
 			SendCommand(29, WriteConfigLmSize, "SetConfigLevelMeter2_118");
 			return _inBuffer[3];
@@ -1088,7 +1077,7 @@ namespace SolroNor.Utils.Protocol
 			i += 2;
 			config.Param2 = _inBuffer[i] | (_inBuffer[i + 1] << 8);  
 			i += 2;
-			config.Param3 = _inBuffer[i] | (_inBuffer[i + 1] << 8) | (_inBuffer[i + 2] << CMD_GROUP_WRITE_ORGANIZATIONS) | (_inBuffer[i + 3] << 24);  
+			config.Param3 = _inBuffer[i] | (_inBuffer[i + 1] << 8) | (_inBuffer[i + 2] << 16) | (_inBuffer[i + 3] << 24);  
 			ControlLevel = Convert.ToInt32(config.Param1);
 			return _inBuffer[3];
 		}
@@ -1130,8 +1119,8 @@ namespace SolroNor.Utils.Protocol
 			Pack.UInt32_To_LE(day_limit, _outBuffer, index1 + 4);
 			Pack.UInt32_To_LE(month_limit, _outBuffer, index1 + 8);
 			Pack.UInt32_To_LE(year_last, _outBuffer, index1 + 12);
-			Pack.UInt32_To_LE(month_last, _outBuffer, index1 + CMD_GROUP_WRITE_ORGANIZATION);
-			Pack.UInt32_To_LE(day_last, _outBuffer, index1 + CMD_GROUP_WRITE_ORGANIZATIONS);
+			Pack.UInt32_To_LE(month_last, _outBuffer, index1 + 14);
+			Pack.UInt32_To_LE(day_last, _outBuffer, index1 + 16);
 			// The outgoing length counts only 18 limit bytes after the user record, although the
 			// packing above writes up to index1 + 19.
 			SendCommand(buffUser.Length + 3 + 18, WriteConfigUserLimitSize, "SetConfigUserLimit_112");
@@ -1173,7 +1162,7 @@ namespace SolroNor.Utils.Protocol
 			// The year, month and day are 16-bit fields at index1+13, +15 and +17. A zero or
 			// out-of-range month or day makes the DateTime constructor throw.
 			int year_last = 2000 + ((int)Pack.LE_To_UInt32(_inBuffer, index1 + 13) & 0xFFFF);
-			int month_last = ((int)Pack.LE_To_UInt32(_inBuffer, index1 + CMD_GROUP_READ_ORGANIZATIONS) & 0xFFFF);
+			int month_last = ((int)Pack.LE_To_UInt32(_inBuffer, index1 + 15) & 0xFFFF);
 			int day_last = ((int)Pack.LE_To_UInt32(_inBuffer, index1 + 17) & 0xFFFF);
 			userLimit.DateLastFilling = new DateTime(year_last, month_last, day_last);
 			return _inBuffer[3];
@@ -1192,12 +1181,12 @@ namespace SolroNor.Utils.Protocol
 			Pack.UInt32_To_LE(userLimit.UserId, _outBuffer, 3);
 			Pack.UInt32_To_LE((uint)day_limit, _outBuffer, 7);
 			Pack.UInt32_To_LE((uint)month_limit, _outBuffer, 11);
-			Pack.UInt32_To_LE((uint)year_last, _outBuffer, CMD_GROUP_READ_ORGANIZATIONS);
+			Pack.UInt32_To_LE((uint)year_last, _outBuffer, 15);
 			Pack.UInt32_To_LE(month_last, _outBuffer, 17);
-			Pack.UInt32_To_LE(day_last, _outBuffer, CMD_GROUP_READ_JOURNAL);
-			// WRITE_PIN_STATE serves here as the outgoing length 21, covering bytes 0 to 20. The
+			Pack.UInt32_To_LE(day_last, _outBuffer, 19);
+			// The outgoing length is 21, covering bytes 0 to 20. The
 			// last Pack call writes up to byte 22.
-			SendCommand(WRITE_PIN_STATE, WriteUserLimitSize, "SetUserLimit_107");
+			SendCommand(21, WriteUserLimitSize, "SetUserLimit_107");
 			return _inBuffer[3];
 		}
 
@@ -1222,7 +1211,7 @@ namespace SolroNor.Utils.Protocol
 			  Pack.UInt32_To_LE((uint) (balance[i]._balanceInvoice * 100), _outBuffer, j + 4);
 			  Pack.UInt32_To_LE((uint) (balance[i]._balanceReal * 100), _outBuffer, j + 8);
 			  Pack.UInt32_To_LE((uint) balance[i]._volumeLowInvoice, _outBuffer, j + 12);
-			  Pack.UInt32_To_LE((uint) balance[i]._volumeDelta, _outBuffer, j + CMD_GROUP_WRITE_ORGANIZATIONS);
+			  Pack.UInt32_To_LE((uint) balance[i]._volumeDelta, _outBuffer, j + 16);
 			  Pack.UInt32_To_LE((uint) balance[i]._reserv3, _outBuffer, j + 20);
 			  Pack.UInt32_To_LE((uint) balance[i]._reserv4, _outBuffer, j + 24);
 		  }
@@ -1368,8 +1357,8 @@ namespace SolroNor.Utils.Protocol
         Pack.UInt32_To_LE((uint)day_limit, _outBuffer, index1 + 4);
         Pack.UInt32_To_LE((uint)month_limit, _outBuffer, index1 + 8);
         Pack.UInt32_To_LE((uint)year_last, _outBuffer, index1 + 12);
-        Pack.UInt32_To_LE((uint)month_last, _outBuffer, index1 + CMD_GROUP_WRITE_ORGANIZATION);
-        Pack.UInt32_To_LE((uint)day_last, _outBuffer, index1 + CMD_GROUP_WRITE_ORGANIZATIONS);
+        Pack.UInt32_To_LE((uint)month_last, _outBuffer, index1 + 14);
+        Pack.UInt32_To_LE((uint)day_last, _outBuffer, index1 + 16);
       }
 
       int size_answer = 5 + count + 2;
@@ -1596,7 +1585,7 @@ namespace SolroNor.Utils.Protocol
 			  bal._balanceInvoice = (decimal) BitConverter.ToInt32(_inBuffer, j + 4) / (decimal) 100;
 			  bal._balanceReal = (decimal) BitConverter.ToInt32(_inBuffer, j + 8) / (decimal) 100;
 			  bal._volumeLowInvoice = BitConverter.ToInt32(_inBuffer, j + 12);
-			  bal._volumeDelta = BitConverter.ToInt32(_inBuffer, j + CMD_GROUP_WRITE_ORGANIZATIONS);
+			  bal._volumeDelta = BitConverter.ToInt32(_inBuffer, j + 16);
 			  bal._reserv3 = BitConverter.ToInt32(_inBuffer, j + 20);
 			  bal._reserv4 = BitConverter.ToInt32(_inBuffer, j + 24);
 
@@ -1638,7 +1627,7 @@ namespace SolroNor.Utils.Protocol
 		  {
 				LevelMeterData data = new LevelMeterData();
 				// Records are 40 bytes: eight floats, critical_level as a uint at j+32
-				// (READ_INTERFACE_ERROR serves as 32), and a validity mask at j+36.
+				// and a validity mask at j+36.
 				int j = 4 + size_oneinfo * i;
 
 				uint valid_data = BitConverter.ToUInt32(_inBuffer, j+36);
@@ -1662,11 +1651,11 @@ namespace SolroNor.Utils.Protocol
 				data.temperature.data = BitConverter.ToSingle(_inBuffer, j + 4);
 				data.fill.data = BitConverter.ToSingle(_inBuffer, j + 8);
 				data.all_volume.data = BitConverter.ToSingle(_inBuffer, j + 12);
-				data.mass.data = BitConverter.ToSingle(_inBuffer, j + CMD_GROUP_WRITE_ORGANIZATIONS);
+				data.mass.data = BitConverter.ToSingle(_inBuffer, j + 16);
 				data.density.data = BitConverter.ToSingle(_inBuffer, j + 20);
 				data.fuel_volume.data = BitConverter.ToSingle(_inBuffer, j + 24);
 				data.water_level.data = BitConverter.ToSingle(_inBuffer, j + 28);
-				data.critical_level.data = BitConverter.ToUInt32(_inBuffer, j + READ_INTERFACE_ERROR);
+				data.critical_level.data = BitConverter.ToUInt32(_inBuffer, j + 32);
 
 				dataLM[i] = data;
 			}
@@ -1803,7 +1792,7 @@ namespace SolroNor.Utils.Protocol
         try
         {
           int year_last = 2000 + ((int)Pack.LE_To_UInt32(_inBuffer, offset + 13) & 0xFFFF);
-          int month_last = ((int)Pack.LE_To_UInt32(_inBuffer, offset + CMD_GROUP_READ_ORGANIZATIONS) & 0xFFFF);
+          int month_last = ((int)Pack.LE_To_UInt32(_inBuffer, offset + 15) & 0xFFFF);
           int day_last = ((int)Pack.LE_To_UInt32(_inBuffer, offset + 17) & 0xFFFF);
           userLimit[i].DateLastFilling = new DateTime(year_last, month_last, day_last);
         }
@@ -1874,7 +1863,7 @@ namespace SolroNor.Utils.Protocol
         userLimit[i].DayLimit = Convert.ToDecimal(Pack.LE_To_UInt32(_inBuffer, k + 5) / (decimal)100);
         userLimit[i].MonthLimit = Convert.ToDecimal(Pack.LE_To_UInt32(_inBuffer, k + 9) / (decimal)100);
         int year_last = 2000 + ((int)Pack.LE_To_UInt32(_inBuffer, k + 13) & 0xFFFF);
-        int month_last = ((int)Pack.LE_To_UInt32(_inBuffer, k + CMD_GROUP_READ_ORGANIZATIONS) & 0xFFFF);
+        int month_last = ((int)Pack.LE_To_UInt32(_inBuffer, k + 15) & 0xFFFF);
         int day_last = ((int)Pack.LE_To_UInt32(_inBuffer, k + 17) & 0xFFFF);
         userLimit[i].DateLastFilling = new DateTime(year_last, month_last, day_last);
       }
@@ -1892,7 +1881,7 @@ namespace SolroNor.Utils.Protocol
 			userLimit.UserId = Pack.LE_To_UInt32(_inBuffer, 4);
 			userLimit.DayLimit = Convert.ToDecimal(Pack.LE_To_UInt32(_inBuffer, 8) / (decimal)100);
 			userLimit.MonthLimit = Convert.ToDecimal(Pack.LE_To_UInt32(_inBuffer, 12) / (decimal)100);
-			int year_last = 2000 + ((int)Pack.LE_To_UInt32(_inBuffer, CMD_GROUP_WRITE_ORGANIZATIONS) & 0xFFFF);
+			int year_last = 2000 + ((int)Pack.LE_To_UInt32(_inBuffer, 16) & 0xFFFF);
 			int month_last = ((int)Pack.LE_To_UInt32(_inBuffer, 18) & 0xFFFF);
 			int day_last = ((int)Pack.LE_To_UInt32(_inBuffer, 20) & 0xFFFF);
 			userLimit.DateLastFilling = new DateTime(year_last, month_last, day_last);
@@ -2010,21 +1999,21 @@ namespace SolroNor.Utils.Protocol
 			// turns a day of 0 into 1.
 			if (hardwareConfig.DateManufacture.Day == 20)
 			{
-				_outBuffer[CMD_GROUP_WRITE_ORGANIZATION] = (byte)(hardwareConfig.DateManufacture.Day);
+				_outBuffer[14] = (byte)(hardwareConfig.DateManufacture.Day);
 			}
 			else
 			{
-				_outBuffer[CMD_GROUP_WRITE_ORGANIZATION] = (byte)0;
+				_outBuffer[14] = (byte)0;
 			}
 
 			// The serial is truncated to 19 ASCII bytes and starts at offset 15. Non-ASCII
 			// characters become '?'.
 			byte[] temps = Encoding.ASCII.GetBytes(hardwareConfig.Serial);
 			int count = temps.Length;
-			if (count > CMD_GROUP_READ_JOURNAL)
-				count = CMD_GROUP_READ_JOURNAL;
+			if (count > 19)
+				count = 19;
 
-			Array.Copy(temps, 0, _outBuffer, CMD_GROUP_READ_ORGANIZATIONS, count);
+			Array.Copy(temps, 0, _outBuffer, 15, count);
 			SendCommand(36, WriteHardwareConfigSize, "WriteHardwareConfig_9");
 		}
 
@@ -2036,8 +2025,8 @@ namespace SolroNor.Utils.Protocol
 			// bytes runs into the port field at 21 and is then overwritten by it.
 			byte[] temp = Encoding.ASCII.GetBytes(modemConfig.ServerName);
 			Array.Copy(temp, 0, _outBuffer, 1, temp.Length);
-			Pack.UInt32_To_LE((uint)(modemConfig.ServerPort), _outBuffer, WRITE_PIN_STATE);
-			Pack.UInt32_To_LE((uint)(modemConfig.ServerPing), _outBuffer, TESTER_READ_INPUTS);
+			Pack.UInt32_To_LE((uint)(modemConfig.ServerPort), _outBuffer, 21);
+			Pack.UInt32_To_LE((uint)(modemConfig.ServerPing), _outBuffer, 25);
 			SendCommand(21 + 8, WriteModemConfigServerSize, "WriteModemServerConfig_111");
 		}
 
@@ -2076,15 +2065,14 @@ namespace SolroNor.Utils.Protocol
 			_outBuffer[0] = WRITE_MODEM_CONFIG_GPRS;
 
 			// The APN, user and password are copied at 1, 25 and 41 without length limits.
-			// RESET_CONFIG_TRK_SMART and TESTER_READ_INPUTS serve only as those offsets.
 			byte[] data = Encoding.ASCII.GetBytes(modemConfig.APN);
 			Array.Copy(data, 0, _outBuffer, 1, data.Length);
 
 			data = Encoding.ASCII.GetBytes(modemConfig.User);
-			Array.Copy(data, 0, _outBuffer, TESTER_READ_INPUTS, data.Length);
+			Array.Copy(data, 0, _outBuffer, 25, data.Length);
 
 			data = Encoding.ASCII.GetBytes(modemConfig.Password);
-			Array.Copy(data, 0, _outBuffer, RESET_CONFIG_TRK_SMART, data.Length);
+			Array.Copy(data, 0, _outBuffer, 41, data.Length);
 
 			SendCommand(57, WriteModemConfigGprsSize, "WriteModemGprsConfig_110");
 		}
@@ -2210,15 +2198,15 @@ namespace SolroNor.Utils.Protocol
 			hardwareConfig.FramType = _inBuffer[11];
 			hardwareConfig.FramSize = _inBuffer[12];
 			hardwareConfig.MaxUsers = (int)Pack.LE_To_UInt32(_inBuffer, 13) & 0xFFFF;
-			// The year is a 16-bit value at 15 (CMD_GROUP_READ_ORGANIZATIONS). A zero year or
+			// The year is a 16-bit value at 15. A zero year or
 			// month, or an invalid day, makes the DateTime constructor throw.
-			int year = (int)Pack.LE_To_UInt32(_inBuffer, CMD_GROUP_READ_ORGANIZATIONS) & 0xFFFF;
+			int year = (int)Pack.LE_To_UInt32(_inBuffer, 15) & 0xFFFF;
 			byte month = _inBuffer[17];
 			byte day = _inBuffer[18];
 			if (day == 0) day = 1;
 			hardwareConfig.DateManufacture = new DateTime(year, month, day);
 			byte[] mm = new byte[20];
-			Array.Copy(_inBuffer, CMD_GROUP_READ_JOURNAL, mm, 0, 20);
+			Array.Copy(_inBuffer, 19, mm, 0, 20);
 			hardwareConfig.Serial = Encoding.ASCII.GetString(mm, 0, CountCopyFromArray(20, mm));
 		}
 
