@@ -236,9 +236,9 @@ namespace SolroNor.Config
                     // a form that is fully loaded.
                     this.ErrorTypeController = true;
                     var message =
-                        $"{FormConfigController._loc2.GetString("UnknownControllerType")} {(object) this.ControllerInfo.ControllerType}.\r\n";
+                        $"{FormConfigController._loc2.GetString("UnknownControllerType")} {this.ControllerInfo.ControllerType}.\r\n";
                     FormConfigController._logger.Error(message);
-                    using (new CenterWinDialog((Form) this))
+                    using (new CenterWinDialog(this))
                     {
                         MessageBox.Show(message,
                             FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK,
@@ -402,12 +402,12 @@ namespace SolroNor.Config
             this._panelGeneral.cbConnectionLinkType.SelectedIndex = this._panelGeneral.FindConnectionTypeIndex(Controller.LinkTypeId);
             List<FendevikDbGroups> list1 = this.DataBase.ControllerGroups.Select(gr => gr).ToList<FendevikDbGroups>();
             // Index 0 is the "not selected" entry. Each group is at its list position plus one.
-            this._panelGeneral.comboBoxGroup.Items.Add((object) FormConfigController._loc.GetString("NotSelectedF"));
+            this._panelGeneral.comboBoxGroup.Items.Add(FormConfigController._loc.GetString("NotSelectedF"));
             this._panelGeneral.comboBoxGroup.SelectedIndex = 0;
 
             for (int index = 0; index < list1.Count<FendevikDbGroups>(); ++index)
             {
-                this._panelGeneral.comboBoxGroup.Items.Add((object) list1[index].Name);
+                this._panelGeneral.comboBoxGroup.Items.Add(list1[index].Name);
                 this._list_group.Add(list1[index]);
                 // Example: if _list_group[2].Id equals Controller.IdGroup, combo index 3 is
                 // selected. With no match the selection stays on "not selected".
@@ -486,11 +486,11 @@ namespace SolroNor.Config
                 // TheNames and lat are parallel arrays: element i of lat is the organization id of
                 // name i.
                 TheNames = DataManager.Instance.GetOrganizationsListForController(out lat);
-                this._panelGeneral.comboBoxOrg.Items.Add((object) FormConfigController._loc.GetString("NotSelectedF"));
+                this._panelGeneral.comboBoxOrg.Items.Add(FormConfigController._loc.GetString("NotSelectedF"));
                 this._panelGeneral.comboBoxOrg.SelectedIndex = 0;
                 for (int index = 0; index < TheNames.Count<string>(); ++index)
                 {
-                    this._panelGeneral.comboBoxOrg.Items.Add((object) TheNames[index]);
+                    this._panelGeneral.comboBoxOrg.Items.Add(TheNames[index]);
                     // The id array is taken over whole. Combo index i + 1 maps to
                     // list_orgs_ids[i].
                     this.list_orgs_ids = lat;
@@ -568,7 +568,7 @@ namespace SolroNor.Config
                     // The caption is looked up by its localized text. If the text differs from the
                     // one AddItemButton used, the caption stays while the panel goes, and the two
                     // lists no longer line up.
-                    this.listBoxGroup.Items.Remove((object)FormConfigController._loc.GetString("StartStopButton"));
+                    this.listBoxGroup.Items.Remove(FormConfigController._loc.GetString("StartStopButton"));
                     this._panels.Remove((UserControl)this._panelButton);
                     this._panelButton.Dispose();
                     this._panelButton = (ControllerButtonPanel)null;
@@ -577,7 +577,7 @@ namespace SolroNor.Config
 
                 if (this._panelUsers != null)
                 {
-                    this.listBoxGroup.Items.Remove((object)FormConfigController._loc.GetString("Users"));
+                    this.listBoxGroup.Items.Remove(FormConfigController._loc.GetString("Users"));
                     this._panels.Remove((UserControl)this._panelUsers);
                     this._panelUsers.Dispose();
                     this._panelUsers = (ControllerUsersPanel)null;
@@ -586,7 +586,7 @@ namespace SolroNor.Config
 
                 if (this._panelCars != null)
                 {
-                    this.listBoxGroup.Items.Remove((object)FormConfigController._loc.GetString("Vehicles"));
+                    this.listBoxGroup.Items.Remove(FormConfigController._loc.GetString("Vehicles"));
                     this._panels.Remove((UserControl)this._panelCars);
                     this._panelCars.Dispose();
                     this._panelCars = (ControllerAutoPanel)null;
@@ -595,7 +595,7 @@ namespace SolroNor.Config
 
                 if (this._panelOrgs != null)
                 {
-                    this.listBoxGroup.Items.Remove((object)FormConfigController._loc.GetString("Organisations"));
+                    this.listBoxGroup.Items.Remove(FormConfigController._loc.GetString("Organisations"));
                     this._panels.Remove((UserControl)this._panelOrgs);
                     this._panelOrgs.Dispose();
                     this._panelOrgs = (ControllerOrganizations)null;
@@ -606,7 +606,7 @@ namespace SolroNor.Config
                 // makes sure each new page's fields are loaded from TRK_mechanical once.
                 if (this._panelSvoyClub == null)
                 {
-                    this.listBoxGroup.Items.Add((object)"SvoyClub");
+                    this.listBoxGroup.Items.Add("SvoyClub");
                     this._panelSvoyClub = new SolroNor.Source.Config.ControllerSvoyClub();
                     this.OptionPanelContainer.Controls.Add((Control)this._panelSvoyClub);
                     this._panelSvoyClub.Dock = DockStyle.Fill;
@@ -633,7 +633,7 @@ namespace SolroNor.Config
                 // Shows an information message only. The mode change itself is kept.
                 if (this.SmartTRK.ModeFilling != 3)
                 {
-                    using (new CenterWinDialog((Form) this))
+                    using (new CenterWinDialog(this))
                     {
                         MessageBox.Show(
                             FormConfigController._loc2.GetString("SvoyClubErrorCheck"),
@@ -648,7 +648,7 @@ namespace SolroNor.Config
                 // it because the field is null.
                 if (this._panelSvoyClub != null)
                 {
-                    this.listBoxGroup.Items.Remove((object)"SvoyClub");
+                    this.listBoxGroup.Items.Remove("SvoyClub");
                     this._panels.Remove((UserControl)this._panelSvoyClub);
                     this._panelSvoyClub = (SolroNor.Source.Config.ControllerSvoyClub)null;
                     this._initPanels.InitSvoyClub = false;
@@ -1170,7 +1170,7 @@ namespace SolroNor.Config
                         FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK,
                         MessageBoxIcon.Exclamation);
                     FormConfigController._logger.Info(
-                        $"Контроллер {(object) this.Controller.Id}. Неверный параметр TRK_mechanical.PumpControlOutput {(object) this.TRK_mechanical.PumpControlOutput}. Сброшен до 0.");
+                        $"Контроллер {this.Controller.Id}. Неверный параметр TRK_mechanical.PumpControlOutput {this.TRK_mechanical.PumpControlOutput}. Сброшен до 0.");
                 }
 
                 // If any of these three setters throws, the catch resets all three combos to
@@ -1190,7 +1190,7 @@ namespace SolroNor.Config
                 this._panelPump.cbControlPumpType.SelectedIndex = 0;
                 this._panelPump.cbControlPumpDelayOn.SelectedIndex = 0;
                 FormConfigController._logger.Info(
-                    $"Контроллер {(object) this.Controller.Id}. Неверные параметры насоса. Сброшены до 0.");
+                    $"Контроллер {this.Controller.Id}. Неверные параметры насоса. Сброшены до 0.");
             }
         }
 
@@ -1259,7 +1259,7 @@ namespace SolroNor.Config
                 // Any non-zero RunFromStartButton code means the start button is on.
                 this._panelButton.checkBox1.Checked = this.SmartTRK.RunFromStartButton != 0L;
                 // Binding the list gives "with dose" position 0 and "no dose" position 1.
-                this._panelButton.comboBoxTypeButtonRun.DataSource = (object)ListComboBoxTypeRunButton();
+                this._panelButton.comboBoxTypeButtonRun.DataSource = ListComboBoxTypeRunButton();
                 // Checked is set before this handler is attached, so the handler is called by hand
                 // on the next line to apply the enabled states once.
                 this._panelButton.checkBox1.CheckedChanged += CheckBox1_CheckedChanged;
@@ -1696,7 +1696,7 @@ namespace SolroNor.Config
             // The extra subtype item is appended only above this firmware version, and never for
             // the model string compared here.
             if (Controller.FirmwareVersion > 18093312L && ConvertUtils.GetTypeController(Controller.FirmwareVersion) != "BS-01")
-                this._panelSmartTRK.cbSubTypeTRK.Items.Add((object) FormConfigController._loc.GetString("CUP47withoutButtonStart"));
+                this._panelSmartTRK.cbSubTypeTRK.Items.Add(FormConfigController._loc.GetString("CUP47withoutButtonStart"));
             // Subtypes above 5 show as position 0. A value at or below 5 still throws if the combo
             // has fewer items.
             this._panelSmartTRK.cbSubTypeTRK.SelectedIndex = this.SmartTRK.SubType <= 5L ? (int) this.SmartTRK.SubType : 0;
@@ -1813,7 +1813,7 @@ namespace SolroNor.Config
 
                 // The data source is set before the columns are added. Each column binds by
                 // DataPropertyName to a ListUsers property.
-                this._panelUsers.bindingSourceUsers.DataSource = (object)this._listUser;
+                this._panelUsers.bindingSourceUsers.DataSource = this._listUser;
                 this._panelUsers.dataGridViewUsers.Columns.Add("FullName", FormConfigController._loc.GetString("Name"));
                 this._panelUsers.dataGridViewUsers.Columns["FullName"].DataPropertyName = "UserName";
                 this._panelUsers.dataGridViewUsers.Columns["FullName"].ReadOnly = true;
@@ -1837,7 +1837,7 @@ namespace SolroNor.Config
             {
                 string message = FormConfigController._loc2.GetString("UserListReadError") + "\r\n" + ex.Message;
                 FormConfigController._logger.Error(ex, message);
-                using (new CenterWinDialog((Form) this))
+                using (new CenterWinDialog(this))
                 {
                     MessageBox.Show(message,
                         FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
@@ -1906,14 +1906,14 @@ namespace SolroNor.Config
                 this._panelOrgs.dataGridViewOrgs.Columns.Add((DataGridViewColumn) viewCheckBoxColumn);
                 // Columns are added before the data source is set here, unlike the user and
                 // vehicle grids.
-                this._panelOrgs.bsOrgs.DataSource = (object)this._listOrgs;
+                this._panelOrgs.bsOrgs.DataSource = this._listOrgs;
                 this._panelOrgs.listOrgs = this._listOrgs;
             }
             catch (Exception ex)
             {
                 string message = FormConfigController._loc2.GetString("UserListReadError") + "\r\n" + ex.Message;
                 FormConfigController._logger.Error(ex, message);
-                using (new CenterWinDialog((Form) this))
+                using (new CenterWinDialog(this))
                 {
                     MessageBox.Show(message,
                         FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
@@ -1973,7 +1973,7 @@ namespace SolroNor.Config
                     stopwatch.Stop();
                 }
 
-                this._panelCars.bindingSourceCars.DataSource = (object) this._listCars;
+                this._panelCars.bindingSourceCars.DataSource = this._listCars;
                 this._panelCars.dataGridViewCars.Columns.Add("Number", FormConfigController._loc.GetString("VehicleNumber"));
                 this._panelCars.dataGridViewCars.Columns["Number"].DataPropertyName = "CarNumber";
                 this._panelCars.dataGridViewCars.Columns["Number"].ReadOnly = true;
@@ -1992,7 +1992,7 @@ namespace SolroNor.Config
             {
                 string message = FormConfigController._loc2.GetString("CarListReadError") + "\r\n" + ex.Message;
                 FormConfigController._logger.Error(ex, message);
-                using (new CenterWinDialog((Form) this))
+                using (new CenterWinDialog(this))
                 {
                     MessageBox.Show(message,
                         FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
@@ -2231,7 +2231,7 @@ namespace SolroNor.Config
                 }
 
                 this._panelModem.textBoxAPN.Focus();
-                using (new CenterWinDialog((Form) this))
+                using (new CenterWinDialog(this))
                 {
                     MessageBox.Show(
                         FormConfigController._loc2.GetString("AccessPointEmpty"),
@@ -2255,7 +2255,7 @@ namespace SolroNor.Config
                 }
 
                 this._panelModem.textBoxServer.Focus();
-                using (new CenterWinDialog((Form) this))
+                using (new CenterWinDialog(this))
                 {
                     MessageBox.Show(
                         FormConfigController._loc2.GetString("ServerAddressEmpty"),
@@ -2280,7 +2280,7 @@ namespace SolroNor.Config
                 }
 
                 this._panelModem.textBoxServerPort.Focus();
-                using (new CenterWinDialog((Form) this))
+                using (new CenterWinDialog(this))
                 {
                     MessageBox.Show(
                         FormConfigController._loc2.GetString("PortRangeWrong"),
@@ -2307,7 +2307,7 @@ namespace SolroNor.Config
                 }
 
                 this._panelModem.textBoxPwdSMSRestart.Focus();
-                using (new CenterWinDialog((Form) this))
+                using (new CenterWinDialog(this))
                 {
                     MessageBox.Show(
                         FormConfigController._loc2.GetString("ErrorPwdSMS"),
@@ -2324,7 +2324,7 @@ namespace SolroNor.Config
             {
                 if (this._panelModem.textBoxControllerLogin.Text == "")
                 {
-                    using (new CenterWinDialog((Form) this))
+                    using (new CenterWinDialog(this))
                     {
                         MessageBox.Show(FormConfigController._loc2.GetString("ErrorEmptyLoginController"), FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     }
@@ -2334,7 +2334,7 @@ namespace SolroNor.Config
 
                 if (this._panelModem.textBoxControllerPassword.Text == "")
                 {
-                    using (new CenterWinDialog((Form) this))
+                    using (new CenterWinDialog(this))
                     {
                         MessageBox.Show(FormConfigController._loc2.GetString("ErrorEmptyPasswordController"), FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     }
@@ -2356,7 +2356,7 @@ namespace SolroNor.Config
             {
                 if (!ValidateUtils.IsIpAdress(this._panelSvoyClub.textBoxIpAdress1.Text))
                 {
-                    using (new CenterWinDialog((Form) this))
+                    using (new CenterWinDialog(this))
                     {
                         MessageBox.Show(
                             FormConfigController._loc2.GetString("SvoyClubIpAdress1"),
@@ -2369,7 +2369,7 @@ namespace SolroNor.Config
 
                 if (!ValidateUtils.IsIpAdress(this._panelSvoyClub.textBoxIpAdress2.Text))
                 {
-                    using (new CenterWinDialog((Form) this))
+                    using (new CenterWinDialog(this))
                     {
                         MessageBox.Show(
                             FormConfigController._loc2.GetString("SvoyClubIpAdress2"),
@@ -2403,7 +2403,7 @@ namespace SolroNor.Config
                 }
 
                 this._panelFilling.cbMaxDoze.Focus();
-                using (new CenterWinDialog((Form) this))
+                using (new CenterWinDialog(this))
                 {
                     MessageBox.Show(
                         FormConfigController._loc2.GetString("MaxDozeRangeWrong"),
@@ -2428,7 +2428,7 @@ namespace SolroNor.Config
                 }
 
                 this._panelFilling.cbFillingLow.Focus();
-                using (new CenterWinDialog((Form) this))
+                using (new CenterWinDialog(this))
                 {
                     MessageBox.Show(
                         FormConfigController._loc2.GetString("EndPumpRangeWrong"),
@@ -2453,7 +2453,7 @@ namespace SolroNor.Config
                 }
 
                 this._panelFilling.cbFillingFull.Focus();
-                using (new CenterWinDialog((Form) this))
+                using (new CenterWinDialog(this))
                 {
                     MessageBox.Show(
                         FormConfigController._loc2.GetString("DozeAfterPumpRangeWrong"),
@@ -2478,7 +2478,7 @@ namespace SolroNor.Config
                 }
 
                 this._panelFilling.cbFillingEndAfterOffPump.Focus();
-                using (new CenterWinDialog((Form) this))
+                using (new CenterWinDialog(this))
                 {
                     MessageBox.Show(
                         FormConfigController._loc2.GetString("EndAfterEndPumpRangeWrong"),
@@ -2503,7 +2503,7 @@ namespace SolroNor.Config
                 }
 
                 this._panelFilling.cbTimeShowLastDoze.Focus();
-                using (new CenterWinDialog((Form) this))
+                using (new CenterWinDialog(this))
                 {
                     MessageBox.Show(
                         FormConfigController._loc2.GetString("FillIndicationTimeRangeWrong"),
@@ -2546,7 +2546,7 @@ namespace SolroNor.Config
             {
                 this.listBoxGroup.SelectedIndex = 3;
                 this._panelFlowRate.cbFlowSensorImpulseLength.Focus();
-                using (new CenterWinDialog((Form) this))
+                using (new CenterWinDialog(this))
                 {
                     MessageBox.Show(
                         FormConfigController._loc2.GetString("ImpulseLengthRangeWrong"),
@@ -2562,7 +2562,7 @@ namespace SolroNor.Config
             {
                 this.listBoxGroup.SelectedIndex = 3;
                 this._panelFlowRate.cbFlowSensorImpulseFirstTime.Focus();
-                using (new CenterWinDialog((Form) this))
+                using (new CenterWinDialog(this))
                 {
                     MessageBox.Show(
                         FormConfigController._loc2.GetString("FistImpulseWaitRangeWrong"),
@@ -2577,7 +2577,7 @@ namespace SolroNor.Config
             {
                 this.listBoxGroup.SelectedIndex = 3;
                 this._panelFlowRate.cbFlowSensorImpulseNextTime.Focus();
-                using (new CenterWinDialog((Form) this))
+                using (new CenterWinDialog(this))
                 {
                     MessageBox.Show(
                         FormConfigController._loc2.GetString("NextImpulseWaitRangeWrong"),
@@ -2610,7 +2610,7 @@ namespace SolroNor.Config
                 }
 
                 this._panelMetrolog.cbImpulseOnLitr.Focus();
-                using (new CenterWinDialog((Form) this))
+                using (new CenterWinDialog(this))
                 {
                     MessageBox.Show(
                         FormConfigController._loc2.GetString("ImpulsePerLitreRangeWrong"),
@@ -2634,7 +2634,7 @@ namespace SolroNor.Config
                 }
 
                 this._panelMetrolog.cbAdjustingFactor.Focus();
-                using (new CenterWinDialog((Form) this))
+                using (new CenterWinDialog(this))
                 {
                     MessageBox.Show(
                         FormConfigController._loc2.GetString("AdjustmentFactorRangeWrong"),
@@ -2667,11 +2667,11 @@ namespace SolroNor.Config
                 }
 
                 cbLevelAddress.Focus();
-                using (new CenterWinDialog((Form) this))
+                using (new CenterWinDialog(this))
                 {
                     MessageBox.Show(
                         FormConfigController._loc2.GetString("LevelSensorAddressWrong1") +
-                        string.Format(" {0} ", (object) LevelIndex) +
+                        string.Format(" {0} ", LevelIndex) +
                         FormConfigController._loc2.GetString("LevelSensorAddressWrong2"),
                         FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK,
                         MessageBoxIcon.Hand);
@@ -2723,7 +2723,7 @@ namespace SolroNor.Config
                 {
                     this.listBoxGroup.SelectedIndex = 1;
                     this._panelSmartTrk485.cbAddress1.Focus();
-                    using (new CenterWinDialog((Form) this))
+                    using (new CenterWinDialog(this))
                     {
                         MessageBox.Show(
                             FormConfigController._loc2.GetString("DispenserAddrWrong"),
@@ -2739,7 +2739,7 @@ namespace SolroNor.Config
                 {
                     this.listBoxGroup.SelectedIndex = 1;
                     this._panelSmartTrk485.cbAddress2.Focus();
-                    using (new CenterWinDialog((Form) this))
+                    using (new CenterWinDialog(this))
                     {
                         MessageBox.Show(
                             FormConfigController._loc2.GetString("DispenserAddrWrong"),
@@ -2755,7 +2755,7 @@ namespace SolroNor.Config
                 {
                     this.listBoxGroup.SelectedIndex = 1;
                     this._panelSmartTrk485.cbAddress3.Focus();
-                    using (new CenterWinDialog((Form) this))
+                    using (new CenterWinDialog(this))
                     {
                         MessageBox.Show(
                             FormConfigController._loc2.GetString("DispenserAddrWrong"),
@@ -2771,7 +2771,7 @@ namespace SolroNor.Config
                 {
                     this.listBoxGroup.SelectedIndex = 1;
                     this._panelSmartTrk485.cbAddress4.Focus();
-                    using (new CenterWinDialog((Form) this))
+                    using (new CenterWinDialog(this))
                     {
                         MessageBox.Show(
                             FormConfigController._loc2.GetString("DispenserAddrWrong"),
@@ -2806,7 +2806,7 @@ namespace SolroNor.Config
             {
                 if (this._panelSmartTrkGilbarco.comboBoxParties.SelectedIndex == -1)
                 {
-                    using (new CenterWinDialog((Form) this))
+                    using (new CenterWinDialog(this))
                     {
                         MessageBox.Show(
                             FormConfigController._loc2.GetString("GilbarcoSelectCountParty"),
@@ -2821,7 +2821,7 @@ namespace SolroNor.Config
                 if (this._panelSmartTrkGilbarco.numericUpDownParties1.Value < decimal.One ||
                     this._panelSmartTrkGilbarco.numericUpDownParties1.Value > new decimal(16))
                 {
-                    using (new CenterWinDialog((Form) this))
+                    using (new CenterWinDialog(this))
                     {
                         MessageBox.Show(
                             string.Format(FormConfigController._loc2.GetString("AddressGilbarcoError"), (object) 1),
@@ -2839,7 +2839,7 @@ namespace SolroNor.Config
                     if (this._panelSmartTrkGilbarco.numericUpDownParties1.Value ==
                         this._panelSmartTrkGilbarco.numericUpDownParties2.Value)
                     {
-                        using (new CenterWinDialog((Form) this))
+                        using (new CenterWinDialog(this))
                         {
                             MessageBox.Show(
                                 FormConfigController._loc2.GetString("GilbarcoAddress1EqualAddress2"),
@@ -2853,7 +2853,7 @@ namespace SolroNor.Config
                     if (this._panelSmartTrkGilbarco.numericUpDownParties2.Value < decimal.One ||
                         this._panelSmartTrkGilbarco.numericUpDownParties2.Value > new decimal(16))
                     {
-                        using (new CenterWinDialog((Form) this))
+                        using (new CenterWinDialog(this))
                         {
                             MessageBox.Show(
                                 string.Format(FormConfigController._loc2.GetString("AddressGilbarcoError"), (object) 2),
@@ -2870,7 +2870,7 @@ namespace SolroNor.Config
                 if (this._panelSmartTrkGilbarco.numericUpDownCountTypeFuels.Value >= decimal.One &&
                     this._panelSmartTrkGilbarco.cbFuelType1.SelectedIndex == -1)
                 {
-                    using (new CenterWinDialog((Form) this))
+                    using (new CenterWinDialog(this))
                     {
                         MessageBox.Show(
                             string.Format(FormConfigController._loc2.GetString("GilbarcoRukavTypeTuelNoSelect"),
@@ -2884,7 +2884,7 @@ namespace SolroNor.Config
                 if (this._panelSmartTrkGilbarco.numericUpDownCountTypeFuels.Value >= new decimal(2) &&
                     this._panelSmartTrkGilbarco.cbFuelType2.SelectedIndex == -1)
                 {
-                    using (new CenterWinDialog((Form) this))
+                    using (new CenterWinDialog(this))
                     {
                         MessageBox.Show(
                             string.Format(FormConfigController._loc2.GetString("GilbarcoRukavTypeTuelNoSelect"),
@@ -2898,7 +2898,7 @@ namespace SolroNor.Config
                 if (this._panelSmartTrkGilbarco.numericUpDownCountTypeFuels.Value >= new decimal(3) &&
                     this._panelSmartTrkGilbarco.cbFuelType3.SelectedIndex == -1)
                 {
-                    using (new CenterWinDialog((Form) this))
+                    using (new CenterWinDialog(this))
                     {
                         MessageBox.Show(
                             string.Format(FormConfigController._loc2.GetString("GilbarcoRukavTypeTuelNoSelect"),
@@ -2912,7 +2912,7 @@ namespace SolroNor.Config
                 if (this._panelSmartTrkGilbarco.numericUpDownCountTypeFuels.Value >= new decimal(4) &&
                     this._panelSmartTrkGilbarco.cbFuelType4.SelectedIndex == -1)
                 {
-                    using (new CenterWinDialog((Form) this))
+                    using (new CenterWinDialog(this))
                     {
                         MessageBox.Show(
                             string.Format(FormConfigController._loc2.GetString("GilbarcoRukavTypeTuelNoSelect"),
@@ -2926,7 +2926,7 @@ namespace SolroNor.Config
                 if (this._panelSmartTrkGilbarco.numericUpDownCountTypeFuels.Value >= new decimal(5) &&
                     this._panelSmartTrkGilbarco.cbFuelType5.SelectedIndex == -1)
                 {
-                    using (new CenterWinDialog((Form) this))
+                    using (new CenterWinDialog(this))
                     {
                         MessageBox.Show(
                             string.Format(FormConfigController._loc2.GetString("GilbarcoRukavTypeTuelNoSelect"),
@@ -2940,7 +2940,7 @@ namespace SolroNor.Config
                 if (this._panelSmartTrkGilbarco.numericUpDownCountTypeFuels.Value >= new decimal(6) &&
                     this._panelSmartTrkGilbarco.cbFuelType6.SelectedIndex == -1)
                 {
-                    using (new CenterWinDialog((Form) this))
+                    using (new CenterWinDialog(this))
                     {
                         MessageBox.Show(
                             string.Format(FormConfigController._loc2.GetString("GilbarcoRukavTypeTuelNoSelect"),
@@ -2967,7 +2967,7 @@ namespace SolroNor.Config
                 {
                     this.listBoxGroup.SelectedIndex = 1;
                     this._panelSmartTRK.cbAddress1.Focus();
-                    using (new CenterWinDialog((Form) this))
+                    using (new CenterWinDialog(this))
                     {
                         MessageBox.Show(
                             FormConfigController._loc2.GetString("DispenserLivenkaAddrWrong"),
@@ -2983,7 +2983,7 @@ namespace SolroNor.Config
                 {
                     this.listBoxGroup.SelectedIndex = 1;
                     this._panelSmartTRK.cbAddress2.Focus();
-                    using (new CenterWinDialog((Form) this))
+                    using (new CenterWinDialog(this))
                     {
                         MessageBox.Show(
                             FormConfigController._loc2.GetString("DispenserLivenkaAddrWrong"),
@@ -2999,7 +2999,7 @@ namespace SolroNor.Config
                 {
                     this.listBoxGroup.SelectedIndex = 1;
                     this._panelSmartTRK.cbAddress3.Focus();
-                    using (new CenterWinDialog((Form) this))
+                    using (new CenterWinDialog(this))
                     {
                         MessageBox.Show(
                             FormConfigController._loc2.GetString("DispenserLivenkaAddrWrong"),
@@ -3015,7 +3015,7 @@ namespace SolroNor.Config
                 {
                     this.listBoxGroup.SelectedIndex = 1;
                     this._panelSmartTRK.cbAddress4.Focus();
-                    using (new CenterWinDialog((Form) this))
+                    using (new CenterWinDialog(this))
                     {
                         MessageBox.Show(
                             FormConfigController._loc2.GetString("DispenserLivenkaAddrWrong"),
@@ -3117,7 +3117,7 @@ namespace SolroNor.Config
             if (!string.IsNullOrEmpty(output))
             {
                 this._panelGeneral.tbExternCode.Focus();
-                using (new CenterWinDialog((Form) this))
+                using (new CenterWinDialog(this))
                 {
                     MessageBox.Show(output, FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
@@ -3170,9 +3170,9 @@ namespace SolroNor.Config
                             break;
                     }
 
-                    using (new CenterWinDialog((Form) this))
+                    using (new CenterWinDialog(this))
                     {
-                        MessageBox.Show(string.Format(FormConfigController._loc2.GetString("MaxUserCountExceeded1") + "\r\n" + FormConfigController._loc2.GetString("MaxUserCountExceeded2") + " - {0}.\r\n\r\n" + FormConfigController._loc2.GetString("MaxUserCountExceeded3") + "\r\n" + FormConfigController._loc2.GetString("MaxUserCountExceeded4"), (object) num1), FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                        MessageBox.Show(string.Format(FormConfigController._loc2.GetString("MaxUserCountExceeded1") + "\r\n" + FormConfigController._loc2.GetString("MaxUserCountExceeded2") + " - {0}.\r\n\r\n" + FormConfigController._loc2.GetString("MaxUserCountExceeded3") + "\r\n" + FormConfigController._loc2.GetString("MaxUserCountExceeded4"), num1), FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     }
 
                     return false;
@@ -3201,9 +3201,9 @@ namespace SolroNor.Config
                     }
                     if (OrgsCount > MaxOrgs)
                     {
-                        using (new CenterWinDialog((Form) this))
+                        using (new CenterWinDialog(this))
                         {
-                            MessageBox.Show(string.Format(FormConfigController._loc2.GetString("CountOrgsError"), (object) OrgsCount, (object) MaxOrgs), FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                            MessageBox.Show(string.Format(FormConfigController._loc2.GetString("CountOrgsError"), OrgsCount, MaxOrgs), FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                         }
                         return false;
                     }
@@ -3819,7 +3819,7 @@ namespace SolroNor.Config
                 this.DataBase.RollbackTransaction();
                 string message = FormConfigController._loc2.GetString("UserListUpdateError") + "\r\n" + ex.Message;
                 FormConfigController._logger.Error(ex, message);
-                using (new CenterWinDialog((Form) this))
+                using (new CenterWinDialog(this))
                 {
                     MessageBox.Show(message, FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
@@ -3860,7 +3860,7 @@ namespace SolroNor.Config
                 this.DataBase.RollbackTransaction();
                 string message = FormConfigController._loc2.GetString("OrgsListUpdateError") + "\r\n" + ex.Message;
                 FormConfigController._logger.Error(ex, message);
-                using (new CenterWinDialog((Form) this))
+                using (new CenterWinDialog(this))
                 {
                     MessageBox.Show(message, FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
@@ -3903,7 +3903,7 @@ namespace SolroNor.Config
                 this.DataBase.RollbackTransaction();
                 string message = FormConfigController._loc2.GetString("CarListUpdateError") + "\r\n" + ex.Message;
                 FormConfigController._logger.Error(ex, message);
-                using (new CenterWinDialog((Form) this))
+                using (new CenterWinDialog(this))
                 {
                     MessageBox.Show(message, FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }

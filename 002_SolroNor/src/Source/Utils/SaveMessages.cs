@@ -82,7 +82,7 @@ namespace SolroNor.Source.Utils
 
             long lastIndexMessage = _journalParams.IndexLastMessage;
             List<DbUsers> _listUserTmp = Enumerable.ToList<DbUsers>((IEnumerable<DbUsers>)Queryable.Where<DbUsers>((IQueryable<DbUsers>)db.Users, (Expression<Func<DbUsers, bool>>)(u => u.Id == (long)0)));
-            _logger.Info(string.Format("Контроллер: {0} Запуск Потока сохранения журнала.", (object)_protocol._controller.Id));
+            _logger.Info(string.Format("Контроллер: {0} Запуск Потока сохранения журнала.", _protocol._controller.Id));
             int countMessages = -1;
             int indexProgressMessage = 0;
             int countErrorReconect = 0;
@@ -116,7 +116,7 @@ namespace SolroNor.Source.Utils
                         }
                         // Percent is computed in floating point before the int cast, so 3 of 40
                         // gives 7 rather than 0.
-                        this._progress.Progress(string.Format(this._locDialogs.GetString("SaveJournal"), (object)indexProgressMessage, (object)countMessages), (int)(100f * indexProgressMessage / (double)countMessages), this._protocol._controller.Description);
+                        this._progress.Progress(string.Format(this._locDialogs.GetString("SaveJournal"), indexProgressMessage, countMessages), (int)(100f * indexProgressMessage / (double)countMessages), this._protocol._controller.Description);
                     }
                     if (this.ControllerLoggerMessage.Count == 0)
                     {
@@ -197,7 +197,7 @@ namespace SolroNor.Source.Utils
                                         }
                                         catch (Exception ex)
                                         {
-                                            this._logger.Error("Ошибка при сохранении заправок " + (object)ex);
+                                            this._logger.Error("Ошибка при сохранении заправок " + ex);
                                             db.Dispose();
                                             db = new FendevikDB();
                                             ++countErrorReconect;
@@ -218,7 +218,7 @@ namespace SolroNor.Source.Utils
                                         }
                                         catch (Exception ex)
                                         {
-                                            this._logger.Error("Ошибка при сохранении сообщения GSM " + (object)ex);
+                                            this._logger.Error("Ошибка при сохранении сообщения GSM " + ex);
                                             db.Dispose();
                                             db = new FendevikDB();
                                             ++countErrorReconect;
@@ -255,7 +255,7 @@ namespace SolroNor.Source.Utils
                                         }
                                         catch (Exception ex)
                                         {
-                                            this._logger.Error("Ошибка при сохранении поступления топлива " + (object)ex);
+                                            this._logger.Error("Ошибка при сохранении поступления топлива " + ex);
                                             db.Dispose();
                                             db = new FendevikDB();
                                             ++countErrorReconect;
@@ -297,7 +297,7 @@ namespace SolroNor.Source.Utils
                                         }
                                         catch (Exception ex)
                                         {
-                                            this._logger.Error("Ошибка при сохранении показаний уровнемеров " + (object)ex);
+                                            this._logger.Error("Ошибка при сохранении показаний уровнемеров " + ex);
                                             db.Dispose();
                                             db = new FendevikDB();
                                             ++countErrorReconect;
@@ -320,7 +320,7 @@ namespace SolroNor.Source.Utils
                                     }
                                     catch (Exception ex)
                                     {
-                                        this._logger.Error("Ошибка при сохранении messageSum " + (object)ex);
+                                        this._logger.Error("Ошибка при сохранении messageSum " + ex);
                                     }
                                     break;
                                 case 6:
@@ -335,7 +335,7 @@ namespace SolroNor.Source.Utils
                                         }
                                         catch (Exception ex)
                                         {
-                                            this._logger.Error("Ошибка при сохранении eventMsg " + (object)ex);
+                                            this._logger.Error("Ошибка при сохранении eventMsg " + ex);
                                             db.Dispose();
                                             db = new FendevikDB();
                                             ++countErrorReconect;
@@ -346,7 +346,7 @@ namespace SolroNor.Source.Utils
                                     break;
                             }
                         }
-                        this._logger.Info(string.Format("Save Message: ID {0} major: {1} minor: {2}", (object)lM.m_msgId, (object)lM.m_codeMajor, (object)lM.m_codeMinor));
+                        this._logger.Info(string.Format("Save Message: ID {0} major: {1} minor: {2}", lM.m_msgId, lM.m_codeMajor, lM.m_codeMinor));
                         // Progress is persisted after every message with EndSave false, which only
                         // updates an existing read-params row and never inserts one.
                         this.SaveJournal(_journalParams, false, lastIndexMessage);
@@ -401,11 +401,11 @@ namespace SolroNor.Source.Utils
             {
                 int num1 = SolroNor.Data.DbFillings.DeleteTwoFillings();
                 int num2 = FendevikDbJournalMessage.DeleteTwoMessages();
-                this._logger.Info(string.Format("Двойных заправок было: {0}\n", (object)num1) + string.Format("Двойные записи в журнале: {0}.", (object)num2));
+                this._logger.Info(string.Format("Двойных заправок было: {0}\n", num1) + string.Format("Двойные записи в журнале: {0}.", num2));
             }
             catch (Exception ex)
             {
-                this._logger.Error("Ошибка при удалении двойных записей " + (object)ex);
+                this._logger.Error("Ошибка при удалении двойных записей " + ex);
             }
         }
 
@@ -432,7 +432,7 @@ namespace SolroNor.Source.Utils
                         case 1:
                             if (lmMessage.TemperatureValid & lmMessage.FuelVolumeValid & lmMessage.DensityValid & lmMessage.AllVolumeValid & lmMessage.FillValid)
                                 return true;
-                            FormMain._logger.Info(string.Format("Проверка показаний уровнемеров на валидность. Контроллер {0}. Уровнемер {1} Данные не корректные, ПМП - 201. ", (object)lmMessage.IdController, (object)(lmMessage.IndexOnController + 1L)) + string.Format("Температура: {0} Объем продукта: {1} Плотность : {2} Общий объем: {3} Заполнение {4}", (object)lmMessage.TemperatureValid, (object)lmMessage.FuelVolumeValid, (object)lmMessage.DensityValid, (object)lmMessage.AllVolumeValid, (object)lmMessage.FillValid));
+                            FormMain._logger.Info(string.Format("Проверка показаний уровнемеров на валидность. Контроллер {0}. Уровнемер {1} Данные не корректные, ПМП - 201. ", lmMessage.IdController, (object)(lmMessage.IndexOnController + 1L)) + string.Format("Температура: {0} Объем продукта: {1} Плотность : {2} Общий объем: {3} Заполнение {4}", lmMessage.TemperatureValid, lmMessage.FuelVolumeValid, lmMessage.DensityValid, lmMessage.AllVolumeValid, lmMessage.FillValid));
                             break;
                         case 2:
                             return true;
@@ -470,16 +470,16 @@ namespace SolroNor.Source.Utils
                 }
                 catch (Exception ex)
                 {
-                    this._logger.Error("Контроллер {0}. Ошибка при сохранении последнего считанного сообшения. ID последнего считанного сообшения {1}. " + (object)ex, (object)this._protocol._controller.Id, (object)IndexLastMessage);
+                    this._logger.Error("Контроллер {0}. Ошибка при сохранении последнего считанного сообшения. ID последнего считанного сообшения {1}. " + ex, this._protocol._controller.Id, IndexLastMessage);
                 }
             }
             if (EndSave)
             {
-                this._logger.Info(string.Format("Контроллер {0}. Журнал. ID последнего считанного сообшения в потоке SaveMessage {1}; \n ", (object)this._protocol._controller.Id, (object)IndexLastMessage) + string.Format("ID последнего считанного сообшения в потоке CotrollerReader {0}", (object)journalParams.IndexLastMessage));
+                this._logger.Info(string.Format("Контроллер {0}. Журнал. ID последнего считанного сообшения в потоке SaveMessage {1}; \n ", this._protocol._controller.Id, IndexLastMessage) + string.Format("ID последнего считанного сообшения в потоке CotrollerReader {0}", journalParams.IndexLastMessage));
             }
             else
             {
-                this._logger.Info(string.Format("Контроллер {0}. Журнал. ID последнего считанного сообшения в потоке SaveMessage {1}. ", (object)this._protocol._controller.Id, (object)IndexLastMessage));
+                this._logger.Info(string.Format("Контроллер {0}. Журнал. ID последнего считанного сообшения в потоке SaveMessage {1}. ", this._protocol._controller.Id, IndexLastMessage));
             }
         }
 
@@ -492,7 +492,7 @@ namespace SolroNor.Source.Utils
         {
             if (message.ErrorCode != 0)
             {
-                string log = string.Format("Message {0}. Error {1}", (object)index2, (object)message.ErrorCode);
+                string log = string.Format("Message {0}. Error {1}", index2, message.ErrorCode);
                 this._logger.Info(log);
                 codeMessage = 0;
                 return false;
@@ -500,7 +500,7 @@ namespace SolroNor.Source.Utils
             DateTime dt = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Unspecified).AddSeconds((double)message.m_time);
             // codeMessage is assigned inside the format arguments, so the out parameter is set on
             // this path too.
-            string mess = string.Format("{0} {1} USER[{2}] CAR[{3}] {4} [{5}] ID[{6}]", (object)dt.ToString(), (object)(codeMessage = this.DecodeMessageParams(message)), (object)message.m_userId, (object)message.m_params_32_2, (object)this.DecodeTypeMessage(message.m_codeMajor), (object)message.m_codeMinor, (object)message.m_msgId);
+            string mess = string.Format("{0} {1} USER[{2}] CAR[{3}] {4} [{5}] ID[{6}]", dt.ToString(), (object)(codeMessage = this.DecodeMessageParams(message)), message.m_userId, message.m_params_32_2, this.DecodeTypeMessage(message.m_codeMajor), message.m_codeMinor, message.m_msgId);
             if (isError)
                 this._logger.Error(mess);
             else
@@ -540,30 +540,30 @@ namespace SolroNor.Source.Utils
         private int DecodeMessageParams(ControllerLoggerMessage message)
         {
             int result = 0;
-            string str = string.Format("Неизвестное сообщение. codeMajor[{9}], codeMinor[{10}], iduser[{0}] 32[{1}] 32[{2}] 32[{3}] 16[{4}] 16[{5}] 16[{6}] 16[{7}] 16[{8}]", (object)message.m_userId, (object)message.m_params_32_0, (object)message.m_params_32_1, (object)message.m_params_32_2, (object)message.m_params_16_0, (object)message.m_params_16_1, (object)message.m_params_16_2, (object)message.m_params_16_3, (object)message.m_params_16_4, (object)message.m_codeMajor, (object)message.m_codeMinor);
+            string str = string.Format("Неизвестное сообщение. codeMajor[{9}], codeMinor[{10}], iduser[{0}] 32[{1}] 32[{2}] 32[{3}] 16[{4}] 16[{5}] 16[{6}] 16[{7}] 16[{8}]", message.m_userId, message.m_params_32_0, message.m_params_32_1, message.m_params_32_2, message.m_params_16_0, message.m_params_16_1, message.m_params_16_2, message.m_params_16_3, message.m_params_16_4, message.m_codeMajor, message.m_codeMinor);
             switch (message.m_codeMinor)
             {
                 case 0:
                     DateTime dateTime1 = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Unspecified).AddSeconds((double)message.m_params_32_0);
-                    str = string.Format("Включение контроллера. Время выключения - {0}. Сброс[{1:X}]", (object)dateTime1.ToString(), (object)message.m_params_16_0);
+                    str = string.Format("Включение контроллера. Время выключения - {0}. Сброс[{1:X}]", dateTime1.ToString(), message.m_params_16_0);
                     break;
                 case 2:
-                    str = string.Format("Форматирование внутренней памяти контроллера [{0},{1},{2}].", (object)message.m_params_16_0, (object)message.m_params_16_1, (object)message.m_params_16_2);
+                    str = string.Format("Форматирование внутренней памяти контроллера [{0},{1},{2}].", message.m_params_16_0, message.m_params_16_1, message.m_params_16_2);
                     break;
                 case 8:
                     str = string.Format("Ошибка при чтении конфигурации пользователя. Номер[{0}]. Запишите новую конфигурацию!", (object)(message.m_userId + 1U));
                     break;
                 case 16:
-                    str = string.Format("Ошибка при чтении конфигурации остатка топлива. Ошибка[{0}]!", (object)message.m_userId);
+                    str = string.Format("Ошибка при чтении конфигурации остатка топлива. Ошибка[{0}]!", message.m_userId);
                     break;
                 case 17:
-                    str = string.Format("Ошибка при записи конфигурации остатка топлива. Ошибка[{0}]!", (object)message.m_userId);
+                    str = string.Format("Ошибка при записи конфигурации остатка топлива. Ошибка[{0}]!", message.m_userId);
                     break;
                 case 18:
-                    str = string.Format("Ошибка. Нет связи с ТРК. Ошибка[{0}][{1}]!", (object)message.m_userId, (object)message.m_params_16_0);
+                    str = string.Format("Ошибка. Нет связи с ТРК. Ошибка[{0}][{1}]!", message.m_userId, message.m_params_16_0);
                     break;
                 case 19:
-                    str = string.Format("Ливенка. Сумматор[{0}][{1:X4}] Доза = {2}!", (object)message.m_userId, (object)message.m_params_16_0, (object)message.m_params_32_0);
+                    str = string.Format("Ливенка. Сумматор[{0}][{1:X4}] Доза = {2}!", message.m_userId, message.m_params_16_0, message.m_params_32_0);
                     result = 5;
                     break;
                 case 21:
@@ -574,7 +574,7 @@ namespace SolroNor.Source.Utils
                     long impulsePerLitreOld = message.m_params_32_1 & 65535U;
                     long impulsePerLitreNew = message.m_params_32_1 >> 16 & 65535U;
                     long countChanges = Convert.ToInt32(message.m_params_32_2);
-                    str = string.Format("Изменение метрологической части: Юстировочный коэффициент было: {0} стало {1}. Число импульсов на литр было {2} стало {3}, кол-во изменений коэффициента {4}.", (object)adjustingFactorOld.ToString(), (object)adjustingFactorNew.ToString(), (object)impulsePerLitreOld.ToString(), (object)impulsePerLitreNew.ToString(), (object)countChanges.ToString());
+                    str = string.Format("Изменение метрологической части: Юстировочный коэффициент было: {0} стало {1}. Число импульсов на литр было {2} стало {3}, кол-во изменений коэффициента {4}.", adjustingFactorOld.ToString(), adjustingFactorNew.ToString(), impulsePerLitreOld.ToString(), impulsePerLitreNew.ToString(), countChanges.ToString());
                     break;
                 case 55:
                     result = 6;
@@ -583,43 +583,43 @@ namespace SolroNor.Source.Utils
                     result = 6;
                     break;
                 case 100:
-                    str = string.Format("Заправка {0:F2}л, импульсов - {1}. Имп/л - {2}. К - {3:F4} [{4}] OFF[0] ERROR0, ERR[{5}] STATE[{6}]", (object)((double)message.m_params_32_0 / 100.0), (object)message.m_params_32_1, (object)message.m_params_16_0, (object)((double)message.m_params_16_1 / 10000.0), (object)message.m_params_16_2, (object)message.m_params_16_3, (object)message.m_params_16_4);
+                    str = string.Format("Заправка {0:F2}л, импульсов - {1}. Имп/л - {2}. К - {3:F4} [{4}] OFF[0] ERROR0, ERR[{5}] STATE[{6}]", (object)((double)message.m_params_32_0 / 100.0), message.m_params_32_1, message.m_params_16_0, (object)((double)message.m_params_16_1 / 10000.0), message.m_params_16_2, message.m_params_16_3, message.m_params_16_4);
                     result = 1;
                     break;
                 case 101:
-                    str = string.Format("Заправка {0:F2}л, импульсов - {1}. Имп/л - {2}. К - {3:F4} [{4}] OFF[1] ERROR0 ERR[{5}] STATE[{6}]", (object)((double)message.m_params_32_0 / 100.0), (object)message.m_params_32_1, (object)message.m_params_16_0, (object)((double)message.m_params_16_1 / 10000.0), (object)message.m_params_16_2, (object)message.m_params_16_3, (object)message.m_params_16_4);
+                    str = string.Format("Заправка {0:F2}л, импульсов - {1}. Имп/л - {2}. К - {3:F4} [{4}] OFF[1] ERROR0 ERR[{5}] STATE[{6}]", (object)((double)message.m_params_32_0 / 100.0), message.m_params_32_1, message.m_params_16_0, (object)((double)message.m_params_16_1 / 10000.0), message.m_params_16_2, message.m_params_16_3, message.m_params_16_4);
                     result = 1;
                     break;
                 case 102:
-                    str = string.Format("Уровнемер [{0}]. Уровень {1} мм. Объем - {2}. %[{3}] Плотность {4} кг/м3. Температура {5}. Воды {6} мм. Достоверность {7:X4} ", (object)(message.m_params_16_0 + 1), (object)message.m_params_32_0, (object)message.m_params_32_1, (object)((double)message.m_params_16_3 / 10.0), (object)((double)message.m_params_32_2 / 10.0), (object)((double)message.m_params_16_2 / 10.0), (object)message.m_params_16_4, (object)message.m_params_16_1);
+                    str = string.Format("Уровнемер [{0}]. Уровень {1} мм. Объем - {2}. %[{3}] Плотность {4} кг/м3. Температура {5}. Воды {6} мм. Достоверность {7:X4} ", (object)(message.m_params_16_0 + 1), message.m_params_32_0, message.m_params_32_1, (object)((double)message.m_params_16_3 / 10.0), (object)((double)message.m_params_32_2 / 10.0), (object)((double)message.m_params_16_2 / 10.0), message.m_params_16_4, message.m_params_16_1);
                     result = 4;
                     break;
                 case 103:
                     int level = (int)message.m_params_16_0;
                     int fill = (int)message.m_params_16_4;
-                    str = string.Format(FormMain._loc2.GetString("MessageFillTank"), (object)new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Unspecified).AddSeconds((double)message.m_params_32_0), (object)((double)message.m_params_32_1 / 1000.0), (object)((double)message.m_params_32_2 / 1000.0), (object)new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Unspecified).AddSeconds((double)((int)message.m_params_16_0 | (int)message.m_params_16_4 << 16)), (object)((int)message.m_params_16_1 + 1), (object)message.m_params_16_2, (object)((double)message.m_params_16_3 / 10.0), (object)message.m_params_16_4);
+                    str = string.Format(FormMain._loc2.GetString("MessageFillTank"), new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Unspecified).AddSeconds((double)message.m_params_32_0), (object)((double)message.m_params_32_1 / 1000.0), (object)((double)message.m_params_32_2 / 1000.0), new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Unspecified).AddSeconds((double)((int)message.m_params_16_0 | (int)message.m_params_16_4 << 16)), (object)((int)message.m_params_16_1 + 1), message.m_params_16_2, (object)((double)message.m_params_16_3 / 10.0), message.m_params_16_4);
                     result = 3;
                     break;
                 case 104:
-                    str = string.Format("Заправка {0:F2}л, импульсов - {1}. Имп/л - {2}. К - {3:F4} [{4}] OFF[0] ERROR1 ERR[{5}] STATE[{6}]", (object)((double)message.m_params_32_0 / 100.0), (object)message.m_params_32_1, (object)message.m_params_16_0, (object)((double)message.m_params_16_1 / 10000.0), (object)message.m_params_16_2, (object)message.m_params_16_3, (object)message.m_params_16_4);
+                    str = string.Format("Заправка {0:F2}л, импульсов - {1}. Имп/л - {2}. К - {3:F4} [{4}] OFF[0] ERROR1 ERR[{5}] STATE[{6}]", (object)((double)message.m_params_32_0 / 100.0), message.m_params_32_1, message.m_params_16_0, (object)((double)message.m_params_16_1 / 10000.0), message.m_params_16_2, message.m_params_16_3, message.m_params_16_4);
                     result = 1;
                     break;
                 case 106:
-                    str = string.Format("Старт заправки с компьютера {0:F2}л, импульсов - {1}. Имп/л - {2}. К - {3:F4} [{4}] OFF[0] ERROR0, ERR[{5}] STATE[{6}]", (object)((double)message.m_params_32_0 / 100.0), (object)message.m_params_32_1, (object)message.m_params_16_0, (object)((double)message.m_params_16_1 / 10000.0), (object)message.m_params_16_2, (object)message.m_params_16_3, (object)message.m_params_16_4);
+                    str = string.Format("Старт заправки с компьютера {0:F2}л, импульсов - {1}. Имп/л - {2}. К - {3:F4} [{4}] OFF[0] ERROR0, ERR[{5}] STATE[{6}]", (object)((double)message.m_params_32_0 / 100.0), message.m_params_32_1, message.m_params_16_0, (object)((double)message.m_params_16_1 / 10000.0), message.m_params_16_2, message.m_params_16_3, message.m_params_16_4);
                     result = 0;
                     break;
                 case 107:
-                    str = string.Format("Заправка с компьютера {0:F2}л, импульсов - {1}. Имп/л - {2}. К - {3:F4} [{4}] OFF[0] ERROR0, ERR[{5}] STATE[{6}]", (object)((double)message.m_params_32_0 / 100.0), (object)message.m_params_32_1, (object)message.m_params_16_0, (object)((double)message.m_params_16_1 / 10000.0), (object)message.m_params_16_2, (object)message.m_params_16_3, (object)message.m_params_16_4);
+                    str = string.Format("Заправка с компьютера {0:F2}л, импульсов - {1}. Имп/л - {2}. К - {3:F4} [{4}] OFF[0] ERROR0, ERR[{5}] STATE[{6}]", (object)((double)message.m_params_32_0 / 100.0), message.m_params_32_1, message.m_params_16_0, (object)((double)message.m_params_16_1 / 10000.0), message.m_params_16_2, message.m_params_16_3, message.m_params_16_4);
                     result = 1;
                     break;
                 case 110:
-                    str = string.Format("GSM ошибка - CME[{0}], Modem[{1}], Число одинаковых ошибок идущих подряд[{2}], Состояние из которых была ошибка[{3}]", (object)message.m_params_32_1, (object)message.m_params_32_2, (object)message.m_params_16_0, (object)message.m_params_16_1);
+                    str = string.Format("GSM ошибка - CME[{0}], Modem[{1}], Число одинаковых ошибок идущих подряд[{2}], Состояние из которых была ошибка[{3}]", message.m_params_32_1, message.m_params_32_2, message.m_params_16_0, message.m_params_16_1);
                     result = 2;
                     break;
                 case 200:
                     DateTime dateTime2 = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Unspecified).AddSeconds((double)message.m_params_32_0);
                     DateTime dateTime3 = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Unspecified).AddSeconds((double)message.m_params_32_1);
-                    str = string.Format("Установка часов. Было {0}, Стало {1}.", (object)dateTime2.ToString(), (object)dateTime3.ToString());
+                    str = string.Format("Установка часов. Было {0}, Стало {1}.", dateTime2.ToString(), dateTime3.ToString());
                     break;
             }
             return result;
@@ -640,7 +640,7 @@ namespace SolroNor.Source.Utils
                 IQueryable<SolroNor.Data.DbLevelMeters> metrlevel = Queryable.Where<SolroNor.Data.DbLevelMeters>((IQueryable<SolroNor.Data.DbLevelMeters>)fendevikDB.LevelMeters, (Expression<Func<SolroNor.Data.DbLevelMeters, bool>>)(lm => this._protocol._controller.Id == lm.IdController & (int)message.m_params_16_0 == (int)lm.IndexOnController));
                 if (Queryable.Count<SolroNor.Data.DbLevelMeters>(metrlevel) == 0)
                 {
-                    string str = string.Format("Сохранение показаний уровнемера. Уровнемер с номером[{0}] не найден на контроллере с ID[{1}].", (object)message.m_params_16_0, (object)this._protocol._controller.Id);
+                    string str = string.Format("Сохранение показаний уровнемера. Уровнемер с номером[{0}] не найден на контроллере с ID[{1}].", message.m_params_16_0, this._protocol._controller.Id);
                     this._logger.Error(str);
                     return false;
                 }
@@ -651,7 +651,7 @@ namespace SolroNor.Source.Utils
                 // Unlike other timestamps here, this one is built as Local kind; the ticks are the
                 // same, only the kind differs.
                 System.DateTime result = new System.DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Local).AddSeconds((double)message.m_time);
-                this._logger.Debug("Level = " + (object)result);
+                this._logger.Debug("Level = " + result);
                 data.DateMeasure = result.Ticks;
                 // Integer-coded fields: level 1234567 becomes 1234.567, temperature is read as
                 // signed 16 bits so 0xFF9C gives -10.0, density 8255000 gives 825.5.
@@ -694,7 +694,7 @@ namespace SolroNor.Source.Utils
             {
                 if (Queryable.Count<DbUsers>(Queryable.Where<DbUsers>((IQueryable<DbUsers>)fendevikDB.Users, (Expression<Func<DbUsers, bool>>)(user => user.Id == (long)message.m_userId))) == 0)
                 {
-                    string str = string.Format("Прием топлива. Пользователь с ID[{0}] не найден.", (object)message.m_userId);
+                    string str = string.Format("Прием топлива. Пользователь с ID[{0}] не найден.", message.m_userId);
                     this._logger.Error(str);
                     return false;
                 }
@@ -703,7 +703,7 @@ namespace SolroNor.Source.Utils
                     var metrLevel = fendevikDB.LevelMeters.Where(lm => _protocol._controller.Id == lm.IdController && message.m_params_16_1 == lm.IndexOnController);
                     if (Queryable.Count<DbLevelMeters>(metrLevel) == 0)
                     {
-                        string str = string.Format("Прием топлива. Уровнемер с номером[{0}] не найден на контроллере с ID[{1}].", (object)message.m_params_16_4, (object)this._protocol._controller.Id);
+                        string str = string.Format("Прием топлива. Уровнемер с номером[{0}] не найден на контроллере с ID[{1}].", message.m_params_16_4, this._protocol._controller.Id);
                         this._logger.Error(str);
                         return false;
                     }
@@ -712,7 +712,7 @@ namespace SolroNor.Source.Utils
                     IQueryable<DbTankSections> querySection = Queryable.Where<DbTankSections>((IQueryable<DbTankSections>)fendevikDB.TankSections, (Expression<Func<DbTankSections, bool>>)(section => section.IdLevelMeter == levelMeter.Id));
                     if (Queryable.Count<DbTankSections>(querySection) == 0)
                     {
-                        string str = string.Format("Прием топлива. Для секции не найден уровнемер с ID[{0}]", (object)Queryable.First<DbLevelMeters>(metrLevel).Id);
+                        string str = string.Format("Прием топлива. Для секции не найден уровнемер с ID[{0}]", Queryable.First<DbLevelMeters>(metrLevel).Id);
                         this._logger.Error(str);
                         return false;
                     }
@@ -818,7 +818,7 @@ namespace SolroNor.Source.Utils
                 {
                     if (Queryable.Count<DbUsers>(Queryable.Where<DbUsers>((IQueryable<DbUsers>)db.Users, (Expression<Func<DbUsers, bool>>)(user => user.Id == (long)message.m_userId))) == 0)
                     {
-                        string str = string.Format("Пользователь с ID[{0}] не найден.", (object)message.m_userId);
+                        string str = string.Format("Пользователь с ID[{0}] не найден.", message.m_userId);
                         this._logger.Error(str);
                         return false;
                     }
@@ -829,7 +829,7 @@ namespace SolroNor.Source.Utils
                 uint idCar = message.m_params_32_2 & 2147483647U;
                 if ((int)idCar != 0 && Queryable.Count<FendevikDbCars>(Queryable.Where<FendevikDbCars>((IQueryable<FendevikDbCars>)db.Cars, (Expression<Func<FendevikDbCars, bool>>)(car => car.Id == (long)idCar))) == 0)
                 {
-                    string str = string.Format("Транспортное средство с ID[{0}] не найдено.", (object)idCar);
+                    string str = string.Format("Транспортное средство с ID[{0}] не найдено.", idCar);
                     this._logger.Error(str);
                     idCar = 0U;
                 }
@@ -967,7 +967,7 @@ namespace SolroNor.Source.Utils
                 fill.StateEnd = (long)message.m_params_16_4;
             }
 
-            string Mess1 = string.Format("FILLING USER[{0}] CAR[{1}] FUEL[{2}] Minor[{3}] IdMess[{4}] DOSE[{5}]", (object)fill.IdUser, (object)fill.IdCar, (object)fill.IdFuel, (object)message.m_codeMinor, (object)message.m_msgId, (object)fill.Litre);
+            string Mess1 = string.Format("FILLING USER[{0}] CAR[{1}] FUEL[{2}] Minor[{3}] IdMess[{4}] DOSE[{5}]", fill.IdUser, fill.IdCar, fill.IdFuel, message.m_codeMinor, message.m_msgId, fill.Litre);
             this._logger.Debug(Mess1);
 
             return true;
