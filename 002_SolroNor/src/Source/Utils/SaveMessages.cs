@@ -81,7 +81,7 @@ namespace SolroNor.Source.Utils
             uint index1 = _indexFistMsg;
 
             long lastIndexMessage = _journalParams.IndexLastMessage;
-            List<DbUsers> _listUserTmp = Enumerable.ToList<DbUsers>((IEnumerable<DbUsers>)Queryable.Where<DbUsers>((IQueryable<DbUsers>)db.Users, (Expression<Func<DbUsers, bool>>)(u => u.Id == (long)0)));
+            List<DbUsers> _listUserTmp = db.Users.Where(u => u.Id == 0).ToList();
             _logger.Info(string.Format("Контроллер: {0} Запуск Потока сохранения журнала.", _protocol._controller.Id));
             int countMessages = -1;
             int indexProgressMessage = 0;
@@ -177,7 +177,7 @@ namespace SolroNor.Source.Utils
                                             // lookup done at start found none.
                                             if (fill.IdUser == 0L)
                                             {
-                                                if (_listUserTmp == null || Enumerable.Count<DbUsers>((IEnumerable<DbUsers>)_listUserTmp) == 0)
+                                                if (_listUserTmp == null || _listUserTmp.Count == 0)
                                                 {
                                                     if (FendevikDBConnection.Connection.State != ConnectionState.Open)
                                                     {
@@ -242,11 +242,9 @@ namespace SolroNor.Source.Utils
                                             // row is read back by section and operation time to
                                             // get its Id, which then also becomes the invoice
                                             // number.
-                                            var checkmess = Queryable.First<DbPourings2>(Queryable.Where<DbPourings2>
-                                                ((IQueryable<DbPourings2>)db.Pourings2,
-                                                (Expression<Func<DbPourings2, bool>>)(pourings_list =>
+                                            var checkmess = db.Pourings2.First(pourings_list =>
                                                 messageFillTank.IdSection == pourings_list.IdSection
-                                                && messageFillTank.DateTimeOperation == pourings_list.DateTimeOperation)));
+                                                && messageFillTank.DateTimeOperation == pourings_list.DateTimeOperation);
 
                                             messageFillTank.Id = checkmess.Id;
                                             messageFillTank.InvoiceNumber = messageFillTank.Id.ToString();
@@ -380,12 +378,12 @@ namespace SolroNor.Source.Utils
                 {
                     DbFillings filling;
                     filling = enumerator.Current;
-                    List<DbControllerUsers> controllerUsers = Queryable.Where<DbControllerUsers>((IQueryable<DbControllerUsers>)db.ControllerUsers, (Expression<Func<DbControllerUsers, bool>>)(uc => uc.IdUser == filling.IdUser)).ToList<DbControllerUsers>();
-                    for (int index = 0; index < ((List<DbControllerUsers>)controllerUsers).Count; ++index)
+                    List<DbControllerUsers> controllerUsers = db.ControllerUsers.Where(uc => uc.IdUser == filling.IdUser).ToList();
+                    for (int index = 0; index < controllerUsers.Count; ++index)
                         ((List<DbControllerUsers>)controllerUsers)[index].NeedWrite = 1L;
                     ((DbManager)db).Update<DbControllerUsers>((IEnumerable<DbControllerUsers>)controllerUsers);
                     long idCar = filling.IdCar;
-                    List<FendevikDbControllerCars> controllerCars = Queryable.Where<FendevikDbControllerCars>((IQueryable<FendevikDbControllerCars>)db.ControllerCars, (Expression<Func<FendevikDbControllerCars, bool>>)(uc => uc.IdCar == (long)idCar)).ToList<FendevikDbControllerCars>();
+                    List<FendevikDbControllerCars> controllerCars = db.ControllerCars.Where(uc => uc.IdCar == (long)idCar).ToList();
                     int index1 = 0;
                     for (; index1 < ((List<FendevikDbControllerCars>)controllerCars).Count; ++index1)
                         ((List<FendevikDbControllerCars>)controllerCars)[index1].NeedWrite = 1L;
@@ -637,14 +635,14 @@ namespace SolroNor.Source.Utils
                 data = new SolroNor.Data.DbLevelMetersData();
                 if (message.m_codeMinor != 102)
                     return false;
-                IQueryable<SolroNor.Data.DbLevelMeters> metrlevel = Queryable.Where<SolroNor.Data.DbLevelMeters>((IQueryable<SolroNor.Data.DbLevelMeters>)fendevikDB.LevelMeters, (Expression<Func<SolroNor.Data.DbLevelMeters, bool>>)(lm => this._protocol._controller.Id == lm.IdController & (int)message.m_params_16_0 == (int)lm.IndexOnController));
-                if (Queryable.Count<SolroNor.Data.DbLevelMeters>(metrlevel) == 0)
+                IQueryable<SolroNor.Data.DbLevelMeters> metrlevel = fendevikDB.LevelMeters.Where(lm => this._protocol._controller.Id == lm.IdController & (int)message.m_params_16_0 == (int)lm.IndexOnController);
+                if (metrlevel.Count() == 0)
                 {
                     string str = string.Format("Сохранение показаний уровнемера. Уровнемер с номером[{0}] не найден на контроллере с ID[{1}].", message.m_params_16_0, this._protocol._controller.Id);
                     this._logger.Error(str);
                     return false;
                 }
-                data.IdLevelMeter = Queryable.First<SolroNor.Data.DbLevelMeters>(metrlevel).Id;
+                data.IdLevelMeter = metrlevel.First().Id;
                 data.IdController = this._protocol._controller.Id;
                 data.IdUser = message.m_userId;
                 data.IndexOnController = (long)message.m_params_16_0;
@@ -692,7 +690,7 @@ namespace SolroNor.Source.Utils
                 return false;
             using (FendevikDB fendevikDB = new FendevikDB())
             {
-                if (Queryable.Count<DbUsers>(Queryable.Where<DbUsers>((IQueryable<DbUsers>)fendevikDB.Users, (Expression<Func<DbUsers, bool>>)(user => user.Id == (long)message.m_userId))) == 0)
+                if (fendevikDB.Users.Count(user => user.Id == (long)message.m_userId) == 0)
                 {
                     string str = string.Format("Прием топлива. Пользователь с ID[{0}] не найден.", message.m_userId);
                     this._logger.Error(str);
@@ -701,18 +699,18 @@ namespace SolroNor.Source.Utils
                 else
                 {
                     var metrLevel = fendevikDB.LevelMeters.Where(lm => _protocol._controller.Id == lm.IdController && message.m_params_16_1 == lm.IndexOnController);
-                    if (Queryable.Count<DbLevelMeters>(metrLevel) == 0)
+                    if (metrLevel.Count() == 0)
                     {
                         string str = string.Format("Прием топлива. Уровнемер с номером[{0}] не найден на контроллере с ID[{1}].", message.m_params_16_4, this._protocol._controller.Id);
                         this._logger.Error(str);
                         return false;
                     }
-                    DbLevelMeters levelMeter = Queryable.First<DbLevelMeters>(metrLevel);
+                    DbLevelMeters levelMeter = metrLevel.First();
 
-                    IQueryable<DbTankSections> querySection = Queryable.Where<DbTankSections>((IQueryable<DbTankSections>)fendevikDB.TankSections, (Expression<Func<DbTankSections, bool>>)(section => section.IdLevelMeter == levelMeter.Id));
-                    if (Queryable.Count<DbTankSections>(querySection) == 0)
+                    IQueryable<DbTankSections> querySection = fendevikDB.TankSections.Where(section => section.IdLevelMeter == levelMeter.Id);
+                    if (querySection.Count() == 0)
                     {
-                        string str = string.Format("Прием топлива. Для секции не найден уровнемер с ID[{0}]", Queryable.First<DbLevelMeters>(metrLevel).Id);
+                        string str = string.Format("Прием топлива. Для секции не найден уровнемер с ID[{0}]", metrLevel.First().Id);
                         this._logger.Error(str);
                         return false;
                     }
@@ -725,11 +723,11 @@ namespace SolroNor.Source.Utils
                     // means this message closes a delivery rather than opening one.
                     var plist = _listMessageFillTank.Where(pourings => pourings.DateFirst == (long)time_first2);
                     bool add = false;
-                    if (Enumerable.Count<DbPourings2>(plist) == 0)
+                    if (plist.Count() == 0)
                     {
-                        var tmppourings = Queryable.Where<DbPourings2>((IQueryable<DbPourings2>)fendevikDB.Pourings2, (Expression<Func<DbPourings2, bool>>)
+                        var tmppourings = fendevikDB.Pourings2.Where
                             (pourings => pourings.DateFirst == (long)time_first2
-                            && pourings.IdSection == Queryable.First<DbTankSections>(querySection).Id));
+                            && pourings.IdSection == querySection.First().Id);
                         if (tmppourings.Count() == 0)
                         {
                             add = true;
@@ -739,7 +737,7 @@ namespace SolroNor.Source.Utils
                     }
                     if (add)
                     {
-                        messageFill.IdSection = Enumerable.First<DbTankSections>(querySection).Id;
+                        messageFill.IdSection = querySection.AsEnumerable().First().Id;
                         messageFill.OperationType = 0L;
                         System.DateTime time1 = new System.DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Unspecified).AddSeconds((double)message.m_params_32_0);
                         messageFill.DateTimeOperation = time1.Ticks;
@@ -816,7 +814,7 @@ namespace SolroNor.Source.Utils
             {
                 if (message.m_codeMinor != 107 && message.m_codeMinor != 106)
                 {
-                    if (Queryable.Count<DbUsers>(Queryable.Where<DbUsers>((IQueryable<DbUsers>)db.Users, (Expression<Func<DbUsers, bool>>)(user => user.Id == (long)message.m_userId))) == 0)
+                    if (db.Users.Count(user => user.Id == (long)message.m_userId) == 0)
                     {
                         string str = string.Format("Пользователь с ID[{0}] не найден.", message.m_userId);
                         this._logger.Error(str);
@@ -827,7 +825,7 @@ namespace SolroNor.Source.Utils
                 // The top bit of the vehicle field is masked off; an unknown vehicle id is logged
                 // and replaced by 0 rather than rejecting the dispensing.
                 uint idCar = message.m_params_32_2 & 2147483647U;
-                if ((int)idCar != 0 && Queryable.Count<FendevikDbCars>(Queryable.Where<FendevikDbCars>((IQueryable<FendevikDbCars>)db.Cars, (Expression<Func<FendevikDbCars, bool>>)(car => car.Id == (long)idCar))) == 0)
+                if ((int)idCar != 0 && db.Cars.Count(car => car.Id == (long)idCar) == 0)
                 {
                     string str = string.Format("Транспортное средство с ID[{0}] не найдено.", idCar);
                     this._logger.Error(str);
@@ -837,10 +835,10 @@ namespace SolroNor.Source.Utils
                 DateTime dateTime = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Unspecified).AddSeconds((double)message.m_time);
                 // First() throws when this controller has no pump metrology or SmartTRK row; the
                 // caller then retries and finally drops the message.
-                DbTRK_mechanical trkMetrologyBase = Queryable.First<DbTRK_mechanical>(Queryable.Where<DbTRK_mechanical>(db.TRK_mechanical, (Expression<Func<DbTRK_mechanical, bool>>)(c => c.IdController == _protocol._controller.Id)));
+                DbTRK_mechanical trkMetrologyBase = db.TRK_mechanical.First(c => c.IdController == _protocol._controller.Id);
 
-                IQueryable<FendevikDbControllerInfo> controllerInfo = Queryable.Where<FendevikDbControllerInfo>(db.ControllerInfo, (Expression<Func<FendevikDbControllerInfo, bool>>)(hw => hw.IdController == _protocol._controller.Id));
-                FendevikDbSmartTRK smartt = Queryable.First<FendevikDbSmartTRK>(Queryable.Where<FendevikDbSmartTRK>((IQueryable<FendevikDbSmartTRK>)db.SmartTRK, (Expression<Func<FendevikDbSmartTRK, bool>>)(smart1 => smart1.IdController == _protocol._controller.Id)));
+                IQueryable<FendevikDbControllerInfo> controllerInfo = db.ControllerInfo.Where(hw => hw.IdController == _protocol._controller.Id);
+                FendevikDbSmartTRK smartt = db.SmartTRK.First(smart1 => smart1.IdController == _protocol._controller.Id);
 
                 fill.IdController = _protocol._controller.Id;
                 fill.IdUser = (long)message.m_userId;
@@ -850,7 +848,7 @@ namespace SolroNor.Source.Utils
                 int index4 = 0;
                 fill.Sleeve = 0;
 
-                switch (Queryable.First<FendevikDbControllerInfo>(controllerInfo).ControllerType)
+                switch (controllerInfo.First().ControllerType)
                 {
                     case 1:
                         fuelType = trkMetrologyBase.FuelType;
@@ -959,10 +957,10 @@ namespace SolroNor.Source.Utils
                     (tank, com) => new { tank, com })
                     .Where(t => t.com.IDController == (long)_protocol._controller.Id)
                     .Select(t => t.tank);
-                if (Queryable.Count<DbTanks>(tmp) == 0)
+                if (tmp.Count() == 0)
                     fill.IdTank = 0L;
                 else
-                    fill.IdTank = Queryable.First<SolroNor.Data.DbTanks>(tmp).Id;
+                    fill.IdTank = tmp.First().Id;
                 fill.CountErrorLink = (long)message.m_params_16_3;
                 fill.StateEnd = (long)message.m_params_16_4;
             }
