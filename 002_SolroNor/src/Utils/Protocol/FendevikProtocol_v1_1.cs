@@ -60,63 +60,63 @@ internal class FendevikProtocol_v1_1 : FendevikProtocol_default
         userLimit = new UserLimit[count];
         if (check_crc)
         {
-            int num = 5;
-            ushort num2 = (ushort)(_inBuffer[num - 2] | (_inBuffer[num - 1] << 8));
-            ushort num3 = CrcHelper.CRC16(_inBuffer, num - 2);
-            if (num3 != num2)
+            int pos = 5;
+            ushort crc_orig = (ushort)(_inBuffer[pos - 2] | (_inBuffer[pos - 1] << 8));
+            ushort crc_calc = CrcHelper.CRC16(_inBuffer, pos - 2);
+            if (crc_calc != crc_orig)
             {
-                string text = $"Входящий пакет. Не совпала контрольная сумма (заголовок)[{num3:X}] - [{num2:X}].";
-                FendevikProtocol._logger.Error(text);
+                string msg = $"Входящий пакет. Не совпала контрольная сумма (заголовок)[{crc_calc:X}] - [{crc_orig:X}].";
+                FendevikProtocol._logger.Error(msg);
                 // errorLimit tells the caller why the read failed: 1 is a header CRC, 2 is a
                 // record CRC, 3 is a controller status.
                 errorLimit = 1;
                 return false;
             }
         }
-        byte[] array = new byte[MAX_SIZE_PACKET];
+        byte[] buffUser = new byte[MAX_SIZE_PACKET];
         ControllerUser controllerUser = new ControllerUser();
         for (int i = 0; i < count; i++)
         {
-            int num4 = 5 + i * (1 + sizeTrans + 2);
+            int offset = 5 + i * (1 + sizeTrans + 2);
             if (check_crc)
             {
-                int num5 = num4 + 1 + sizeTrans + 2;
-                ushort num6 = (ushort)(_inBuffer[num5 - 2] | (_inBuffer[num5 - 1] << 8));
+                int end_pos = offset + 1 + sizeTrans + 2;
+                ushort crc_orig = (ushort)(_inBuffer[end_pos - 2] | (_inBuffer[end_pos - 1] << 8));
                 // The record CRC covers the status byte and the 68 data bytes, not the CRC itself.
-                ushort num7 = CrcHelper.CRC16(_inBuffer, num4, 1 + sizeTrans);
-                if (num7 != num6)
+                ushort crc_calc = CrcHelper.CRC16(_inBuffer, offset, 1 + sizeTrans);
+                if (crc_calc != crc_orig)
                 {
-                    string text2 = $"Входящий пакет. Не совпала контрольная сумма (данные)[{num7:X}] - [{num6:X}].";
-                    FendevikProtocol._logger.Error(text2);
+                    string msg = $"Входящий пакет. Не совпала контрольная сумма (данные)[{crc_calc:X}] - [{crc_orig:X}].";
+                    FendevikProtocol._logger.Error(msg);
                     errorLimit = 2;
                     return false;
                 }
             }
-            if (_inBuffer[num4] != 0)
+            if (_inBuffer[offset] != 0)
             {
-                string text3 = $"Входящий пакет. Ошибка при чтении данных на контроллере [{i}][{_inBuffer[num4]}].";
-                FendevikProtocol._logger.Error(text3);
+                string msg = $"Входящий пакет. Ошибка при чтении данных на контроллере [{i}][{_inBuffer[offset]}].";
+                FendevikProtocol._logger.Error(msg);
                 errorLimit = 3;
                 return false;
             }
-            Array.Copy(_inBuffer, num4 + 1, array, 0, Marshal.SizeOf(controllerUser));
-            ControllerUser_v1_1 controllerUser_v1_ = ByteUtils<ControllerUser_v1_1>.FromBytes(array);
-            controllerUser_v1_.CopyToControllerUser(ref userConfig[i]);
+            Array.Copy(_inBuffer, offset + 1, buffUser, 0, Marshal.SizeOf(controllerUser));
+            ControllerUser_v1_1 user = ByteUtils<ControllerUser_v1_1>.FromBytes(buffUser);
+            user.CopyToControllerUser(ref userConfig[i]);
             // The limit fields take the last 18 bytes of the 68-byte record (user id, day limit,
             // month limit, then three 2-byte date parts), after 50 bytes of user config.
-            num4 += 50;
+            offset += 50;
             userLimit[i] = new UserLimit();
-            userLimit[i].UserId = Pack.LE_To_UInt32(_inBuffer, num4 + 1);
+            userLimit[i].UserId = Pack.LE_To_UInt32(_inBuffer, offset + 1);
             // Limits travel as hundredths. A raw 12345 becomes 123.45.
-            userLimit[i].DayLimit = Convert.ToDecimal((double)Pack.LE_To_UInt32(_inBuffer, num4 + 1 + 4) / 100.0);
-            userLimit[i].MonthLimit = Convert.ToDecimal((double)Pack.LE_To_UInt32(_inBuffer, num4 + 1 + 4 + 4) / 100.0);
+            userLimit[i].DayLimit = Convert.ToDecimal(Pack.LE_To_UInt32(_inBuffer, offset + 1 + 4) / 100.0);
+            userLimit[i].MonthLimit = Convert.ToDecimal(Pack.LE_To_UInt32(_inBuffer, offset + 1 + 4 + 4) / 100.0);
             try
             {
                 // Each date part is a 2-byte field, read as 32 bits and masked to its low 16. The
                 // year is sent as an offset from 2000.
-                int year = 2000 + (int)(Pack.LE_To_UInt32(_inBuffer, num4 + 1 + 4 + 4 + 4) & 0xFFFF);
-                int month = (int)(Pack.LE_To_UInt32(_inBuffer, num4 + 1 + 4 + 4 + 4 + 2) & 0xFFFF);
-                int day = (int)(Pack.LE_To_UInt32(_inBuffer, num4 + 1 + 4 + 4 + 4 + 2 + 2) & 0xFFFF);
+                int year = 2000 + (int)(Pack.LE_To_UInt32(_inBuffer, offset + 1 + 4 + 4 + 4) & 0xFFFF);
+                int month = (int)(Pack.LE_To_UInt32(_inBuffer, offset + 1 + 4 + 4 + 4 + 2) & 0xFFFF);
+                int day = (int)(Pack.LE_To_UInt32(_inBuffer, offset + 1 + 4 + 4 + 4 + 2 + 2) & 0xFFFF);
                 userLimit[i].DateLastFilling = new DateTime(year, month, day);
             }
             catch
@@ -157,43 +157,43 @@ internal class FendevikProtocol_v1_1 : FendevikProtocol_default
         _outBuffer[5] = (byte)((count >> 8) & 0xFF);
         // The reply has a 5-byte header, one status byte per record and a 2-byte CRC. For count =
         // 3 that is 10 bytes.
-        int num2_2 = 5 + count + 2;
-        int num = 68;
+        int size_answer = 5 + count + 2;
+        int size_oneinfo = 68;
         for (int i = 0; i < count; i++)
         {
-            int num3 = 6 + i * num;
-            ControllerUser_v1_1 controllerUser_v1_ = default(ControllerUser_v1_1);
-            controllerUser_v1_.InitFromControllerUser(config[i]);
-            byte[] bytes = ByteUtils<ControllerUser_v1_1>.GetBytes(controllerUser_v1_);
-            Array.Copy(bytes, 0, _outBuffer, num3, bytes.Length);
+            int offset = 6 + i * size_oneinfo;
+            ControllerUser_v1_1 user = default(ControllerUser_v1_1);
+            user.InitFromControllerUser(config[i]);
+            byte[] bytes = ByteUtils<ControllerUser_v1_1>.GetBytes(user);
+            Array.Copy(bytes, 0, _outBuffer, offset, bytes.Length);
             // This is the inverse of the read side: 123.45 is sent as 12345, and any fraction
             // below a hundredth is truncated.
-            uint value = (uint)(userLimit[i].DayLimit * 100m);
-            uint value2 = (uint)(userLimit[i].MonthLimit * 100m);
+            uint day_limit = (uint)(userLimit[i].DayLimit * 100m);
+            uint month_limit = (uint)(userLimit[i].MonthLimit * 100m);
             int year = userLimit[i].DateLastFilling.Year - 2000;
-            uint value3 = (uint)userLimit[i].DateLastFilling.Month;
-            uint value4 = (uint)userLimit[i].DateLastFilling.Day;
-            int num5 = num3 + Marshal.SizeOf(controllerUser_v1_);
-            Pack.UInt32_To_LE(userLimit[i].UserId, _outBuffer, num5);
-            Pack.UInt32_To_LE(value, _outBuffer, num5 + 4);
-            Pack.UInt32_To_LE(value2, _outBuffer, num5 + 8);
+            uint month = (uint)userLimit[i].DateLastFilling.Month;
+            uint day = (uint)userLimit[i].DateLastFilling.Day;
+            int limit_pos = offset + Marshal.SizeOf(user);
+            Pack.UInt32_To_LE(userLimit[i].UserId, _outBuffer, limit_pos);
+            Pack.UInt32_To_LE(day_limit, _outBuffer, limit_pos + 4);
+            Pack.UInt32_To_LE(month_limit, _outBuffer, limit_pos + 8);
             // These overlapping 4-byte writes leave only 2 bytes each, because the next write
             // covers the upper two. Year, month and day must therefore be written in this order.
-            Pack.UInt32_To_LE((uint)year, _outBuffer, num5 + 12);
-            Pack.UInt32_To_LE(value3, _outBuffer, num5 + 12 + 2);
-            Pack.UInt32_To_LE(value4, _outBuffer, num5 + 12 + 2 + 2);
+            Pack.UInt32_To_LE((uint)year, _outBuffer, limit_pos + 12);
+            Pack.UInt32_To_LE(month, _outBuffer, limit_pos + 12 + 2);
+            Pack.UInt32_To_LE(day, _outBuffer, limit_pos + 12 + 2 + 2);
         }
-        SendCommand(6 + count * num, num2_2, "SetConfigUserLimit_120_4", false, true);
+        SendCommand(6 + count * size_oneinfo, size_answer, "SetConfigUserLimit_120_4", false, true);
         if (check_crc)
         {
-            int num9 = num2_2;
-            ushort num10 = (ushort)(_inBuffer[num9 - 2] | (_inBuffer[num9 - 1] << 8));
+            int end_pos = size_answer;
+            ushort crc_orig = (ushort)(_inBuffer[end_pos - 2] | (_inBuffer[end_pos - 1] << 8));
             // The reply CRC covers only the per-record status bytes.
-            ushort num11 = CrcHelper.CRC16(_inBuffer, 5, count);
-            if (num11 != num10)
+            ushort crc_calc = CrcHelper.CRC16(_inBuffer, 5, count);
+            if (crc_calc != crc_orig)
             {
-                string text = $"Входящий пакет. Не совпала контрольная сумма (данные)[{num11:X}] - [{num10:X}].";
-                FendevikProtocol._logger.Error(text);
+                string msg = $"Входящий пакет. Не совпала контрольная сумма (данные)[{crc_calc:X}] - [{crc_orig:X}].";
+                FendevikProtocol._logger.Error(msg);
                 return false;
             }
         }
@@ -203,8 +203,8 @@ internal class FendevikProtocol_v1_1 : FendevikProtocol_default
             // record.
             if (_inBuffer[5 + j] != 0)
             {
-                string text2 = $"Входящий пакет. Ошибка при записи данных на контроллере [{j}][{_inBuffer[5 + j]}].";
-                FendevikProtocol._logger.Error(text2);
+                string msg = $"Входящий пакет. Ошибка при записи данных на контроллере [{j}][{_inBuffer[5 + j]}].";
+                FendevikProtocol._logger.Error(msg);
                 return false;
             }
         }
@@ -237,26 +237,26 @@ internal class FendevikProtocol_v1_1 : FendevikProtocol_default
         _outBuffer[4] = (byte)(count & 0xFF);
         _outBuffer[5] = (byte)((count >> 8) & 0xFF);
         // Each organization price record takes 18 bytes in the request.
-        int num = 18;
+        int size_oneinfo = 18;
         for (int i = 0; i < count; i++)
         {
-            int num2 = 6 + i * num;
-            OrgPrice_v1_0 orgPrice_v1_ = default(OrgPrice_v1_0);
-            orgPrice_v1_.InitFromOrganisationPrice(orgPrice[i]);
-            byte[] bytes = ByteUtils<OrgPrice_v1_0>.GetBytes(orgPrice_v1_);
-            Array.Copy(bytes, 0, _outBuffer, num2, bytes.Length);
+            int offset = 6 + i * size_oneinfo;
+            OrgPrice_v1_0 org = default(OrgPrice_v1_0);
+            org.InitFromOrganisationPrice(orgPrice[i]);
+            byte[] bytes = ByteUtils<OrgPrice_v1_0>.GetBytes(org);
+            Array.Copy(bytes, 0, _outBuffer, offset, bytes.Length);
         }
-        int num3 = 5 + count + 2;
-        SendCommand(6 + count * num, num3, "SetConfigOrganization_120_14", false, true);
+        int size_answer = 5 + count + 2;
+        SendCommand(6 + count * size_oneinfo, size_answer, "SetConfigOrganization_120_14", false, true);
         if (check_crc)
         {
-            int num4 = num3;
-            ushort num5 = (ushort)(_inBuffer[num4 - 2] | (_inBuffer[num4 - 1] << 8));
-            ushort num6 = CrcHelper.CRC16(_inBuffer, 5, count);
-            if (num6 != num5)
+            int end_pos = size_answer;
+            ushort crc_orig = (ushort)(_inBuffer[end_pos - 2] | (_inBuffer[end_pos - 1] << 8));
+            ushort crc_calc = CrcHelper.CRC16(_inBuffer, 5, count);
+            if (crc_calc != crc_orig)
             {
-                string text = $"Входящий пакет. Не совпала контрольная сумма (данные)[{num6:X}] - [{num5:X}].";
-                FendevikProtocol._logger.Error(text);
+                string msg = $"Входящий пакет. Не совпала контрольная сумма (данные)[{crc_calc:X}] - [{crc_orig:X}].";
+                FendevikProtocol._logger.Error(msg);
                 return false;
             }
         }
@@ -264,8 +264,8 @@ internal class FendevikProtocol_v1_1 : FendevikProtocol_default
         {
             if (_inBuffer[5 + j] != 0)
             {
-                string text2 = $"Входящий пакет. Ошибка при записи данных на контроллере [{j}][{_inBuffer[5 + j]}].";
-                FendevikProtocol._logger.Error(text2);
+                string msg = $"Входящий пакет. Ошибка при записи данных на контроллере [{j}][{_inBuffer[5 + j]}].";
+                FendevikProtocol._logger.Error(msg);
                 return false;
             }
         }
