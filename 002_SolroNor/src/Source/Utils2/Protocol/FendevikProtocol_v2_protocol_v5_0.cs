@@ -44,30 +44,30 @@ namespace SolroNor.Source.Utils2.Protocol
         return false;
       ControllerHardwareConfig_v2_1 controllerHardwareConfig21 = new ControllerHardwareConfig_v2_1();
       controllerHardwareConfig21.GetInDatabase(controller, info, param, mech);
-      uint num1 = Crc32Algorithm.Compute(controllerHardwareConfig21.ToArray());
+      uint hashOfMyController = Crc32Algorithm.Compute(controllerHardwareConfig21.ToArray());
       // The hardware block is read when its checksum differs or when ReadYesSettings forces it.
       // True is returned only after a read. False means either no connection or that the stored
       // CPU IDs were reported instead.
-      if ((int) num1 != (int) hash || ReadYesSettings)
+      if ((int) hashOfMyController != (int) hash || ReadYesSettings)
       {
         FormMain._logger.Debug("GetDataOfController hash!={0}, My hash={1}", new object[2]
         {
-          (object) hash,
-          (object) num1
+          hash,
+          hashOfMyController
         });
-        Packet destination = (Packet) new CryptPacket(new CryptInfo((int) this._address, this._dataLinkProtocol.indexCommand, 0, new byte[2]
+        Packet request = new CryptPacket(new CryptInfo((int) this._address, this._dataLinkProtocol.indexCommand, 0, new byte[2]
         {
           (byte) 13,
           (byte) 1
         }, this._dataLinkProtocol.IV));
         int maxResult = 64;
         byte[] expectedAnswer = new byte[2]{ (byte) 13, (byte) 1 };
-        byte[] data = this._dataLinkProtocol.DoExchange(destination, true, "GetDataOfController - 13.1", maxResult, expectedAnswer).Data;
-        byte[] source = new byte[Marshal.SizeOf(typeof (ControllerHardwareConfig_v2_1))];
+        byte[] data = this._dataLinkProtocol.DoExchange(request, true, "GetDataOfController - 13.1", maxResult, expectedAnswer).Data;
+        byte[] structDevice = new byte[Marshal.SizeOf(typeof (ControllerHardwareConfig_v2_1))];
         // The struct is taken from offset 5 of the answer. Its size comes from the marshalled
         // layout, so the answer must hold at least 5 plus that many bytes.
-        Array.Copy((Array) data, 5, (Array) source, 0, Marshal.SizeOf(typeof (ControllerHardwareConfig_v2_1)));
-        ControllerHardwareConfig_v2_1.FromBytes(source).SetInDatabase(ref controller, ref info, ref param, ref mech, out ID);
+        Array.Copy(data, 5, structDevice, 0, Marshal.SizeOf(typeof (ControllerHardwareConfig_v2_1)));
+        ControllerHardwareConfig_v2_1.FromBytes(structDevice).SetInDatabase(ref controller, ref info, ref param, ref mech, out ID);
         return true;
       }
       // When the hash matches, the CPU IDs come from the stored controller record in slots 1 to 3,
@@ -88,17 +88,17 @@ namespace SolroNor.Source.Utils2.Protocol
         return false;
       ControllerInterfaceVersion_v2_1 interfaceVersionV21 = new ControllerInterfaceVersion_v2_1();
       interfaceVersionV21.GetInDatabase(device, info, mech);
-      uint num = Crc32Algorithm.Compute(interfaceVersionV21.ToArray());
+      uint hashOfMyController = Crc32Algorithm.Compute(interfaceVersionV21.ToArray());
       // A version block is fetched only for the device and hash pairing that the condition
       // accepts. In every case the method reports true once the connection is open.
-      if (device == Device_ForBs_ver2.Indicator && (int) num != (int) hash.HashInterfacePanelOrIndicator || device == Device_ForBs_ver2.KeyBoard && (int) num != (int) hash.HashKeyboard || device == Device_ForBs_ver2.InterfacePanel && (int) num != (int) hash.HashInterfacePanelOrIndicator)
+      if (device == Device_ForBs_ver2.Indicator && (int) hashOfMyController != (int) hash.HashInterfacePanelOrIndicator || device == Device_ForBs_ver2.KeyBoard && (int) hashOfMyController != (int) hash.HashKeyboard || device == Device_ForBs_ver2.InterfacePanel && (int) hashOfMyController != (int) hash.HashInterfacePanelOrIndicator)
       {
         FormMain._logger.Debug("GetFirmwareHardwareInterface hash!={0}, My hash={1}", new object[2]
         {
-          (object) hash,
-          (object) num
+          hash,
+          hashOfMyController
         });
-        Packet destination = (Packet) new CryptPacket(new CryptInfo((int) this._address, this._dataLinkProtocol.indexCommand, 0, new byte[3]
+        Packet request = new CryptPacket(new CryptInfo((int) this._address, this._dataLinkProtocol.indexCommand, 0, new byte[3]
         {
           (byte) 13,
           (byte) 3,
@@ -106,12 +106,12 @@ namespace SolroNor.Source.Utils2.Protocol
         }, this._dataLinkProtocol.IV));
         int maxResult = 16;
         byte[] expectedAnswer = new byte[2]{ (byte) 13, (byte) 3 };
-        byte[] data = this._dataLinkProtocol.DoExchange(destination, true, "GetFirmwareHardwareInterface - 13.3", maxResult, expectedAnswer).Data;
-        byte[] source = new byte[Marshal.SizeOf(typeof (ControllerInterfaceVersion_v2_1))];
+        byte[] data = this._dataLinkProtocol.DoExchange(request, true, "GetFirmwareHardwareInterface - 13.3", maxResult, expectedAnswer).Data;
+        byte[] structDevice = new byte[Marshal.SizeOf(typeof (ControllerInterfaceVersion_v2_1))];
         // As in the hardware read, the payload starts at offset 5 and is cut to the marshalled
         // size of the version struct.
-        Array.Copy((Array) data, 5, (Array) source, 0, Marshal.SizeOf(typeof (ControllerInterfaceVersion_v2_1)));
-        ControllerInterfaceVersion_v2_1.FromBytes(source).SetInDatabase(device, ref info, ref mech);
+        Array.Copy(data, 5, structDevice, 0, Marshal.SizeOf(typeof (ControllerInterfaceVersion_v2_1)));
+        ControllerInterfaceVersion_v2_1.FromBytes(structDevice).SetInDatabase(device, ref info, ref mech);
       }
       return true;
     }
@@ -132,60 +132,60 @@ namespace SolroNor.Source.Utils2.Protocol
         throw new DataLinkProtocol2Exception("Не верная версия конфигурации для чтения с контроллера. Пожалуйста обновите программу!", 100);
       ControllerSettingsGSM controllerSettingsGsm = new ControllerSettingsGSM();
       controllerSettingsGsm.SetFromDatabase(modem, info);
-      byte[] bytes1 = controllerSettingsGsm.ToArray();
+      byte[] structGSM = controllerSettingsGsm.ToArray();
       ControllerSettingsSvoyClub controllerSettingsSvoyClub = new ControllerSettingsSvoyClub();
       controllerSettingsSvoyClub.SetFromDatabase(mech, price);
-      byte[] bytes2 = controllerSettingsSvoyClub.ToArray();
+      byte[] structSvoyClub = controllerSettingsSvoyClub.ToArray();
       ControllerSettingsCriticalLevel settingsCriticalLevel = new ControllerSettingsCriticalLevel();
       settingsCriticalLevel.SetFromDatabase(controller);
-      byte[] bytes3 = settingsCriticalLevel.ToArray();
+      byte[] structCriticalLevel = settingsCriticalLevel.ToArray();
       // There are always exactly four level-meter slots, each of the marshalled struct size.
       // listLevelMeters and listLevelMeterParams must both hold at least four items, or indexing
       // throws.
-      int length = Marshal.SizeOf(typeof (ControllerSettingsLevelMeter));
-      byte[] destinationArray1 = new byte[length * 4];
+      int structLevelMeterSize = Marshal.SizeOf(typeof (ControllerSettingsLevelMeter));
+      byte[] structLevelMetersBuff = new byte[structLevelMeterSize * 4];
       for (int index = 0; index < 4; ++index)
       {
         ControllerSettingsLevelMeter settingsLevelMeter = new ControllerSettingsLevelMeter();
         settingsLevelMeter.SetFromDatabase(listLevelMeters[index], listLevelMeterParams[index]);
-        Array.Copy((Array) settingsLevelMeter.ToArray(), 0, (Array) destinationArray1, index * length, length);
+        Array.Copy(settingsLevelMeter.ToArray(), 0, structLevelMetersBuff, index * structLevelMeterSize, structLevelMeterSize);
       }
       ControllerSettingsSmartTRK_v3 controllerSettingsSmartTrkV3 = new ControllerSettingsSmartTRK_v3();
       // The dispenser block also takes the first level meter's parameters, so slot 0 feeds two
       // blocks.
       controllerSettingsSmartTrkV3.SetFromDatabase(mech, smart, controller, listLevelMeterParams[0], info);
-      byte[] bytes5 = controllerSettingsSmartTrkV3.ToArray();
+      byte[] structSmartTRK = controllerSettingsSmartTrkV3.ToArray();
       ControllerSettingsMechTRK_v2_1 controllerSettingsMechTrkV21 = new ControllerSettingsMechTRK_v2_1();
       controllerSettingsMechTrkV21.SetFromDatabase(mech);
-      byte[] bytes6 = controllerSettingsMechTrkV21.ToArray();
+      byte[] structMechTRK = controllerSettingsMechTrkV21.ToArray();
       ControllerSettingsPrinterCheck settingsPrinterCheck = new ControllerSettingsPrinterCheck();
       settingsPrinterCheck.SetFromDatabase(printer);
-      byte[] bytes7 = settingsPrinterCheck.ToArray();
+      byte[] structPrinterCheck = settingsPrinterCheck.ToArray();
       // The frame is two command bytes followed by the seven settings blocks packed back to back.
       // Each offset is the sum of the lengths before it.
-      byte[] destinationArray2 = new byte[2 + bytes1.Length + bytes2.Length + bytes3.Length + destinationArray1.Length + bytes5.Length + bytes6.Length + bytes7.Length];
-      destinationArray2[0] = (byte) 14;
-      destinationArray2[1] = (byte) 2;
-      Array.Copy((Array) bytes1, 0, (Array) destinationArray2, 2, bytes1.Length);
-      Array.Copy((Array) bytes2, 0, (Array) destinationArray2, 2 + bytes1.Length, bytes2.Length);
-      Array.Copy((Array) bytes3, 0, (Array) destinationArray2, 2 + bytes1.Length + bytes2.Length, bytes3.Length);
-      Array.Copy((Array) destinationArray1, 0, (Array) destinationArray2, 2 + bytes1.Length + bytes2.Length + bytes3.Length, destinationArray1.Length);
-      Array.Copy((Array) bytes5, 0, (Array) destinationArray2, 2 + bytes1.Length + bytes2.Length + bytes3.Length + destinationArray1.Length, bytes5.Length);
-      Array.Copy((Array) bytes6, 0, (Array) destinationArray2, 2 + bytes1.Length + bytes2.Length + bytes3.Length + destinationArray1.Length + bytes5.Length, bytes6.Length);
-      Array.Copy((Array) bytes7, 0, (Array) destinationArray2, 2 + bytes1.Length + bytes2.Length + bytes3.Length + destinationArray1.Length + bytes5.Length + bytes6.Length, bytes7.Length);
+      byte[] raw_structSettings = new byte[2 + structGSM.Length + structSvoyClub.Length + structCriticalLevel.Length + structLevelMetersBuff.Length + structSmartTRK.Length + structMechTRK.Length + structPrinterCheck.Length];
+      raw_structSettings[0] = (byte) 14;
+      raw_structSettings[1] = (byte) 2;
+      Array.Copy(structGSM, 0, raw_structSettings, 2, structGSM.Length);
+      Array.Copy(structSvoyClub, 0, raw_structSettings, 2 + structGSM.Length, structSvoyClub.Length);
+      Array.Copy(structCriticalLevel, 0, raw_structSettings, 2 + structGSM.Length + structSvoyClub.Length, structCriticalLevel.Length);
+      Array.Copy(structLevelMetersBuff, 0, raw_structSettings, 2 + structGSM.Length + structSvoyClub.Length + structCriticalLevel.Length, structLevelMetersBuff.Length);
+      Array.Copy(structSmartTRK, 0, raw_structSettings, 2 + structGSM.Length + structSvoyClub.Length + structCriticalLevel.Length + structLevelMetersBuff.Length, structSmartTRK.Length);
+      Array.Copy(structMechTRK, 0, raw_structSettings, 2 + structGSM.Length + structSvoyClub.Length + structCriticalLevel.Length + structLevelMetersBuff.Length + structSmartTRK.Length, structMechTRK.Length);
+      Array.Copy(structPrinterCheck, 0, raw_structSettings, 2 + structGSM.Length + structSvoyClub.Length + structCriticalLevel.Length + structLevelMetersBuff.Length + structSmartTRK.Length + structMechTRK.Length, structPrinterCheck.Length);
       if (info.ControllerType == 1L)
       {
         // For ControllerType 1 the third byte of the dispenser block is forced to zero, and the
         // block is copied again over its slot. The checksum therefore covers the zeroed byte,
         // which it has to do to match the controller's hash for that type.
-        bytes5[2] = (byte) 0;
-        Array.Copy((Array) bytes5, 0, (Array) destinationArray2, 2 + bytes1.Length + bytes2.Length + bytes3.Length + destinationArray1.Length, bytes5.Length);
+        structSmartTRK[2] = (byte) 0;
+        Array.Copy(structSmartTRK, 0, raw_structSettings, 2 + structGSM.Length + structSvoyClub.Length + structCriticalLevel.Length + structLevelMetersBuff.Length, structSmartTRK.Length);
       }
       // The checksum skips the two command bytes, so 14.1 and 14.2 frames with the same settings
       // give the same hash. For example, a 300-byte frame is hashed over its last 298 bytes.
-      byte[] destinationArray3 = new byte[destinationArray2.Length - 2];
-      Array.Copy((Array) destinationArray2, 2, (Array) destinationArray3, 0, destinationArray3.Length);
-      return (int) Crc32Algorithm.Compute(destinationArray3) == (int) hashConfiguration;
+      byte[] raw_structSettingsNoCommand = new byte[raw_structSettings.Length - 2];
+      Array.Copy(raw_structSettings, 2, raw_structSettingsNoCommand, 0, raw_structSettingsNoCommand.Length);
+      return (int) Crc32Algorithm.Compute(raw_structSettingsNoCommand) == (int) hashConfiguration;
     }
 
     public override bool GetSettingsController(
@@ -202,67 +202,67 @@ namespace SolroNor.Source.Utils2.Protocol
     {
       ControllerSettingsGSM controllerSettingsGsm = new ControllerSettingsGSM();
       controllerSettingsGsm.SetFromDatabase(modem, info);
-      byte[] bytes1 = controllerSettingsGsm.ToArray();
+      byte[] structGSM = controllerSettingsGsm.ToArray();
       ControllerSettingsSvoyClub controllerSettingsSvoyClub = new ControllerSettingsSvoyClub();
       controllerSettingsSvoyClub.SetFromDatabase(mech, price);
-      byte[] bytes2 = controllerSettingsSvoyClub.ToArray();
+      byte[] structSvoyClub = controllerSettingsSvoyClub.ToArray();
       ControllerSettingsCriticalLevel settingsCriticalLevel = new ControllerSettingsCriticalLevel();
       settingsCriticalLevel.SetFromDatabase(controller);
-      byte[] bytes3 = settingsCriticalLevel.ToArray();
+      byte[] structCriticalLevel = settingsCriticalLevel.ToArray();
       // This is the same four-slot level-meter layout as in the write path. Both lists need at
       // least four entries.
-      int length = Marshal.SizeOf(typeof (ControllerSettingsLevelMeter));
-      byte[] destinationArray1 = new byte[length * 4];
+      int structLevelMeterSize = Marshal.SizeOf(typeof (ControllerSettingsLevelMeter));
+      byte[] structLevelMetersBuff = new byte[structLevelMeterSize * 4];
       for (int index = 0; index < 4; ++index)
       {
         ControllerSettingsLevelMeter settingsLevelMeter = new ControllerSettingsLevelMeter();
         settingsLevelMeter.SetFromDatabase(listLevelMeters[index], listLevelMeterParams[index]);
-        Array.Copy((Array) settingsLevelMeter.ToArray(), 0, (Array) destinationArray1, index * length, length);
+        Array.Copy(settingsLevelMeter.ToArray(), 0, structLevelMetersBuff, index * structLevelMeterSize, structLevelMeterSize);
       }
       ControllerSettingsSmartTRK_v3 controllerSettingsSmartTrkV3 = new ControllerSettingsSmartTRK_v3();
       controllerSettingsSmartTrkV3.SetFromDatabase(mech, smart, controller, listLevelMeterParams[0], info);
-      byte[] bytes5 = controllerSettingsSmartTrkV3.ToArray();
+      byte[] structSmartTRK = controllerSettingsSmartTrkV3.ToArray();
       ControllerSettingsMechTRK_v2_1 controllerSettingsMechTrkV21 = new ControllerSettingsMechTRK_v2_1();
       controllerSettingsMechTrkV21.SetFromDatabase(mech);
-      byte[] bytes6 = controllerSettingsMechTrkV21.ToArray();
+      byte[] structMechTRK = controllerSettingsMechTrkV21.ToArray();
       ControllerSettingsPrinterCheck settingsPrinterCheck = new ControllerSettingsPrinterCheck();
       settingsPrinterCheck.SetFromDatabase(printer);
-      byte[] bytes7 = settingsPrinterCheck.ToArray();
-      byte[] destinationArray2 = new byte[2 + bytes1.Length + bytes2.Length + bytes3.Length + destinationArray1.Length + bytes5.Length + bytes6.Length + bytes7.Length];
-      destinationArray2[0] = (byte) 14;
-      destinationArray2[1] = (byte) 1;
-      Array.Copy((Array) bytes1, 0, (Array) destinationArray2, 2, bytes1.Length);
-      Array.Copy((Array) bytes2, 0, (Array) destinationArray2, 2 + bytes1.Length, bytes2.Length);
-      Array.Copy((Array) bytes3, 0, (Array) destinationArray2, 2 + bytes1.Length + bytes2.Length, bytes3.Length);
-      Array.Copy((Array) destinationArray1, 0, (Array) destinationArray2, 2 + bytes1.Length + bytes2.Length + bytes3.Length, destinationArray1.Length);
-      Array.Copy((Array) bytes5, 0, (Array) destinationArray2, 2 + bytes1.Length + bytes2.Length + bytes3.Length + destinationArray1.Length, bytes5.Length);
-      Array.Copy((Array) bytes6, 0, (Array) destinationArray2, 2 + bytes1.Length + bytes2.Length + bytes3.Length + destinationArray1.Length + bytes5.Length, bytes6.Length);
-      Array.Copy((Array) bytes7, 0, (Array) destinationArray2, 2 + bytes1.Length + bytes2.Length + bytes3.Length + destinationArray1.Length + bytes5.Length + bytes6.Length, bytes7.Length);
+      byte[] structPrinterCheck = settingsPrinterCheck.ToArray();
+      byte[] raw_structSettings = new byte[2 + structGSM.Length + structSvoyClub.Length + structCriticalLevel.Length + structLevelMetersBuff.Length + structSmartTRK.Length + structMechTRK.Length + structPrinterCheck.Length];
+      raw_structSettings[0] = (byte) 14;
+      raw_structSettings[1] = (byte) 1;
+      Array.Copy(structGSM, 0, raw_structSettings, 2, structGSM.Length);
+      Array.Copy(structSvoyClub, 0, raw_structSettings, 2 + structGSM.Length, structSvoyClub.Length);
+      Array.Copy(structCriticalLevel, 0, raw_structSettings, 2 + structGSM.Length + structSvoyClub.Length, structCriticalLevel.Length);
+      Array.Copy(structLevelMetersBuff, 0, raw_structSettings, 2 + structGSM.Length + structSvoyClub.Length + structCriticalLevel.Length, structLevelMetersBuff.Length);
+      Array.Copy(structSmartTRK, 0, raw_structSettings, 2 + structGSM.Length + structSvoyClub.Length + structCriticalLevel.Length + structLevelMetersBuff.Length, structSmartTRK.Length);
+      Array.Copy(structMechTRK, 0, raw_structSettings, 2 + structGSM.Length + structSvoyClub.Length + structCriticalLevel.Length + structLevelMetersBuff.Length + structSmartTRK.Length, structMechTRK.Length);
+      Array.Copy(structPrinterCheck, 0, raw_structSettings, 2 + structGSM.Length + structSvoyClub.Length + structCriticalLevel.Length + structLevelMetersBuff.Length + structSmartTRK.Length + structMechTRK.Length, structPrinterCheck.Length);
       if (info.ControllerType == 1L)
       {
         // This zeroing must stay in step with GetSettingsController_noRun and
         // SetSettingsController, or the three checksums will disagree for ControllerType 1.
-        bytes5[2] = (byte) 0;
-        Array.Copy((Array) bytes5, 0, (Array) destinationArray2, 2 + bytes1.Length + bytes2.Length + bytes3.Length + destinationArray1.Length, bytes5.Length);
+        structSmartTRK[2] = (byte) 0;
+        Array.Copy(structSmartTRK, 0, raw_structSettings, 2 + structGSM.Length + structSvoyClub.Length + structCriticalLevel.Length + structLevelMetersBuff.Length, structSmartTRK.Length);
       }
       // The two-byte command prefix is left out of the hash, so this value can be compared with
       // the one computed in GetSettingsController_noRun and SetSettingsController.
-      byte[] destinationArray3 = new byte[destinationArray2.Length - 2];
-      Array.Copy((Array) destinationArray2, 2, (Array) destinationArray3, 0, destinationArray3.Length);
-      uint num = Crc32Algorithm.Compute(destinationArray3);
+      byte[] raw_structSettingsNoCommand = new byte[raw_structSettings.Length - 2];
+      Array.Copy(raw_structSettings, 2, raw_structSettingsNoCommand, 0, raw_structSettingsNoCommand.Length);
+      uint raw_structSettingsNoCommandHash = Crc32Algorithm.Compute(raw_structSettingsNoCommand);
       // This method returns true when the local settings already match the controller's hash, and
       // it then opens no connection. It returns false both after a successful read and when the
       // connection fails.
-      if ((int) num != (int) hashConfiguration)
+      if ((int) raw_structSettingsNoCommandHash != (int) hashConfiguration)
       {
         FormMain._logger.Debug("GetSettingsController hash!={0}, My hash={1}", new object[2]
         {
-          (object) hashConfiguration,
-          (object) num
+          hashConfiguration,
+          raw_structSettingsNoCommandHash
         });
         if (!this.OpenConnection())
           return false;
-        Packet destination = (Packet) new CryptPacket(new CryptInfo((int) this._address, this._dataLinkProtocol.indexCommand, 0, new byte[2]
+        Packet request = new CryptPacket(new CryptInfo((int) this._address, this._dataLinkProtocol.indexCommand, 0, new byte[2]
         {
           (byte) 14,
           (byte) 1
@@ -271,67 +271,67 @@ namespace SolroNor.Source.Utils2.Protocol
         // all seven settings blocks.
         int maxAnswerLength = 416;
         byte[] expectedAnswer = new byte[2]{ (byte) 14, (byte) 1 };
-        Packet packet = this._dataLinkProtocol.DoExchange(destination, true, "GetSettingsController - 14.1", maxAnswerLength, expectedAnswer);
+        Packet packet = this._dataLinkProtocol.DoExchange(request, true, "GetSettingsController - 14.1", maxAnswerLength, expectedAnswer);
         FormMain._logger.Debug("GetSettingsController - 14.1 Answer: " + this.GetData(packet));
-        int sizeOf1 = Marshal.SizeOf(typeof (ControllerSettingsGSM));
-        byte[] source1 = new byte[sizeOf1];
+        int sizeGSM = Marshal.SizeOf(typeof (ControllerSettingsGSM));
+        byte[] raw_GSM = new byte[sizeGSM];
         // The settings start at offset 5 of the answer data. The blocks follow one another in the
         // same order used when the frame is built: GSM, loyalty club, critical level, four level
         // meters, dispenser, mechanics and printer. Changing the order or the size of any struct
         // shifts every block after it.
-        int sourceIndex = 5;
-        Array.Copy((Array) packet.Data, sourceIndex, (Array) source1, 0, sizeOf1);
-        FormMain._logger.Debug("GSM" + this.GetData(source1));
-        int num1 = sourceIndex + sizeOf1;
-        ControllerSettingsGSM fromBytes1 = ControllerSettingsGSM.FromBytes(source1);
-        int sizeOf2 = Marshal.SizeOf(typeof (ControllerSettingsSvoyClub));
-        byte[] source2 = new byte[sizeOf2];
-        Array.Copy((Array) packet.Data, num1, (Array) source2, 0, sizeOf2);
-        FormMain._logger.Debug("SVOYCLUB" + this.GetData(source2));
-        int num2 = num1 + sizeOf2;
-        ControllerSettingsSvoyClub fromBytes2 = ControllerSettingsSvoyClub.FromBytes(source2);
-        int sizeOf3 = Marshal.SizeOf(typeof (ControllerSettingsCriticalLevel));
-        byte[] source3 = new byte[sizeOf3];
-        Array.Copy((Array) packet.Data, num2, (Array) source3, 0, sizeOf3);
-        FormMain._logger.Debug("LEVELCRITIC" + this.GetData(source3));
-        int num3 = num2 + sizeOf3;
-        settingsCriticalLevel = ControllerSettingsCriticalLevel.FromBytes(source3);
-        length = Marshal.SizeOf(typeof (ControllerSettingsLevelMeter));
+        int offsetGSM = 5;
+        Array.Copy(packet.Data, offsetGSM, raw_GSM, 0, sizeGSM);
+        FormMain._logger.Debug("GSM" + this.GetData(raw_GSM));
+        int offsetSvoyClub = offsetGSM + sizeGSM;
+        ControllerSettingsGSM settingsGSM = ControllerSettingsGSM.FromBytes(raw_GSM);
+        int sizeSvoyClub = Marshal.SizeOf(typeof (ControllerSettingsSvoyClub));
+        byte[] raw_SvoyClub = new byte[sizeSvoyClub];
+        Array.Copy(packet.Data, offsetSvoyClub, raw_SvoyClub, 0, sizeSvoyClub);
+        FormMain._logger.Debug("SVOYCLUB" + this.GetData(raw_SvoyClub));
+        int offsetCriticalLevel = offsetSvoyClub + sizeSvoyClub;
+        ControllerSettingsSvoyClub settingsSvoyClub = ControllerSettingsSvoyClub.FromBytes(raw_SvoyClub);
+        int sizeCriticalLevel = Marshal.SizeOf(typeof (ControllerSettingsCriticalLevel));
+        byte[] raw_CriticalLevel = new byte[sizeCriticalLevel];
+        Array.Copy(packet.Data, offsetCriticalLevel, raw_CriticalLevel, 0, sizeCriticalLevel);
+        FormMain._logger.Debug("LEVELCRITIC" + this.GetData(raw_CriticalLevel));
+        int offset = offsetCriticalLevel + sizeCriticalLevel;
+        settingsCriticalLevel = ControllerSettingsCriticalLevel.FromBytes(raw_CriticalLevel);
+        structLevelMeterSize = Marshal.SizeOf(typeof (ControllerSettingsLevelMeter));
         ControllerSettingsLevelMeter[] settingsLevelMeterArray = new ControllerSettingsLevelMeter[4];
-        byte[] destinationArray4 = new byte[4 * length];
+        byte[] levelMeters_array = new byte[4 * structLevelMeterSize];
         for (int index = 0; index < 4; ++index)
         {
-          byte[] source4 = new byte[length];
-          Array.Copy((Array) packet.Data, num3, (Array) source4, 0, length);
-          Array.Copy((Array) source4, 0, (Array) destinationArray4, index * length, length);
-          FormMain._logger.Debug("ARRAY LEVEL" + this.GetData(source4));
-          num3 += length;
-          settingsLevelMeterArray[index] = ControllerSettingsLevelMeter.FromBytes(source4);
+          byte[] raw_LevelMeter = new byte[structLevelMeterSize];
+          Array.Copy(packet.Data, offset, raw_LevelMeter, 0, structLevelMeterSize);
+          Array.Copy(raw_LevelMeter, 0, levelMeters_array, index * structLevelMeterSize, structLevelMeterSize);
+          FormMain._logger.Debug("ARRAY LEVEL" + this.GetData(raw_LevelMeter));
+          offset += structLevelMeterSize;
+          settingsLevelMeterArray[index] = ControllerSettingsLevelMeter.FromBytes(raw_LevelMeter);
         }
-        int sizeOf4 = Marshal.SizeOf(typeof (ControllerSettingsSmartTRK_v3));
-        byte[] source5 = new byte[sizeOf4];
-        Array.Copy((Array) packet.Data, num3, (Array) source5, 0, sizeOf4);
-        FormMain._logger.Debug("smart" + this.GetData(source5));
-        int num4 = num3 + sizeOf4;
-        ControllerSettingsSmartTRK_v3 fromBytes3 = ControllerSettingsSmartTRK_v3.FromBytes(source5);
-        int sizeOf5 = Marshal.SizeOf(typeof (ControllerSettingsMechTRK_v2_1));
-        byte[] source6 = new byte[sizeOf5];
-        Array.Copy((Array) packet.Data, num4, (Array) source6, 0, sizeOf5);
-        int num5 = num4 + sizeOf5;
-        FormMain._logger.Debug("mech" + this.GetData(source6));
-        ControllerSettingsMechTRK_v2_1 fromBytes4 = ControllerSettingsMechTRK_v2_1.FromBytes(source6);
-        FormMain._logger.Debug("ID_FUEL=" + fromBytes4.TypeFuel.ToString());
+        int sizeSmartTRK = Marshal.SizeOf(typeof (ControllerSettingsSmartTRK_v3));
+        byte[] raw_SmartReader = new byte[sizeSmartTRK];
+        Array.Copy(packet.Data, offset, raw_SmartReader, 0, sizeSmartTRK);
+        FormMain._logger.Debug("smart" + this.GetData(raw_SmartReader));
+        int offsetMech = offset + sizeSmartTRK;
+        ControllerSettingsSmartTRK_v3 settingsSmartTRK = ControllerSettingsSmartTRK_v3.FromBytes(raw_SmartReader);
+        int sizeMechTRK = Marshal.SizeOf(typeof (ControllerSettingsMechTRK_v2_1));
+        byte[] raw_MechReader = new byte[sizeMechTRK];
+        Array.Copy(packet.Data, offsetMech, raw_MechReader, 0, sizeMechTRK);
+        int offsetPrinter = offsetMech + sizeMechTRK;
+        FormMain._logger.Debug("mech" + this.GetData(raw_MechReader));
+        ControllerSettingsMechTRK_v2_1 settingsMech = ControllerSettingsMechTRK_v2_1.FromBytes(raw_MechReader);
+        FormMain._logger.Debug("ID_FUEL=" + settingsMech.TypeFuel.ToString());
         FormMain._logger.Debug("ID_FUEL svoyclub=" + mech.SvoyClubFuelType.ToString());
         // The GSM and loyalty club blocks are stored before the printer block is read. If the
         // printer parse throws, the modem and mech changes are already made.
-        fromBytes1.SetInDatabase(ref modem, ref info);
-        fromBytes2.SetInDatabase(ref mech);
-        int sizeOf6 = Marshal.SizeOf(typeof (ControllerSettingsPrinterCheck));
-        byte[] source7 = new byte[sizeOf6];
-        Array.Copy((Array) packet.Data, num5, (Array) source7, 0, sizeOf6);
-        FormMain._logger.Debug("smart" + this.GetData(source5));
-        int num6 = num5 + sizeOf6;
-        settingsPrinterCheck = ControllerSettingsPrinterCheck.FromBytes(source7);
+        settingsGSM.SetInDatabase(ref modem, ref info);
+        settingsSvoyClub.SetInDatabase(ref mech);
+        int sizePrinterCheck = Marshal.SizeOf(typeof (ControllerSettingsPrinterCheck));
+        byte[] raw_Printer = new byte[sizePrinterCheck];
+        Array.Copy(packet.Data, offsetPrinter, raw_Printer, 0, sizePrinterCheck);
+        FormMain._logger.Debug("smart" + this.GetData(raw_SmartReader));
+        int offsetEnd = offsetPrinter + sizePrinterCheck;
+        settingsPrinterCheck = ControllerSettingsPrinterCheck.FromBytes(raw_Printer);
         settingsPrinterCheck.SetInDatabase(ref printer);
         // Each list element is copied out, updated through ref and written back, because list
         // indexers can't be passed by ref.
@@ -346,12 +346,12 @@ namespace SolroNor.Source.Utils2.Protocol
         settingsCriticalLevel.SetInDatabase(ref controller);
         // The dispenser block writes into the first level meter's parameters. That is why slot 0
         // is copied out and stored back again.
-        FendevikDbLevelMeterParams levelMeterParam1 = listLevelMeterParams[0];
-        fromBytes3.SetInDatabase(ref mech, ref smart, ref controller, ref levelMeterParam1, ref info);
-        listLevelMeterParams[0] = levelMeterParam1;
+        FendevikDbLevelMeterParams firstLevelMeterParams = listLevelMeterParams[0];
+        settingsSmartTRK.SetInDatabase(ref mech, ref smart, ref controller, ref firstLevelMeterParams, ref info);
+        listLevelMeterParams[0] = firstLevelMeterParams;
         // The mechanics block is applied last, after the dispenser block, so it decides the values
         // wherever both blocks write the same mech fields.
-        fromBytes4.SetInDatabase(ref mech);
+        settingsMech.SetInDatabase(ref mech);
         // False here means the settings were just read from the controller into the ref arguments.
         return false;
       }
@@ -376,79 +376,79 @@ namespace SolroNor.Source.Utils2.Protocol
       isRestart = false;
       ControllerSettingsGSM controllerSettingsGsm = new ControllerSettingsGSM();
       controllerSettingsGsm.SetFromDatabase(modem, info);
-      byte[] bytes1 = controllerSettingsGsm.ToArray();
+      byte[] structGSM = controllerSettingsGsm.ToArray();
       ControllerSettingsSvoyClub controllerSettingsSvoyClub = new ControllerSettingsSvoyClub();
       controllerSettingsSvoyClub.SetFromDatabase(mech, Price);
-      byte[] bytes2 = controllerSettingsSvoyClub.ToArray();
+      byte[] structSvoyClub = controllerSettingsSvoyClub.ToArray();
       ControllerSettingsCriticalLevel settingsCriticalLevel = new ControllerSettingsCriticalLevel();
       settingsCriticalLevel.SetFromDatabase(controller);
-      byte[] bytes3 = settingsCriticalLevel.ToArray();
-      int length = Marshal.SizeOf(typeof (ControllerSettingsLevelMeter));
-      byte[] destinationArray1 = new byte[length * 4];
+      byte[] structCriticalLevel = settingsCriticalLevel.ToArray();
+      int structLevelMeterSize = Marshal.SizeOf(typeof (ControllerSettingsLevelMeter));
+      byte[] structLevelMetersBuff = new byte[structLevelMeterSize * 4];
       for (int index = 0; index < 4; ++index)
       {
         ControllerSettingsLevelMeter settingsLevelMeter = new ControllerSettingsLevelMeter();
         settingsLevelMeter.SetFromDatabase(listLevelMeters[index], listLevelMeterParams[index]);
-        Array.Copy((Array) settingsLevelMeter.ToArray(), 0, (Array) destinationArray1, index * length, length);
+        Array.Copy(settingsLevelMeter.ToArray(), 0, structLevelMetersBuff, index * structLevelMeterSize, structLevelMeterSize);
       }
       ControllerSettingsSmartTRK_v3 controllerSettingsSmartTrkV3 = new ControllerSettingsSmartTRK_v3();
       controllerSettingsSmartTrkV3.SetFromDatabase(mech, smart, controller, listLevelMeterParams[0], info);
-      byte[] bytes5 = controllerSettingsSmartTrkV3.ToArray();
+      byte[] structSmartTRK = controllerSettingsSmartTrkV3.ToArray();
       ControllerSettingsMechTRK_v2_1 controllerSettingsMechTrkV21 = new ControllerSettingsMechTRK_v2_1();
       controllerSettingsMechTrkV21.SetFromDatabase(mech);
-      byte[] bytes6 = controllerSettingsMechTrkV21.ToArray();
+      byte[] structMechTRK = controllerSettingsMechTrkV21.ToArray();
       ControllerSettingsPrinterCheck settingsPrinterCheck = new ControllerSettingsPrinterCheck();
       settingsPrinterCheck.SetFromDatabase(printer);
-      byte[] bytes7 = settingsPrinterCheck.ToArray();
-      byte[] destinationArray3 = new byte[2 + bytes1.Length + bytes2.Length + bytes3.Length + destinationArray1.Length + bytes5.Length + bytes6.Length + bytes7.Length];
-      destinationArray3[0] = (byte) 14;
-      destinationArray3[1] = (byte) 2;
-      Array.Copy((Array) bytes1, 0, (Array) destinationArray3, 2, bytes1.Length);
-      Array.Copy((Array) bytes2, 0, (Array) destinationArray3, 2 + bytes1.Length, bytes2.Length);
-      Array.Copy((Array) bytes3, 0, (Array) destinationArray3, 2 + bytes1.Length + bytes2.Length, bytes3.Length);
-      Array.Copy((Array) destinationArray1, 0, (Array) destinationArray3, 2 + bytes1.Length + bytes2.Length + bytes3.Length, destinationArray1.Length);
-      Array.Copy((Array) bytes5, 0, (Array) destinationArray3, 2 + bytes1.Length + bytes2.Length + bytes3.Length + destinationArray1.Length, bytes5.Length);
-      Array.Copy((Array) bytes6, 0, (Array) destinationArray3, 2 + bytes1.Length + bytes2.Length + bytes3.Length + destinationArray1.Length + bytes5.Length, bytes6.Length);
-      Array.Copy((Array) bytes7, 0, (Array) destinationArray3, 2 + bytes1.Length + bytes2.Length + bytes3.Length + destinationArray1.Length + bytes5.Length + bytes6.Length, bytes7.Length);
+      byte[] structPrinterCheck = settingsPrinterCheck.ToArray();
+      byte[] raw_structSettings = new byte[2 + structGSM.Length + structSvoyClub.Length + structCriticalLevel.Length + structLevelMetersBuff.Length + structSmartTRK.Length + structMechTRK.Length + structPrinterCheck.Length];
+      raw_structSettings[0] = (byte) 14;
+      raw_structSettings[1] = (byte) 2;
+      Array.Copy(structGSM, 0, raw_structSettings, 2, structGSM.Length);
+      Array.Copy(structSvoyClub, 0, raw_structSettings, 2 + structGSM.Length, structSvoyClub.Length);
+      Array.Copy(structCriticalLevel, 0, raw_structSettings, 2 + structGSM.Length + structSvoyClub.Length, structCriticalLevel.Length);
+      Array.Copy(structLevelMetersBuff, 0, raw_structSettings, 2 + structGSM.Length + structSvoyClub.Length + structCriticalLevel.Length, structLevelMetersBuff.Length);
+      Array.Copy(structSmartTRK, 0, raw_structSettings, 2 + structGSM.Length + structSvoyClub.Length + structCriticalLevel.Length + structLevelMetersBuff.Length, structSmartTRK.Length);
+      Array.Copy(structMechTRK, 0, raw_structSettings, 2 + structGSM.Length + structSvoyClub.Length + structCriticalLevel.Length + structLevelMetersBuff.Length + structSmartTRK.Length, structMechTRK.Length);
+      Array.Copy(structPrinterCheck, 0, raw_structSettings, 2 + structGSM.Length + structSvoyClub.Length + structCriticalLevel.Length + structLevelMetersBuff.Length + structSmartTRK.Length + structMechTRK.Length, structPrinterCheck.Length);
       if (info.ControllerType == 1L)
       {
-        // bytes5 is changed here, before destinationArray5 is built below, so the packet sent for
+        // structSmartTRK is changed here, before raw_structSettingsSend is built below, so the packet sent for
         // ControllerType 1 also carries the zeroed third byte, just as the hash did.
-        bytes5[2] = (byte) 0;
-        Array.Copy((Array) bytes5, 0, (Array) destinationArray3, 2 + bytes1.Length + bytes2.Length + bytes3.Length + destinationArray1.Length, bytes5.Length);
+        structSmartTRK[2] = (byte) 0;
+        Array.Copy(structSmartTRK, 0, raw_structSettings, 2 + structGSM.Length + structSvoyClub.Length + structCriticalLevel.Length + structLevelMetersBuff.Length, structSmartTRK.Length);
       }
       // The hash covers only the settings blocks, not the 14.2 prefix, so it matches the one
       // compared in the read paths.
-      byte[] destinationArray4 = new byte[destinationArray3.Length - 2];
-      Array.Copy((Array) destinationArray3, 2, (Array) destinationArray4, 0, destinationArray4.Length);
-      uint num = Crc32Algorithm.Compute(destinationArray4);
+      byte[] raw_structSettingsNoCommand = new byte[raw_structSettings.Length - 2];
+      Array.Copy(raw_structSettings, 2, raw_structSettingsNoCommand, 0, raw_structSettingsNoCommand.Length);
+      uint raw_structSettingsNoCommandHash = Crc32Algorithm.Compute(raw_structSettingsNoCommand);
       // The settings are sent only when the local hash differs from the controller's. Otherwise
       // isRestart stays false and nothing is sent.
-      if ((int) num != (int) hashConfiguration)
+      if ((int) raw_structSettingsNoCommandHash != (int) hashConfiguration)
       {
-        byte[] destinationArray5 = new byte[2 + bytes1.Length + bytes2.Length + bytes3.Length + destinationArray1.Length + bytes5.Length + bytes6.Length + bytes7.Length];
-        destinationArray5[0] = (byte) 14;
-        destinationArray5[1] = (byte) 2;
-        Array.Copy((Array) bytes1, 0, (Array) destinationArray5, 2, bytes1.Length);
-        Array.Copy((Array) bytes2, 0, (Array) destinationArray5, 2 + bytes1.Length, bytes2.Length);
-        Array.Copy((Array) bytes3, 0, (Array) destinationArray5, 2 + bytes1.Length + bytes2.Length, bytes3.Length);
-        Array.Copy((Array) destinationArray1, 0, (Array) destinationArray5, 2 + bytes1.Length + bytes2.Length + bytes3.Length, destinationArray1.Length);
-        Array.Copy((Array) bytes5, 0, (Array) destinationArray5, 2 + bytes1.Length + bytes2.Length + bytes3.Length + destinationArray1.Length, bytes5.Length);
-        Array.Copy((Array) bytes6, 0, (Array) destinationArray5, 2 + bytes1.Length + bytes2.Length + bytes3.Length + destinationArray1.Length + bytes5.Length, bytes6.Length);
-        Array.Copy((Array) bytes7, 0, (Array) destinationArray5, 2 + bytes1.Length + bytes2.Length + bytes3.Length + destinationArray1.Length + bytes5.Length + bytes6.Length, bytes7.Length);
+        byte[] raw_structSettingsSend = new byte[2 + structGSM.Length + structSvoyClub.Length + structCriticalLevel.Length + structLevelMetersBuff.Length + structSmartTRK.Length + structMechTRK.Length + structPrinterCheck.Length];
+        raw_structSettingsSend[0] = (byte) 14;
+        raw_structSettingsSend[1] = (byte) 2;
+        Array.Copy(structGSM, 0, raw_structSettingsSend, 2, structGSM.Length);
+        Array.Copy(structSvoyClub, 0, raw_structSettingsSend, 2 + structGSM.Length, structSvoyClub.Length);
+        Array.Copy(structCriticalLevel, 0, raw_structSettingsSend, 2 + structGSM.Length + structSvoyClub.Length, structCriticalLevel.Length);
+        Array.Copy(structLevelMetersBuff, 0, raw_structSettingsSend, 2 + structGSM.Length + structSvoyClub.Length + structCriticalLevel.Length, structLevelMetersBuff.Length);
+        Array.Copy(structSmartTRK, 0, raw_structSettingsSend, 2 + structGSM.Length + structSvoyClub.Length + structCriticalLevel.Length + structLevelMetersBuff.Length, structSmartTRK.Length);
+        Array.Copy(structMechTRK, 0, raw_structSettingsSend, 2 + structGSM.Length + structSvoyClub.Length + structCriticalLevel.Length + structLevelMetersBuff.Length + structSmartTRK.Length, structMechTRK.Length);
+        Array.Copy(structPrinterCheck, 0, raw_structSettingsSend, 2 + structGSM.Length + structSvoyClub.Length + structCriticalLevel.Length + structLevelMetersBuff.Length + structSmartTRK.Length + structMechTRK.Length, structPrinterCheck.Length);
         FormMain._logger.Debug("SetSettingsController hash!={0}, My hash={1}", new object[2]
         {
-          (object) hashConfiguration,
-          (object) num
+          hashConfiguration,
+          raw_structSettingsNoCommandHash
         });
         // If the connection fails, the method returns false and nothing is written. isRestart was
         // already cleared above.
         if (!this.OpenConnection())
           return false;
-        Packet destination = (Packet) new CryptPacket(new CryptInfo((int) this._address, this._dataLinkProtocol.indexCommand, 0, destinationArray5, this._dataLinkProtocol.IV));
+        Packet request = new CryptPacket(new CryptInfo((int) this._address, this._dataLinkProtocol.indexCommand, 0, raw_structSettingsSend, this._dataLinkProtocol.IV));
         int maxAnswerLength = 16;
         byte[] expectedAnswer = new byte[2]{ (byte) 14, (byte) 2 };
-        byte[] data = this._dataLinkProtocol.DoExchange(destination, true, "SetSettingsController - 14.2", maxAnswerLength, expectedAnswer).Data;
+        byte[] data = this._dataLinkProtocol.DoExchange(request, true, "SetSettingsController - 14.2", maxAnswerLength, expectedAnswer).Data;
         // Byte 5 of the answer is the controller's restart flag, and only the value 1 counts as a
         // restart.
         isRestart = (int) data[5] == 1;
