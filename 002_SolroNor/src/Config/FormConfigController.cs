@@ -400,15 +400,15 @@ namespace SolroNor.Config
                 Controller.SerialPortIndex = 0;
 
             this._panelGeneral.cbConnectionLinkType.SelectedIndex = this._panelGeneral.FindConnectionTypeIndex(Controller.LinkTypeId);
-            List<FendevikDbGroups> list1 = this.DataBase.ControllerGroups.Select(gr => gr).ToList<FendevikDbGroups>();
+            List<FendevikDbGroups> groups = this.DataBase.ControllerGroups.Select(gr => gr).ToList<FendevikDbGroups>();
             // Index 0 is the "not selected" entry. Each group is at its list position plus one.
             this._panelGeneral.comboBoxGroup.Items.Add(FormConfigController._loc.GetString("NotSelectedF"));
             this._panelGeneral.comboBoxGroup.SelectedIndex = 0;
 
-            for (int index = 0; index < list1.Count<FendevikDbGroups>(); ++index)
+            for (int index = 0; index < groups.Count<FendevikDbGroups>(); ++index)
             {
-                this._panelGeneral.comboBoxGroup.Items.Add(list1[index].Name);
-                this._list_group.Add(list1[index]);
+                this._panelGeneral.comboBoxGroup.Items.Add(groups[index].Name);
+                this._list_group.Add(groups[index]);
                 // Example: if _list_group[2].Id equals Controller.IdGroup, combo index 3 is
                 // selected. With no match the selection stays on "not selected".
                 if (Controller.IdGroup == (long) this._list_group[index].Id)
@@ -847,7 +847,7 @@ namespace SolroNor.Config
         {
             List<FendevikDbLinkType> allLinkTypes = DataAccessFactory.Instance.LinkManager.GetAllLinkTypes();
             SerialComunicator single = SerialComunicator.Single;
-            int num = 0;
+            int connectionCount = 0;
             foreach (FendevikDbLinkType linkType in allLinkTypes)
             {
                 List<DbController> controllers = DataAccessFactory.Instance.ControllerManager.GetControllers(linkType.Id);
@@ -857,7 +857,7 @@ namespace SolroNor.Config
                     controllers.ForEach((Action<DbController>) (i => SolroNor.Source.Reserves.ConnectionReserve.AddConnectionToReserve(DataAccessFactory.Instance.LinkManager.GetLinkType(linkType.Id), i)));
                     // One serial port is registered per link type, under the link type's Id.
                     single.RegisterPort(linkType.ComPortName, linkType.Id);
-                    ++num;
+                    ++connectionCount;
                 }
                 else
                 {
@@ -866,9 +866,9 @@ namespace SolroNor.Config
                         controllers.ForEach((Action<DbController>) (i =>
                         {
                             SolroNor.Source.Reserves.ConnectionReserve.AddConnectionToReserve(DataAccessFactory.Instance.LinkManager.GetLinkType(linkType.Id), i);
-                            // The lambda captures num, so each increment inside ForEach adds to
+                            // The lambda captures connectionCount, so each increment inside ForEach adds to
                             // the count this method returns.
-                            ++num;
+                            ++connectionCount;
                         }));
                     }
                     else if (linkType.LinkType == 2)
@@ -889,7 +889,7 @@ namespace SolroNor.Config
                             controllers.ForEach((Action<DbController>) (i => SolroNor.Source.Reserves.ConnectionReserve.AddConnectionToReserve(fendevikDbLinkType, i)));
                             // This port is registered under id 0, not under the link type's Id.
                             single.RegisterPort(fendevikDbLinkType.ComPortName, 0);
-                            ++num;
+                            ++connectionCount;
                         }
                         else if (SolroNor.Properties.Settings.Default.LinkType == 1)
                         {
@@ -906,23 +906,23 @@ namespace SolroNor.Config
                             controllers.ForEach((Action<DbController>) (i =>
                             {
                                 SolroNor.Source.Reserves.ConnectionReserve.AddConnectionToReserve(fendevikDbLinkType, i);
-                                ++num;
+                                ++connectionCount;
                             }));
                         }
                     }
                 }
             }
-            return num;
+            return connectionCount;
         }
 
-        private void EnablePanelModem(bool flag)
+        private void EnablePanelModem(bool enabled)
         {
-            this._panelModem.checkBoxModemUse.Enabled = flag;
-            this._panelModem.textBoxAPN.Enabled = flag;
-            this._panelModem.textBoxUser.Enabled = flag;
-            this._panelModem.textBoxPassword.Enabled = flag;
-            this._panelModem.textBoxServer.Enabled = flag;
-            this._panelModem.textBoxServerPort.Enabled = flag;
+            this._panelModem.checkBoxModemUse.Enabled = enabled;
+            this._panelModem.textBoxAPN.Enabled = enabled;
+            this._panelModem.textBoxUser.Enabled = enabled;
+            this._panelModem.textBoxPassword.Enabled = enabled;
+            this._panelModem.textBoxServer.Enabled = enabled;
+            this._panelModem.textBoxServerPort.Enabled = enabled;
         }
 
         /// <summary>
@@ -1026,10 +1026,10 @@ namespace SolroNor.Config
             // i maps to listIdFuel[i].
             this._panelFilling.cbFuelType.Items.Clear();
             this.listIdFuel.Clear();
-            foreach (DbFuelsType current in this.DataBase.FuelsType.Where(c => c.UseInApp == true).OrderBy(c => c.Id))
+            foreach (DbFuelsType fuelType in this.DataBase.FuelsType.Where(c => c.UseInApp == true).OrderBy(c => c.Id))
             {
-                this.listIdFuel.Add(current.Id);
-                this._panelFilling.cbFuelType.Items.Add((object) (current.LongName + " [" + DbFuelsType.GetMeasurementUnits(current.MeasurementUnits) + "]"));
+                this.listIdFuel.Add(fuelType.Id);
+                this._panelFilling.cbFuelType.Items.Add((object) (fuelType.LongName + " [" + DbFuelsType.GetMeasurementUnits(fuelType.MeasurementUnits) + "]"));
             }
 
             // Type 3 sets its fuels per hose on the RS-485 page, so the single fuel choice is
@@ -1042,12 +1042,12 @@ namespace SolroNor.Config
 
 
             // An unknown stored fuel falls back to position 0, the fuel with the lowest Id.
-            int index = 0;
-            for (int index1 = 0; index1 < (int) this.listIdFuel.Count<long>(); ++index1)
+            int fuelIndex = 0;
+            for (int i = 0; i < this.listIdFuel.Count<long>(); ++i)
             {
-                if (this.listIdFuel[index1] == this.TRK_mechanical.FuelType)
+                if (this.listIdFuel[i] == this.TRK_mechanical.FuelType)
                 {
-                    index = index1;
+                    fuelIndex = i;
                     break;
                 }
             }
@@ -1056,7 +1056,7 @@ namespace SolroNor.Config
             // catch covers the case where no fuel has UseInApp set.
             try
             {
-                this._panelFilling.cbFuelType.SelectedIndex = index;
+                this._panelFilling.cbFuelType.SelectedIndex = fuelIndex;
             }
             catch
             {
@@ -1107,8 +1107,8 @@ namespace SolroNor.Config
 
             // The query is deferred. It runs once for this loop and again for the ToList call
             // below, and both runs use the same filter and order.
-            IOrderedQueryable<DbFuelsType> source = this.DataBase.FuelsType.Where(c => c.UseInApp == true).OrderBy(c => c.Id);
-            foreach (DbFuelsType dbFuelsType in source)
+            IOrderedQueryable<DbFuelsType> fuelsInUse = this.DataBase.FuelsType.Where(c => c.UseInApp == true).OrderBy(c => c.Id);
+            foreach (DbFuelsType dbFuelsType in fuelsInUse)
             {
                 // Ids are appended to listIdFuel without clearing it first. The position search
                 // below returns the first match.
@@ -1116,20 +1116,20 @@ namespace SolroNor.Config
                 this._panelSvoyClub.comboBoxFuelType.Items.Add((object) (dbFuelsType.LongName + " [" + DbFuelsType.GetMeasurementUnits(dbFuelsType.MeasurementUnits) + "]"));
             }
 
-            this.listFuel = source.ToList<DbFuelsType>();
+            this.listFuel = fuelsInUse.ToList<DbFuelsType>();
             // An unknown stored fuel falls back to position 0.
-            int index = 0;
-            for (int index1 = 0; index1 < (int) this.listIdFuel.Count<long>(); ++index1)
+            int fuelIndex = 0;
+            for (int i = 0; i < this.listIdFuel.Count<long>(); ++i)
             {
-                if (this.listIdFuel[index1] == this.TRK_mechanical.SvoyClubFuelType)
+                if (this.listIdFuel[i] == this.TRK_mechanical.SvoyClubFuelType)
                 {
-                    index = index1;
+                    fuelIndex = i;
                     break;
                 }
             }
             try
             {
-                this._panelSvoyClub.comboBoxFuelType.SelectedIndex = index;
+                this._panelSvoyClub.comboBoxFuelType.SelectedIndex = fuelIndex;
             }
             catch
             {
@@ -1328,8 +1328,8 @@ namespace SolroNor.Config
             this._panelMetrolog.cbImpulseOnLitr.Text = this.TRK_mechanical.ImpulseCount.ToString();
             // AdjustingFactor is stored times 10000. Example: 10250 shows as 1.0250, in the
             // current culture's number format.
-            var text = string.Format("{0:0.0000}", (object)(this.TRK_mechanical.AdjustingFactor / 10000d));
-            this._panelMetrolog.cbAdjustingFactor.Text = text;
+            var adjustingFactorText = string.Format("{0:0.0000}", this.TRK_mechanical.AdjustingFactor / 10000d);
+            this._panelMetrolog.cbAdjustingFactor.Text = adjustingFactorText;
             this._panelMetrolog.textBoxCountChangeK.Text = this.TRK_mechanical.CountChangeK.ToString();
             // Only type 1 lets the user edit impulses per litre and the adjusting factor. The
             // change count stays visible only when the LivenkaChangeK setting is on.
@@ -1374,19 +1374,19 @@ namespace SolroNor.Config
             }
 
             // An unknown stored fuel falls back to position 0.
-            int index = 0;
-            for (int index1 = 0; index1 < (int) this.listIdFuel485.Count<long>(); ++index1)
+            int fuelIndex = 0;
+            for (int i = 0; i < this.listIdFuel485.Count<long>(); ++i)
             {
-                if (this.listIdFuel485[index1] == this.TRK_mechanical.FuelType)
+                if (this.listIdFuel485[i] == this.TRK_mechanical.FuelType)
                 {
-                    index = index1;
+                    fuelIndex = i;
                     break;
                 }
             }
 
             try
             {
-                this._panelSmartGOTRK.cbFuelType1.SelectedIndex = index;
+                this._panelSmartGOTRK.cbFuelType1.SelectedIndex = fuelIndex;
             }
             catch
             {
@@ -1444,72 +1444,72 @@ namespace SolroNor.Config
                 }
                 // Hose 1 uses TRK_mechanical.FuelType, and hoses 2 to 4 use SmartTRK.FuelType2 to
                 // FuelType4. An unknown id falls back to position 0.
-                int index = 0;
-                for (int index1 = 0; index1 < (int) this.listIdFuel485.Count<long>(); ++index1)
+                int fuelIndex1 = 0;
+                for (int i = 0; i < this.listIdFuel485.Count<long>(); ++i)
                 {
-                    if (this.listIdFuel485[index1] == this.TRK_mechanical.FuelType)
+                    if (this.listIdFuel485[i] == this.TRK_mechanical.FuelType)
                     {
-                        index = index1;
+                        fuelIndex1 = i;
                         break;
                     }
                 }
 
                 try
                 {
-                    this._panelSmartTrk485.cbFuelType1.SelectedIndex = index;
+                    this._panelSmartTrk485.cbFuelType1.SelectedIndex = fuelIndex1;
                 }
                 catch
                 {
                 }
-                int num = 0;
-                for (int index1 = 0; index1 < (int) this.listIdFuel485.Count<long>(); ++index1)
+                int fuelIndex2 = 0;
+                for (int i = 0; i < this.listIdFuel485.Count<long>(); ++i)
                 {
-                    if (this.listIdFuel485[index1] == this.SmartTRK.FuelType2)
+                    if (this.listIdFuel485[i] == this.SmartTRK.FuelType2)
                     {
-                        num = index1;
+                        fuelIndex2 = i;
                         break;
                     }
                 }
 
                 try
                 {
-                    this._panelSmartTrk485.cbFuelType2.SelectedIndex = num;
-                }
-                catch
-                {
-                }
-
-                int index2 = 0;
-                for (int index1 = 0; index1 < (int) this.listIdFuel485.Count<long>(); ++index1)
-                {
-                    if (this.listIdFuel485[index1] == this.SmartTRK.FuelType3)
-                    {
-                        index2 = index1;
-                        break;
-                    }
-                }
-
-                try
-                {
-                    this._panelSmartTrk485.cbFuelType3.SelectedIndex = index2;
+                    this._panelSmartTrk485.cbFuelType2.SelectedIndex = fuelIndex2;
                 }
                 catch
                 {
                 }
 
-                int index3 = 0;
-                for (int index1 = 0; index1 < (int) this.listIdFuel485.Count<long>(); ++index1)
+                int fuelIndex3 = 0;
+                for (int i = 0; i < this.listIdFuel485.Count<long>(); ++i)
                 {
-                    if (this.listIdFuel485[index1] == this.SmartTRK.FuelType4)
+                    if (this.listIdFuel485[i] == this.SmartTRK.FuelType3)
                     {
-                        index3 = index1;
+                        fuelIndex3 = i;
                         break;
                     }
                 }
 
                 try
                 {
-                    this._panelSmartTrk485.cbFuelType4.SelectedIndex = index3;
+                    this._panelSmartTrk485.cbFuelType3.SelectedIndex = fuelIndex3;
+                }
+                catch
+                {
+                }
+
+                int fuelIndex4 = 0;
+                for (int i = 0; i < this.listIdFuel485.Count<long>(); ++i)
+                {
+                    if (this.listIdFuel485[i] == this.SmartTRK.FuelType4)
+                    {
+                        fuelIndex4 = i;
+                        break;
+                    }
+                }
+
+                try
+                {
+                    this._panelSmartTrk485.cbFuelType4.SelectedIndex = fuelIndex4;
                 }
                 catch
                 {
@@ -1611,73 +1611,73 @@ namespace SolroNor.Config
                 this._panelSmartTrkGilbarco.cbFuelType6.Items.Add((object) (FuelType.LongName + " [" +
                                                                             FuelType.ShortName + "]"));
             }
-            int index = 0;
-            for (int index1 = 0; index1 < (int) this.listIdFuel485.Count<long>(); ++index1)
+            int fuelIndex1 = 0;
+            for (int i = 0; i < this.listIdFuel485.Count<long>(); ++i)
             {
-                if (this.listIdFuel485[index1] == this.TRK_mechanical.FuelType)
+                if (this.listIdFuel485[i] == this.TRK_mechanical.FuelType)
                 {
-                    index = index1;
+                    fuelIndex1 = i;
                     break;
                 }
             }
 
             // This setter has no catch and throws when no fuel has UseInApp set.
-            this._panelSmartTrkGilbarco.cbFuelType1.SelectedIndex = index;
-            int index2 = 0;
-            for (int index1 = 0; index1 < (int) this.listIdFuel485.Count<long>(); ++index1)
+            this._panelSmartTrkGilbarco.cbFuelType1.SelectedIndex = fuelIndex1;
+            int fuelIndex2 = 0;
+            for (int i = 0; i < this.listIdFuel485.Count<long>(); ++i)
             {
-                if (this.listIdFuel485[index1] == this.SmartTRK.FuelType2)
+                if (this.listIdFuel485[i] == this.SmartTRK.FuelType2)
                 {
-                    index2 = index1;
+                    fuelIndex2 = i;
                     break;
                 }
             }
 
-            this._panelSmartTrkGilbarco.cbFuelType2.SelectedIndex = index2;
-            int index3 = 0;
-            for (int index1 = 0; index1 < (int) this.listIdFuel485.Count<long>(); ++index1)
+            this._panelSmartTrkGilbarco.cbFuelType2.SelectedIndex = fuelIndex2;
+            int fuelIndex3 = 0;
+            for (int i = 0; i < this.listIdFuel485.Count<long>(); ++i)
             {
-                if (this.listIdFuel485[index1] == this.SmartTRK.FuelType3)
+                if (this.listIdFuel485[i] == this.SmartTRK.FuelType3)
                 {
-                    index3 = index1;
+                    fuelIndex3 = i;
                     break;
                 }
             }
 
-            this._panelSmartTrkGilbarco.cbFuelType3.SelectedIndex = index3;
-            int index4 = 0;
-            for (int index1 = 0; index1 < (int) this.listIdFuel485.Count<long>(); ++index1)
+            this._panelSmartTrkGilbarco.cbFuelType3.SelectedIndex = fuelIndex3;
+            int fuelIndex4 = 0;
+            for (int i = 0; i < this.listIdFuel485.Count<long>(); ++i)
             {
-                if (this.listIdFuel485[index1] == this.SmartTRK.FuelType4)
+                if (this.listIdFuel485[i] == this.SmartTRK.FuelType4)
                 {
-                    index4 = index1;
+                    fuelIndex4 = i;
                     break;
                 }
             }
 
-            this._panelSmartTrkGilbarco.cbFuelType4.SelectedIndex = index4;
-            int index5 = 0;
-            for (int index1 = 0; index1 < (int) this.listIdFuel485.Count<long>(); ++index1)
+            this._panelSmartTrkGilbarco.cbFuelType4.SelectedIndex = fuelIndex4;
+            int fuelIndex5 = 0;
+            for (int i = 0; i < this.listIdFuel485.Count<long>(); ++i)
             {
-                if (this.listIdFuel485[index1] == this.SmartTRK.FuelType5)
+                if (this.listIdFuel485[i] == this.SmartTRK.FuelType5)
                 {
-                    index5 = index1;
+                    fuelIndex5 = i;
                     break;
                 }
             }
 
-            this._panelSmartTrkGilbarco.cbFuelType5.SelectedIndex = index5;
-            int index6 = 0;
-            for (int index1 = 0; index1 < (int) this.listIdFuel485.Count<long>(); ++index1)
+            this._panelSmartTrkGilbarco.cbFuelType5.SelectedIndex = fuelIndex5;
+            int fuelIndex6 = 0;
+            for (int i = 0; i < this.listIdFuel485.Count<long>(); ++i)
             {
-                if (this.listIdFuel485[index1] == this.SmartTRK.FuelType6)
+                if (this.listIdFuel485[i] == this.SmartTRK.FuelType6)
                 {
-                    index6 = index1;
+                    fuelIndex6 = i;
                     break;
                 }
             }
 
-            this._panelSmartTrkGilbarco.cbFuelType6.SelectedIndex = index6;
+            this._panelSmartTrkGilbarco.cbFuelType6.SelectedIndex = fuelIndex6;
         }
 
         /// <summary>
@@ -1719,50 +1719,50 @@ namespace SolroNor.Config
                 this._panelSmartTRK.cbFuelType4.Items.Add((object) (FuelType.LongName + " [" +
                                                                     FuelType.ShortName + "]"));
             }
-            int index = 0;
-            for (int index1 = 0; index1 < (int) this.listIdFuel485.Count<long>(); ++index1)
+            int fuelIndex1 = 0;
+            for (int i = 0; i < this.listIdFuel485.Count<long>(); ++i)
             {
-                if (this.listIdFuel485[index1] == this.TRK_mechanical.FuelType)
+                if (this.listIdFuel485[i] == this.TRK_mechanical.FuelType)
                 {
-                    index = index1;
+                    fuelIndex1 = i;
                     break;
                 }
             }
 
-            this._panelSmartTRK.cbFuelType1.SelectedIndex = index;
-            int num = 0;
-            for (int index1 = 0; index1 < (int) this.listIdFuel485.Count<long>(); ++index1)
+            this._panelSmartTRK.cbFuelType1.SelectedIndex = fuelIndex1;
+            int fuelIndex2 = 0;
+            for (int i = 0; i < this.listIdFuel485.Count<long>(); ++i)
             {
-                if (this.listIdFuel485[index1] == this.SmartTRK.FuelType2)
+                if (this.listIdFuel485[i] == this.SmartTRK.FuelType2)
                 {
-                    num = index1;
+                    fuelIndex2 = i;
                     break;
                 }
             }
 
-            this._panelSmartTRK.cbFuelType2.SelectedIndex = num;
-            int index2 = 0;
-            for (int index1 = 0; index1 < (int) this.listIdFuel485.Count<long>(); ++index1)
+            this._panelSmartTRK.cbFuelType2.SelectedIndex = fuelIndex2;
+            int fuelIndex3 = 0;
+            for (int i = 0; i < this.listIdFuel485.Count<long>(); ++i)
             {
-                if (this.listIdFuel485[index1] == this.SmartTRK.FuelType3)
+                if (this.listIdFuel485[i] == this.SmartTRK.FuelType3)
                 {
-                    index2 = index1;
+                    fuelIndex3 = i;
                     break;
                 }
             }
 
-            this._panelSmartTRK.cbFuelType3.SelectedIndex = index2;
-            int index3 = 0;
-            for (int index1 = 0; index1 < (int) this.listIdFuel485.Count<long>(); ++index1)
+            this._panelSmartTRK.cbFuelType3.SelectedIndex = fuelIndex3;
+            int fuelIndex4 = 0;
+            for (int i = 0; i < this.listIdFuel485.Count<long>(); ++i)
             {
-                if (this.listIdFuel485[index1] == this.SmartTRK.FuelType4)
+                if (this.listIdFuel485[i] == this.SmartTRK.FuelType4)
                 {
-                    index3 = index1;
+                    fuelIndex4 = i;
                     break;
                 }
             }
 
-            this._panelSmartTRK.cbFuelType4.SelectedIndex = index3;
+            this._panelSmartTRK.cbFuelType4.SelectedIndex = fuelIndex4;
         }
 
         /// <summary>
@@ -1784,7 +1784,7 @@ namespace SolroNor.Config
                     stopwatch.Start();
                     // ToList runs the query at once, so the connection is released with the using
                     // block.
-                    List<DbControllerUsers> list =
+                    List<DbControllerUsers> userLinks =
                         dataBase.ControllerUsers.Where(c => c.IdController == this.Controller.Id).ToList<DbControllerUsers>();
                     foreach (DbUsers dbUsers in usersList)
                     {
@@ -1793,13 +1793,13 @@ namespace SolroNor.Config
                         this._listUser.Add(listUsers);
                     }
 
-                    foreach (DbControllerUsers current in list)
+                    foreach (DbControllerUsers userLink in userLinks)
                     {
                         try
                         {
                             // Link rows for users that are not in the user list are ignored. Only
                             // the first matching entry is ticked.
-                            List<ListUsers> listUsersList = this._listUser.Where(c => (long) c.UserId == (long) current.IdUser).ToList<ListUsers>();
+                            List<ListUsers> listUsersList = this._listUser.Where(c => (long) c.UserId == (long) userLink.IdUser).ToList<ListUsers>();
                             if (listUsersList.Count > 0)
                                 listUsersList[0].MemberController = true;
                         }
@@ -1867,12 +1867,12 @@ namespace SolroNor.Config
                 this.Cursor = Cursors.WaitCursor;
                 List<FendevikDbOrganizations> organizationsOnly =
                     DataManager.Instance.GetOrganizationsOnly();
-                List<DbControllerOrgs> list;
+                List<DbControllerOrgs> orgLinks;
                 using (FendevikDB dataBase = new FendevikDB())
                 {
                     Stopwatch stopwatch = new Stopwatch();
                     stopwatch.Start();
-                    list =
+                    orgLinks =
                         dataBase.ControllerOrgs.Where(c => c.IdController == this.Controller.Id).ToList<DbControllerOrgs>();
                     foreach (FendevikDbOrganizations dbOrganization in organizationsOnly)
                     {
@@ -1883,7 +1883,7 @@ namespace SolroNor.Config
 
                     // Every list entry whose OrgId matches a link row is ticked, so duplicate
                     // organizations are all ticked.
-                    foreach (DbControllerOrgs dbControllerOrg in list)
+                    foreach (DbControllerOrgs dbControllerOrg in orgLinks)
                     {
                         for (int index = 0; index < this._listOrgs.Count; ++index)
                         {
@@ -1939,7 +1939,7 @@ namespace SolroNor.Config
                     List<FendevikDbCars> carsList = DataManager.Instance.GetCarsList();
                     Stopwatch stopwatch = new Stopwatch();
                     stopwatch.Start();
-                    IQueryable<FendevikDbControllerCars> queryable = dataBase.ControllerCars.Where(c => c.IdController == this.Controller.Id);
+                    IQueryable<FendevikDbControllerCars> carLinks = dataBase.ControllerCars.Where(c => c.IdController == this.Controller.Id);
                     // The vehicle list is filled only when its count differs from the database.
                     // When the counts match, the existing entries are kept and only their ticks
                     // are set.
@@ -1954,7 +1954,7 @@ namespace SolroNor.Config
                     }
 
                     // The query runs here, while dataBase is still open.
-                    foreach (FendevikDbControllerCars fendevikDbControllerCars in queryable)
+                    foreach (FendevikDbControllerCars fendevikDbControllerCars in carLinks)
                     {
                         try
                         {
@@ -3036,13 +3036,13 @@ namespace SolroNor.Config
         /// </summary>
         private bool ValidateData()
         {
-            Stopwatch stopwatch1 = new Stopwatch();
-            stopwatch1.Start();
+            Stopwatch stopwatchFilling = new Stopwatch();
+            stopwatchFilling.Start();
             if (!this.ValidateDataFilling())
                 return false;
-            stopwatch1.Stop();
-            Stopwatch stopwatch2 = new Stopwatch();
-            stopwatch2.Start();
+            stopwatchFilling.Stop();
+            Stopwatch stopwatchDispenser = new Stopwatch();
+            stopwatchDispenser.Start();
             switch (this.ControllerInfo.ControllerType)
             {
                 case 1:
@@ -3063,36 +3063,36 @@ namespace SolroNor.Config
                     break;
             }
 
-            stopwatch2.Stop();
-            Stopwatch stopwatch3 = new Stopwatch();
-            stopwatch3.Start();
+            stopwatchDispenser.Stop();
+            Stopwatch stopwatchLevelMeters = new Stopwatch();
+            stopwatchLevelMeters.Start();
             if (!this.ValidateDataLevelMeters())
                 return false;
-            stopwatch3.Stop();
+            stopwatchLevelMeters.Stop();
             if (this._panelSvoyClub != null && !int.TryParse(this._panelSvoyClub.textBoxNumberTochkaUse.Text, out _))
             {
                 this._panelSvoyClub.textBoxNumberTochkaUse.Focus();
                 return false;
             }
-            Stopwatch stopwatch4 = new Stopwatch();
-            stopwatch4.Start();
+            Stopwatch stopwatchUsersCars = new Stopwatch();
+            stopwatchUsersCars.Start();
             // The user and vehicle count is checked even when those pages do not exist. The counts
             // are then taken from whatever the lists hold.
             if (!this.ValidateCountUserCar())
                 return false;
-            stopwatch4.Stop();
+            stopwatchUsersCars.Stop();
             if (!this.ValidateCountOrgs())
                 return false;
-            Stopwatch stopwatch5 = new Stopwatch();
-            stopwatch5.Start();
+            Stopwatch stopwatchModem = new Stopwatch();
+            stopwatchModem.Start();
             if (!this.ValidateDataModem())
                 return false;
-            stopwatch5.Stop();
-            Stopwatch stopwatch6 = new Stopwatch();
-            stopwatch6.Start();
+            stopwatchModem.Stop();
+            Stopwatch stopwatchExternalCode = new Stopwatch();
+            stopwatchExternalCode.Start();
             if (!this.ValidateExternalCode())
                 return false;
-            stopwatch6.Stop();
+            stopwatchExternalCode.Stop();
             if (!this.ValidateDataSvoyClub())
                 return false;
             return true;
@@ -3134,29 +3134,29 @@ namespace SolroNor.Config
         /// </summary>
         private bool ValidateCountUserCar()
         {
-            bool flag;
+            bool withinLimit;
             using (FendevikDB fendevikDb = new FendevikDB())
             {
                 // First throws InvalidOperationException when this controller has no
                 // ControllerInfo row. Nothing here catches it.
-                int num1 = (int) fendevikDb.ControllerInfo.Where(cInfo => cInfo.IdController == this.Controller.Id).First<FendevikDbControllerInfo>().MaxUsers;
-                int num2 = 0;
+                int maxUsers = (int) fendevikDb.ControllerInfo.Where(cInfo => cInfo.IdController == this.Controller.Id).First<FendevikDbControllerInfo>().MaxUsers;
+                int memberCount = 0;
                 foreach (ListUsers listUsers in this._listUser)
                 {
                     if (listUsers.MemberController)
-                        ++num2;
+                        ++memberCount;
                 }
 
                 foreach (ListCars listCars in this._listCars)
                 {
                     if (listCars.MemberController)
-                        ++num2;
+                        ++memberCount;
                 }
 
                 // Equal to the limit passes.
-                if (num2 <= num1)
+                if (memberCount <= maxUsers)
                 {
-                    flag = true;
+                    withinLimit = true;
                 }
                 else
                 {
@@ -3172,14 +3172,14 @@ namespace SolroNor.Config
 
                     using (new CenterWinDialog(this))
                     {
-                        MessageBox.Show(string.Format(FormConfigController._loc2.GetString("MaxUserCountExceeded1") + "\r\n" + FormConfigController._loc2.GetString("MaxUserCountExceeded2") + " - {0}.\r\n\r\n" + FormConfigController._loc2.GetString("MaxUserCountExceeded3") + "\r\n" + FormConfigController._loc2.GetString("MaxUserCountExceeded4"), num1), FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                        MessageBox.Show(string.Format(FormConfigController._loc2.GetString("MaxUserCountExceeded1") + "\r\n" + FormConfigController._loc2.GetString("MaxUserCountExceeded2") + " - {0}.\r\n\r\n" + FormConfigController._loc2.GetString("MaxUserCountExceeded3") + "\r\n" + FormConfigController._loc2.GetString("MaxUserCountExceeded4"), maxUsers), FormConfigController._loc.GetString("CAPTION_Error"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     }
 
                     return false;
                 }
             }
 
-            return flag;
+            return withinLimit;
         }
 
         /// <summary>
@@ -3527,12 +3527,12 @@ namespace SolroNor.Config
             this.SmartTRK.Address = Convert.ToInt32(this._panelSmartTRK.cbAddress1.Text);
             // Address 0 for hoses 2 to 4 is stored as the hose's own number. Example: "0" in
             // address 3 stores 3.
-            int num = Convert.ToInt32(this._panelSmartTRK.cbAddress2.Text);
-            this.SmartTRK.Address2 = num == 0 ? 2L : (long)num;
-            num = Convert.ToInt32(this._panelSmartTRK.cbAddress3.Text);
-            this.SmartTRK.Address3 = num == 0 ? 3L : (long)num;
-            num = Convert.ToInt32(this._panelSmartTRK.cbAddress4.Text);
-            this.SmartTRK.Address4 = num == 0 ? 4L : (long)num;
+            int address = Convert.ToInt32(this._panelSmartTRK.cbAddress2.Text);
+            this.SmartTRK.Address2 = address == 0 ? 2L : (long)address;
+            address = Convert.ToInt32(this._panelSmartTRK.cbAddress3.Text);
+            this.SmartTRK.Address3 = address == 0 ? 3L : (long)address;
+            address = Convert.ToInt32(this._panelSmartTRK.cbAddress4.Text);
+            this.SmartTRK.Address4 = address == 0 ? 4L : (long)address;
             // Addresses 5 to 8 are always stored as their own numbers, and fuels 5 to 8 as 0.
             this.SmartTRK.Address5 = 5L;
             this.SmartTRK.Address6 = 6L;
@@ -3563,12 +3563,12 @@ namespace SolroNor.Config
                 this.SmartTRK.Type = 0L;
             this.SmartTRK.SubType = this._panelSmartTrk485.cbSubTypeTRK.SelectedIndex;
             this.SmartTRK.Address = Convert.ToInt32(this._panelSmartTrk485.cbAddress1.Text);
-            int num = Convert.ToInt32(this._panelSmartTrk485.cbAddress2.Text);
-            this.SmartTRK.Address2 = num == 0 ? 2L : (long)num;
-            num = Convert.ToInt32(this._panelSmartTrk485.cbAddress3.Text);
-            this.SmartTRK.Address3 = num == 0 ? 3L : (long)num;
-            num = Convert.ToInt32(this._panelSmartTrk485.cbAddress4.Text);
-            this.SmartTRK.Address4 = num == 0 ? 4L : (long)num;
+            int address = Convert.ToInt32(this._panelSmartTrk485.cbAddress2.Text);
+            this.SmartTRK.Address2 = address == 0 ? 2L : (long)address;
+            address = Convert.ToInt32(this._panelSmartTrk485.cbAddress3.Text);
+            this.SmartTRK.Address3 = address == 0 ? 3L : (long)address;
+            address = Convert.ToInt32(this._panelSmartTrk485.cbAddress4.Text);
+            this.SmartTRK.Address4 = address == 0 ? 4L : (long)address;
             this.SmartTRK.Address5 = 5L;
             this.SmartTRK.Address6 = 6L;
             this.SmartTRK.Address7 = 7L;
@@ -3683,41 +3683,41 @@ namespace SolroNor.Config
         /// </summary>
         private void GetData()
         {
-            Stopwatch stopwatch1 = new Stopwatch();
-            stopwatch1.Start();
+            Stopwatch stopwatchGeneral = new Stopwatch();
+            stopwatchGeneral.Start();
             this.GetDataPanelGeneral();
-            stopwatch1.Stop();
-            Stopwatch stopwatch2 = new Stopwatch();
-            stopwatch2.Start();
+            stopwatchGeneral.Stop();
+            Stopwatch stopwatchFilling = new Stopwatch();
+            stopwatchFilling.Start();
             this.GetDataPanelFilling();
-            stopwatch2.Stop();
-            Stopwatch stopwatch3 = new Stopwatch();
-            stopwatch3.Start();
+            stopwatchFilling.Stop();
+            Stopwatch stopwatchLevelMeters = new Stopwatch();
+            stopwatchLevelMeters.Start();
             this.GetDataPanelLevelMeters();
-            stopwatch3.Stop();
-            Stopwatch stopwatch4 = new Stopwatch();
-            stopwatch4.Start();
+            stopwatchLevelMeters.Stop();
+            Stopwatch stopwatchUsers = new Stopwatch();
+            stopwatchUsers.Start();
             // The users, vehicles and organizations steps write their link tables to the database
             // here, before the caller saves the other objects.
             this.GetDataPanelUsers();
-            stopwatch4.Stop();
-            Stopwatch stopwatch5 = new Stopwatch();
-            stopwatch5.Start();
+            stopwatchUsers.Stop();
+            Stopwatch stopwatchCars = new Stopwatch();
+            stopwatchCars.Start();
             this.GetDataPanelCars();
-            stopwatch5.Stop();
+            stopwatchCars.Stop();
             this.GetDataPanelOrgs();
-            Stopwatch stopwatch6 = new Stopwatch();
-            stopwatch6.Start();
+            Stopwatch stopwatchModem = new Stopwatch();
+            stopwatchModem.Start();
             this.GetDataPanelModem();
-            stopwatch6.Stop();
-            Stopwatch stopwatch7 = new Stopwatch();
-            stopwatch7.Start();
+            stopwatchModem.Stop();
+            Stopwatch stopwatchPrinter = new Stopwatch();
+            stopwatchPrinter.Start();
             this.GetDataPanelPrinter();
-            stopwatch7.Stop();
-            Stopwatch stopwatch8 = new Stopwatch();
-            stopwatch8.Start();
+            stopwatchPrinter.Stop();
+            Stopwatch stopwatchIndicators = new Stopwatch();
+            stopwatchIndicators.Start();
             this.GetDataPanelIndicators();
-            stopwatch8.Stop();
+            stopwatchIndicators.Stop();
             // Every type branch also writes the button data, including type 4, where the button
             // page is null and defaults are stored.
             switch (this.ControllerInfo.ControllerType)
@@ -3889,7 +3889,7 @@ namespace SolroNor.Config
                 {
                     // The old link for this vehicle is deleted whether or not it is ticked, then
                     // inserted again if ticked.
-                    this.DataBase.ControllerCars.Delete(data1 => data1.IdCar == (long)car.CarId && data1.IdController == (long)this.Controller.Id);
+                    this.DataBase.ControllerCars.Delete(link => link.IdCar == (long)car.CarId && link.IdController == (long)this.Controller.Id);
                     if (car.MemberController)
                     {
                         data.IdController = this.Controller.Id;
