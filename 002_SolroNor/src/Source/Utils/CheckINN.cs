@@ -57,18 +57,18 @@ namespace SolroNor.Source.Utils
       try
       {
         int length = value.Length;
-        int[] numArray = length == 10 ? CheckINN.arrMul10 : CheckINN.arrMul122;
+        int[] multipliers = length == 10 ? CheckINN.arrMul10 : CheckINN.arrMul122;
         while (true)
         {
-          long num = 0;
-          for (int index = 0; index < numArray.Length; ++index)
-            num += (long) byte.Parse(value[index].ToString()) * (long) numArray[index];
-          long val1 = num % 11L % 10L;
-          if (val1 != (long) byte.Parse(value[numArray.Length].ToString()))
+          long sum = 0;
+          for (int index = 0; index < multipliers.Length; ++index)
+            sum += (long) byte.Parse(value[index].ToString()) * (long) multipliers[index];
+          long checkDigit = sum % 11L % 10L;
+          if (checkDigit != (long) byte.Parse(value[multipliers.Length].ToString()))
             return false;
           if (length == 12)
           {
-            numArray = CheckINN.arrMul121;
+            multipliers = CheckINN.arrMul121;
             length = 0;
           }
           else
@@ -102,13 +102,13 @@ namespace SolroNor.Source.Utils
         return false;
       if (OGRNstring.Length == 13)
       {
-        int num1 = (int) Math.Floor((double) result / 10.0 % 11.0);
-        int num2 = -1;
-        if (num1 == 10)
-          num2 = 0;
+        int remainder = (int) Math.Floor((double) result / 10.0 % 11.0);
+        int checkDigit = -1;
+        if (remainder == 10)
+          checkDigit = 0;
         else
-          num2 = num1;
-        return int.Parse(OGRNstring.Substring(12, 1)) == num2;
+          checkDigit = remainder;
+        return int.Parse(OGRNstring.Substring(12, 1)) == checkDigit;
       }
       return int.Parse(OGRNstring.Substring(14, 1)) == (int) Math.Floor((double) result / 10.0 % 13.0) % 10;
     }
