@@ -61,14 +61,14 @@ namespace SolroNor.Source.Utils2.Forms
                 var request = new byte[2];
                 try
                 {
-                    var num1 = new Hex(textBox1.Text);
-                    var byteCmd1 = num1.ToBytes();
+                    var hexCmd1 = new Hex(textBox1.Text);
+                    var byteCmd1 = hexCmd1.ToBytes();
 
-                    var num2 = new Hex(textBox2.Text);
-                    var byteCmd2 = num2.ToBytes();
+                    var hexCmd2 = new Hex(textBox2.Text);
+                    var byteCmd2 = hexCmd2.ToBytes();
 
-                    var num3 = new Hex(textBox3.Text);
-                    var byteCmd3 = num3.ToBytes();
+                    var hexCmd3 = new Hex(textBox3.Text);
+                    var byteCmd3 = hexCmd3.ToBytes();
 
                     // A null third field gives a two-byte request.
                     request = byteCmd3 == null ? new byte[2] : new byte[2 + byteCmd3.Length];
