@@ -127,18 +127,18 @@ namespace SolroNor.Source.Utils2.Forms
         }
 
         /// <summary>
-        /// num2 is shown only when the row is visible and the second side (index 1) is chosen;
+        /// addressSide2 is shown only when the row is visible and the second side (index 1) is chosen;
         /// hiding a row always hides both addresses.
         /// </summary>
-        private void SetVisible(System.Windows.Forms.Label label, System.Windows.Forms.ComboBox combo, System.Windows.Forms.NumericUpDown num1, System.Windows.Forms.NumericUpDown num2, bool visible)
+        private void SetVisible(System.Windows.Forms.Label label, System.Windows.Forms.ComboBox combo, System.Windows.Forms.NumericUpDown addressSide1, System.Windows.Forms.NumericUpDown addressSide2, bool visible)
         {
             label.Visible = visible;
             combo.Visible = visible;
-            num1.Visible = visible;
+            addressSide1.Visible = visible;
             if (comboBoxParties.SelectedIndex == 1 && visible == true)
-                num2.Visible = true;
+                addressSide2.Visible = true;
             else
-                num2.Visible = false;
+                addressSide2.Visible = false;
         }
     }
 }
