@@ -34,7 +34,7 @@ namespace SolroNor.Source.Utils2.Structs
                     {
                         /// Ошибка   
                         case DecivePacketSqlQueryReservedType.Error:
-                            UInt16 num = BitConverter.ToUInt16(message.DataMessage, 2);
+                            UInt16 errorLine = BitConverter.ToUInt16(message.DataMessage, 2);
                             // The copy length comes from the marshalled size of FatalError, so
                             // DataMessage must hold at least 2 + that size bytes or Array.Copy
                             // throws.
@@ -144,7 +144,7 @@ namespace SolroNor.Source.Utils2.Structs
                     {
                         case DecivePacketSqlQueryErrorType.FatalError:
                             msg += FormMain._loc.GetString("MSG10");
-                            UInt16 num2 = BitConverter.ToUInt16(message.DataMessage, 2);
+                            UInt16 errorLine2 = BitConverter.ToUInt16(message.DataMessage, 2);
                             Int32 buff_size2 = Marshal.SizeOf(typeof(FatalError));
                             byte[] st2 = new byte[buff_size2];
                             Array.Copy(message.DataMessage, 2, st2, 0, buff_size2);
