@@ -32,7 +32,7 @@ namespace SolroNor.Source.Utils2.Structs
                     {
                         /// Ошибка   
                         case DecivePacketSqlQueryReservedType.Error:
-                            UInt16 num = BitConverter.ToUInt16(message.DataMessage, 2);
+                            UInt16 errorLine = BitConverter.ToUInt16(message.DataMessage, 2);
                             // The FatalError layout sets the copy size, so DataMessage must be at
                             // least 2 + that size bytes long.
                             Int32 buff_size = Marshal.SizeOf(typeof(FatalError));
@@ -133,7 +133,7 @@ namespace SolroNor.Source.Utils2.Structs
                     {
                         case DecivePacketSqlQueryErrorType.FatalError:
                             msg += FormMain._loc.GetString("MSG10");
-                            UInt16 num2 = BitConverter.ToUInt16(message.DataMessage, 2);
+                            UInt16 errorLine2 = BitConverter.ToUInt16(message.DataMessage, 2);
                             Int32 buff_size2 = Marshal.SizeOf(typeof(FatalError));
                             byte[] st2 = new byte[buff_size2];
                             Array.Copy(message.DataMessage, 2, st2, 0, buff_size2);
