@@ -84,11 +84,11 @@ namespace SolroNor.Source.Comunicator
         {
             // Always requests four meters starting at index zero, whatever the number of
             // configured rows.
-            var num = 4;
+            var count = 4;
             LevelMeterData[] lMData;
 
             // метод протокола для чтения данных уровнемеров с контроллера
-            if (!_protocol.GroupGetLevelMeters(0, num, out lMData))
+            if (!_protocol.GroupGetLevelMeters(0, count, out lMData))
             {
                 // A failed read is logged and nothing is saved.
                 _logger.Error("Контроллер {0}. Чтение данных с уровнемеров завершено с ошибкой.", _controller.Id);
