@@ -212,40 +212,40 @@ public class FormUpdater : Form
 		device = -1;
 		if (File.Exists(file))
 		{
-			string text = file.Substring(file.Length - 3, 3);
-			if (text == "sfb")
+			string extension = file.Substring(file.Length - 3, 3);
+			if (extension == "sfb")
 			{
 				device = 0;
 				return true;
 			}
-			if (text == "bnz")
+			if (extension == "bnz")
 			{
 				using FileStream fileStream = new FileStream(file, FileMode.Open, FileAccess.Read);
-				byte[] array = new byte[16];
-				fileStream.Read(array, 0, 16);
-				byte[] array2 = new byte[112];
-				fileStream.Read(array2, 0, 112);
-				byte[] array3 = AES_Crypt.Decrypt_Aes(array2, Key, array);
-				byte[] array4 = new byte[108];
-				param.Size = (int)BitConverter.ToInt64(array3, 0);
+				byte[] iv = new byte[16];
+				fileStream.Read(iv, 0, 16);
+				byte[] encryptedHeader = new byte[112];
+				fileStream.Read(encryptedHeader, 0, 112);
+				byte[] header = AES_Crypt.Decrypt_Aes(encryptedHeader, Key, iv);
+				byte[] headerForCrc = new byte[108];
+				param.Size = (int)BitConverter.ToInt64(header, 0);
 				param.HashSha256OrCRC32 = new byte[4]
 				{
-					array3[8],
-					array3[9],
-					array3[10],
-					array3[11]
+					header[8],
+					header[9],
+					header[10],
+					header[11]
 				};
-				Array.Copy(array3, 0, array4, 0, 104);
-				uint num = BitConverter.ToUInt32(array3, 108);
-				ver = new Version(array3[18], array3[17], array3[16]);
-				uint num2 = global::SolroNor.Utils.Pack.BE_To_UInt32(new Crc32Algorithm().ComputeHash(array4), 0);
-				if (num != num2)
+				Array.Copy(header, 0, headerForCrc, 0, 104);
+				uint crc_orig = BitConverter.ToUInt32(header, 108);
+				ver = new Version(header[18], header[17], header[16]);
+				uint crc_calc = global::SolroNor.Utils.Pack.BE_To_UInt32(new Crc32Algorithm().ComputeHash(headerForCrc), 0);
+				if (crc_orig != crc_calc)
 				{
 					return false;
 				}
-				if ((array3[14] <= 5 && array3[14] >= 1) || array3[14] == 10)
+				if ((header[14] <= 5 && header[14] >= 1) || header[14] == 10)
 				{
-					device = array3[14];
+					device = header[14];
 					return true;
 				}
 				return false;
@@ -269,35 +269,35 @@ public class FormUpdater : Form
 	private void _workerEventDoWork(object sender, DoWorkEventArgs e)
 	{
 		_isError = false;
-		FendevikProtocol_v2 fendevikProtocol_ = null;
+		FendevikProtocol_v2 protocol = null;
 		try
 		{
-			using FendevikDB fendevikDB = new FendevikDB();
-			FendevikDbControllerInfo fendevikDbControllerInfo = fendevikDB.ControllerInfo.Where((FendevikDbControllerInfo info) => info.IdController == _controller.Id).First();
-			DbTRK_mechanical dbTRK_mechanical = fendevikDB.TRK_mechanical.Where((DbTRK_mechanical m) => m.IdController == _controller.Id).First();
-			fendevikProtocol_ = ConnectionReserve_v2.GetProtocol(_controller, _cancel);
-			FendevikDbJournalReadParams bdBjournal = new FendevikDbJournalReadParams();
+			using FendevikDB db = new FendevikDB();
+			FendevikDbControllerInfo controllerInfo = db.ControllerInfo.Where((FendevikDbControllerInfo info) => info.IdController == _controller.Id).First();
+			DbTRK_mechanical mech = db.TRK_mechanical.Where((DbTRK_mechanical m) => m.IdController == _controller.Id).First();
+			protocol = ConnectionReserve_v2.GetProtocol(_controller, _cancel);
+			FendevikDbJournalReadParams journalParams = new FendevikDbJournalReadParams();
 			try
 			{
-				bdBjournal = fendevikDB.JournalParams.Where((FendevikDbJournalReadParams c) => c.IdController == _controller.Id).First();
+				journalParams = db.JournalParams.Where((FendevikDbJournalReadParams c) => c.IdController == _controller.Id).First();
 			}
 			catch
 			{
 			}
-			if (fendevikProtocol_ == null)
+			if (protocol == null)
 			{
 				MessageBox.Show(FormMain._loc2.GetString("ErrorCommand"), FormMain._loc.GetString("Warning"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 				return;
 			}
-			bool flag = false;
+			bool readSettings = false;
 			_isStart = true;
-			fendevikProtocol_.Open((byte)_controller.Address);
-			fendevikProtocol_.LogonEthernet(_controller.LoginController, _controller.PasswordController);
-			fendevikProtocol_.Logon(0u, true);
-			fendevikProtocol_.GetHashControllerInfo(out var hash, out var _);
-			List<uint> idCpu4 = new List<uint>();
-			fendevikProtocol_.GetDataOfController(hash.HashGetData, ref _controller, ref fendevikDbControllerInfo, ref bdBjournal, ref dbTRK_mechanical, flag, out idCpu4);
-			if (_controller.IdCpu1 != idCpu4[0] || _controller.IdCpu2 != idCpu4[1] || _controller.IdCpu3 != idCpu4[2])
+			protocol.Open((byte)_controller.Address);
+			protocol.LogonEthernet(_controller.LoginController, _controller.PasswordController);
+			protocol.Logon(0u, true);
+			protocol.GetHashControllerInfo(out var hash, out var _);
+			List<uint> idCpu = new List<uint>();
+			protocol.GetDataOfController(hash.HashGetData, ref _controller, ref controllerInfo, ref journalParams, ref mech, readSettings, out idCpu);
+			if (_controller.IdCpu1 != idCpu[0] || _controller.IdCpu2 != idCpu[1] || _controller.IdCpu3 != idCpu[2])
 			{
 				throw new Exception(FormMain._loc.GetString("IDControllerError"));
 			}
@@ -306,46 +306,46 @@ public class FormUpdater : Form
 				return;
 			}
 			SetFormStatus(FormMain._loc.GetString("Updater_v2_ConnectionController"), 1, 61);
-			List<byte> list = new List<byte>();
+			List<byte> addresses = new List<byte>();
 			if (_typePlate == 2)
 			{
 				if (_side == 0)
 				{
-					list.Add(2);
+					addresses.Add(2);
 				}
 				else if (_side == 2)
 				{
-					list.Add(2);
-					list.Add(4);
+					addresses.Add(2);
+					addresses.Add(4);
 				}
 				else
 				{
-					list.Add(4);
+					addresses.Add(4);
 				}
 			}
 			if (_typePlate == 5)
 			{
 				if (_side == 0)
 				{
-					list.Add(3);
+					addresses.Add(3);
 				}
 				else if (_side == 2)
 				{
-					list.Add(3);
-					list.Add(5);
+					addresses.Add(3);
+					addresses.Add(5);
 				}
 				else
 				{
-					list.Add(5);
+					addresses.Add(5);
 				}
 			}
-			if (list.Count == 0)
+			if (addresses.Count == 0)
 			{
-				list.Add(0);
+				addresses.Add(0);
 			}
-			for (int i = 0; i < list.Count; i++)
+			for (int i = 0; i < addresses.Count; i++)
 			{
-				if (fendevikProtocol_.GetLoader(_typePlate, list[i], out var info))
+				if (protocol.GetLoader(_typePlate, addresses[i], out var info))
 				{
 					SetFormStatus(FormMain._loc.GetString("Updater_v2_ReadVersionBootloading"), 2, 60);
 					ParsingFirmwareInfo(FormMain._loc.GetString("BootLoader"), info);
@@ -354,7 +354,7 @@ public class FormUpdater : Form
 				{
 					return;
 				}
-				if (fendevikProtocol_.GetVersion(out info))
+				if (protocol.GetVersion(out info))
 				{
 					SetFormStatus(FormMain._loc.GetString("Updater_v2_ReadVersionFirmware"), 3, 59);
 					ParsingFirmwareInfo(FormMain._loc.GetString("Firmware"), info);
@@ -367,7 +367,7 @@ public class FormUpdater : Form
 				{
 					return;
 				}
-				if (fendevikProtocol_.ReadParamStorageInsertion(out var param))
+				if (protocol.ReadParamStorageInsertion(out var param))
 				{
 					AddTextFieldInvoke(FormMain._loc.GetString("Updater_v2_Log_ReadStorageFirmwareSuccess"));
 					SetFormStatus(FormMain._loc.GetString("Updater_v2_ReadStorageFirmware"), 4, 58);
@@ -376,10 +376,10 @@ public class FormUpdater : Form
 				{
 					return;
 				}
-				ParamFile param2 = ParamFile(_fileUpdater, _typePlate);
+				ParamFile paramFile = ParamFile(_fileUpdater, _typePlate);
 				if (_typePlate != 0 && _typePlate != 4)
 				{
-					if (!fendevikProtocol_.RunUpdaterInsertion(param2, _typePlate))
+					if (!protocol.RunUpdaterInsertion(paramFile, _typePlate))
 					{
 						return;
 					}
@@ -395,14 +395,14 @@ public class FormUpdater : Form
 				}
 				SetFormStatus(FormMain._loc.GetString("Updater_v2_Erase"), 6, 56);
 				AddTextFieldInvoke(FormMain._loc.GetString("Updater_v2_Erase"));
-				if (!fendevikProtocol_.EraseInsertion((int)param.Timeout))
+				if (!protocol.EraseInsertion((int)param.Timeout))
 				{
 					return;
 				}
 				SetFormStatus(FormMain._loc.GetString("Updater_v2_Interop"), 6, 56);
 				if (_typePlate == 0 || _typePlate == 4)
 				{
-					if (!fendevikProtocol_.CheckErase())
+					if (!protocol.CheckErase())
 					{
 						return;
 					}
@@ -411,7 +411,7 @@ public class FormUpdater : Form
 						AddTextFieldInvoke(FormMain._loc.GetString("Updater_v2_Log_CheckErase"));
 					}
 				}
-				if (!WriteInsertion(fendevikProtocol_, param, param2))
+				if (!WriteInsertion(protocol, param, paramFile))
 				{
 					_isError = true;
 					return;
@@ -420,7 +420,7 @@ public class FormUpdater : Form
 				{
 					continue;
 				}
-				if (fendevikProtocol_.RunUpdaterInsertion(param2, _typePlate))
+				if (protocol.RunUpdaterInsertion(paramFile, _typePlate))
 				{
 					AddTextFieldInvoke(FormMain._loc.GetString("Updater_v2_Log_RunUpdater"));
 					continue;
@@ -428,7 +428,7 @@ public class FormUpdater : Form
 				return;
 			}
 			SetFormStatus(FormMain._loc.GetString("Updater_v2_EndUpdater"), 100, 0);
-			if (fendevikProtocol_.Reboot(5))
+			if (protocol.Reboot(5))
 			{
 				AddTextFieldInvoke(FormMain._loc.GetString("Updater_v2_Reboot"));
 			}
@@ -444,46 +444,46 @@ public class FormUpdater : Form
 		}
 		finally
 		{
-			fendevikProtocol_?.Close();
+			protocol?.Close();
 		}
 	}
 
 	protected bool WriteInsertion(FendevikProtocol_v2 protocol, ParamStorage param, ParamFile paramFile)
 	{
 		SetFormStatus("Запись прошивки", 10, 50);
-		int num = paramFile.ArrayOfFile.Length / (int)param.SizePage + ((paramFile.ArrayOfFile.Length % param.SizePage > 0) ? 1 : 0);
-		if (num > param.CountPage)
+		int countPage = paramFile.ArrayOfFile.Length / (int)param.SizePage + ((paramFile.ArrayOfFile.Length % param.SizePage > 0) ? 1 : 0);
+		if (countPage > param.CountPage)
 		{
-			AddTextFieldInvoke(string.Format(FormMain._loc.GetString("Updater_v2_ErrorPage"), num, param.CountPage));
+			AddTextFieldInvoke(string.Format(FormMain._loc.GetString("Updater_v2_ErrorPage"), countPage, param.CountPage));
 			return false;
 		}
-		AddTextFieldInvoke(string.Format(FormMain._loc.GetString("Updater_v2_CountPage"), num));
+		AddTextFieldInvoke(string.Format(FormMain._loc.GetString("Updater_v2_CountPage"), countPage));
 		SetFormStatus("Запись прошивки", 10, 59);
 		AddTextFieldInvoke(string.Format(FormMain._loc.GetString("Updater_v2_WriteFirmware")));
-		int num2 = 0;
+		int posFile = 0;
 		Stopwatch stopwatch = new Stopwatch();
 		stopwatch.Start();
-		float num3 = 90f / (float)num;
-		for (int i = 0; i < num; i++)
+		float percentPerPage = 90f / countPage;
+		for (int i = 0; i < countPage; i++)
 		{
-			Stopwatch stopwatch2 = new Stopwatch();
-			stopwatch2.Start();
-			byte[] array = new byte[param.SizePage];
-			for (int j = 0; j < param.SizePage && num2 < paramFile.ArrayOfFile.Length; j++, num2++)
+			Stopwatch stopwatchPage = new Stopwatch();
+			stopwatchPage.Start();
+			byte[] page = new byte[param.SizePage];
+			for (int j = 0; j < param.SizePage && posFile < paramFile.ArrayOfFile.Length; j++, posFile++)
 			{
-				array[j] = paramFile.ArrayOfFile[num2];
+				page[j] = paramFile.ArrayOfFile[posFile];
 			}
 			if (_cancel.IsCancellationRequested)
 			{
 				return false;
 			}
-			if (!protocol.WriteInsertionPage(i, array))
+			if (!protocol.WriteInsertionPage(i, page))
 			{
 				return false;
 			}
-			stopwatch2.Stop();
-			string status = string.Format(FormMain._loc.GetString("Updater_v2_WritePage"), i + 1, num);
-			SetFormStatus(status, Convert.ToInt32(num3 * (float)i) + 9, Convert.ToInt32(((long)(num - i) * stopwatch2.ElapsedMilliseconds + 1000) / 1000));
+			stopwatchPage.Stop();
+			string status = string.Format(FormMain._loc.GetString("Updater_v2_WritePage"), i + 1, countPage);
+			SetFormStatus(status, Convert.ToInt32(percentPerPage * i) + 9, Convert.ToInt32(((long)(countPage - i) * stopwatchPage.ElapsedMilliseconds + 1000) / 1000));
 		}
 		stopwatch.Stop();
 		AddTextFieldInvoke(string.Format(FormMain._loc.GetString("Updater_v2_TimeProcessing"), stopwatch.ElapsedMilliseconds));
@@ -492,24 +492,24 @@ public class FormUpdater : Form
 
 	protected ParamFile ParamFile(string file, int TypePlate)
 	{
-		byte[] array = File.ReadAllBytes(file);
+		byte[] fileBytes = File.ReadAllBytes(file);
 		ParamFile result = new ParamFile
 		{
-			ArrayOfFile = array,
-			Size = array.Length
+			ArrayOfFile = fileBytes,
+			Size = fileBytes.Length
 		};
-		string text = "";
+		string hashText = "";
 		if (TypePlate == 0)
 		{
-			result.HashSha256OrCRC32 = SHA256_Hash.SHA256_Hash_FILE(array);
-			text = $"SHA({BitConverter.ToString(result.HashSha256OrCRC32)})";
+			result.HashSha256OrCRC32 = SHA256_Hash.SHA256_Hash_FILE(fileBytes);
+			hashText = $"SHA({BitConverter.ToString(result.HashSha256OrCRC32)})";
 		}
 		else
 		{
-			result.HashSha256OrCRC32 = BitConverter.GetBytes(Crc32Algorithm.Compute(array));
-			text = $"CRC32({BitConverter.ToString(result.HashSha256OrCRC32)})";
+			result.HashSha256OrCRC32 = BitConverter.GetBytes(Crc32Algorithm.Compute(fileBytes));
+			hashText = $"CRC32({BitConverter.ToString(result.HashSha256OrCRC32)})";
 		}
-		AddTextFieldInvoke(string.Format(FormMain._loc.GetString("Updater_v2_ParamFile"), result.ArrayOfFile.Length, text));
+		AddTextFieldInvoke(string.Format(FormMain._loc.GetString("Updater_v2_ParamFile"), result.ArrayOfFile.Length, hashText));
 		return result;
 	}
 
@@ -561,8 +561,8 @@ public class FormUpdater : Form
 		toolStripComboBoxDevice.Items.Add("Материнская плата Rev. 4.x");
 		toolStripComboBoxDevice.Items.Add("Клавиатура Rev. 4.x Lorrotor");
 		toolStripComboBoxDevice.Items.Add("Клавиатура Rev. 2.x Fendevik (GD)");
-		using FendevikDB fendevikDB = new FendevikDB();
-		_mech = fendevikDB.TRK_mechanical.Where((DbTRK_mechanical c) => c.IdController == _controller.Id).First();
+		using FendevikDB db = new FendevikDB();
+		_mech = db.TRK_mechanical.Where((DbTRK_mechanical c) => c.IdController == _controller.Id).First();
 	}
 
 	private void SetFormStatus(string status, int prozent, int secTimeEnd)
@@ -631,8 +631,8 @@ public class FormUpdater : Form
 
 	private void EventDragDrop(object sender, DragEventArgs e)
 	{
-		string[] array = (string[])e.Data.GetData(DataFormats.FileDrop);
-		_fileUpdater = array[0];
+		string[] files = (string[])e.Data.GetData(DataFormats.FileDrop);
+		_fileUpdater = files[0];
 		if (!IsCheckFileForDevice(_fileUpdater, out fileParam111, out device, ref _update))
 		{
 			MessageBox.Show(FormMain._loc.GetString("Updater_v2_ErrorCRCOrTypeDevice"), FormMain._loc.GetString("Warning"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -674,7 +674,7 @@ public class FormUpdater : Form
 
 	private void InitializeComponent()
 	{
-		System.ComponentModel.ComponentResourceManager componentResourceManager = new System.ComponentModel.ComponentResourceManager(typeof(FormUpdater));
+		System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FormUpdater));
 		this.toolStrip1 = new System.Windows.Forms.ToolStrip();
 		this.toolStripButtonOpenFile = new System.Windows.Forms.ToolStripButton();
 		this.toolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
@@ -696,80 +696,80 @@ public class FormUpdater : Form
 		this.toolStrip1.SuspendLayout();
 		this.statusStrip1.SuspendLayout();
 		base.SuspendLayout();
-		componentResourceManager.ApplyResources(this.toolStrip1, "toolStrip1");
+		resources.ApplyResources(this.toolStrip1, "toolStrip1");
 		this.toolStrip1.AllowDrop = true;
 		this.toolStrip1.ImageScalingSize = new System.Drawing.Size(24, 24);
 		this.toolStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[10] { this.toolStripButtonOpenFile, this.toolStripSeparator1, this.toolStripComboBoxDevice, this.toolStripSeparator2, this.toolStripLabel1, this.toolStripComboBox1, this.toolStripSeparator3, this.toolStripButtonStartUpdater, this.toolStripButtonStopUpdater, this.toolStripButtonBack });
 		this.toolStrip1.Name = "toolStrip1";
 		this.toolStrip1.DragDrop += new System.Windows.Forms.DragEventHandler(EventDragDrop);
 		this.toolStrip1.DragEnter += new System.Windows.Forms.DragEventHandler(EventDragEnter);
-		componentResourceManager.ApplyResources(this.toolStripButtonOpenFile, "toolStripButtonOpenFile");
+		resources.ApplyResources(this.toolStripButtonOpenFile, "toolStripButtonOpenFile");
 		this.toolStripButtonOpenFile.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
 		this.toolStripButtonOpenFile.Name = "toolStripButtonOpenFile";
 		this.toolStripButtonOpenFile.Click += new System.EventHandler(toolStripButtonOpenFileEventClick);
 		this.toolStripSeparator1.Name = "toolStripSeparator1";
-		componentResourceManager.ApplyResources(this.toolStripSeparator1, "toolStripSeparator1");
-		componentResourceManager.ApplyResources(this.toolStripComboBoxDevice, "toolStripComboBoxDevice");
+		resources.ApplyResources(this.toolStripSeparator1, "toolStripSeparator1");
+		resources.ApplyResources(this.toolStripComboBoxDevice, "toolStripComboBoxDevice");
 		this.toolStripComboBoxDevice.BackColor = System.Drawing.Color.White;
 		this.toolStripComboBoxDevice.Name = "toolStripComboBoxDevice";
 		this.toolStripSeparator2.Name = "toolStripSeparator2";
-		componentResourceManager.ApplyResources(this.toolStripSeparator2, "toolStripSeparator2");
+		resources.ApplyResources(this.toolStripSeparator2, "toolStripSeparator2");
 		this.toolStripLabel1.Name = "toolStripLabel1";
-		componentResourceManager.ApplyResources(this.toolStripLabel1, "toolStripLabel1");
-		componentResourceManager.ApplyResources(this.toolStripComboBox1, "toolStripComboBox1");
+		resources.ApplyResources(this.toolStripLabel1, "toolStripLabel1");
+		resources.ApplyResources(this.toolStripComboBox1, "toolStripComboBox1");
 		this.toolStripComboBox1.Items.AddRange(new object[3]
 		{
-			componentResourceManager.GetString("toolStripComboBox1.Items"),
-			componentResourceManager.GetString("toolStripComboBox1.Items1"),
-			componentResourceManager.GetString("toolStripComboBox1.Items2")
+			resources.GetString("toolStripComboBox1.Items"),
+			resources.GetString("toolStripComboBox1.Items1"),
+			resources.GetString("toolStripComboBox1.Items2")
 		});
 		this.toolStripComboBox1.Name = "toolStripComboBox1";
 		this.toolStripSeparator3.Name = "toolStripSeparator3";
-		componentResourceManager.ApplyResources(this.toolStripSeparator3, "toolStripSeparator3");
-		componentResourceManager.ApplyResources(this.toolStripButtonStartUpdater, "toolStripButtonStartUpdater");
+		resources.ApplyResources(this.toolStripSeparator3, "toolStripSeparator3");
+		resources.ApplyResources(this.toolStripButtonStartUpdater, "toolStripButtonStartUpdater");
 		this.toolStripButtonStartUpdater.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
 		this.toolStripButtonStartUpdater.Name = "toolStripButtonStartUpdater";
 		this.toolStripButtonStartUpdater.Click += new System.EventHandler(toolStripButtonStartUpdaterEventClick);
-		componentResourceManager.ApplyResources(this.toolStripButtonStopUpdater, "toolStripButtonStopUpdater");
+		resources.ApplyResources(this.toolStripButtonStopUpdater, "toolStripButtonStopUpdater");
 		this.toolStripButtonStopUpdater.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
 		this.toolStripButtonStopUpdater.Name = "toolStripButtonStopUpdater";
 		this.toolStripButtonStopUpdater.Click += new System.EventHandler(toolStripButtonStopUpdaterEventClick);
-		componentResourceManager.ApplyResources(this.toolStripButtonBack, "toolStripButtonBack");
+		resources.ApplyResources(this.toolStripButtonBack, "toolStripButtonBack");
 		this.toolStripButtonBack.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
 		this.toolStripButtonBack.Name = "toolStripButtonBack";
 		this.toolStripButtonBack.Click += new System.EventHandler(toolStripButtonBack_Click);
-		componentResourceManager.ApplyResources(this.labelProzent, "labelProzent");
+		resources.ApplyResources(this.labelProzent, "labelProzent");
 		this.labelProzent.Name = "labelProzent";
-		componentResourceManager.ApplyResources(this.progressBar1, "progressBar1");
+		resources.ApplyResources(this.progressBar1, "progressBar1");
 		this.progressBar1.Name = "progressBar1";
 		this.progressBar1.DragDrop += new System.Windows.Forms.DragEventHandler(EventDragDrop);
 		this.progressBar1.DragEnter += new System.Windows.Forms.DragEventHandler(EventDragEnter);
 		this.labelTimeEnd.AllowDrop = true;
-		componentResourceManager.ApplyResources(this.labelTimeEnd, "labelTimeEnd");
+		resources.ApplyResources(this.labelTimeEnd, "labelTimeEnd");
 		this.labelTimeEnd.Name = "labelTimeEnd";
 		this.labelTimeEnd.DragDrop += new System.Windows.Forms.DragEventHandler(EventDragDrop);
 		this.labelTimeEnd.DragEnter += new System.Windows.Forms.DragEventHandler(EventDragEnter);
 		this.labelProcess.AllowDrop = true;
-		componentResourceManager.ApplyResources(this.labelProcess, "labelProcess");
+		resources.ApplyResources(this.labelProcess, "labelProcess");
 		this.labelProcess.Name = "labelProcess";
 		this.labelProcess.DragDrop += new System.Windows.Forms.DragEventHandler(EventDragDrop);
 		this.labelProcess.DragEnter += new System.Windows.Forms.DragEventHandler(EventDragEnter);
 		this.textBoxDebug.AllowDrop = true;
-		componentResourceManager.ApplyResources(this.textBoxDebug, "textBoxDebug");
+		resources.ApplyResources(this.textBoxDebug, "textBoxDebug");
 		this.textBoxDebug.Name = "textBoxDebug";
 		this.textBoxDebug.ReadOnly = true;
 		this.textBoxDebug.DragDrop += new System.Windows.Forms.DragEventHandler(EventDragDrop);
 		this.textBoxDebug.DragEnter += new System.Windows.Forms.DragEventHandler(EventDragEnter);
 		this.statusStrip1.ImageScalingSize = new System.Drawing.Size(24, 24);
 		this.statusStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[1] { this.toolStripStatusLabelFile });
-		componentResourceManager.ApplyResources(this.statusStrip1, "statusStrip1");
+		resources.ApplyResources(this.statusStrip1, "statusStrip1");
 		this.statusStrip1.Name = "statusStrip1";
 		this.toolStripStatusLabelFile.BorderSides = System.Windows.Forms.ToolStripStatusLabelBorderSides.All;
 		this.toolStripStatusLabelFile.BorderStyle = System.Windows.Forms.Border3DStyle.SunkenOuter;
 		this.toolStripStatusLabelFile.Name = "toolStripStatusLabelFile";
-		componentResourceManager.ApplyResources(this.toolStripStatusLabelFile, "toolStripStatusLabelFile");
+		resources.ApplyResources(this.toolStripStatusLabelFile, "toolStripStatusLabelFile");
 		this.toolStripStatusLabelFile.Spring = true;
-		componentResourceManager.ApplyResources(this, "$this");
+		resources.ApplyResources(this, "$this");
 		base.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 		base.Controls.Add(this.statusStrip1);
 		base.Controls.Add(this.labelProzent);
