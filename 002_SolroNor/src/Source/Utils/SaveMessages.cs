@@ -52,23 +52,23 @@ namespace SolroNor.Source.Utils
             DateTime dt = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Unspecified);
             dt = dt.AddSeconds(_listMessageController.m_time);
             ticks = dt.Ticks;
-            FendevikDbJournalMessage fendevikDbJournalMessage = new FendevikDbJournalMessage();
-            fendevikDbJournalMessage.DateMessage = ticks;
-            fendevikDbJournalMessage.error = _listMessageController.ErrorCode;
-            fendevikDbJournalMessage.IdController = _protocol._controller.Id;
-            fendevikDbJournalMessage.IdMessage = _listMessageController.m_msgId;
-            fendevikDbJournalMessage.idUser = _listMessageController.m_userId;
-            fendevikDbJournalMessage.TypeMajor = _listMessageController.m_codeMajor;
-            fendevikDbJournalMessage.TypeMinor = _listMessageController.m_codeMinor;
-            fendevikDbJournalMessage.params_16_0 = _listMessageController.m_params_16_0;
-            fendevikDbJournalMessage.params_16_1 = _listMessageController.m_params_16_1;
-            fendevikDbJournalMessage.params_16_2 = _listMessageController.m_params_16_2;
-            fendevikDbJournalMessage.params_16_3 = _listMessageController.m_params_16_3;
-            fendevikDbJournalMessage.params_16_4 = _listMessageController.m_params_16_4;
-            fendevikDbJournalMessage.params_32_0 = _listMessageController.m_params_32_0;
-            fendevikDbJournalMessage.params_32_1 = _listMessageController.m_params_32_1;
-            fendevikDbJournalMessage.params_32_2 = _listMessageController.m_params_32_2;
-            db.Insert<FendevikDbJournalMessage>((FendevikDbJournalMessage)fendevikDbJournalMessage);
+            FendevikDbJournalMessage journalMessage = new FendevikDbJournalMessage();
+            journalMessage.DateMessage = ticks;
+            journalMessage.error = _listMessageController.ErrorCode;
+            journalMessage.IdController = _protocol._controller.Id;
+            journalMessage.IdMessage = _listMessageController.m_msgId;
+            journalMessage.idUser = _listMessageController.m_userId;
+            journalMessage.TypeMajor = _listMessageController.m_codeMajor;
+            journalMessage.TypeMinor = _listMessageController.m_codeMinor;
+            journalMessage.params_16_0 = _listMessageController.m_params_16_0;
+            journalMessage.params_16_1 = _listMessageController.m_params_16_1;
+            journalMessage.params_16_2 = _listMessageController.m_params_16_2;
+            journalMessage.params_16_3 = _listMessageController.m_params_16_3;
+            journalMessage.params_16_4 = _listMessageController.m_params_16_4;
+            journalMessage.params_32_0 = _listMessageController.m_params_32_0;
+            journalMessage.params_32_1 = _listMessageController.m_params_32_1;
+            journalMessage.params_32_2 = _listMessageController.m_params_32_2;
+            db.Insert<FendevikDbJournalMessage>(journalMessage);
         }
 
         public void SaveAllMessages(uint _indexFistMsg, FendevikDbJournalReadParams _journalParams)
@@ -78,10 +78,10 @@ namespace SolroNor.Source.Utils
             var pouringsMessages = db.Pourings2;
             var summators = db.Summators;
 
-            uint index1 = _indexFistMsg;
+            uint indexFirstMsg = _indexFistMsg;
 
             long lastIndexMessage = _journalParams.IndexLastMessage;
-            List<DbUsers> _listUserTmp = db.Users.Where(u => u.Id == 0).ToList();
+            List<DbUsers> listUser0 = db.Users.Where(u => u.Id == 0).ToList();
             _logger.Info(string.Format("Контроллер: {0} Запуск Потока сохранения журнала.", _protocol._controller.Id));
             int countMessages = -1;
             int indexProgressMessage = 0;
@@ -153,7 +153,7 @@ namespace SolroNor.Source.Utils
                         // then routed by the decoded category: 0 journal only, 1 dispensing, 2
                         // modem error, 3 tank delivery, 4 gauge reading, 5 pump counter, 6
                         // controller event.
-                        if (this.DecodeMessage(index1, lM, false, out decodeMessageComeTo))
+                        if (this.DecodeMessage(indexFirstMsg, lM, false, out decodeMessageComeTo))
                         {
                             // lastIndexMessage only advances for messages that decode without a
                             // controller error code.
@@ -169,7 +169,7 @@ namespace SolroNor.Source.Utils
                                         try
                                         {
                                             DbFillings fill;
-                                            if (!this.SaveMessage(index1, lM, out fill))
+                                            if (!this.SaveMessage(indexFirstMsg, lM, out fill))
                                                 break;
                                             _listFillingsOnLimitsWriter.Add(fill);
                                             // A dispensing with user 0 needs a user row with Id 0;
@@ -177,7 +177,7 @@ namespace SolroNor.Source.Utils
                                             // lookup done at start found none.
                                             if (fill.IdUser == 0L)
                                             {
-                                                if (_listUserTmp == null || _listUserTmp.Count == 0)
+                                                if (listUser0 == null || listUser0.Count == 0)
                                                 {
                                                     if (FendevikDBConnection.Connection.State != ConnectionState.Open)
                                                     {
@@ -212,7 +212,7 @@ namespace SolroNor.Source.Utils
                                         try
                                         {
                                             FendevikDbGsmLogger gsmMessage;
-                                            this.SaveMessageGsmLog(index1, lM, out gsmMessage);
+                                            this.SaveMessageGsmLog(indexFirstMsg, lM, out gsmMessage);
                                             db.Insert<FendevikDbGsmLogger>(gsmMessage);
                                             break;
                                         }
@@ -233,7 +233,7 @@ namespace SolroNor.Source.Utils
                                         try
                                         {
                                             DbPourings2 messageFillTank;
-                                            if (!this.SaveMessageFillTankLog(index1, lM, out messageFillTank))
+                                            if (!this.SaveMessageFillTankLog(indexFirstMsg, lM, out messageFillTank))
                                                 break;
 
                                             if (messageFillTank.Id == 0)
@@ -268,7 +268,7 @@ namespace SolroNor.Source.Utils
                                         try
                                         {
                                             DbLevelMetersData data;
-                                            this.SaveMessageLevelMeterData(index1, lM, out data);
+                                            this.SaveMessageLevelMeterData(indexFirstMsg, lM, out data);
                                             // DataFrom is 1 by default and 2 when a dispensing of
                                             // this controller, already stored or in _listMessage,
                                             // has the same time truncated to whole seconds.
@@ -312,8 +312,8 @@ namespace SolroNor.Source.Utils
                                     try
                                     {
                                         FendevikDbTrkSummator messageSum;
-                                        this.SaveMessageSummators(index1, lM, out messageSum);
-                                        summators.Delete<FendevikDbTrkSummator>(message3 => messageSum.IdController == message3.IdController && messageSum.IndexTrk == message3.IndexTrk && messageSum.DateRead == message3.DateRead);
+                                        this.SaveMessageSummators(indexFirstMsg, lM, out messageSum);
+                                        summators.Delete<FendevikDbTrkSummator>(storedSum => messageSum.IdController == storedSum.IdController && messageSum.IndexTrk == storedSum.IndexTrk && messageSum.DateRead == storedSum.DateRead);
                                         db.Insert<FendevikDbTrkSummator>(messageSum);
                                     }
                                     catch (Exception ex)
@@ -327,7 +327,7 @@ namespace SolroNor.Source.Utils
                                         try
                                         {
                                             FendevikDbControllerEvent eventMsg;
-                                            this.SaveMessageEvents(index1, lM, out eventMsg);
+                                            this.SaveMessageEvents(indexFirstMsg, lM, out eventMsg);
                                             db.Insert<FendevikDbControllerEvent>(eventMsg);
                                             break;
                                         }
@@ -352,8 +352,8 @@ namespace SolroNor.Source.Utils
                 }
                 catch (Exception ex)
                 {
-                    string str = this._locDialogs.GetString("WriteDBError") + "\r\n" + ex.Message;
-                    this._logger.Error(ex, str);
+                    string log = this._locDialogs.GetString("WriteDBError") + "\r\n" + ex.Message;
+                    this._logger.Error(ex, log);
                 }
             }
             // Marks user and vehicle assignments for rewriting to the controller for every
@@ -379,15 +379,15 @@ namespace SolroNor.Source.Utils
                     DbFillings filling;
                     filling = enumerator.Current;
                     List<DbControllerUsers> controllerUsers = db.ControllerUsers.Where(uc => uc.IdUser == filling.IdUser).ToList();
-                    for (int index = 0; index < controllerUsers.Count; ++index)
-                        ((List<DbControllerUsers>)controllerUsers)[index].NeedWrite = 1L;
-                    ((DbManager)db).Update<DbControllerUsers>((IEnumerable<DbControllerUsers>)controllerUsers);
+                    for (int indexUser = 0; indexUser < controllerUsers.Count; ++indexUser)
+                        controllerUsers[indexUser].NeedWrite = 1L;
+                    db.Update<DbControllerUsers>(controllerUsers);
                     long idCar = filling.IdCar;
-                    List<FendevikDbControllerCars> controllerCars = db.ControllerCars.Where(uc => uc.IdCar == (long)idCar).ToList();
-                    int index1 = 0;
-                    for (; index1 < ((List<FendevikDbControllerCars>)controllerCars).Count; ++index1)
-                        ((List<FendevikDbControllerCars>)controllerCars)[index1].NeedWrite = 1L;
-                    ((DbManager)db).Update<FendevikDbControllerCars>((IEnumerable<FendevikDbControllerCars>)controllerCars);
+                    List<FendevikDbControllerCars> controllerCars = db.ControllerCars.Where(uc => uc.IdCar == idCar).ToList();
+                    int indexCar = 0;
+                    for (; indexCar < controllerCars.Count; ++indexCar)
+                        controllerCars[indexCar].NeedWrite = 1L;
+                    db.Update<FendevikDbControllerCars>(controllerCars);
                 }
             }
         }
@@ -397,9 +397,9 @@ namespace SolroNor.Source.Utils
         {
             try
             {
-                int num1 = SolroNor.Data.DbFillings.DeleteTwoFillings();
-                int num2 = FendevikDbJournalMessage.DeleteTwoMessages();
-                this._logger.Info(string.Format("Двойных заправок было: {0}\n", num1) + string.Format("Двойные записи в журнале: {0}.", num2));
+                int countDoubleFillings = SolroNor.Data.DbFillings.DeleteTwoFillings();
+                int countDoubleMessages = FendevikDbJournalMessage.DeleteTwoMessages();
+                this._logger.Info(string.Format("Двойных заправок было: {0}\n", countDoubleFillings) + string.Format("Двойные записи в журнале: {0}.", countDoubleMessages));
             }
             catch (Exception ex)
             {
@@ -415,9 +415,9 @@ namespace SolroNor.Source.Utils
         /// </summary>
         public static bool CheckLevelMetersData(DbLevelMetersData lmMessage)
         {
-            using (FendevikDB fendevikDB = new FendevikDB())
+            using (FendevikDB db = new FendevikDB())
             {
-                var metrlevel = fendevikDB.LevelMeters.Where(lm => lm.IndexOnController == lmMessage.IndexOnController & lm.IdController == lmMessage.IdController);
+                var metrlevel = db.LevelMeters.Where(lm => lm.IndexOnController == lmMessage.IndexOnController & lm.IdController == lmMessage.IdController);
 
                 if (metrlevel.Count() > 0)
                 {
@@ -430,7 +430,7 @@ namespace SolroNor.Source.Utils
                         case 1:
                             if (lmMessage.TemperatureValid & lmMessage.FuelVolumeValid & lmMessage.DensityValid & lmMessage.AllVolumeValid & lmMessage.FillValid)
                                 return true;
-                            FormMain._logger.Info(string.Format("Проверка показаний уровнемеров на валидность. Контроллер {0}. Уровнемер {1} Данные не корректные, ПМП - 201. ", lmMessage.IdController, (object)(lmMessage.IndexOnController + 1L)) + string.Format("Температура: {0} Объем продукта: {1} Плотность : {2} Общий объем: {3} Заполнение {4}", lmMessage.TemperatureValid, lmMessage.FuelVolumeValid, lmMessage.DensityValid, lmMessage.AllVolumeValid, lmMessage.FillValid));
+                            FormMain._logger.Info(string.Format("Проверка показаний уровнемеров на валидность. Контроллер {0}. Уровнемер {1} Данные не корректные, ПМП - 201. ", lmMessage.IdController, lmMessage.IndexOnController + 1L) + string.Format("Температура: {0} Объем продукта: {1} Плотность : {2} Общий объем: {3} Заполнение {4}", lmMessage.TemperatureValid, lmMessage.FuelVolumeValid, lmMessage.DensityValid, lmMessage.AllVolumeValid, lmMessage.FillValid));
                             break;
                         case 2:
                             return true;
@@ -486,11 +486,11 @@ namespace SolroNor.Source.Utils
         /// logs a readable line and returns the category from DecodeMessageParams through
         /// codeMessage.
         /// </summary>
-        private bool DecodeMessage(uint index2, ControllerLoggerMessage message, bool isError, out int codeMessage)
+        private bool DecodeMessage(uint index, ControllerLoggerMessage message, bool isError, out int codeMessage)
         {
             if (message.ErrorCode != 0)
             {
-                string log = string.Format("Message {0}. Error {1}", index2, message.ErrorCode);
+                string log = string.Format("Message {0}. Error {1}", index, message.ErrorCode);
                 this._logger.Info(log);
                 codeMessage = 0;
                 return false;
@@ -498,7 +498,7 @@ namespace SolroNor.Source.Utils
             DateTime dt = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Unspecified).AddSeconds((double)message.m_time);
             // codeMessage is assigned inside the format arguments, so the out parameter is set on
             // this path too.
-            string mess = string.Format("{0} {1} USER[{2}] CAR[{3}] {4} [{5}] ID[{6}]", dt.ToString(), (object)(codeMessage = this.DecodeMessageParams(message)), message.m_userId, message.m_params_32_2, this.DecodeTypeMessage(message.m_codeMajor), message.m_codeMinor, message.m_msgId);
+            string mess = string.Format("{0} {1} USER[{2}] CAR[{3}] {4} [{5}] ID[{6}]", dt.ToString(), (codeMessage = this.DecodeMessageParams(message)), message.m_userId, message.m_params_32_2, this.DecodeTypeMessage(message.m_codeMajor), message.m_codeMinor, message.m_msgId);
             if (isError)
                 this._logger.Error(mess);
             else
@@ -538,30 +538,30 @@ namespace SolroNor.Source.Utils
         private int DecodeMessageParams(ControllerLoggerMessage message)
         {
             int result = 0;
-            string str = string.Format("Неизвестное сообщение. codeMajor[{9}], codeMinor[{10}], iduser[{0}] 32[{1}] 32[{2}] 32[{3}] 16[{4}] 16[{5}] 16[{6}] 16[{7}] 16[{8}]", message.m_userId, message.m_params_32_0, message.m_params_32_1, message.m_params_32_2, message.m_params_16_0, message.m_params_16_1, message.m_params_16_2, message.m_params_16_3, message.m_params_16_4, message.m_codeMajor, message.m_codeMinor);
+            string description = string.Format("Неизвестное сообщение. codeMajor[{9}], codeMinor[{10}], iduser[{0}] 32[{1}] 32[{2}] 32[{3}] 16[{4}] 16[{5}] 16[{6}] 16[{7}] 16[{8}]", message.m_userId, message.m_params_32_0, message.m_params_32_1, message.m_params_32_2, message.m_params_16_0, message.m_params_16_1, message.m_params_16_2, message.m_params_16_3, message.m_params_16_4, message.m_codeMajor, message.m_codeMinor);
             switch (message.m_codeMinor)
             {
                 case 0:
-                    DateTime dateTime1 = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Unspecified).AddSeconds((double)message.m_params_32_0);
-                    str = string.Format("Включение контроллера. Время выключения - {0}. Сброс[{1:X}]", dateTime1.ToString(), message.m_params_16_0);
+                    DateTime powerOffTime = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Unspecified).AddSeconds((double)message.m_params_32_0);
+                    description = string.Format("Включение контроллера. Время выключения - {0}. Сброс[{1:X}]", powerOffTime.ToString(), message.m_params_16_0);
                     break;
                 case 2:
-                    str = string.Format("Форматирование внутренней памяти контроллера [{0},{1},{2}].", message.m_params_16_0, message.m_params_16_1, message.m_params_16_2);
+                    description = string.Format("Форматирование внутренней памяти контроллера [{0},{1},{2}].", message.m_params_16_0, message.m_params_16_1, message.m_params_16_2);
                     break;
                 case 8:
-                    str = string.Format("Ошибка при чтении конфигурации пользователя. Номер[{0}]. Запишите новую конфигурацию!", (object)(message.m_userId + 1U));
+                    description = string.Format("Ошибка при чтении конфигурации пользователя. Номер[{0}]. Запишите новую конфигурацию!", message.m_userId + 1U);
                     break;
                 case 16:
-                    str = string.Format("Ошибка при чтении конфигурации остатка топлива. Ошибка[{0}]!", message.m_userId);
+                    description = string.Format("Ошибка при чтении конфигурации остатка топлива. Ошибка[{0}]!", message.m_userId);
                     break;
                 case 17:
-                    str = string.Format("Ошибка при записи конфигурации остатка топлива. Ошибка[{0}]!", message.m_userId);
+                    description = string.Format("Ошибка при записи конфигурации остатка топлива. Ошибка[{0}]!", message.m_userId);
                     break;
                 case 18:
-                    str = string.Format("Ошибка. Нет связи с ТРК. Ошибка[{0}][{1}]!", message.m_userId, message.m_params_16_0);
+                    description = string.Format("Ошибка. Нет связи с ТРК. Ошибка[{0}][{1}]!", message.m_userId, message.m_params_16_0);
                     break;
                 case 19:
-                    str = string.Format("Ливенка. Сумматор[{0}][{1:X4}] Доза = {2}!", message.m_userId, message.m_params_16_0, message.m_params_32_0);
+                    description = string.Format("Ливенка. Сумматор[{0}][{1:X4}] Доза = {2}!", message.m_userId, message.m_params_16_0, message.m_params_32_0);
                     result = 5;
                     break;
                 case 21:
@@ -572,7 +572,7 @@ namespace SolroNor.Source.Utils
                     long impulsePerLitreOld = message.m_params_32_1 & 65535U;
                     long impulsePerLitreNew = message.m_params_32_1 >> 16 & 65535U;
                     long countChanges = Convert.ToInt32(message.m_params_32_2);
-                    str = string.Format("Изменение метрологической части: Юстировочный коэффициент было: {0} стало {1}. Число импульсов на литр было {2} стало {3}, кол-во изменений коэффициента {4}.", adjustingFactorOld.ToString(), adjustingFactorNew.ToString(), impulsePerLitreOld.ToString(), impulsePerLitreNew.ToString(), countChanges.ToString());
+                    description = string.Format("Изменение метрологической части: Юстировочный коэффициент было: {0} стало {1}. Число импульсов на литр было {2} стало {3}, кол-во изменений коэффициента {4}.", adjustingFactorOld.ToString(), adjustingFactorNew.ToString(), impulsePerLitreOld.ToString(), impulsePerLitreNew.ToString(), countChanges.ToString());
                     break;
                 case 55:
                     result = 6;
@@ -581,43 +581,43 @@ namespace SolroNor.Source.Utils
                     result = 6;
                     break;
                 case 100:
-                    str = string.Format("Заправка {0:F2}л, импульсов - {1}. Имп/л - {2}. К - {3:F4} [{4}] OFF[0] ERROR0, ERR[{5}] STATE[{6}]", (object)((double)message.m_params_32_0 / 100.0), message.m_params_32_1, message.m_params_16_0, (object)((double)message.m_params_16_1 / 10000.0), message.m_params_16_2, message.m_params_16_3, message.m_params_16_4);
+                    description = string.Format("Заправка {0:F2}л, импульсов - {1}. Имп/л - {2}. К - {3:F4} [{4}] OFF[0] ERROR0, ERR[{5}] STATE[{6}]", (double)message.m_params_32_0 / 100.0, message.m_params_32_1, message.m_params_16_0, (double)message.m_params_16_1 / 10000.0, message.m_params_16_2, message.m_params_16_3, message.m_params_16_4);
                     result = 1;
                     break;
                 case 101:
-                    str = string.Format("Заправка {0:F2}л, импульсов - {1}. Имп/л - {2}. К - {3:F4} [{4}] OFF[1] ERROR0 ERR[{5}] STATE[{6}]", (object)((double)message.m_params_32_0 / 100.0), message.m_params_32_1, message.m_params_16_0, (object)((double)message.m_params_16_1 / 10000.0), message.m_params_16_2, message.m_params_16_3, message.m_params_16_4);
+                    description = string.Format("Заправка {0:F2}л, импульсов - {1}. Имп/л - {2}. К - {3:F4} [{4}] OFF[1] ERROR0 ERR[{5}] STATE[{6}]", (double)message.m_params_32_0 / 100.0, message.m_params_32_1, message.m_params_16_0, (double)message.m_params_16_1 / 10000.0, message.m_params_16_2, message.m_params_16_3, message.m_params_16_4);
                     result = 1;
                     break;
                 case 102:
-                    str = string.Format("Уровнемер [{0}]. Уровень {1} мм. Объем - {2}. %[{3}] Плотность {4} кг/м3. Температура {5}. Воды {6} мм. Достоверность {7:X4} ", (object)(message.m_params_16_0 + 1), message.m_params_32_0, message.m_params_32_1, (object)((double)message.m_params_16_3 / 10.0), (object)((double)message.m_params_32_2 / 10.0), (object)((double)message.m_params_16_2 / 10.0), message.m_params_16_4, message.m_params_16_1);
+                    description = string.Format("Уровнемер [{0}]. Уровень {1} мм. Объем - {2}. %[{3}] Плотность {4} кг/м3. Температура {5}. Воды {6} мм. Достоверность {7:X4} ", message.m_params_16_0 + 1, message.m_params_32_0, message.m_params_32_1, (double)message.m_params_16_3 / 10.0, (double)message.m_params_32_2 / 10.0, (double)message.m_params_16_2 / 10.0, message.m_params_16_4, message.m_params_16_1);
                     result = 4;
                     break;
                 case 103:
                     int level = (int)message.m_params_16_0;
                     int fill = (int)message.m_params_16_4;
-                    str = string.Format(FormMain._loc2.GetString("MessageFillTank"), new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Unspecified).AddSeconds((double)message.m_params_32_0), (object)((double)message.m_params_32_1 / 1000.0), (object)((double)message.m_params_32_2 / 1000.0), new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Unspecified).AddSeconds((double)((int)message.m_params_16_0 | (int)message.m_params_16_4 << 16)), (object)((int)message.m_params_16_1 + 1), message.m_params_16_2, (object)((double)message.m_params_16_3 / 10.0), message.m_params_16_4);
+                    description = string.Format(FormMain._loc2.GetString("MessageFillTank"), new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Unspecified).AddSeconds((double)message.m_params_32_0), (double)message.m_params_32_1 / 1000.0, (double)message.m_params_32_2 / 1000.0, new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Unspecified).AddSeconds((double)((int)message.m_params_16_0 | (int)message.m_params_16_4 << 16)), (int)message.m_params_16_1 + 1, message.m_params_16_2, (double)message.m_params_16_3 / 10.0, message.m_params_16_4);
                     result = 3;
                     break;
                 case 104:
-                    str = string.Format("Заправка {0:F2}л, импульсов - {1}. Имп/л - {2}. К - {3:F4} [{4}] OFF[0] ERROR1 ERR[{5}] STATE[{6}]", (object)((double)message.m_params_32_0 / 100.0), message.m_params_32_1, message.m_params_16_0, (object)((double)message.m_params_16_1 / 10000.0), message.m_params_16_2, message.m_params_16_3, message.m_params_16_4);
+                    description = string.Format("Заправка {0:F2}л, импульсов - {1}. Имп/л - {2}. К - {3:F4} [{4}] OFF[0] ERROR1 ERR[{5}] STATE[{6}]", (double)message.m_params_32_0 / 100.0, message.m_params_32_1, message.m_params_16_0, (double)message.m_params_16_1 / 10000.0, message.m_params_16_2, message.m_params_16_3, message.m_params_16_4);
                     result = 1;
                     break;
                 case 106:
-                    str = string.Format("Старт заправки с компьютера {0:F2}л, импульсов - {1}. Имп/л - {2}. К - {3:F4} [{4}] OFF[0] ERROR0, ERR[{5}] STATE[{6}]", (object)((double)message.m_params_32_0 / 100.0), message.m_params_32_1, message.m_params_16_0, (object)((double)message.m_params_16_1 / 10000.0), message.m_params_16_2, message.m_params_16_3, message.m_params_16_4);
+                    description = string.Format("Старт заправки с компьютера {0:F2}л, импульсов - {1}. Имп/л - {2}. К - {3:F4} [{4}] OFF[0] ERROR0, ERR[{5}] STATE[{6}]", (double)message.m_params_32_0 / 100.0, message.m_params_32_1, message.m_params_16_0, (double)message.m_params_16_1 / 10000.0, message.m_params_16_2, message.m_params_16_3, message.m_params_16_4);
                     result = 0;
                     break;
                 case 107:
-                    str = string.Format("Заправка с компьютера {0:F2}л, импульсов - {1}. Имп/л - {2}. К - {3:F4} [{4}] OFF[0] ERROR0, ERR[{5}] STATE[{6}]", (object)((double)message.m_params_32_0 / 100.0), message.m_params_32_1, message.m_params_16_0, (object)((double)message.m_params_16_1 / 10000.0), message.m_params_16_2, message.m_params_16_3, message.m_params_16_4);
+                    description = string.Format("Заправка с компьютера {0:F2}л, импульсов - {1}. Имп/л - {2}. К - {3:F4} [{4}] OFF[0] ERROR0, ERR[{5}] STATE[{6}]", (double)message.m_params_32_0 / 100.0, message.m_params_32_1, message.m_params_16_0, (double)message.m_params_16_1 / 10000.0, message.m_params_16_2, message.m_params_16_3, message.m_params_16_4);
                     result = 1;
                     break;
                 case 110:
-                    str = string.Format("GSM ошибка - CME[{0}], Modem[{1}], Число одинаковых ошибок идущих подряд[{2}], Состояние из которых была ошибка[{3}]", message.m_params_32_1, message.m_params_32_2, message.m_params_16_0, message.m_params_16_1);
+                    description = string.Format("GSM ошибка - CME[{0}], Modem[{1}], Число одинаковых ошибок идущих подряд[{2}], Состояние из которых была ошибка[{3}]", message.m_params_32_1, message.m_params_32_2, message.m_params_16_0, message.m_params_16_1);
                     result = 2;
                     break;
                 case 200:
-                    DateTime dateTime2 = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Unspecified).AddSeconds((double)message.m_params_32_0);
-                    DateTime dateTime3 = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Unspecified).AddSeconds((double)message.m_params_32_1);
-                    str = string.Format("Установка часов. Было {0}, Стало {1}.", dateTime2.ToString(), dateTime3.ToString());
+                    DateTime oldTime = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Unspecified).AddSeconds((double)message.m_params_32_0);
+                    DateTime newTime = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Unspecified).AddSeconds((double)message.m_params_32_1);
+                    description = string.Format("Установка часов. Было {0}, Стало {1}.", oldTime.ToString(), newTime.ToString());
                     break;
             }
             return result;
@@ -628,18 +628,18 @@ namespace SolroNor.Source.Utils
         /// no gauge is configured at that index on this controller, leaving data as an empty object
         /// that the caller still checks and may insert.
         /// </summary>
-        private bool SaveMessageLevelMeterData(uint index2, ControllerLoggerMessage message, out DbLevelMetersData data)
+        private bool SaveMessageLevelMeterData(uint index, ControllerLoggerMessage message, out DbLevelMetersData data)
         {
-            using (SolroNor.Data.FendevikDB fendevikDB = new SolroNor.Data.FendevikDB())
+            using (SolroNor.Data.FendevikDB db = new SolroNor.Data.FendevikDB())
             {
                 data = new SolroNor.Data.DbLevelMetersData();
                 if (message.m_codeMinor != 102)
                     return false;
-                IQueryable<SolroNor.Data.DbLevelMeters> metrlevel = fendevikDB.LevelMeters.Where(lm => this._protocol._controller.Id == lm.IdController & (int)message.m_params_16_0 == (int)lm.IndexOnController);
+                IQueryable<SolroNor.Data.DbLevelMeters> metrlevel = db.LevelMeters.Where(lm => this._protocol._controller.Id == lm.IdController & (int)message.m_params_16_0 == (int)lm.IndexOnController);
                 if (metrlevel.Count() == 0)
                 {
-                    string str = string.Format("Сохранение показаний уровнемера. Уровнемер с номером[{0}] не найден на контроллере с ID[{1}].", message.m_params_16_0, this._protocol._controller.Id);
-                    this._logger.Error(str);
+                    string log = string.Format("Сохранение показаний уровнемера. Уровнемер с номером[{0}] не найден на контроллере с ID[{1}].", message.m_params_16_0, this._protocol._controller.Id);
+                    this._logger.Error(log);
                     return false;
                 }
                 data.IdLevelMeter = metrlevel.First().Id;
@@ -648,9 +648,9 @@ namespace SolroNor.Source.Utils
                 data.IndexOnController = (long)message.m_params_16_0;
                 // Unlike other timestamps here, this one is built as Local kind; the ticks are the
                 // same, only the kind differs.
-                System.DateTime result = new System.DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Local).AddSeconds((double)message.m_time);
-                this._logger.Debug("Level = " + result);
-                data.DateMeasure = result.Ticks;
+                System.DateTime measureTime = new System.DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Local).AddSeconds((double)message.m_time);
+                this._logger.Debug("Level = " + measureTime);
+                data.DateMeasure = measureTime.Ticks;
                 // Integer-coded fields: level 1234567 becomes 1234.567, temperature is read as
                 // signed 16 bits so 0xFF9C gives -10.0, density 8255000 gives 825.5.
                 data.Level = (float)Math.Round(Convert.ToDouble(message.m_params_32_0 / 1000.0), 3);
@@ -683,35 +683,35 @@ namespace SolroNor.Source.Utils
         /// entry, creates a new record; the next one is treated as the end and completes the
         /// record with the matching start time in _listMessageFillTank.
         /// </summary>
-        private bool SaveMessageFillTankLog(uint index2, ControllerLoggerMessage message, out DbPourings2 messageFill)
+        private bool SaveMessageFillTankLog(uint index, ControllerLoggerMessage message, out DbPourings2 messageFill)
         {
             messageFill = new DbPourings2();
             if (message.m_codeMinor != 103)
                 return false;
-            using (FendevikDB fendevikDB = new FendevikDB())
+            using (FendevikDB db = new FendevikDB())
             {
-                if (fendevikDB.Users.Count(user => user.Id == (long)message.m_userId) == 0)
+                if (db.Users.Count(user => user.Id == (long)message.m_userId) == 0)
                 {
-                    string str = string.Format("Прием топлива. Пользователь с ID[{0}] не найден.", message.m_userId);
-                    this._logger.Error(str);
+                    string log = string.Format("Прием топлива. Пользователь с ID[{0}] не найден.", message.m_userId);
+                    this._logger.Error(log);
                     return false;
                 }
                 else
                 {
-                    var metrLevel = fendevikDB.LevelMeters.Where(lm => _protocol._controller.Id == lm.IdController && message.m_params_16_1 == lm.IndexOnController);
+                    var metrLevel = db.LevelMeters.Where(lm => _protocol._controller.Id == lm.IdController && message.m_params_16_1 == lm.IndexOnController);
                     if (metrLevel.Count() == 0)
                     {
-                        string str = string.Format("Прием топлива. Уровнемер с номером[{0}] не найден на контроллере с ID[{1}].", message.m_params_16_4, this._protocol._controller.Id);
-                        this._logger.Error(str);
+                        string log = string.Format("Прием топлива. Уровнемер с номером[{0}] не найден на контроллере с ID[{1}].", message.m_params_16_4, this._protocol._controller.Id);
+                        this._logger.Error(log);
                         return false;
                     }
                     DbLevelMeters levelMeter = metrLevel.First();
 
-                    IQueryable<DbTankSections> querySection = fendevikDB.TankSections.Where(section => section.IdLevelMeter == levelMeter.Id);
+                    IQueryable<DbTankSections> querySection = db.TankSections.Where(section => section.IdLevelMeter == levelMeter.Id);
                     if (querySection.Count() == 0)
                     {
-                        string str = string.Format("Прием топлива. Для секции не найден уровнемер с ID[{0}]", metrLevel.First().Id);
-                        this._logger.Error(str);
+                        string log = string.Format("Прием топлива. Для секции не найден уровнемер с ID[{0}]", metrLevel.First().Id);
+                        this._logger.Error(log);
                         return false;
                     }
 
@@ -721,26 +721,26 @@ namespace SolroNor.Source.Utils
                     uint time_first2 = message.m_params_32_0;
                     // A start time already seen in this run, or already stored for this section,
                     // means this message closes a delivery rather than opening one.
-                    var plist = _listMessageFillTank.Where(pourings => pourings.DateFirst == (long)time_first2);
+                    var cachedPourings = _listMessageFillTank.Where(pourings => pourings.DateFirst == (long)time_first2);
                     bool add = false;
-                    if (plist.Count() == 0)
+                    if (cachedPourings.Count() == 0)
                     {
-                        var tmppourings = fendevikDB.Pourings2.Where
+                        var storedPourings = db.Pourings2.Where
                             (pourings => pourings.DateFirst == (long)time_first2
                             && pourings.IdSection == querySection.First().Id);
-                        if (tmppourings.Count() == 0)
+                        if (storedPourings.Count() == 0)
                         {
                             add = true;
                         }
                         else
-                            _listMessageFillTank.Add(tmppourings.First());
+                            _listMessageFillTank.Add(storedPourings.First());
                     }
                     if (add)
                     {
                         messageFill.IdSection = querySection.AsEnumerable().First().Id;
                         messageFill.OperationType = 0L;
-                        System.DateTime time1 = new System.DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Unspecified).AddSeconds((double)message.m_params_32_0);
-                        messageFill.DateTimeOperation = time1.Ticks;
+                        System.DateTime startTime = new System.DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Unspecified).AddSeconds((double)message.m_params_32_0);
+                        messageFill.DateTimeOperation = startTime.Ticks;
                         messageFill.IdUser = message.m_userId;
                         messageFill.OperationSource = 0L;
                         messageFill.OperationLocation = 1L;
@@ -749,7 +749,7 @@ namespace SolroNor.Source.Utils
                         messageFill.InvoiceDensity = 0.0;
                         messageFill.InvoiceTemperature = 0.0;
                         messageFill.InvoiceMass = 0.0;
-                        messageFill.StartDateTime = time1.Ticks;
+                        messageFill.StartDateTime = startTime.Ticks;
                         messageFill.StartLevel = Convert.ToDouble((int)message.m_params_16_2) / 10.0;
                         messageFill.StartVolume = message.m_params_32_2;
                         messageFill.StartDensity = message.m_params_32_1;
@@ -773,13 +773,13 @@ namespace SolroNor.Source.Utils
                     else
                     {
                         // The end message updates the cached delivery whose start time matched.
-                        messageFill = plist.Last();
+                        messageFill = cachedPourings.Last();
                         messageFill.InvoiceVolume = message.m_params_16_0 | (int)message.m_params_16_4 << 16;
                         messageFill.InvoiceVolumeReal = messageFill.InvoiceVolume;
                         messageFill.InvoiceVolumeDelta = 0.0;
                         messageFill.FirstEdit = false;
-                        System.DateTime time2 = new System.DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Unspecified).AddSeconds((double)message.m_params_32_0);
-                        messageFill.EndDateTime = time2.Ticks;
+                        System.DateTime endTime = new System.DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Unspecified).AddSeconds((double)message.m_params_32_0);
+                        messageFill.EndDateTime = endTime.Ticks;
                         messageFill.EndLevel = Convert.ToDouble(message.m_params_16_2 / 10.0);
                         messageFill.EndVolume = message.m_params_32_2;
                         messageFill.EndDensity = message.m_params_32_1;
@@ -803,7 +803,7 @@ namespace SolroNor.Source.Utils
         /// 107 skip the user check; for the others an unknown user yields false with an empty
         /// DbFillings that the caller skips.
         /// </summary>
-        private bool SaveMessage(uint index2, ControllerLoggerMessage message, out DbFillings fill)
+        private bool SaveMessage(uint index, ControllerLoggerMessage message, out DbFillings fill)
         {
             fill = new DbFillings();
             if (message.m_codeMajor != 4)
@@ -816,8 +816,8 @@ namespace SolroNor.Source.Utils
                 {
                     if (db.Users.Count(user => user.Id == (long)message.m_userId) == 0)
                     {
-                        string str = string.Format("Пользователь с ID[{0}] не найден.", message.m_userId);
-                        this._logger.Error(str);
+                        string log = string.Format("Пользователь с ID[{0}] не найден.", message.m_userId);
+                        this._logger.Error(log);
                         return false;
                     }
                 }
@@ -827,8 +827,8 @@ namespace SolroNor.Source.Utils
                 uint idCar = message.m_params_32_2 & 2147483647U;
                 if ((int)idCar != 0 && db.Cars.Count(car => car.Id == (long)idCar) == 0)
                 {
-                    string str = string.Format("Транспортное средство с ID[{0}] не найдено.", idCar);
-                    this._logger.Error(str);
+                    string log = string.Format("Транспортное средство с ID[{0}] не найдено.", idCar);
+                    this._logger.Error(log);
                     idCar = 0U;
                 }
 
@@ -838,14 +838,14 @@ namespace SolroNor.Source.Utils
                 DbTRK_mechanical trkMetrologyBase = db.TRK_mechanical.First(c => c.IdController == _protocol._controller.Id);
 
                 IQueryable<FendevikDbControllerInfo> controllerInfo = db.ControllerInfo.Where(hw => hw.IdController == _protocol._controller.Id);
-                FendevikDbSmartTRK smartt = db.SmartTRK.First(smart1 => smart1.IdController == _protocol._controller.Id);
+                FendevikDbSmartTRK smartTrk = db.SmartTRK.First(smart => smart.IdController == _protocol._controller.Id);
 
                 fill.IdController = _protocol._controller.Id;
                 fill.IdUser = (long)message.m_userId;
                 fill.IdCar = (long)idCar;
 
                 long fuelType = trkMetrologyBase.FuelType;
-                int index4 = 0;
+                int sleeve = 0;
                 fill.Sleeve = 0;
 
                 switch (controllerInfo.First().ControllerType)
@@ -860,21 +860,21 @@ namespace SolroNor.Source.Utils
                         // Type 3 keeps the nozzle index in bits 1 and up of m_params_16_2, type 4
                         // in bits 5 and up; 0x0044 gives nozzle 2 on type 4. An unlisted nozzle on
                         // type 4 keeps the base fuel and the raw index.
-                        index4 = (int)message.m_params_16_2 >> 1;
-                        fill.Sleeve = index4;
-                        switch (index4)
+                        sleeve = (int)message.m_params_16_2 >> 1;
+                        fill.Sleeve = sleeve;
+                        switch (sleeve)
                         {
                             case 0:
                                 fuelType = trkMetrologyBase.FuelType;
                                 break;
                             case 1:
-                                fuelType = smartt.FuelType2;
+                                fuelType = smartTrk.FuelType2;
                                 break;
                             case 2:
-                                fuelType = smartt.FuelType3;
+                                fuelType = smartTrk.FuelType3;
                                 break;
                             case 3:
-                                fuelType = smartt.FuelType4;
+                                fuelType = smartTrk.FuelType4;
                                 break;
                             default:
                                 fuelType = trkMetrologyBase.FuelType;
@@ -883,27 +883,27 @@ namespace SolroNor.Source.Utils
                         }
                         break;
                     case 4:
-                        index4 = (int)message.m_params_16_2 >> 5;
-                        fill.Sleeve = index4;
-                        switch (index4)
+                        sleeve = (int)message.m_params_16_2 >> 5;
+                        fill.Sleeve = sleeve;
+                        switch (sleeve)
                         {
                             case 0:
                                 fuelType = trkMetrologyBase.FuelType;
                                 break;
                             case 1:
-                                fuelType = smartt.FuelType2;
+                                fuelType = smartTrk.FuelType2;
                                 break;
                             case 2:
-                                fuelType = smartt.FuelType3;
+                                fuelType = smartTrk.FuelType3;
                                 break;
                             case 3:
-                                fuelType = smartt.FuelType4;
+                                fuelType = smartTrk.FuelType4;
                                 break;
                             case 4:
-                                fuelType = smartt.FuelType5;
+                                fuelType = smartTrk.FuelType5;
                                 break;
                             case 5:
-                                fuelType = smartt.FuelType6;
+                                fuelType = smartTrk.FuelType6;
                                 break;
                         }
                         break;
@@ -950,23 +950,23 @@ namespace SolroNor.Source.Utils
                 var tanks = db.Tanks;
                 var communication = db.Communication;
                 // The tank is the first one linked to this controller; with no link IdTank is 0.
-                var tmp = tanks.Join(
+                var controllerTanks = tanks.Join(
                     communication,
                     tank => tank.Id,
                     com => com.IDTank,
                     (tank, com) => new { tank, com })
                     .Where(t => t.com.IDController == (long)_protocol._controller.Id)
                     .Select(t => t.tank);
-                if (tmp.Count() == 0)
+                if (controllerTanks.Count() == 0)
                     fill.IdTank = 0L;
                 else
-                    fill.IdTank = tmp.First().Id;
+                    fill.IdTank = controllerTanks.First().Id;
                 fill.CountErrorLink = (long)message.m_params_16_3;
                 fill.StateEnd = (long)message.m_params_16_4;
             }
 
-            string Mess1 = string.Format("FILLING USER[{0}] CAR[{1}] FUEL[{2}] Minor[{3}] IdMess[{4}] DOSE[{5}]", fill.IdUser, fill.IdCar, fill.IdFuel, message.m_codeMinor, message.m_msgId, fill.Litre);
-            this._logger.Debug(Mess1);
+            string mess = string.Format("FILLING USER[{0}] CAR[{1}] FUEL[{2}] Minor[{3}] IdMess[{4}] DOSE[{5}]", fill.IdUser, fill.IdCar, fill.IdFuel, message.m_codeMinor, message.m_msgId, fill.Litre);
+            this._logger.Debug(mess);
 
             return true;
         }
@@ -995,7 +995,7 @@ namespace SolroNor.Source.Utils
             return true;
         }
 
-        private bool SaveMessageGsmLog(uint index2, ControllerLoggerMessage message, out FendevikDbGsmLogger gsmMessage)
+        private bool SaveMessageGsmLog(uint index, ControllerLoggerMessage message, out FendevikDbGsmLogger gsmMessage)
         {
             gsmMessage = new FendevikDbGsmLogger();
             if (message.m_codeMajor != 2)
