@@ -397,36 +397,6 @@ namespace SolroNor.Tests
         }
 
         /// <summary>
-        /// A BS-01 of firmware 1.05.8: a user added and ticked, "Считать данные" (which reckons its limit), then "Записать
-        /// конфигурацию" twice: the second reads the user's limit back from the controller first and stores it anew.
-        /// </summary>
-        [Fact]
-        public void WriteConfiguration_V1_05_8_StoresTheLimitOfALiveUserReadFromTheController()
-        {
-            string name = "Водитель " + Guid.NewGuid().ToString("N").Substring(0, 6);
-            long id = AddUserTicked(name, 46, 0x01050800);
-            _device.Firmware = new byte[] { 1, 5, 8, 0 };
-            FirstRead(id, false);
-            long before = 0;
-            for (int i = 0; i < 2; i++)
-            {
-                before = DateTime.Now.Ticks;
-                Run<Source.FormWhatWrite>("WriteController", f =>
-                {
-                    Field<CheckBox>(f, "checkBoxUsers").Checked = true; // "Пользователи и лимиты"
-                    f.AcceptButton.PerformClick();
-                });
-            }
-            using (var db = new FendevikDB())
-            {
-                long user = db.Users.Single(u => u.FullName == name).Id;
-                for (int i = 0; i < 50 && !db.UsersLimit2.Any(l => l.IdUser == user && l.DateRead > before); i++)
-                    System.Threading.Thread.Sleep(100); // the limits read are stored on a task of their own
-                Assert.True(db.UsersLimit2.Any(l => l.IdUser == user && l.DateRead > before));
-            }
-        }
-
-        /// <summary>
         /// A BS-01 of firmware 1.05.8 or 1.10 with three users ticked, "Считать данные" (which reckons their limits), then
         /// "Записать конфигурацию" twice: the second reads the users' limits back from the controller first and stores each anew.
         /// </summary>
