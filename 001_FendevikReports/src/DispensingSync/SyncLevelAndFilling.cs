@@ -24,14 +24,11 @@ namespace Fendevik.Reports.DispensingSync
 
         public SyncLevelMeter syncLevel_4 = new SyncLevelMeter(3);
         /// <summary>
-        /// Divides the stored value itself, so each call shrinks it by another factor of 100; e.g.
-        /// 12345 becomes 123.45, then 1.2345.
+        /// The stored hundredths in litres, e.g. 12345 gives 123.45; the stored value stays as it is.
         /// </summary>
         public decimal GetFilling()
         {
-            filling = filling / 100;
-
-            return filling;
+            return filling / 100;
         }
 
         public decimal GetLitrelvlmeter()
