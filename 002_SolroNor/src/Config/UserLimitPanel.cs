@@ -36,11 +36,11 @@ namespace SolroNor.Config
         {
             InitializeComponent();
 
-            FirstLoadPanels(userControl, typeLimit);
-
             this._absolutLimit = user.AbsolutLimit;
             this._limitMonth = user.MonthLimit;
             this._limitday = user.DayLimit;
+
+            FirstLoadPanels(userControl, typeLimit);
             this.TypeSwitchLimit = (int)typeLimit;
         }
 
