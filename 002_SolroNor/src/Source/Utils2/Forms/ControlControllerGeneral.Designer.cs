@@ -75,6 +75,7 @@ namespace SolroNor.Source.Utils2.Forms
             resources.ApplyResources(this.buttonUpdateLinkType, "buttonUpdateLinkType");
             this.buttonUpdateLinkType.Name = "buttonUpdateLinkType";
             this.buttonUpdateLinkType.UseVisualStyleBackColor = true;
+            this.buttonUpdateLinkType.Click += new System.EventHandler(this.buttonUpdateLinkTypeEventClick);
             // 
             // cbConnectionLinkType
             // 
