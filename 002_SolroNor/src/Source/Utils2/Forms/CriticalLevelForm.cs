@@ -179,18 +179,19 @@ namespace SolroNor.Source.Utils2.Forms
             return true;
         }
 
-        private decimal SetData(CheckBox check, TextBox text) => Convert.ToDecimal(text.Text.Replace(",", "."), FormMain.formatInfo);
+        private decimal SetData(CheckBox check, TextBox text, decimal value) => check.Checked ? Convert.ToDecimal(text.Text.Replace(",", "."), FormMain.formatInfo) : value;
 
         /// <summary>
-        /// Both low values are converted and stored whichever mode is checked. Convert.ToDecimal
-        /// takes a point or a comma, as ValidateUtils accepts them.
+        /// Only the checked mode's low value, the one ValidateData checked, is converted; the other
+        /// keeps its stored value. Convert.ToDecimal takes a point or a comma, as ValidateUtils
+        /// accepts them.
         /// </summary>
         private void GetData()
         {
             Controller.LevelUse = checkBoxLevel.Checked;
             Controller.AllVolumeUse = checkBoxFullVolume.Checked;
-            Controller.LevelLow = SetData(checkBoxLevel, textBoxLevelMin);
-            Controller.AllVolumeLow = SetData(checkBoxFullVolume, textBoxAllVolumeMin);
+            Controller.LevelLow = SetData(checkBoxLevel, textBoxLevelMin, Controller.LevelLow);
+            Controller.AllVolumeLow = SetData(checkBoxFullVolume, textBoxAllVolumeMin, Controller.AllVolumeLow);
         }
 
         protected override void Dispose(bool disposing)
