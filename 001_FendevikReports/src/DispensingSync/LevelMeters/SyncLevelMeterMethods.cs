@@ -97,16 +97,14 @@ namespace Fendevik.Reports.DispensingSync.LevelMeters
             using (FendevikDBReports context = new FendevikDBReports())
             {
 
-                // Rows are sorted by Type in descending order, so the slots are filled by type and
-                // not by IndexOnController. Every row with a non-zero type comes before the
-                // zero-type rows. For example, types 0, 2, 0, 1 give slots true, true, false,
-                // false, and the count is 2.
+                // Rows are sorted by IndexOnController, so slot N is the meter at index N-1. For
+                // example, types 0, 2, 0, 1 give slots false, true, false, true, and the count is 2.
                 var query = context.LevelMeters
                                    .Where(l => l.IdController == Controller)
                                    .Select(l => new { 
                                        ControllerID = l.IndexOnController,
                                        TypeController = l.Type })
-                                   .OrderByDescending(l => l.TypeController);
+                                   .OrderBy(l => l.ControllerID);
 
                 // ElementAt needs at least four rows for this controller. With fewer rows it
                 // throws instead of reporting the meter as absent. Each ElementAt call runs its
