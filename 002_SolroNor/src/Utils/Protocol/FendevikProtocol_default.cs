@@ -1995,9 +1995,8 @@ namespace SolroNor.Utils.Protocol
 			_outBuffer[11] = (byte)((year) & 0xFF);
 			_outBuffer[12] = (byte)((year) >> 8);
 			_outBuffer[13] = (byte)(hardwareConfig.DateManufacture.Month);
-			// The day is sent only when it equals 20; otherwise byte 14 is 0. ReadHardwareConfig
-			// turns a day of 0 into 1.
-			if (hardwareConfig.DateManufacture.Day == 20)
+			// The day is sent in byte 14. ReadHardwareConfig turns a day of 0 into 1.
+			if (hardwareConfig.DateManufacture.Day != 0)
 			{
 				_outBuffer[14] = (byte)(hardwareConfig.DateManufacture.Day);
 			}
