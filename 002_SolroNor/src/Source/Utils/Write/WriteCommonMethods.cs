@@ -885,8 +885,8 @@ namespace SolroNor.Source.Utils.Write
                                 {
                                     string tmp = string.Format(_locDialogs.GetString("WriteCalibrationChart_LS") + "[{0}] ...", flag+1);
                                     _formSyncConfig.SetTextLabelInfo(tmp);
-                                    // A failure inside WriteLmTable does not stop this loop,
-                                    // because it catches its own exceptions.
+                                    // WriteLmTable catches its own exceptions and marks the
+                                    // write as failed through MessageError; this loop goes on.
                                     WriteLmTable(Convert.ToInt32(lm.IndexOnController), lm.Id, lm.CalibrChartSize);
                                 }
                             }
@@ -968,12 +968,7 @@ namespace SolroNor.Source.Utils.Write
             {
                 //Ошибка записи
                 string message = _locErrors.GetString("CalibrChartWriteDBError") + "\r\n" + exception.Message;
-                _logger.Error(exception, message);
-                using (new CenterWinDialog(_formSyncConfig))
-                {
-                    MessageBox.Show(message, _locErrors.GetString("CAPTION_Error"), MessageBoxButtons.OK,
-                        MessageBoxIcon.Error);
-                }
+                MessageError(message, exception);
             }
         }
 
