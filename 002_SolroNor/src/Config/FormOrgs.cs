@@ -252,14 +252,18 @@ namespace SolroNor.Config
 						}
 						else
 						{
-							// The deletion path updates only users. Flag and date are written by
-							// two separate updates, each with its own timestamp.
+							// The deletion path marks users and cars deleted. The users' flag and date
+							// are written by two separate updates, each with its own timestamp.
 							_db.Users
 								.Where(user => user.IdOrg == org.Id)
 								.Set(user => user.IsDeleted, 0)
 								.Update();
 							_db.Users.Where(user => user.IdOrg == org.Id)
 								.Set(user => user.DateDelete, DateTime.Now.Ticks)
+								.Update();
+							_db.Cars.Where(car => car.IdOrg == org.Id)
+								.Set(car => car.IsDeleted, 0)
+								.Set(car => car.DateDelete, DateTime.Now.Ticks)
 								.Update();
 						}
 						FendevikDbLogActionUser.Insert(FormMain._locAction.GetString("OrganizationDelete") + org.Name);
