@@ -431,7 +431,7 @@ namespace SolroNor.Source.Utils.Write
                         var tmp = lm_arr.First();
                         var tank_arr =
                             (from section in context.TankSections
-                                where tmp.Id == section.IdLevelMeter
+                                where tmpLm.Id == section.IdLevelMeter
                                 orderby section.Id
                                 select section).ToList();
                         // First() throws when tmpLm has no parameter row. The catch below then
