@@ -106,7 +106,7 @@ namespace SolroNor.TelegramBot
 
         public void SendFile(string file)
         {
-            SendAsync(file);
+            SendAsync(file).GetAwaiter().GetResult();
         }
 
         /// <summary>
