@@ -59,11 +59,13 @@ namespace Fendevik.Reports.DispensingSync
                 _loadingNotifier = new LoadingNotifier(_token);							
                 bool result = false;
                 // The dialog runs its own modal loop on a pool thread; the DialogResult
-                // assignments below are the only place this method closes it.
+                // assignments below are the only place this method closes it. They wait until it
+                // is shown, as ShowDialog clears DialogResult, and run on the dialog's thread.
                 Task.Factory.StartNew(() =>
                 {
                     _loadingNotifier.loading.ShowDialog();
                 });
+                SpinWait.SpinUntil(() => _loadingNotifier.loading.Visible);
                 using (var _dataBase = new FendevikDBReports())
                 {
                     // Only controllers whose IsDeleted equals 1 are processed.
@@ -198,19 +200,19 @@ namespace Fendevik.Reports.DispensingSync
                     }
                     if (result)
                     {
-                        _loadingNotifier.loading.DialogResult = System.Windows.Forms.DialogResult.OK;
+                        _loadingNotifier.loading.BeginInvoke(new Action(() => _loadingNotifier.loading.DialogResult = System.Windows.Forms.DialogResult.OK));
                         return true;
                     }
                     else
                     {
-                        _loadingNotifier.loading.DialogResult = System.Windows.Forms.DialogResult.Abort;
+                        _loadingNotifier.loading.BeginInvoke(new Action(() => _loadingNotifier.loading.DialogResult = System.Windows.Forms.DialogResult.Abort));
                         return false;
                     }
                 }
             }
             catch (Exception)
             {
-                _loadingNotifier.loading.DialogResult = System.Windows.Forms.DialogResult.Abort;
+                _loadingNotifier.loading.BeginInvoke(new Action(() => _loadingNotifier.loading.DialogResult = System.Windows.Forms.DialogResult.Abort));
                 return false;
             }
             finally
