@@ -288,21 +288,22 @@ namespace Fendevik.Reports
        
         /// <summary>
         /// Order matters: pick the template, load it, then register the config and replace the
-        /// template's own connections. The chart flags overwrite ReportFile on this instance, so
-        /// later calls keep the chart template.
+        /// template's own connections. The chart flags pick the chart template for this call only;
+        /// ReportFile stays the report's own.
         /// </summary>
         public StiReport LoadAndConfigReport(ReportCfg cfg)
         {
             StiReport report = new StiReport();
+            string reportFile = ReportFile;
             if(cfg.SyncChart)
             {
-                ReportFile = "ReportChartSync.mrt";
+                reportFile = "ReportChartSync.mrt";
             }
             // When both chart flags are set, the transactions chart wins because it is checked
             // last.
             if(cfg.TransactionsChart)
             {
-                ReportFile = "ReportChartTransactions.mrt";
+                reportFile = "ReportChartTransactions.mrt";
             }
             // Template folder is Reports, with a PSQL subfolder for PostgreSQL and a locale
             // subfolder for anything but "ru". For example, PostgreSQL with "en" gives
@@ -317,7 +318,7 @@ namespace Fendevik.Reports
                 lngDir = lngDir + locSuffix + "\\"; 
             }
            
-            report.Load(Application.StartupPath + lngDir + ReportFile);
+            report.Load(Application.StartupPath + lngDir + reportFile);
             report.RegBusinessObject("ReportCfg", cfg);
             // Clearing first drops connections saved inside the template, so only the configured
             // connection string is used.
