@@ -1,4 +1,5 @@
 using System.Windows.Forms;
+using SolroNor.Data;
 using SolroNor.Config;
 using SolroNor.Source.Config;
 using SolroNor.Source.Utils2.Forms;
@@ -8,8 +9,9 @@ namespace SolroNor.Tests
 {
     /// <summary>
     /// Страницы настройки контроллера: их .resx дают пункты, которые выбирают окна настройки,
-    /// а вкладка "Параметры ТРК" показывает столько ТРК, сколько задано.
+    /// вкладка "Параметры ТРК" показывает столько ТРК, сколько задано, а окно критического уровня берет отмеченный режим.
     /// </summary>
+    [Collection("Database")] // its critical level test plays a dialog, as the window tests of that collection do
     public class ControllerConfigTests
     {
         [Fact]
@@ -30,6 +32,29 @@ namespace SolroNor.Tests
             // GetDataPanelFilling parses the chosen text as a number.
             page.cbMaxDoze.SelectedIndex = page.cbMaxDoze.Items.Count - 1;
             Assert.True(int.TryParse(page.cbMaxDoze.Text, out _));
+        }
+
+        /// <summary>
+        /// The level page's critical level window: text that is no number, left in the mode the operator then unticks, is not
+        /// read; the ticked mode's value is taken and the other keeps its stored one.
+        /// </summary>
+        [Fact]
+        public void CriticalLevel_TextLeftInTheUntickedMode_IsNotRead()
+        {
+            var page = new ControllerLevelPanel { Controller = new DbController { LevelUse = true, LevelLow = 100 } };
+            using (var host = new Form())
+            {
+                host.Controls.Add(page);
+                host.Show();
+                RefDataFormTests.Press(host, "btnConfigCritical_Click", d =>
+                {
+                    var critical = (CriticalLevelForm)d;
+                    critical.textBoxLevelMin.Text = "сто";
+                    RefDataFormTests.Field<CheckBox>(critical, "checkBoxFullVolume").Checked = true;
+                    critical.textBoxAllVolumeMin.Text = "500";
+                }, owner: page);
+            }
+            Assert.Equal((false, true, 100m, 500m), (page.Controller.LevelUse, page.Controller.AllVolumeUse, page.Controller.LevelLow, page.Controller.AllVolumeLow));
         }
 
         [Fact]

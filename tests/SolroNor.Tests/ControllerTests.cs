@@ -493,6 +493,25 @@ namespace SolroNor.Tests
             }
         }
 
+        /// <summary>The refresh button beside the link list of the v2 configuration window: a link added meanwhile is offered.</summary>
+        [Fact]
+        public void ConfigureV2_LinkListRefreshed_OffersALinkAddedMeanwhile()
+        {
+            AddRead(17, 0x04000503); // firmware 3.5.0.4: BS-02
+            string name = "стенд " + Guid.NewGuid().ToString("N").Substring(0, 6);
+            List<string> offered = null;
+            Run<FormConfigController_v2>("ConfigController", f =>
+            {
+                using (var db = new FendevikDB())
+                    db.Insert(new FendevikDbLinkType { LinkType = 1, Name = name, ServerName = "127.0.0.1", ServerPort = _port });
+                var general = Field<ControlControllerGeneral>(f, "_control_general");
+                Field<Button>(general, "buttonUpdateLinkType").PerformClick();
+                offered = general.cbConnectionLinkType.Items.Cast<FendevikDbLinkType>().Select(l => l.Name).ToList();
+                f.Close();
+            });
+            Assert.Contains(name, offered);
+        }
+
         /// <summary>A dispenser setting changed in the v2 configuration window goes into the users' action log.</summary>
         [Fact]
         public void ConfigureV2_ADispenserSettingChanged_IsLogged()

@@ -112,6 +112,17 @@ namespace SolroNor.Tests
             SingletonTelegram.Bot.SendText("Изменён пользователь");
             Assert.Equal(Chat + ":Изменён пользователь", WaitAnswer());
         }
+
+        /// <summary>SendFile, as a report request uses it, returns once the file is in the chat; a missing file fails in the caller.</summary>
+        [Fact]
+        public void SendFile_IsInTheChatOnReturn_AndAMissingFileFails()
+        {
+            string file = Path.GetTempFileName();
+            SingletonTelegram.Bot.SendFile(file);
+            Assert.Equal(Chat, Assert.Single(_api.SentMessages).ChatId);
+            File.Delete(file);
+            Assert.ThrowsAny<IOException>(() => SingletonTelegram.Bot.SendFile(file));
+        }
     }
 
     /// <summary>

@@ -252,6 +252,21 @@ namespace SolroNor.Tests
             }
         }
 
+        /// <summary>FormOrgs' "Удалить", answered so that the users and vehicles go too: the organisation's vehicle is marked deleted.</summary>
+        [Fact]
+        public void Organisation_DeletedWithItsUsersAndVehicles_MarksItsVehicleDeleted()
+        {
+            long orgId = Convert.ToInt64(_db.Scalar("INSERT INTO organizations (name, short_name, deleted) VALUES (@id, @id, 1) RETURNING id", _name));
+            long carId = Convert.ToInt64(_db.Scalar("INSERT INTO cars (number, model, id_org, deleted) SELECT @id, @id, id, 1 FROM organizations WHERE name = @id RETURNING id", _name));
+            using (var form = new FormOrgs { _db = _fdb, CurrentUserAdmin = true })
+            {
+                form.Show();
+                Select(form, "dataGridViewOrgs", orgId);
+                Press(form, "btnDelete_Click", answers: new[] { DialogResult.Yes, DialogResult.No, DialogResult.Yes });
+            }
+            Assert.Equal(0L, _fdb.Cars.Single(c => c.Id == carId).IsDeleted);
+        }
+
         /// <summary>A fuel type added and renamed in FormFuelTypes, then priced for an organisation on its editor's price page.</summary>
         [Fact]
         public void FuelType_AddedEdited_AndPriced_ThroughFormFuelTypesAndTheOrganisationsPrices()
@@ -380,14 +395,15 @@ namespace SolroNor.Tests
         /// with answer and its text kept; another window is given to fill once and its OK pressed; one still open after
         /// that (refused) is cancelled. A handler of one of the form's panels is called on that panel (owner).
         /// </summary>
-        internal static List<string> Press(Form form, string handler, Action<Form> fill = null, DialogResult answer = DialogResult.Yes, Control owner = null)
+        internal static List<string> Press(Form form, string handler, Action<Form> fill = null, DialogResult answer = DialogResult.Yes, Control owner = null, DialogResult[] answers = null)
         {
             Control target = owner ?? form;
-            return Press(form, () => target.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, new object[] { target, EventArgs.Empty }), fill, answer);
+            return Press(form, () => target.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, new object[] { target, EventArgs.Empty }), fill, answer, answers);
         }
 
         /// <summary>The same for the windows that <paramref name="press"/> opens.</summary>
-        internal static List<string> Press(Form form, Action press, Action<Form> fill = null, DialogResult answer = DialogResult.Yes)
+        /// <param name="answers">Where given, the answer to each message box in turn.</param>
+        internal static List<string> Press(Form form, Action press, Action<Form> fill = null, DialogResult answer = DialogResult.Yes, DialogResult[] answers = null)
         {
             var messages = new List<string>();
             var seen = new HashSet<Form>();
@@ -403,7 +419,7 @@ namespace SolroNor.Tests
                 if (text != null)
                 {
                     messages.Add((string)text.GetValue(top));
-                    top.DialogResult = answer;
+                    top.DialogResult = answers?[messages.Count - 1] ?? answer;
                 }
                 else if (!ticksSinceOk.ContainsKey(top))
                 {

@@ -250,15 +250,19 @@ namespace SolroNor.Tests
             }
         }
 
-        [Fact]
-        public void SynchronizationFillings_GivesLitresByLevelMeterAndJournal()
+        /// <summary>With the meter in slot 0, and with only the third meter fitted.</summary>
+        [Theory]
+        [InlineData(0)]
+        [InlineData(2)]
+        public void SynchronizationFillings_GivesLitresByLevelMeterAndJournal(int meter)
         {
             Sql("UPDATE controllers SET deleted = 0"); // синхронизация идет по всем действующим контроллерам
             long c = Sql("INSERT INTO controllers (deleted) VALUES (1) RETURNING id");
-            Sql($"INSERT INTO level_meters (id_controller, number_on_controller, type) VALUES ({c}, 0, 1), ({c}, 1, 0), ({c}, 2, 0), ({c}, 3, 0)");
+            Sql($"INSERT INTO level_meters (id_controller, number_on_controller, type) VALUES " +
+                $"({c}, 0, {(meter == 0 ? 1 : 0)}), ({c}, 1, 0), ({c}, 2, {(meter == 2 ? 1 : 0)}), ({c}, 3, 0)");
             // уровень до, отпуск 25,00 л (в сотых), уровень после - по пользователю 5
             Sql($"INSERT INTO journal (id_controller, date_time, major, minor, iduser, params_16_0, params_32_1, params_32_0) VALUES " +
-                $"({c}, {Day}, 4, 102, 5, 0, 1000, 0), ({c}, {Day + 10}, 4, 100, 5, 0, 0, 2500), ({c}, {Day + 20}, 4, 102, 5, 0, 760, 0)");
+                $"({c}, {Day}, 4, 102, 5, {meter}, 1000, 0), ({c}, {Day + 10}, 4, 100, 5, 0, 0, 2500), ({c}, {Day + 20}, 4, 102, 5, {meter}, 760, 0)");
 
             Assert.True(new SynchronizationFillings().Process());
 

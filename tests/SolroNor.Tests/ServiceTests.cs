@@ -402,7 +402,7 @@ namespace SolroNor.Tests
             }
         }
 
-        /// <summary>FormMain.ReportsAndJournals opens the v1 window with the link of the controller: the hardware type is written over it.</summary>
+        /// <summary>FormMain.ReportsAndJournals opens the v1 window with the link of the controller: the hardware type is written over it, the manufacture date kept.</summary>
         [Fact]
         public void InstallSettings_V1_WritesTheControllerTypeOverTheLink()
         {
@@ -412,7 +412,7 @@ namespace SolroNor.Tests
             FendevikProtocol protocol = FendevikProtocolFactory.GetProtocol(link, controller);
             protocol.Open(1);
             protocol = protocol.reConnect(protocol.GetVersionSoftware());
-            protocol.WriteHardwareConfig(new ControllerHardwareConfig { Type = 1, DateManufacture = new DateTime(2024, 5, 20), Serial = "SN1" });
+            protocol.WriteHardwareConfig(new ControllerHardwareConfig { Type = 1, DateManufacture = new DateTime(2024, 5, 14), Serial = "SN1" });
             protocol.Close();
 
             using (var form = new FormInstallSettingsController { Address = 1, ControllerInfo = Info(controller.Id), dataLinkProtocol = link })
@@ -428,6 +428,7 @@ namespace SolroNor.Tests
             protocol.ReadHardwareConfig(out ControllerHardwareConfig written);
             protocol.Close();
             Assert.Equal(2, written.Type);
+            Assert.Equal(new DateTime(2024, 5, 14), written.DateManufacture);
         }
 
         [Fact]
