@@ -158,6 +158,11 @@ namespace WizardUpdater.Args
         private static string MainScript = "DataBaseCreateScript_PSQL.sql";
         private static string ViewsScript = "update_views_fendevik.sql";
         private static string MainScriptENG = "DataBaseCreateScript_PSQL_ENG.sql";
+        /// <summary>
+        /// Script name and error text of the first script that failed since CreateNewDB or UpdateDB
+        /// began; empty when every script ran.
+        /// </summary>
+        private static string _error = "";
 
         #region События.
 
@@ -233,11 +238,12 @@ namespace WizardUpdater.Args
 
         /// <summary>
         /// Builds a fresh schema from the main script chosen by the language setting, then runs the
-        /// views script. Results of AlterDataBaseSQL are not checked, so the views script runs even
-        /// when the main script failed.
+        /// views script, which runs even when the main script failed. Returns the first script
+        /// error, or an empty string when both scripts ran.
         /// </summary>
-        public void CreateNewDB()
+        public string CreateNewDB()
         {
+            _error = "";
             try
             {
                 CultureInfo ci = new CultureInfo(ParametrsProgrammSettings.Instance.Language);
@@ -256,21 +262,23 @@ namespace WizardUpdater.Args
             }
             catch
             {
-                // AlterDataBaseSQL swallows its own errors. This path is taken when reading the
+                // AlterDataBaseSQL catches its own errors. This path is taken when reading the
                 // language setting or constructing the culture throws, for example on an unknown
                 // culture name, and it falls back to MainScript.
                 AlterDataBaseSQL(MainScript);
                 AlterDataBaseSQL(ViewsScript);
             }
+            return _error;
         }
 
         /// <summary>
         /// Applies the scripts after Last in list order and stops at the first script that fails,
-        /// leaving later ones unapplied. The return value is always an empty string, so
-        /// EventProgress is the only sign of how far the run got.
+        /// leaving later ones unapplied. Returns the failed script's name and error, or an empty
+        /// string when every script ran; EventProgress tells how far the run got.
         /// </summary>
         public string UpdateDB()
         {
+            _error = "";
             int i = 0;
             StructTables structTables = new StructTables();
             if (isNewDatabase)
@@ -357,13 +365,14 @@ namespace WizardUpdater.Args
                 }
             }
 
-            return "";
+            return _error;
         }
 
         /// <summary>
         /// Loads the embedded resource "&lt;assembly name&gt;.Scripts.&lt;filename&gt;" and sends
         /// the whole file as one command text, so a script may hold many statements. Any exception,
-        /// including a missing resource or an SQL error, gives false instead of propagating.
+        /// including a missing resource or an SQL error, gives false instead of propagating, and the
+        /// first one is kept for CreateNewDB and UpdateDB to return.
         /// </summary>
         public static bool AlterDataBaseSQL(string filename)
         {
@@ -381,8 +390,10 @@ namespace WizardUpdater.Args
                 sqlSchema.ExecuteNonQuery();
                 return true;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                if (_error == "")
+                    _error = filename + ": " + ex.Message;
                 return false;
             }
         }

@@ -65,10 +65,10 @@ namespace WizardUpdater.Page
 				if (empty)
 				{
 					Log(string.Format(ParametersPostgreSQL.GetMessege("CreatingDatabaseStructure"), sql.Database));
-					DbInitManager.Instance.CreateNewDB();
+					LogError(DbInitManager.Instance.CreateNewDB());
 				}
 				DbInitManager.Instance.CountAndLast(!empty);
-				DbInitManager.Instance.UpdateDB();
+				LogError(DbInitManager.Instance.UpdateDB());
 				current = sql.GetCurrentVersion();
 				DBVersion last = DbInitManager.VersionsNew[DbInitManager.VersionsNew.Length - 1];
 				Log(string.Format(ParametersPostgreSQL.GetMessege("CurrentVersionDatabase"), current.Major + "." + current.Minor));
@@ -90,6 +90,12 @@ namespace WizardUpdater.Page
 		private void Progress(DBVersion ver, int current)
 		{
 			Log(string.Format(ParametersPostgreSQL.GetMessege("VersionDatabase"), ver.Major + "." + ver.Minor));
+		}
+
+		private void LogError(string error)
+		{
+			if (error != "")
+				Log(ParametersPostgreSQL.GetMessege("Error") + " " + error);
 		}
 
 		private void Log(string text)
