@@ -628,51 +628,7 @@ namespace SolroNor.XMLExport
                                  where p.Id > IdEndPouring && TankLongIds.Contains(s.IdTank)
                                  orderby p.Id
                                  select new { p, s, fuel = f.ShortName }).ToList()
-                    .Select(c => new XMLStructure.PouringXML
-                    {
-                        id = c.p.Id,
-                        id_section = c.p.IdSection,
-                        id_fueltype = c.s.IdFuelType,
-                        fueltype_name = c.fuel,
-                        id_levelmeter = c.s.IdLevelMeter,
-                        section_height = c.s.Height2,
-                        section_level_height_low = c.s.LevelHeightLow,
-                        section_level_height_up = c.s.LevelHeightUp,
-                        section_volume_low = c.s.VolumeLow,
-                        section_volume_up = c.s.VolumeUp,
-                        section_volume = c.s.Volume,
-                        section_description = c.s.Description,
-                        section_number = c.s.IndexOfSection,
-                        operation_type = c.p.OperationType,
-                        datetime = c.p.DateTimeOperation,
-                        operation_source = c.p.OperationSource,
-                        operation_location = c.p.OperationLocation,
-                        invoice_number = c.p.InvoiceNumber,
-                        invoice_datetime = c.p.InvoiceDateTime,
-                        invoice_volume = c.p.InvoiceVolume.ToString(System.Globalization.CultureInfo.InvariantCulture),
-                        invoice_density = c.p.InvoiceDensity,
-                        invoice_temperetare = c.p.InvoiceTemperature,
-                        invoice_mass = c.p.InvoiceMass,
-                        start_datetime = c.p.StartDateTime,
-                        start_level = c.p.StartLevel,
-                        start_volume = c.p.StartVolume,
-                        start_density = c.p.StartDensity,
-                        start_temperature = c.p.StartTemperature,
-                        end_datetime = c.p.EndDateTime,
-                        end_level = c.p.EndLevel,
-                        end_volume = c.p.EndVolume,
-                        end_density = c.p.EndDensity,
-                        end_temperature = c.p.EndTemperature,
-                        fact_litre = c.p.FactLitre,
-                        fact_kg = c.p.FactKg,
-                        fact_density = c.p.FactDensity,
-                        price = c.p.Price,
-                        invoice_volume_delta = c.p.InvoiceVolumeDelta,
-                        invoice_volume_real = c.p.InvoiceVolumeReal,
-                        metre_stick_start = c.p.MetreStickStart,
-                        metre_stick_end = c.p.MetreStickEnd,
-                        metre_stick_delta_volume = c.p.MetreStickDeltaVolume
-                    }).ToList();
+                    .Select(c => ToPouringXml(c.p, c.s, c.fuel)).ToList();
             }
 
             XmlSerializer ser = new XmlSerializer(typeof(XMLStructure.RootNodeByFuelSupplyXML));
@@ -691,6 +647,58 @@ namespace SolroNor.XMLExport
             {
                 return 0;
             }
+        }
+
+        /// <summary>
+        /// Одно поступление для выгрузки: поступление, секция резервуара и название топлива секции
+        /// </summary>
+        private static XMLStructure.PouringXML ToPouringXml(DbPourings2 p, DbTankSections s, string fuel)
+        {
+            return new XMLStructure.PouringXML
+            {
+                id = p.Id,
+                id_section = p.IdSection,
+                id_fueltype = s.IdFuelType,
+                fueltype_name = fuel,
+                id_levelmeter = s.IdLevelMeter,
+                section_height = s.Height2,
+                section_level_height_low = s.LevelHeightLow,
+                section_level_height_up = s.LevelHeightUp,
+                section_volume_low = s.VolumeLow,
+                section_volume_up = s.VolumeUp,
+                section_volume = s.Volume,
+                section_description = s.Description,
+                section_number = s.IndexOfSection,
+                operation_type = p.OperationType,
+                datetime = p.DateTimeOperation,
+                operation_source = p.OperationSource,
+                operation_location = p.OperationLocation,
+                invoice_number = p.InvoiceNumber,
+                invoice_datetime = p.InvoiceDateTime,
+                invoice_volume = p.InvoiceVolume.ToString(System.Globalization.CultureInfo.InvariantCulture),
+                invoice_density = p.InvoiceDensity,
+                invoice_temperetare = p.InvoiceTemperature,
+                invoice_mass = p.InvoiceMass,
+                start_datetime = p.StartDateTime,
+                start_level = p.StartLevel,
+                start_volume = p.StartVolume,
+                start_density = p.StartDensity,
+                start_temperature = p.StartTemperature,
+                end_datetime = p.EndDateTime,
+                end_level = p.EndLevel,
+                end_volume = p.EndVolume,
+                end_density = p.EndDensity,
+                end_temperature = p.EndTemperature,
+                fact_litre = p.FactLitre,
+                fact_kg = p.FactKg,
+                fact_density = p.FactDensity,
+                price = p.Price,
+                invoice_volume_delta = p.InvoiceVolumeDelta,
+                invoice_volume_real = p.InvoiceVolumeReal,
+                metre_stick_start = p.MetreStickStart,
+                metre_stick_end = p.MetreStickEnd,
+                metre_stick_delta_volume = p.MetreStickDeltaVolume
+            };
         }
 
         /**
@@ -933,64 +941,22 @@ namespace SolroNor.XMLExport
          */
         bool ExportByFuelSupply(ReportCfg cfg, string file)
         {
-            // Produces the same organisation-sum XML as ExportByOrgSum. It uses the same tables,
-            // filters and period handling.
-            XMLStructure.RootNodeByOrgSum root = new XMLStructure.RootNodeByOrgSum();
-            Fendevik.Reports.DataAccessManager dbManager = new Fendevik.Reports.DataAccessManager(configInfo.ConnectionString, configInfo.DBType, configInfo.OrgId);
-            using (var reportContext = dbManager.GetReportContext())
+            // Поступления топлива (pourings2) в секции резервуаров отчета (TankLongIds) за период
+            // отчета, как в AutoExportByFuelSupply.
+            XMLStructure.RootNodeByFuelSupplyXML root = new XMLStructure.RootNodeByFuelSupplyXML();
+            using (var context = new FendevikDBReports())
             {
-                IQueryable<XMLStructure.Orgfilling> Orgesfilling = null;
-                if (cfg.SumPeriod == ReportSumPeriods.Day)
-                {
-                    DbSet<fillings_day> days = reportContext.Fillings_days;
-                    DbSet<Organization> orgs = reportContext.Organizations;
-                    Orgesfilling = (from sp in days
-                                    join org in orgs on sp.id_org equals org.Id
-                                    where ((sp.fulldate >= cfg.StartDate || (cfg.UseStart == false)) && (sp.fulldate <= cfg.EndDate || (cfg.UseEnd == false))) && (cfg.OrgLongIds.Contains(org.Id))
-                                    select new XMLStructure.Orgfilling
-                                    {
-                                        id_org = sp.id_org,
-                                        datetime = sp.fulldate,
-                                        org_name = org.ShortName,
-                                        org_inn = org.Inn,
-                                        org_kpp = org.Kpp,
-                                        sum = sp.summ,
-                                        litre = sp.litresum,
-                                        measure_units = 0,
-                                        price = sp.price,
-                                        type = sp.fuel_name,
-                                    });
-                }
-
-                if (cfg.SumPeriod == ReportSumPeriods.Month)
-                {
-                    DbSet<fillings_month> months = reportContext.Fillings_months;
-                    DbSet<Organization> orgs = reportContext.Organizations;
-                    Orgesfilling = (from sp in months
-                                    join org in orgs on sp.id_org equals org.Id
-                                    where ((sp.fulldate >= cfg.StartDate || (cfg.UseStart == false)) && (sp.fulldate <= cfg.EndDate || (cfg.UseEnd == false))) && (cfg.OrgLongIds.Contains(org.Id))
-                                    select new XMLStructure.Orgfilling
-                                    {
-                                        id_org = sp.id_org,
-                                        datetime = sp.fulldate,
-                                        org_name = org.ShortName,
-                                        org_inn = org.Inn,
-                                        org_kpp = org.Kpp,
-                                        sum = sp.summ,
-                                        litre = sp.litresum,
-                                        price = sp.price,
-                                        type = sp.fuel_name,
-                                    });
-                }
-
-                root.Orgfillings = Orgesfilling.ToList().Select(c =>
-                {
-                    c.period = cfg.SumPeriod;
-                    return c;
-                }).ToList();
+                root.Pourings = (from p in context.Pourings2
+                                 join s in context.TankSections on p.IdSection equals s.Id
+                                 join f in context.FuelsType on s.IdFuelType equals f.Id into fs
+                                 from f in fs.DefaultIfEmpty()
+                                 where ((p.DateTimeOperation >= cfg.StartDateAsLong || (cfg.UseStart == false)) && (p.DateTimeOperation <= cfg.EndDateAsLong || (cfg.UseEnd == false))) && cfg.TankLongIds.Contains(s.IdTank)
+                                 orderby p.Id
+                                 select new { p, s, fuel = f.ShortName }).ToList()
+                    .Select(c => ToPouringXml(c.p, c.s, c.fuel)).ToList();
             }
 
-            XmlSerializer ser = new XmlSerializer(typeof(XMLStructure.RootNodeByOrgSum));
+            XmlSerializer ser = new XmlSerializer(typeof(XMLStructure.RootNodeByFuelSupplyXML));
             XmlSerializerNamespaces ns = new XmlSerializerNamespaces();
             ns.Add("", "");
 
