@@ -96,6 +96,23 @@ namespace SolroNor.Tests
         }
 
         [Fact]
+        public void InstallPage_ADatabaseHoldingATableOfTheSchema_ShowsTheScriptError()
+        {
+            Exec("CREATE TABLE cars (id int)");
+            using (var page = new InstallPostgreSQLPage())
+            {
+                var log = (ListBox)Field(page, "listBoxLog");
+                page.CreateControl();
+                page.InitPage();
+                var deadline = DateTime.Now.AddSeconds(60);
+                while (!page.Cancel() && DateTime.Now < deadline)
+                    Application.DoEvents();
+                Assert.True(page.Cancel());
+                Assert.Contains(log.Items.Cast<string>(), line => line.Contains("DataBaseCreateScript_PSQL.sql") && line.Contains("\"cars\""));
+            }
+        }
+
+        [Fact]
         public void AdministratorCheck_AcceptsTheRightPassword_RefusesAWrongOne()
         {
             CreateNew();
